@@ -98,7 +98,7 @@ namespace EvviRex.TextureLoader {
 					case (uint)BMPCompression.DXT1:
 					case (uint)BMPCompression.DXT3:
 					case (uint)BMPCompression.DXT5:
-						mTex.SourceFormat = TextureFormatRead.DXT;
+						mTex.SourceFormat = TextureFormatRead.DXTBMP;
 						DXTDecompressor.ReadDXTData( mBMPReader, mTex, (BMPCompression)mBMPHeader.compression_type, mBMPHeader.width, mBMPHeader.height );
 
 						break;

@@ -4,7 +4,7 @@ using System.Drawing;
 using EvviRex.TextureObject;
 
 namespace EvviRex.TextureLoader {
-	/* jpg, png, tiff */
+	/* jpg, jpeg, png, tiff */
 	public class GenericLoader : ITextureLoader {
 		public GenericLoader( ) { }
 
@@ -14,7 +14,7 @@ namespace EvviRex.TextureLoader {
 			EValidTexture validTexture = EValidTexture.No;
 
 			if ( File.Exists( filename ) ) {
-				if ( Path.GetExtension( filename ).ToLower( ) == ".jpg" || Path.GetExtension( filename ).ToLower( ) == ".png" ||
+				if ( Path.GetExtension( filename ).ToLower( ) == ".jpg" || Path.GetExtension( filename ).ToLower( ) == ".jpeg" || Path.GetExtension( filename ).ToLower( ) == ".png" ||
 					Path.GetExtension( filename ).ToLower( ) == ".tif" || Path.GetExtension( filename ).ToLower( ) == ".tiff" ) {
 
 					validTexture = EValidTexture.Yes;
@@ -48,8 +48,8 @@ namespace EvviRex.TextureLoader {
 
 				img.Dispose( );
 
-				if ( Path.GetExtension( filename ).ToLower( ) == ".jpg" ) {
-					tex.SourceFormat = TextureFormatRead.JPG;
+				if ( Path.GetExtension( filename ).ToLower( ) == ".jpg" || Path.GetExtension( filename ).ToLower( ) == ".jpeg" ) {
+					tex.SourceFormat = TextureFormatRead.JPEG;
 				}
 				else if ( Path.GetExtension( filename ).ToLower( ) == ".png" ) {
 					tex.SourceFormat = TextureFormatRead.PNG;

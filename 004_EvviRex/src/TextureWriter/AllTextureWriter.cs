@@ -42,11 +42,12 @@ namespace EvviRex.TextureWriter
 
         /// <summary>
         /// Returns true when the caller should stop because the tool is missing, the reverse sense
-        /// of WriterReady; formats other than DDS and MIP always return false.
+        /// of WriterReady; formats other than DDS and DXTBMP always return false.
         /// </summary>
         public static bool CheckSettingsMessageBox(TextureFormatWrite format)
         {
-            if(format == TextureFormatWrite.DDS || format == TextureFormatWrite.MIP)
+            format = Resolve(format);
+            if(format == TextureFormatWrite.DDS || format == TextureFormatWrite.DXTBMP)
             {
                 TextureSettings settings = new TextureSettings();
                 if(!System.IO.File.Exists(settings.ImageToolPath))
@@ -62,11 +63,20 @@ namespace EvviRex.TextureWriter
         public void Write(TextureImage texture, string filename, TextureFormatWrite format)
         {
             // Throws KeyNotFoundException for a format no writer registered.
+            format = Resolve(format);
             mExtensionDict[format].Write(texture, filename, format);
         }
         public bool WriterReady(TextureFormatWrite format)
         {
-            return mExtensionDict[format].WriterReady();
+            return mExtensionDict[Resolve(format)].WriterReady();
+        }
+
+        /// <summary>
+        /// Automatic stands for the default type of the texture settings.
+        /// </summary>
+        internal static TextureFormatWrite Resolve(TextureFormatWrite format)
+        {
+            return format == TextureFormatWrite.Automatic ? new TextureSettings().DefaultType : format;
         }
         public List<TextureFormatWrite> GetExtensions()
         {

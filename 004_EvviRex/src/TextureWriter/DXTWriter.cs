@@ -3,7 +3,7 @@ using EvviRex.TextureObject;
 namespace EvviRex.TextureWriter
 {
     /// <summary>
-    /// Produces DDS and MIP files by saving a temporary BMP and running the external ImageTool on
+    /// Produces DDS and DXT BMP files by saving a temporary BMP and running the external ImageTool on
     /// it.
     /// </summary>
     class DXTWriter : ITextureWriter
@@ -14,7 +14,7 @@ namespace EvviRex.TextureWriter
         
         public TextureFormatWrite[] Extension()
         {
-            return new TextureFormatWrite[] {TextureFormatWrite.DDS, TextureFormatWrite.MIP};
+            return new TextureFormatWrite[] {TextureFormatWrite.DDS, TextureFormatWrite.DXTBMP};
         }
 
         #region ITextureWriter Members
@@ -58,7 +58,7 @@ namespace EvviRex.TextureWriter
                     p.StartInfo.Arguments += "-dds ";
                 else
                     p.StartInfo.Arguments += "-bmp ";
-                // Alpha textures get dxt5 for DDS and dxt3 for MIP; opaque ones always get dxt1.
+                // Alpha textures get dxt5 for DDS and dxt3 for DXTBMP; opaque ones always get dxt1.
                 if (tex.HasAlphaChannel())
                 {
                     if(format == TextureFormatWrite.DDS)
@@ -77,9 +77,9 @@ namespace EvviRex.TextureWriter
                 p.WaitForExit();
             }
 
-            // For MIP the tool is run with -bmp, and its output is then expected under the same
+            // For DXTBMP the tool is run with -bmp, and its output is then expected under the same
             // name with a .mip extension, which is moved onto the requested filename.
-            if (format == TextureFormatWrite.MIP)
+            if (format == TextureFormatWrite.DXTBMP)
             {
                 string newname = System.IO.Path.ChangeExtension(filename, ".mip");
                 if (System.IO.File.Exists(filename))

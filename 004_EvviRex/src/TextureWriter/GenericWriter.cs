@@ -3,7 +3,8 @@ using EvviRex.TextureObject;
 namespace EvviRex.TextureWriter
 {
     /// <summary>
-    /// Saves through System.Drawing; only BMP, JPEG and PNG are written.
+    /// Saves through System.Drawing; only BMP (32-bit, also as A32, or 24-bit), JPEG and PNG are
+    /// written.
     /// </summary>
     internal class GenericWriter : ITextureWriter
     {
@@ -16,7 +17,15 @@ namespace EvviRex.TextureWriter
         {
             switch(format)
             {
-                case TextureFormatWrite.BMP: tex.Image.Save(filename, System.Drawing.Imaging.ImageFormat.Bmp); break;
+                case TextureFormatWrite.BMP:
+                case TextureFormatWrite.A32: tex.Image.Save(filename, System.Drawing.Imaging.ImageFormat.Bmp); break;
+                case TextureFormatWrite.bmp_24:
+                    using (System.Drawing.Bitmap image = (System.Drawing.Bitmap)tex.Image)
+                    using (System.Drawing.Bitmap rgb = image.Clone(new System.Drawing.Rectangle(0, 0, image.Width, image.Height), System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+                    {
+                        rgb.Save(filename, System.Drawing.Imaging.ImageFormat.Bmp);
+                    }
+                    break;
                 case TextureFormatWrite.JPEG: tex.Image.Save(filename, System.Drawing.Imaging.ImageFormat.Jpeg); break;
                 case TextureFormatWrite.PNG: tex.Image.Save(filename, System.Drawing.Imaging.ImageFormat.Png); break;
                 // Any other format silently writes no file.
@@ -35,7 +44,7 @@ namespace EvviRex.TextureWriter
 
         public TextureFormatWrite[] Extension()
         {
-            return new TextureFormatWrite[] { TextureFormatWrite.BMP, TextureFormatWrite.JPEG, TextureFormatWrite.PNG };
+            return new TextureFormatWrite[] { TextureFormatWrite.BMP, TextureFormatWrite.JPEG, TextureFormatWrite.PNG, TextureFormatWrite.A32, TextureFormatWrite.bmp_24 };
         }
 
         #endregion

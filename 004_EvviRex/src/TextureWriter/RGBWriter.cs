@@ -19,7 +19,7 @@ namespace EvviRex.TextureWriter
 
         public TextureFormatWrite[] Extension()
         {
-            return new TextureFormatWrite[] { TextureFormatWrite.SGI };
+            return new TextureFormatWrite[] { TextureFormatWrite.RGB };
         }
 
         public bool WriterReady()

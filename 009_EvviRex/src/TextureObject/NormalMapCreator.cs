@@ -16,7 +16,7 @@ namespace EvviRex.TextureObject
             newImage.AlphaChannel = nmap.RedChannel;
             newImage.RedChannel = new TextureImage(nmap.Size.Width, nmap.Size.Height, System.Drawing.Color.Black);
             newImage.GreenChannel = nmap.GreenChannel;
-            newImage.InvertChannel(TextureChannel.G);
+            newImage.InvertChannel(TextureChannel.Green);
             newImage.BlueChannel = new TextureImage(nmap.Size.Width, nmap.Size.Height, System.Drawing.Color.White);
             return newImage;
         }

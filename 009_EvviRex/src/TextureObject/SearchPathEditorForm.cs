@@ -60,8 +60,11 @@ namespace EvviRex.TextureObject
         private void lstSearchPath_AfterLabelEdit(object sender, LabelEditEventArgs e)
         {
             // Writes the edited label back to the list, because the items are rebuilt from
-            // m_SearchPathList on every UpdateList.
-            m_SearchPathList[lstSearchPath.SelectedIndices[0]] = e.Label;
+            // m_SearchPathList on every UpdateList. Label is null when the edit is cancelled.
+            if (e.Label != null)
+            {
+                m_SearchPathList[lstSearchPath.SelectedIndices[0]] = e.Label;
+            }
         }
 
         private void lstSearchPath_DoubleClick(object sender, EventArgs e)

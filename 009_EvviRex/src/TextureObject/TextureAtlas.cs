@@ -88,6 +88,53 @@ namespace EvviRex.TextureObject
         }
 
         /// <summary>
+        /// Places the texture in the first free node that fits, searching depth first through
+        /// children in creation order. Offset and scale are fractions of the root size. On
+        /// failure it returns false with scale (1,1) and offset (0,0).
+        /// </summary>
+        public bool AddTexture(TextureImage texture, bool rotated, out PointF scale, out PointF offset)
+        {
+            if (this.Texture == null)
+            {
+                // Rotated, the stored image is texture.Height wide and texture.Width high.
+                int width = rotated ? texture.Size.Height : texture.Size.Width;
+                int height = rotated ? texture.Size.Width : texture.Size.Height;
+                if ((width <= mSize.Width) && (height <= mSize.Height))
+                {
+                    mRotated = rotated;
+                    mTexture = rotated ? texture.Rotate() : texture;
+                    // The right strip is only as tall as the texture, while the bottom strip spans
+                    // the full width, so children never overlap.
+                    if (mSize.Width > width)
+                    {
+                        mChildren.Add(new TextureAtlas(new TextureSize(mSize.Width - width, height), new Point(mOffset.X + width, mOffset.Y), mBaseSize));
+                    }
+                    if (mSize.Height > height)
+                    {
+                        mChildren.Add(new TextureAtlas(new TextureSize(mSize.Width, mSize.Height - height), new Point(mOffset.X, mOffset.Y + height), mBaseSize));
+                    }
+                    offset = new PointF((float)mOffset.X / (float)mBaseSize.Width, (float)mOffset.Y / (float)mBaseSize.Height);
+                    scale = new PointF((float)width / (float)mBaseSize.Width, (float)height / (float)mBaseSize.Height);
+                    return true;
+                }
+            }
+            else
+            {
+                // A filled node never takes a second texture; only its children are tried.
+                foreach (TextureAtlas child in this.Children)
+                {
+                    if (child.AddTexture(texture, rotated, out scale, out offset))
+                    {
+                        return true;
+                    }
+                }
+            }
+            scale = new PointF(1, 1);
+            offset = new PointF(0, 0);
+            return false;
+        }
+
+        /// <summary>
         /// Renders this subtree onto a new black image of this node's size. Every read builds a
         /// fresh image.
         /// </summary>

@@ -5,24 +5,27 @@ namespace EvviRex.TextureObject
     /// </summary>
     public enum TextureChannel
     {
-        B,
-        G,
-        R,
-        A
+        Blue,
+        Green,
+        Red,
+        Alpha
     }
 
     public enum TextureFormatRead
     {
         BMP,
-        JPG,
+        JPEG,
         PNG,
         DDS,
         DXTBMP,
         RGB,
         TGA,
         R8,
-        TIF,
-        PSD
+        TIFF,
+        PSD,
+        A32,
+        bmp_24,
+        Automatic
     }
 
     /// <summary>
@@ -31,10 +34,13 @@ namespace EvviRex.TextureObject
     public enum TextureFormatWrite
     {
         BMP,
-        JPG,
+        JPEG,
         PNG,
         DDS,
         DXTBMP,
-        RGB
+        RGB,
+        A32,
+        bmp_24,
+        Automatic
     }
 }

@@ -281,11 +281,11 @@ namespace EvviRex.TextureObject
         {
             get
             {
-                return GetChannel(TextureChannel.A);
+                return GetChannel(TextureChannel.Alpha);
             }
             set
             {
-                SetChannel(value, TextureChannel.A);
+                SetChannel(value, TextureChannel.Alpha);
             }
         }
 
@@ -293,11 +293,11 @@ namespace EvviRex.TextureObject
         {
             get
             {
-                return GetChannel(TextureChannel.R);
+                return GetChannel(TextureChannel.Red);
             }
             set
             {
-                SetChannel(value, TextureChannel.R);
+                SetChannel(value, TextureChannel.Red);
             }
         }
 
@@ -305,11 +305,11 @@ namespace EvviRex.TextureObject
         {
             get
             {
-                return GetChannel(TextureChannel.G);
+                return GetChannel(TextureChannel.Green);
             }
             set
             {
-                SetChannel(value, TextureChannel.G);
+                SetChannel(value, TextureChannel.Green);
             }
         }
 
@@ -317,11 +317,11 @@ namespace EvviRex.TextureObject
         {
             get
             {
-                return GetChannel(TextureChannel.B);
+                return GetChannel(TextureChannel.Blue);
             }
             set
             {
-                SetChannel(value, TextureChannel.B);
+                SetChannel(value, TextureChannel.Blue);
             }
         }
 

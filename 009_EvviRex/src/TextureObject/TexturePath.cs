@@ -11,23 +11,22 @@ namespace EvviRex.TextureObject
         }
 
         /// <summary>
-        /// Joins the folder, a backslash, and the file's base name with the format's extension.
-        /// E.g. folder "out", file "a.png" and format DDS give "out\a.dds".
+        /// Joins the folder and the file's base name with the format's extension.
+        /// E.g. folder "out", file "a.png" and format DDS give "out\a.dds" ("out/a.dds" on Linux).
         /// </summary>
         public static string ConstructTexturePath(string folder, string filename, TextureFormatWrite format)
         {
             string extension = GetExtension(format);
-            string newpath = folder + @"\";
-            newpath = newpath + Path.GetFileNameWithoutExtension(filename) + '.' + extension;
-            return newpath;
+            return Path.Combine(folder, Path.GetFileNameWithoutExtension(filename) + '.' + extension);
         }
 
         private static string GetExtension(TextureFormatWrite format)
         {
             string extension; 
-            // DXTBMP is written with a bmp extension; every other format uses its enum name in
-            // lower case.
-            if (format == TextureFormatWrite.DXTBMP)
+            format = EvviRex.TextureWriter.AllTextureWriter.Resolve(format);
+            // DXTBMP, A32 and bmp_24 are written with a bmp extension; every other format uses its
+            // enum name in lower case.
+            if (format == TextureFormatWrite.DXTBMP || format == TextureFormatWrite.A32 || format == TextureFormatWrite.bmp_24)
             {
                 extension = "bmp";
             }

@@ -82,7 +82,7 @@ namespace EvviRex.TextureObject
 
             if (tp.Contains("[MCXTEMP]"))
             {
-                tp = ReplaceTempVariable(tp, "[MCXTEMP]", Path.GetTempPath() + "\\ModelConverterX");
+                tp = ReplaceTempVariable(tp, "[MCXTEMP]", Path.Combine(Path.GetTempPath(), "ModelConverterX"));
             }
 
             return tp;
@@ -117,7 +117,7 @@ namespace EvviRex.TextureObject
                     {
                         // An entry that is not an existing folder is taken as relative to the
                         // start folder.
-                        AddFolderToList(paths, String.Format("{0}\\{1}", startFolder, ftp), livery);
+                        AddFolderToList(paths, Path.Combine(startFolder, ftp), livery);
                     }
                 }
             }
@@ -134,7 +134,7 @@ namespace EvviRex.TextureObject
             {
                 for (int i = 0; i < possibleFiles.Count; ++i)
                 {
-                    possibleFiles[i] = string.Format("{0}\\{1}", possibleFiles[i], filename);
+                    possibleFiles[i] = Path.Combine(possibleFiles[i], filename);
                 }
             }
             else
