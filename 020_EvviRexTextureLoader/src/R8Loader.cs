@@ -29,7 +29,7 @@ namespace EvviRex.TextureLoader {
 				mR8Reader = new BinaryReader( File.Open( filename, FileMode.Open, FileAccess.Read ), System.Text.Encoding.ASCII );
 
 				int size = (int)Math.Sqrt( mR8Reader.BaseStream.Length );
-				bool isPowerOfTwo = ( ( size & ( size - 1 ) ) == 0 );
+				bool isPowerOfTwo = ( ( size & ( size - 1 ) ) == 0 ) && (long)size * size == mR8Reader.BaseStream.Length;
 
 				if ( isPowerOfTwo ) {
 					validTexture = EValidTexture.Maybe;

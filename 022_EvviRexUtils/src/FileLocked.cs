@@ -10,7 +10,7 @@ namespace EvviRex.Utils
         /// </summary>
         public static bool IsFileLocked(FileInfo file)
         {
-            if (!file.Exists)
+            if (!File.Exists(file.FullName))
             {
                 return false;
             }

@@ -20,9 +20,14 @@ namespace EvviRex.TextureWriter
                 case TextureFormatWrite.BMP:
                 case TextureFormatWrite.A32: tex.Image.Save(filename, System.Drawing.Imaging.ImageFormat.Bmp); break;
                 case TextureFormatWrite.bmp_24:
-                    using (System.Drawing.Bitmap image = (System.Drawing.Bitmap)tex.Image)
-                    using (System.Drawing.Bitmap rgb = image.Clone(new System.Drawing.Rectangle(0, 0, image.Width, image.Height), System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+                    using (System.Drawing.Bitmap rgb = new System.Drawing.Bitmap(tex.Size.Width, tex.Size.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
                     {
+                        for (int i = 0; i < tex.Data.Length; i += 4)
+                        {
+                            // Texture row 0 is the bottom row of the image; alpha is dropped.
+                            int pixel = i / 4;
+                            rgb.SetPixel(pixel % tex.Size.Width, tex.Size.Height - 1 - pixel / tex.Size.Width, System.Drawing.Color.FromArgb(tex.Data[i + 2], tex.Data[i + 1], tex.Data[i]));
+                        }
                         rgb.Save(filename, System.Drawing.Imaging.ImageFormat.Bmp);
                     }
                     break;

@@ -85,7 +85,8 @@ namespace EvviRex.TextureObject
                 tp = ReplaceTempVariable(tp, "[MCXTEMP]", Path.Combine(Path.GetTempPath(), "ModelConverterX"));
             }
 
-            return tp;
+            // Entries are written with backslashes (e.g. "..\texture"); use this system's separator.
+            return tp.Replace('\\', Path.DirectorySeparatorChar);
         }
 
         /// <summary>
@@ -181,6 +182,8 @@ namespace EvviRex.TextureObject
         /// </summary>
         public static String FindTexture(String filename, String startFile, String livery, Boolean onlyStartFolder)
         {
+            // Model files name their textures with backslashes, e.g. "texture\wall.bmp".
+            filename = filename.Replace('\\', Path.DirectorySeparatorChar);
             if (File.Exists(filename))
             {
                 return filename;
