@@ -156,9 +156,24 @@ namespace MapTools
 			return nShapeId;
 		}
 
+		/// <summary>
+		/// An open DBF of the same name gets a row for every shape, so that shapes written without
+		/// attributes still line up with their rows.
+		/// </summary>
 		public static void SHPClose(IntPtr hSHP)
 		{
 			ShpSet set = GetHandle<ShpSet>(hSHP, true);
+			lock (handles)
+			{
+				foreach (object item in handles.Values)
+				{
+					DbfSet dbf = item as DbfSet;
+					while (dbf != null && dbf.BaseName == set.BaseName && dbf.Rows.Count < set.Shapes.Count)
+					{
+						dbf.Rows.Add(new object[dbf.Fields.Count]);
+					}
+				}
+			}
 			using (FileStream shp = new FileStream(set.BaseName + ".shp", FileMode.Create))
 			using (FileStream shx = new FileStream(set.BaseName + ".shx", FileMode.Create))
 			{
