@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
     /// <summary>
     /// Keyframed transform item whose keys are kept sorted by time, so lookups can walk
@@ -11,6 +11,7 @@ namespace EvviRex
     {
         private List<AnimationKey> mKeyList;
         private AnimationStream mAnimationStream;
+        private bool mActive = true;
 
         public Animation()
         {
@@ -27,6 +28,28 @@ namespace EvviRex
         public AnimationStream AnimationStream
         { get { return mAnimationStream; }
             set { mAnimationStream = value; } 
+        }
+
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Whether the animation is chosen in the animation editor; RemoveActiveAnimations fixes
+        /// the chosen ones.
+        /// </summary>
+        public bool Active
+        {
+            get { return mActive; }
+            set { mActive = value; }
+        }
+
+        /// <summary>
+        /// A copy with its own key list; keys and stream are shared, as nothing changes them.
+        /// </summary>
+        public Animation Copy()
+        {
+            Animation copy = (Animation)MemberwiseClone();
+            copy.mKeyList = new List<AnimationKey>(mKeyList);
+            return copy;
         }
 
         public List<AnimationKey> Keys
@@ -153,6 +176,20 @@ namespace EvviRex
             mAnimationStream.Type = "Standard";
             mAnimationStream.TypeParam = "AutoPlay, Random";
             mAnimationStream.GUID = new Guid("A6F1C5D0-BEF6-449e-BAF8-FB777F27808F");
+        }
+
+        /// <summary>
+        /// Turns around the axis from startAngle to endAngle degrees over the time, with a key at
+        /// least every 90 degrees so that each step interpolates the short way.
+        /// </summary>
+        public void SetAnimationAroundAxes(Vector3d axis, double startAngle, double endAngle, double time)
+        {
+            mKeyList.Clear();
+            int steps = Math.Max(1, (int)Math.Ceiling(Math.Abs(endAngle - startAngle) / 90));
+            for (int i = 0; i <= steps; i++)
+            {
+                mKeyList.Add(new AnimationKey(time * i / steps, axis, startAngle + (endAngle - startAngle) * i / steps));
+            }
         }
 
         public static bool operator ==(Animation lhs, Animation rhs)

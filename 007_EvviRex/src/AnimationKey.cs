@@ -1,6 +1,6 @@
 using System;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
     /// <summary>
     /// Key holding a translation in x, y, z or a normalised quaternion in x, y, z, w at a given
@@ -8,20 +8,20 @@ namespace EvviRex
     /// </summary>
     public class AnimationKey
     {
-        public enum KeyType
+        public enum AnimationKeyType
         {
-            Vector=0,
+            Translation=0,
             Quaternion=1
         }
 
-        private KeyType m_type;
+        private AnimationKeyType m_type;
         private double m_time;
         const double eps = 0.000001;
         private double[] m_data = new double[4];
 
         public AnimationKey(double time, double x, double y, double z)
         {
-           m_type=KeyType.Vector;            
+           m_type=AnimationKeyType.Translation;            
            m_time = time;
            m_data[0] = x;
            m_data[1] = y;
@@ -30,7 +30,7 @@ namespace EvviRex
 
         public AnimationKey(double time, double q0, double q1, double q2, double q3)
         {
-            m_type=KeyType.Quaternion;
+            m_type=AnimationKeyType.Quaternion;
             m_time = time;
             // An all-zero quaternion gives length zero and NaN components.
             double length=Math.Sqrt(q0*q0+q1*q1+q2*q2+q3*q3);
@@ -46,7 +46,7 @@ namespace EvviRex
         /// </summary>
         public AnimationKey(double time, Vector3d euler)
         {
-            m_type = KeyType.Quaternion;
+            m_type = AnimationKeyType.Quaternion;
             m_time = time;
 
             double cy = Math.Cos(euler.y * Math.PI / 360);
@@ -63,12 +63,26 @@ namespace EvviRex
 
         }
 
+        /// <summary>
+        /// A rotation of angle degrees around the axis.
+        /// </summary>
+        public AnimationKey(double time, Vector3d axis, double angle)
+        {
+            m_type = AnimationKeyType.Quaternion;
+            m_time = time;
+            double s = Math.Sin(angle * Math.PI / 360) / axis.Length();
+            m_data[0] = axis.x * s;
+            m_data[1] = axis.y * s;
+            m_data[2] = axis.z * s;
+            m_data[3] = Math.Cos(angle * Math.PI / 360);
+        }
+
         public double Time
         {
             get { return m_time; }
         }
 
-        public KeyType Type
+        public AnimationKeyType Type
         {
             get { return m_type; }
         }
@@ -119,7 +133,7 @@ namespace EvviRex
             // down.
             if (k1.Data[0] == k2.Data[0] && k1.Data[1] == k2.Data[1] && k1.Data[2] == k2.Data[2] && k1.Data[3] == k2.Data[3])
             {
-                if (k1.Type == KeyType.Vector)
+                if (k1.Type == AnimationKeyType.Translation)
                     return new AnimationKey(time, k1.Data[0], k1.Data[1], k1.Data[2]);
                 else
                     return new AnimationKey(time, k1.Data[0], k1.Data[1], k1.Data[2], k1.Data[3]);
@@ -132,7 +146,7 @@ namespace EvviRex
             // With equal key times this divides by zero.
             double factor = (time - k1.Time) / (k2.Time - k1.Time);
 
-            if (k1.Type == KeyType.Vector)
+            if (k1.Type == AnimationKeyType.Translation)
             {                
                 for (int i = 0; i < a.Length; i++)
                 {
@@ -175,7 +189,7 @@ namespace EvviRex
         public Transformation GetTransformation()
         {
             Transformation t = new Transformation();
-            if (Type == KeyType.Vector)
+            if (Type == AnimationKeyType.Translation)
             {
                 t.SetTranslation(tx, ty, tz);
             }

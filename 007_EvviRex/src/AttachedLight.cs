@@ -1,9 +1,10 @@
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Windows.Forms.Design;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
     /// <summary>
     /// Attached object for a light; starts white, omnidirectional with field of view 0.
@@ -16,9 +17,15 @@ namespace EvviRex
         
         public AttachedLight() : base()
         {
-            mColor = new Color(1, 1, 1, EvviRex.Color.colorType.diffuse);
+            mColor = new Color(1, 1, 1, Color.colorType.Diffuse);
             mOmniDirectional = true;
             mFOV = 0;
+        }
+
+        protected override void CopyContent(ConditionalWeakTable<Material, Material> materials)
+        {
+            base.CopyContent(materials);
+            mColor = new Color(mColor.r, mColor.g, mColor.b, mColor.a, mColor.type);
         }
 
         [Category("Light"),

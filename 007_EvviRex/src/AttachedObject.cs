@@ -1,9 +1,10 @@
 using System;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
     /// <summary>
     /// Leaf-like node that always counts as content, so it is never treated as empty or merged as a
@@ -28,13 +29,19 @@ namespace EvviRex
             return true;
         }
 
+        protected override void CopyContent(ConditionalWeakTable<Material, Material> materials)
+        {
+            mPosition = mPosition.Clone();
+            mDirection = mDirection.Clone();
+        }
+
 	    [Category("General"),
 	    Browsable(true),
         Description("Attachpoint name")]
 	    public String AttachPointName
 	    {
-	        // Without a name, falls back to ToString() with its first 16 characters dropped.
-	        get {if(mName != null && mName.Length > 0) return mName; return this.ToString().Substring(16);}
+	        // Without a name, falls back to the class name after "Attached", e.g. "Light".
+	        get {if(mName != null && mName.Length > 0) return mName; return GetType().Name.Substring(8);}
 	        set {mName = value;}
 	    }
     	

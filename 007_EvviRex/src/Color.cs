@@ -1,6 +1,6 @@
 using System;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
 	public class Color
 	{
@@ -10,7 +10,7 @@ namespace EvviRex
 			m_g = 0;
 			m_b = 0;
 			m_a = 1;
-			m_colorType = colorType.diffuse;
+			m_colorType = colorType.Diffuse;
 		}
 
 		public Color(double r, double g, double b, colorType t)
@@ -46,7 +46,7 @@ namespace EvviRex
 
 		public enum colorType
 		{
-			ambient, diffuse, emissive, specular
+			Ambient, Diffuse, Emissive, Specular
 		}
 
 		private colorType m_colorType;

@@ -2,7 +2,7 @@ using System.Text;
 using System.IO;
 using System.Runtime.InteropServices;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
     public class DOSFilenameGenerator
     {

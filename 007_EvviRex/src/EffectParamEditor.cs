@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using EvviRex;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
     /// <summary>
     /// Property-grid editor that opens a modal dialog for editing the effect parameter string of a

@@ -1,6 +1,6 @@
 using System;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
     //-----------------------------------------
     // intersects beetwen two lines           |
@@ -40,6 +40,11 @@ namespace EvviRex
         public Vector3d Direction
         {
             get { return m_rico; }
+        }
+
+        public double Length
+        {
+            get { return m_rico.Length(); }
         }
 
         /// <summary>

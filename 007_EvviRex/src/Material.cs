@@ -1,10 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms.Design;
 using System.Drawing.Design;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
 	/// <summary>
 	/// THis is a collection of parameters that define how the material is rendered in the scene
@@ -71,10 +72,20 @@ namespace EvviRex
 		private bool m_fresnel_reflection = false;
 		private bool m_fresnel_specular = false;
 		private double m_zbias;
+		private bool m_no_specular_bloom;
+		private double m_specular_map_power_scale = 32.0;
 		#endregion
 		#region Constructors
 		public Material()
 		{
+		}
+
+		/// <summary>
+		/// A plain material of one diffuse colour.
+		/// </summary>
+		public Material(double r, double g, double b)
+		{
+			SetColor(new Color(r, g, b, Color.colorType.Diffuse));
 		}
 
 		public Material(Color c1, Color c2)
@@ -120,7 +131,7 @@ namespace EvviRex
 			SetColor(c4);
 			Texture = new Texture(tex);
 			// Texture here is the property, which holds the Texture just created.
-			Texture.AddSubTexture(nighttex, Texture.TextureType.emissive);
+			Texture.AddSubTexture(nighttex, Texture.TextureType.Emissive);
 		}
 		#endregion
 		#region Enums
@@ -166,10 +177,10 @@ namespace EvviRex
 			AdditiveUserControlled = 1,
 			AdditiveNightOnly = 2,
 			AdditiveNightOnlyUserControlled = 3,
-			Blend = 4,
-			BlendUserControlled = 5,
+			BlendEmissive = 4,
+			BlendEmissiveUserControlled = 5,
 			MultiplyBlend = 6,
-			MultiplyBlendUser = 7,
+			MultiplyBlendUserControlled = 7,
 		};
 		#endregion
 		#region Public Properties
@@ -342,9 +353,9 @@ namespace EvviRex
 			get {
 				// Every sub-texture getter returns String.Empty when there is no texture or no
 				// such slot, so the grid never shows null.
-				if(Texture != null && Texture.HasSubTexture(Texture.TextureType.bump))
+				if(Texture != null && Texture.HasSubTexture(Texture.TextureType.Bump))
 				{
-					return Texture.GetSubTexture(Texture.TextureType.bump);
+					return Texture.GetSubTexture(Texture.TextureType.Bump);
 				}
 				return String.Empty; 
 			}
@@ -356,7 +367,7 @@ namespace EvviRex
 				// texture exists throws.
 				if(Texture != null)
 				{
-					Texture.AddSubTexture(value, Texture.TextureType.bump);
+					Texture.AddSubTexture(value, Texture.TextureType.Bump);
 				}
 				else
 					throw new Exception("need to set diffuse texture first");
@@ -389,9 +400,9 @@ namespace EvviRex
 		{
 			get
 			{
-				if(Texture != null && Texture.HasSubTexture(Texture.TextureType.detail))
+				if(Texture != null && Texture.HasSubTexture(Texture.TextureType.Detail))
 				{
-					return Texture.GetSubTexture(Texture.TextureType.detail);
+					return Texture.GetSubTexture(Texture.TextureType.Detail);
 				}
 				return String.Empty;
 			}
@@ -400,7 +411,7 @@ namespace EvviRex
 				value = Path.GetFileName(value);
 				if(Texture != null)
 				{
-					Texture.AddSubTexture(value, Texture.TextureType.detail);
+					Texture.AddSubTexture(value, Texture.TextureType.Detail);
 				}
 				else
 					throw new Exception("need to set diffuse texture first");
@@ -460,9 +471,9 @@ namespace EvviRex
 		{
 			get
 			{
-				if (Texture != null && Texture.HasSubTexture(Texture.TextureType.fresnel))
+				if (Texture != null && Texture.HasSubTexture(Texture.TextureType.Fresnel))
 				{
-					return Texture.GetSubTexture(Texture.TextureType.fresnel);
+					return Texture.GetSubTexture(Texture.TextureType.Fresnel);
 				}
 				return String.Empty;
 			}
@@ -471,7 +482,7 @@ namespace EvviRex
 				value = Path.GetFileName(value);
 				if (Texture != null)
 				{
-					Texture.AddSubTexture(value, Texture.TextureType.fresnel);
+					Texture.AddSubTexture(value, Texture.TextureType.Fresnel);
 				}
 				else
 					throw new Exception("need to set diffuse texture first");
@@ -567,6 +578,50 @@ namespace EvviRex
 			set { m_fresnel_specular = value; }
 		}
 
+		[CategoryAttribute("Bloom"),
+		DescriptionAttribute("Keep the specular highlight of this material out of the bloom."),
+		DisplayName("No specular bloom"), Browsable(true)]
+		public bool NoSpecularBloom
+		{
+			get { return m_no_specular_bloom; }
+			set { m_no_specular_bloom = value; }
+		}
+
+		[CategoryAttribute("Other texture info"),
+		DescriptionAttribute("Scale applied to the specular power taken from the specular map."),
+		DisplayName("Specular map power scale"), Browsable(true)]
+		public double SpecularMapPowerScale
+		{
+			get { return m_specular_map_power_scale; }
+			set { m_specular_map_power_scale = value; }
+		}
+
+		[CategoryAttribute("Textures"),
+		DescriptionAttribute("Reflection texture of the material"),
+		DisplayName("Reflection texture"), Browsable(true)]
+		[EditorAttribute(typeof(System.Windows.Forms.Design.FileNameEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		public string ReflectionTexture
+		{
+			get
+			{
+				if (Texture != null && Texture.HasSubTexture(Texture.TextureType.Reflection))
+				{
+					return Texture.GetSubTexture(Texture.TextureType.Reflection);
+				}
+				return String.Empty;
+			}
+			set
+			{
+				value = Path.GetFileName(value);
+				if (Texture != null)
+				{
+					Texture.AddSubTexture(value, Texture.TextureType.Reflection);
+				}
+				else
+					throw new Exception("need to set diffuse texture first");
+			}
+		}
+
 		[CategoryAttribute("Enhanced Parameters"),
 		DescriptionAttribute("This turns off any base material specular on this object. Objects with this set will appear completely flat with no specular highlight."),
 		DisplayName("No base material specular"), Browsable(true)]
@@ -586,9 +641,9 @@ namespace EvviRex
 		{
 			get
 			{
-				if(Texture != null && Texture.HasSubTexture(Texture.TextureType.emissive))
+				if(Texture != null && Texture.HasSubTexture(Texture.TextureType.Emissive))
 				{
-					return Texture.GetSubTexture(Texture.TextureType.emissive);
+					return Texture.GetSubTexture(Texture.TextureType.Emissive);
 				}
 				return String.Empty;
 			}
@@ -597,7 +652,7 @@ namespace EvviRex
 				value = Path.GetFileName(value);
 				if(Texture != null)
 				{
-					Texture.AddSubTexture(value, Texture.TextureType.emissive);
+					Texture.AddSubTexture(value, Texture.TextureType.Emissive);
 				}
 				else
 					throw new Exception("need to set diffuse texture first");
@@ -724,9 +779,9 @@ namespace EvviRex
 		{
 			get
 			{
-				if(Texture != null && Texture.HasSubTexture(Texture.TextureType.specular))
+				if(Texture != null && Texture.HasSubTexture(Texture.TextureType.Specular))
 				{
-					return Texture.GetSubTexture(Texture.TextureType.specular);
+					return Texture.GetSubTexture(Texture.TextureType.Specular);
 				}
 				return String.Empty;
 			}
@@ -735,7 +790,7 @@ namespace EvviRex
 				value = Path.GetFileName(value);
 				if(Texture != null)
 				{
-					Texture.AddSubTexture(value, Texture.TextureType.specular);
+					Texture.AddSubTexture(value, Texture.TextureType.Specular);
 				}
 				else
 					throw new Exception("need to set diffuse texture first");
@@ -754,6 +809,17 @@ namespace EvviRex
 			m_alpha_test_threshold = 134;
 			m_z_test_alpha = true;
 			m_z_write_alpha = true;
+		}
+
+		/// <summary>
+		/// Like SetDefaultTransparent, but every pixel with an alpha of at least alphaTestLevel
+		/// (0 to 255) passes the alpha test, so the least opaque pixels of a texture still show.
+		/// </summary>
+		public void SetDefaultTransparent(int alphaTestLevel)
+		{
+			SetDefaultTransparent();
+			m_alpha_test_function = EAlphaTest.GreaterEqual;
+			m_alpha_test_threshold = alphaTestLevel;
 		}
 
 		/// <summary>
@@ -850,16 +916,54 @@ namespace EvviRex
 		{
 			switch (ct)
 			{
-				case Color.colorType.diffuse:
+				case Color.colorType.Diffuse:
 					return m_diffuse_color;
-				case Color.colorType.ambient:
+				case Color.colorType.Ambient:
 					return m_ambient_color;
-				case Color.colorType.specular:
+				case Color.colorType.Specular:
 					return m_specular_color;
-				case Color.colorType.emissive:
+				case Color.colorType.Emissive:
 					return m_emissive_color;
 			}
 			return null;
+		}
+
+		public Color GetColor(Color.colorType ct)
+		{
+			return Find(ct);
+		}
+
+		/// <summary>
+		/// The main texture name followed by every sub-texture name; empty without a texture.
+		/// </summary>
+		public List<string> GetTextures()
+		{
+			List<string> textures = new List<string>();
+			if (m_texture != null)
+			{
+				textures.Add(m_texture.FileName);
+				foreach (Texture.TextureType type in Enum.GetValues(typeof(Texture.TextureType)))
+				{
+					if (m_texture.HasSubTexture(type)) textures.Add(m_texture.GetSubTexture(type));
+				}
+			}
+			return textures;
+		}
+
+		/// <summary>
+		/// Every browsable property whose value differs from that of the other material.
+		/// </summary>
+		public List<Varience> DetailedCompare(Material other)
+		{
+			List<Varience> list = new List<Varience>();
+			foreach (PropertyDescriptor prop in TypeDescriptor.GetProperties(this))
+			{
+				if (prop.IsBrowsable && !prop.IsReadOnly && !Equals(prop.GetValue(this), prop.GetValue(other)))
+				{
+					list.Add(new Varience(prop.Name, prop.GetValue(this), prop.GetValue(other)));
+				}
+			}
+			return list;
 		}
 
 		public Texture Texture
@@ -892,16 +996,16 @@ namespace EvviRex
 		{
 			switch (c.type)
 			{
-				case Color.colorType.diffuse:
+				case Color.colorType.Diffuse:
 					m_diffuse_color = c;
 					break;
-				case Color.colorType.ambient:
+				case Color.colorType.Ambient:
 					m_ambient_color = c;
 					break;
-				case Color.colorType.specular:
+				case Color.colorType.Specular:
 					m_specular_color = c;
 					break;
-				case Color.colorType.emissive:
+				case Color.colorType.Emissive:
 					m_emissive_color = c;
 					break;
 			}
@@ -969,7 +1073,9 @@ namespace EvviRex
 				 lhs.m_fresnel_diffuse == rhs.m_fresnel_diffuse &&
 				 lhs.m_fresnel_reflection == rhs.m_fresnel_reflection &&
 				 lhs.m_fresnel_specular == rhs.m_fresnel_specular &&
-				 lhs.m_zbias == rhs.m_zbias)
+				 lhs.m_zbias == rhs.m_zbias &&
+				 lhs.m_no_specular_bloom == rhs.m_no_specular_bloom &&
+				 lhs.m_specular_map_power_scale == rhs.m_specular_map_power_scale)
 			{
 				return true;
 			}
@@ -1043,6 +1149,8 @@ namespace EvviRex
 			retstate.m_fresnel_reflection = m_fresnel_reflection;
 			retstate.m_fresnel_specular = m_fresnel_specular;
 			retstate.m_zbias = m_zbias;
+			retstate.m_no_specular_bloom = m_no_specular_bloom;
+			retstate.m_specular_map_power_scale = m_specular_map_power_scale;
 			return retstate;
 		}
 	}

@@ -1,6 +1,6 @@
 using System;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
 	/// <summary>
 	/// A mathematical matrix class
@@ -25,6 +25,20 @@ namespace EvviRex
 				{
 					m_data[i, j] = 0;
 				}
+			}
+		}
+
+		/// <summary>
+		/// A 3x3 matrix with the three vectors as its columns.
+		/// </summary>
+		public Matrix(Vector3d c0, Vector3d c1, Vector3d c2) : this(3, 3)
+		{
+			Vector3d[] columns = { c0, c1, c2 };
+			for (int j = 0; j < 3; j++)
+			{
+				m_data[0, j] = columns[j].x;
+				m_data[1, j] = columns[j].y;
+				m_data[2, j] = columns[j].z;
 			}
 		}
 

@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
     public class ModelPart : SceneGraphNode
     {
@@ -41,6 +42,12 @@ namespace EvviRex
             return clone;
         }
 
+        protected override void CopyContent(ConditionalWeakTable<Material, Material> materials)
+        {
+            m_triangleList = m_triangleList.ConvertAll(delegate(Triangle t) { return t.Clone(); });
+            if (m_material != null) m_material = materials.GetValue(m_material, delegate(Material m) { return m.Clone(); });
+        }
+
         public void UpdateTextureMapping(Vector3d scale, Vector3d offset,bool rotated)
         {
             double oldx, oldy;
@@ -51,19 +58,19 @@ namespace EvviRex
                 {
                     if (!rotated)
                     {
-                        vertex.texcoor.x = vertex.texcoor.x * scale.x + offset.x;
-                        vertex.texcoor.y = vertex.texcoor.y * scale.y + offset.y;
+                        vertex.TexCoor.x = vertex.TexCoor.x * scale.x + offset.x;
+                        vertex.TexCoor.y = vertex.TexCoor.y * scale.y + offset.y;
                     }
                     else
                     {
-                        oldx = vertex.texcoor.x;
-                        oldy = vertex.texcoor.y;
+                        oldx = vertex.TexCoor.x;
+                        oldy = vertex.TexCoor.y;
 
                         // In the rotated branch u and v are swapped, and v is flipped within the
                         // scale, v' = scale.y·(1 − u) + offset.y, rotating the mapping a quarter
                         // turn.
-                        vertex.texcoor.x = oldy * scale.x + offset.x;
-                        vertex.texcoor.y = scale.y - oldx * scale.y + offset.y;
+                        vertex.TexCoor.x = oldy * scale.x + offset.x;
+                        vertex.TexCoor.y = scale.y - oldx * scale.y + offset.y;
                     }
                 }
             }
@@ -78,12 +85,12 @@ namespace EvviRex
             {
                 foreach (Vertex vert in triangle.Vertices)
                 {
-                    if (vert.coor.x < box.min.x) box.min.x = vert.coor.x;
-                    if (vert.coor.x > box.max.x) box.max.x = vert.coor.x;
-                    if (vert.coor.y < box.min.y) box.min.y = vert.coor.y;
-                    if (vert.coor.y > box.max.y) box.max.y = vert.coor.y;
-                    if (vert.coor.z < box.min.z) box.min.z = vert.coor.z;
-                    if (vert.coor.z > box.max.z) box.max.z = vert.coor.z;
+                    if (vert.Coor.x < box.min.x) box.min.x = vert.Coor.x;
+                    if (vert.Coor.x > box.max.x) box.max.x = vert.Coor.x;
+                    if (vert.Coor.y < box.min.y) box.min.y = vert.Coor.y;
+                    if (vert.Coor.y > box.max.y) box.max.y = vert.Coor.y;
+                    if (vert.Coor.z < box.min.z) box.min.z = vert.Coor.z;
+                    if (vert.Coor.z > box.max.z) box.max.z = vert.Coor.z;
                 }
             }
 
@@ -180,17 +187,17 @@ namespace EvviRex
             {
                 foreach (Triangle tri in TriangleList)
                 {
-                    vminx = tri.Vertices[0].texcoor.x;
-                    vmaxx = tri.Vertices[0].texcoor.x;
-                    vminy = tri.Vertices[0].texcoor.y;
-                    vmaxy = tri.Vertices[0].texcoor.y;
+                    vminx = tri.Vertices[0].TexCoor.x;
+                    vmaxx = tri.Vertices[0].TexCoor.x;
+                    vminy = tri.Vertices[0].TexCoor.y;
+                    vmaxy = tri.Vertices[0].TexCoor.y;
 
                     foreach (Vertex v in tri.Vertices)
                     {
-                        if (v.texcoor.x > vmaxx) vmaxx = v.texcoor.x;
-                        if (v.texcoor.x < vminx) vminx = v.texcoor.x;
-                        if (v.texcoor.y > vmaxy) vmaxy = v.texcoor.y;
-                        if (v.texcoor.y < vminy) vminy = v.texcoor.y;
+                        if (v.TexCoor.x > vmaxx) vmaxx = v.TexCoor.x;
+                        if (v.TexCoor.x < vminx) vminx = v.TexCoor.x;
+                        if (v.TexCoor.y > vmaxy) vmaxy = v.TexCoor.y;
+                        if (v.TexCoor.y < vminy) vminy = v.TexCoor.y;
                     }
 
                     // A range that ends exactly on an integer, such as 0..1 or 2.0..2.0, fails
@@ -211,17 +218,17 @@ namespace EvviRex
 
             foreach (Triangle tri in TriangleList)
             {
-                vminx = tri.Vertices[0].texcoor.x;
-                vmaxx = tri.Vertices[0].texcoor.x;
-                vminy = tri.Vertices[0].texcoor.y;
-                vmaxy = tri.Vertices[0].texcoor.y;
+                vminx = tri.Vertices[0].TexCoor.x;
+                vmaxx = tri.Vertices[0].TexCoor.x;
+                vminy = tri.Vertices[0].TexCoor.y;
+                vmaxy = tri.Vertices[0].TexCoor.y;
 
                 foreach (Vertex v in tri.Vertices)
                 {
-                    if (v.texcoor.x > vmaxx) vmaxx = v.texcoor.x;
-                    if (v.texcoor.x < vminx) vminx = v.texcoor.x;
-                    if (v.texcoor.y > vmaxy) vmaxy = v.texcoor.y;
-                    if (v.texcoor.y < vminy) vminy = v.texcoor.y;
+                    if (v.TexCoor.x > vmaxx) vmaxx = v.TexCoor.x;
+                    if (v.TexCoor.x < vminx) vminx = v.TexCoor.x;
+                    if (v.TexCoor.y > vmaxy) vmaxy = v.TexCoor.y;
+                    if (v.TexCoor.y < vminy) vminy = v.TexCoor.y;
                 }
 
                 if (((Math.Floor(vminx) + 1) == Math.Ceiling(vmaxx)) && (Math.Floor(vminy) + 1 == Math.Ceiling(vmaxy)))
@@ -232,11 +239,60 @@ namespace EvviRex
                     {
                         foreach (Vertex v in tri.Vertices)
                         {
-                            v.texcoor.x = v.texcoor.x - Math.Floor(vminx);
-                            v.texcoor.y = v.texcoor.y - Math.Floor(vminy);
+                            v.TexCoor.x = v.TexCoor.x - Math.Floor(vminx);
+                            v.TexCoor.y = v.TexCoor.y - Math.Floor(vminy);
                         }
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// How many times the texture repeats across this part in x and y, at least once, once
+        /// NormalizeTextureCoordinates has moved each triangle next to the origin: a triangle with
+        /// u from 2.5 to 4.2 spans three tiles.
+        /// </summary>
+        public System.Drawing.Point GetTextureRepitition()
+        {
+            System.Drawing.Point repeat = new System.Drawing.Point(1, 1);
+            foreach (Triangle tri in TriangleList)
+            {
+                double minx, maxx, miny, maxy;
+                GetTextureRange(tri, out minx, out maxx, out miny, out maxy);
+                repeat.X = Math.Max(repeat.X, (int)Math.Ceiling(maxx - Math.Floor(minx)));
+                repeat.Y = Math.Max(repeat.Y, (int)Math.Ceiling(maxy - Math.Floor(miny)));
+            }
+            return repeat;
+        }
+
+        /// <summary>
+        /// Moves every triangle's texture coordinates by whole tiles so that their lowest u and v
+        /// lie between 0 and 1; the image looks the same on a repeating texture.
+        /// </summary>
+        public void NormalizeTextureCoordinates()
+        {
+            foreach (Triangle tri in TriangleList)
+            {
+                double minx, maxx, miny, maxy;
+                GetTextureRange(tri, out minx, out maxx, out miny, out maxy);
+                foreach (Vertex v in tri.Vertices)
+                {
+                    v.TexCoor.x -= Math.Floor(minx);
+                    v.TexCoor.y -= Math.Floor(miny);
+                }
+            }
+        }
+
+        private static void GetTextureRange(Triangle tri, out double minx, out double maxx, out double miny, out double maxy)
+        {
+            minx = maxx = tri.Vertices[0].TexCoor.x;
+            miny = maxy = tri.Vertices[0].TexCoor.y;
+            foreach (Vertex v in tri.Vertices)
+            {
+                minx = Math.Min(minx, v.TexCoor.x);
+                maxx = Math.Max(maxx, v.TexCoor.x);
+                miny = Math.Min(miny, v.TexCoor.y);
+                maxy = Math.Max(maxy, v.TexCoor.y);
             }
         }
 
@@ -246,9 +302,9 @@ namespace EvviRex
             {
                 // Placeholder mapping inside the unit square, which keeps every triangle
                 // non-repeating.
-                tri.Vertices[0].texcoor = new Vector3d(0.1, 0.1, 0);
-                tri.Vertices[1].texcoor = new Vector3d(0.9, 0.1, 0);
-                tri.Vertices[2].texcoor = new Vector3d(0.5, 0.9, 0);
+                tri.Vertices[0].TexCoor = new Vector3d(0.1, 0.1, 0);
+                tri.Vertices[1].TexCoor = new Vector3d(0.9, 0.1, 0);
+                tri.Vertices[2].TexCoor = new Vector3d(0.5, 0.9, 0);
             }
         }
     }

@@ -2,8 +2,11 @@ using System;
 using System.Drawing;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using System.Runtime.CompilerServices;
+using EvviRex.TextureObject;
+using EvviRex.TextureWriter;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
     /// <summary>
     /// Holds one model as a scene graph under a single root node, plus a dictionary of the texture
@@ -17,6 +20,11 @@ namespace EvviRex
         private string mName;
         private string mPath;
         private TextureDictionary mTextureDict;
+        private ObjectPlacement mPlacement;
+        private CrashTree mCrashTree;
+        private ObjectModel mShadowModel;
+        private List<string> mLiveries;
+        private int mActiveLivery;
         #endregion
 
         #region constructor
@@ -24,6 +32,8 @@ namespace EvviRex
         {
             mRootNode = new SceneGraphNode();
             mTextureDict = new TextureDictionary();
+            mLiveries = new List<string>();
+            mLiveries.Add("Default");
         }
         #endregion
 
@@ -35,7 +45,34 @@ namespace EvviRex
         /// </summary>
         public TextureImage GetTextureImage(string t)
         {
-            return mTextureDict.GetTextureImage(t, mPath);
+            return mTextureDict.GetTextureImage(t, mPath, mActiveLivery > 0 ? mLiveries[mActiveLivery] : String.Empty);
+        }
+
+        /// <summary>
+        /// The six faces of a cube map, or null when the file is not found.
+        /// </summary>
+        public List<TextureImage> GetTextureImageCube(string t)
+        {
+            string path = TextureSearcher.FindTexture(t, mPath);
+            if (path == null) return null;
+            return new EvviRex.TextureLoader.AllTextureLoader().ReadCubeMap(path);
+        }
+
+        /// <summary>
+        /// Deep copy: the scene graph, materials, crash tree, shadow model, placement and
+        /// liveries are copied; the texture images are shared through a dictionary of its own.
+        /// </summary>
+        public ObjectModel Clone()
+        {
+            ObjectModel clone = (ObjectModel)MemberwiseClone();
+            ConditionalWeakTable<Material, Material> materials = new ConditionalWeakTable<Material, Material>();
+            clone.mRootNode = mRootNode.Clone(materials);
+            clone.mTextureDict = mTextureDict.Clone();
+            if (mPlacement != null) clone.mPlacement = mPlacement.Clone();
+            if (mCrashTree != null) clone.mCrashTree = (CrashTree)mCrashTree.Clone(materials);
+            if (mShadowModel != null) clone.mShadowModel = mShadowModel.Clone();
+            clone.mLiveries = new List<string>(mLiveries);
+            return clone;
         }
 
         /// <summary>
@@ -59,7 +96,7 @@ namespace EvviRex
             {
                 if (!mat.HasTextures())
                 {
-                    Color c = mat.Find(Color.colorType.diffuse);
+                    Color c = mat.Find(Color.colorType.Diffuse);
 
                     /** Get colour to replace */
                     TextureImage img = new TextureImage(32, 32, System.Drawing.Color.FromArgb(c.A, c.R, c.G, c.B));
@@ -78,15 +115,15 @@ namespace EvviRex
                     }
 
                     /** Reset fixed colours */
-                    Color diff = new Color(0, 0, 0, Color.colorType.diffuse);
+                    Color diff = new Color(0, 0, 0, Color.colorType.Diffuse);
                     // The fixed colours are set to black so that only the new texture decides the
                     // surface colour.
                     mat.SetColor(diff);
-                    Color amb = new Color(0, 0, 0, Color.colorType.ambient);
+                    Color amb = new Color(0, 0, 0, Color.colorType.Ambient);
                     mat.SetColor(amb);
-                    Color spec = new Color(0, 0, 0, Color.colorType.specular);
+                    Color spec = new Color(0, 0, 0, Color.colorType.Specular);
                     mat.SetColor(spec);
-                    Color emi = new Color(0, 0, 0, Color.colorType.emissive);
+                    Color emi = new Color(0, 0, 0, Color.colorType.Emissive);
                     mat.SetColor(emi);
 
                     /** Reset texture mapping */
@@ -183,10 +220,10 @@ namespace EvviRex
             /** Sort by size */
             images.Sort(TextureImage.SizeComparison);
 
-            /** New start positions in merge texture */
+            /** Scale of the texture coordinates in the merge texture */
             Dictionary<string, Vector3d> start = new Dictionary<string, Vector3d>();
 
-            /** New end positions in merge texture */
+            /** Offset of the texture coordinates in the merge texture */
             Dictionary<string, Vector3d> end = new Dictionary<string, Vector3d>();
 
             /** Fiename linking */
@@ -202,7 +239,7 @@ namespace EvviRex
             int size = (int)Math.Pow(2, (int)setting.DrawcallMinimizerTextureSize);
 
             /** Texture combiner object */
-            TextureCombiner tc = new TextureCombiner(size);
+            TextureCombiner tc = new TextureCombiner(new TextureSize(size, size));
 
             /** Create image to filename dictionary for map textures */
             Dictionary<Texture.TextureType, Dictionary<int, TextureImage>> maps = new Dictionary<Texture.TextureType, Dictionary<int, TextureImage>>();
@@ -217,7 +254,7 @@ namespace EvviRex
             TextureSettings settings = new TextureSettings();
 
             /** Get texture format setting */
-            TextureImage.TextureFormat format = settings.DefaultType;
+            TextureFormatWrite format = settings.DefaultType;
 
             /** Get file extension */
             string ext = format.ToString().ToLower();
@@ -230,12 +267,12 @@ namespace EvviRex
             // Short codes used in map atlas file names. Emissive maps are marked "lm", so atlas 2
             // of a model named "Car" gets "Car_2_lm.bmp".
             Dictionary<Texture.TextureType, string> tCode = new Dictionary<Texture.TextureType, string>();
-            tCode.Add(Texture.TextureType.bump, "bump");
-            tCode.Add(Texture.TextureType.detail, "detail");
-            tCode.Add(Texture.TextureType.emissive, "lm");
-            tCode.Add(Texture.TextureType.fresnel, "fresnel");
-            tCode.Add(Texture.TextureType.reflection, "reflection");
-            tCode.Add(Texture.TextureType.specular, "specular");
+            tCode.Add(Texture.TextureType.Bump, "bump");
+            tCode.Add(Texture.TextureType.Detail, "detail");
+            tCode.Add(Texture.TextureType.Emissive, "lm");
+            tCode.Add(Texture.TextureType.Fresnel, "fresnel");
+            tCode.Add(Texture.TextureType.Reflection, "reflection");
+            tCode.Add(Texture.TextureType.Specular, "specular");
 
             /** Counter */
             int cnt = 0;
@@ -243,7 +280,7 @@ namespace EvviRex
             /** File name */
             string f_nm = this.Name;
 
-            /** Position and rotation of a texture in the merge texture */
+            /** Scale (start), offset (end) and rotation of a texture in the merge texture */
             PointF startposition = new PointF();
             // AddTexture writes the placement into these as fractions of the atlas size, plus
             // whether the image was turned to fit.
@@ -263,7 +300,7 @@ namespace EvviRex
                     {
                         // Returns the index of the atlas that took the image, or -1 when the image
                         // fits nowhere. An image that doesn't fit keeps its old file and mapping.
-                        int mc = tc.AddTexture(img, ref startposition, ref endposition, ref rotated);
+                        int mc = tc.AddTexture(img, new Point(1, 1), out startposition, out endposition, out rotated);
 
                         /** Texture could be fitted */
                         if (mc != -1)
@@ -302,15 +339,15 @@ namespace EvviRex
                                     }
 
                                     /** Add image to the row (resize if necessary) */
-                                    if (i_img.Width != img.Width || i_img.Height != img.Height)
+                                    if (i_img.Size.Width != img.Size.Width || i_img.Size.Height != img.Size.Height)
                                     {
                                         // The map is scaled to the diffuse image's size so it
                                         // fills exactly the same rectangle.
-                                        i_img = i_img.Resize(img.Width, img.Height);
+                                        i_img = i_img.Resize(img.Size.Width, img.Size.Height);
                                     }
                                     // A map is turned whenever its diffuse image was turned, so
                                     // the two stay lined up.
-                                    if (rotated) i_img.Rotate();
+                                    if (rotated) i_img = i_img.Rotate();
 
                                     /** Create image dictionary entry */
                                     if (!maps[type].ContainsKey(mc))
@@ -319,9 +356,9 @@ namespace EvviRex
                                         // black, so empty areas hold no map data.
                                         maps[type].Add(mc, new TextureImage(size, size, System.Drawing.Color.FromArgb(255, 0, 0, 0)));
                                     }
-                                    // The fractional start position is turned into pixels. For a
-                                    // 1024 atlas, a start of 0.25 gives pixel 256.
-                                    maps[type][mc].Insert(i_img, new System.Drawing.Point((int)(startposition.X * size), (int)(startposition.Y * size)));
+                                    // The fractional offset is turned into pixels. For a
+                                    // 1024 atlas, an offset of 0.25 gives pixel 256.
+                                    maps[type][mc].Insert(i_img, new System.Drawing.Point((int)(endposition.X * size), (int)(endposition.Y * size)));
                                 }
                             }
                         }
@@ -332,14 +369,14 @@ namespace EvviRex
             List<TextureImage> tmpi = tc.TextureImages;
 
             /** Texture writer to save textures */
-            TextureWriter writer = new TextureWriter();
+            AllTextureWriter writer = new AllTextureWriter();
 
             /** Save textures to disk */
             foreach (TextureImage img in tmpi)
             {
                 // The atlas index is the image's place in the combiner's list, which matches the
                 // index AddTexture returned, giving names like "Car_0.png".
-                string fileName = textureFolder + "\\" + f_nm + "_" + tmpi.IndexOf(img) + "." + ext;
+                string fileName = System.IO.Path.Combine(textureFolder, f_nm + "_" + tmpi.IndexOf(img) + "." + ext);
                 writer.Write(img, fileName, format);
 
                 /** Add to dictionary */
@@ -353,7 +390,7 @@ namespace EvviRex
                 {
                     // Map atlas names add the type code to the atlas index, the same names already
                     // stored in the link table.
-                    string fileName = textureFolder + "\\" + f_nm + "_" + ikp.Key + "_" + tCode[kp.Key] + "." + ext;
+                    string fileName = System.IO.Path.Combine(textureFolder, f_nm + "_" + ikp.Key + "_" + tCode[kp.Key] + "." + ext);
                     writer.Write(ikp.Value, fileName, format);
 
                     /** Add to dictionary */
@@ -464,6 +501,180 @@ namespace EvviRex
         }
         #endregion
 
+        #region texture list management
+        /// <summary>
+        /// Loads every texture of the model, then maps each duplicate image's name to the name of
+        /// the image it repeats.
+        /// </summary>
+        public Dictionary<string, string> GetDuplicateTextures()
+        {
+            foreach (string t in TextureList)
+            {
+                GetTextureImage(t);
+            }
+            return mTextureDict.GetDuplicateTextures();
+        }
+
+        public void AddTextureDict(string name, TextureImage img)
+        {
+            mTextureDict.AddTexture(img, name);
+        }
+
+        public void RemoveTextureDict(string name)
+        {
+            mTextureDict.RemoveTexture(name);
+        }
+
+        /// <summary>
+        /// Counts one use of the texture; RemoveUnusedTextures drops textures not counted since
+        /// ResetTextureCount.
+        /// </summary>
+        public void CountTexture(string name)
+        {
+            mTextureDict.CountTexture(name);
+        }
+
+        public void ResetTextureCount()
+        {
+            mTextureDict.ResetTextureCount();
+        }
+
+        public void RemoveUnusedTextures()
+        {
+            mTextureDict.RemoveUnusedTextures();
+        }
+
+        /// <summary>
+        /// Renames a texture in every material and keeps img as its image under the new name;
+        /// with equal names only the image is replaced.
+        /// </summary>
+        public void UpdateTextures(string oldName, string newName, TextureImage img)
+        {
+            foreach (Material mat in MaterialList)
+            {
+                if (mat.Texture != null && mat.Texture.ContainsTexture(oldName))
+                {
+                    mat.Texture.ReplaceTexture(oldName, newName);
+                }
+            }
+            mTextureDict.RemoveTexture(oldName);
+            mTextureDict.AddTexture(img, newName);
+        }
+        #endregion
+
+        #region model queries
+        public double GetRadius()
+        {
+            return GetBoundingBox().Radius;
+        }
+
+        public int GetLowestLOD()
+        {
+            return GetLODs()[0];
+        }
+
+        public int HighestTriangleCountPart()
+        {
+            int count = 0;
+            foreach (ModelPart part in ModelPartList)
+            {
+                count = Math.Max(count, part.TriangleList.Count);
+            }
+            return count;
+        }
+
+        public bool HasEffects()
+        {
+            return AttachedObjectList.Exists(delegate(SceneGraphNode n) { return n is AttachedEffect; });
+        }
+        #endregion
+
+        #region model changes
+        /// <summary>
+        /// Gives every attached object whose name an earlier one already has a new unique name.
+        /// </summary>
+        public void MakeAttachpointNamesUnique()
+        {
+            List<string> names = new List<string>();
+            foreach (AttachedObject ao in AttachedObjectList)
+            {
+                if (names.Contains(ao.AttachPointName))
+                {
+                    ao.AttachPointName = GetUniqueAttachPointName(ao.AttachPointName);
+                }
+                names.Add(ao.AttachPointName);
+            }
+        }
+
+        /// <summary>
+        /// Fixes every active animation at the pose it has at the given time: it is replaced by a
+        /// static transformation.
+        /// </summary>
+        public void RemoveActiveAnimations(double time)
+        {
+            foreach (SceneGraphNode node in NodeList)
+            {
+                for (int i = 0; i < node.Transform.Count; i++)
+                {
+                    Animation anim = node.Transform[i] as Animation;
+                    if (anim != null && anim.Active)
+                    {
+                        node.Transform[i] = anim.GetTransformation(time);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Splits parts until none holds more than maxTriangles triangles, maxVertices different
+        /// vertices or maxIndices indices (three per triangle). The triangles split off go to a new
+        /// part beside the old one with the same material, LOD and transformation. A part is halved
+        /// each time, or with fillParts keeps as many triangles as fit.
+        /// </summary>
+        public void SplitBigParts(int maxTriangles, int maxVertices, int maxIndices, bool fillParts)
+        {
+            bool split = true;
+            while (split)
+            {
+                split = false;
+                foreach (ModelPart part in ModelPartList)
+                {
+                    int fit = CountFittingTriangles(part.TriangleList, maxTriangles, maxVertices, maxIndices);
+                    if (fit < part.TriangleList.Count)
+                    {
+                        int keep = Math.Max(1, fillParts ? fit : part.TriangleList.Count / 2);
+                        ModelPart newpart = new ModelPart(part.Material, part.LOD);
+                        newpart.Transform.AddRange(part.Transform);
+                        newpart.TriangleList.AddRange(part.TriangleList.GetRange(keep, part.TriangleList.Count - keep));
+                        part.TriangleList.RemoveRange(keep, part.TriangleList.Count - keep);
+                        RootNode.GetParent(part).Children.Add(newpart);
+                        split = true;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// How many triangles from the start of the list stay within all three limits.
+        /// </summary>
+        private static int CountFittingTriangles(List<Triangle> triangles, int maxTriangles, int maxVertices, int maxIndices)
+        {
+            Dictionary<Vertex, bool> vertices = new Dictionary<Vertex, bool>();
+            for (int i = 0; i < triangles.Count; i++)
+            {
+                foreach (Vertex v in triangles[i].Vertices)
+                {
+                    vertices[v] = true;
+                }
+                if (i + 1 > maxTriangles || vertices.Count > maxVertices || 3 * (i + 1) > maxIndices)
+                {
+                    return i;
+                }
+            }
+            return triangles.Count;
+        }
+        #endregion
+
         #region properties
 
         /// <summary>
@@ -563,6 +774,81 @@ namespace EvviRex
                 /** Sort the texture list */
                 textures.Sort();
 
+                return textures;
+            }
+        }
+
+        /// <summary>
+        /// Where the model stands on the earth; null when it is not placed.
+        /// </summary>
+        public ObjectPlacement Placement
+        {
+            get { return mPlacement; }
+            set { mPlacement = value; }
+        }
+
+        public CrashTree CrashTree
+        {
+            get { return mCrashTree; }
+            set { mCrashTree = value; }
+        }
+
+        public ObjectModel ShadowModel
+        {
+            get { return mShadowModel; }
+            set { mShadowModel = value; }
+        }
+
+        /// <summary>
+        /// Names of the liveries; entry 0 is the model's own textures and is always there.
+        /// </summary>
+        public List<string> Liveries
+        {
+            get { return mLiveries; }
+        }
+
+        /// <summary>
+        /// Index in Liveries whose textures GetTextureImage returns. Choosing another livery
+        /// forgets the loaded images, so they are looked up again in its folders.
+        /// </summary>
+        public int ActiveLivery
+        {
+            get { return mActiveLivery; }
+            set
+            {
+                if (value != mActiveLivery) mTextureDict.Clear();
+                mActiveLivery = value;
+            }
+        }
+
+        /// <summary>
+        /// Each different texture of the materials once, in material order.
+        /// </summary>
+        public List<Texture> TextureObjectList
+        {
+            get
+            {
+                List<Texture> textures = new List<Texture>();
+                foreach (Material mat in MaterialList)
+                {
+                    if (mat.Texture != null && !textures.Contains(mat.Texture)) textures.Add(mat.Texture);
+                }
+                return textures;
+            }
+        }
+
+        /// <summary>
+        /// Each diffuse texture name once, in material order.
+        /// </summary>
+        public List<string> DiffuseTextureList
+        {
+            get
+            {
+                List<string> textures = new List<string>();
+                foreach (Material mat in MaterialList)
+                {
+                    if (mat.HasTextures() && !textures.Contains(mat.DiffuseTexture)) textures.Add(mat.DiffuseTexture);
+                }
                 return textures;
             }
         }
@@ -775,13 +1061,13 @@ namespace EvviRex
 
             foreach (ModelPart part in ModelPartList)
             {
-                StatLOD lod = s.GetLOD(part.LOD);
-                StatPart p = new StatPart();
+                StatisticsLOD lod = s.GetLOD(part.LOD);
+                StatisticsPart p = new StatisticsPart();
                 if (excludeEmptyTriangles)
                 {
                     foreach (Triangle t in part.TriangleList)
                     {
-                        if (t.getArea() > set.SmallTriangleLimit)
+                        if (t.GetArea() > set.SmallTriangleLimit)
                         {
                             p.Triangles++;
                         }
@@ -1099,7 +1385,7 @@ namespace EvviRex
                 // Iterating backwards keeps the remaining indices valid after a removal.
                 for (int i = part.TriangleList.Count - 1; i >= 0; i--)
                 {
-                    if (part.TriangleList[i].getArea() < set.SmallTriangleLimit)
+                    if (part.TriangleList[i].GetArea() < set.SmallTriangleLimit)
                     {
                         part.TriangleList.Remove(part.TriangleList[i]);
                         l.Add("Cleanup: Did remove triangle with zero area");
@@ -1108,11 +1394,11 @@ namespace EvviRex
                     {
                         foreach (Vertex v in part.TriangleList[i].Vertices)
                         {
-                            if (v.normal.Length() == 0)
+                            if (v.Normal.Length() == 0)
                             {
                                 // A vertex normal of zero length is replaced with its triangle's
                                 // face normal.
-                                v.normal = part.TriangleList[i].getNormal();
+                                v.Normal = part.TriangleList[i].GetNormal();
                                 l.Add("Cleanup: Found normal with zero length, set to triangle normal");
                             }
                         }
@@ -1412,7 +1698,7 @@ namespace EvviRex
 			{
 				foreach (Triangle tri in part.TriangleList)
 				{
-					tri.flipTriangle();
+					tri.Flip();
 				}
 			}
 		}
@@ -1426,11 +1712,11 @@ namespace EvviRex
                 {
                     // Only the first vertex's normal is compared with the face normal. When they
                     // point apart, all three vertex normals are flipped and the winding is kept.
-                    if (tri.getNormal().Dot(tri.Vertices[0].normal) < 0)
+                    if (tri.GetNormal().Dot(tri.Vertices[0].Normal) < 0)
                     {
                         foreach (Vertex v in tri.Vertices)
                         {
-                            v.normal.Flip();
+                            v.Normal.Flip();
                         }
                     }
                 }

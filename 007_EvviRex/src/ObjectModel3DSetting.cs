@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
     /// <summary>
     /// Property-grid wrapper over the stored settings; every setter saves immediately, so each edit
@@ -106,7 +106,7 @@ namespace EvviRex
         [Category("Drawcall Minimizer"),
         Browsable(true),
         Description("Texture sized used by the drawcall minimizer to create new combined texutres")]
-        public TextureImage.TextureSize DrawcallMinimizerTextureSize
+        public EvviRex.TextureObject.TextureSizes DrawcallMinimizerTextureSize
         {
             get { return m_settings.DrawcallMinimizerTextureSize; }
             set

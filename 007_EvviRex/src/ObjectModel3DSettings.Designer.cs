@@ -1,4 +1,4 @@
-namespace EvviRex {
+namespace EvviRex.ObjectModel3D {
 	[global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
 	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "9.0.0.0")]
 	internal sealed partial class ObjectModel3DSettings : global::System.Configuration.ApplicationSettingsBase {
@@ -86,9 +86,9 @@ namespace EvviRex {
 		[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
 		[global::System.Configuration.UserScopedSettingAttribute()]
 		[global::System.Configuration.DefaultSettingValueAttribute("_1024")]
-		public global::EvviRex.TextureImage.TextureSize DrawcallMinimizerTextureSize {
+		public global::EvviRex.TextureObject.TextureSizes DrawcallMinimizerTextureSize {
 			get {
-				return ((global::EvviRex.TextureImage.TextureSize)(this["DrawcallMinimizerTextureSize"]));
+				return ((global::EvviRex.TextureObject.TextureSizes)(this["DrawcallMinimizerTextureSize"]));
 			}
 			set {
 				this["DrawcallMinimizerTextureSize"] = value;

@@ -1,16 +1,16 @@
 using System;
 using System.Collections.Generic;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
-    public class StatLOD
+    public class StatisticsLOD
     {
         private int m_LOD_value;
-        private List<StatPart> m_parts;
+        private List<StatisticsPart> m_parts;
 
-        public StatLOD()
+        public StatisticsLOD()
         {
-            m_parts = new List<StatPart>();
+            m_parts = new List<StatisticsPart>();
         }
 
         public int Value
@@ -19,7 +19,7 @@ namespace EvviRex
             set { m_LOD_value = value; }
         }
 
-        public List<StatPart> PartList
+        public List<StatisticsPart> PartList
         {
             get { return m_parts; }
         }
@@ -37,7 +37,7 @@ namespace EvviRex
             get
             {
                 int triangles = 0;
-                foreach (StatPart part in m_parts)
+                foreach (StatisticsPart part in m_parts)
                 {
                     triangles += part.Triangles;
                 }
@@ -50,7 +50,7 @@ namespace EvviRex
             get
             {
                 int vertices = 0;
-                foreach (StatPart part in m_parts)
+                foreach (StatisticsPart part in m_parts)
                 {
                     vertices += part.Vertices;
                 }
@@ -59,7 +59,7 @@ namespace EvviRex
         }
 
     }
-    public class StatPart
+    public class StatisticsPart
     {
         private int m_triangles;
         private int m_vertices;
@@ -67,20 +67,20 @@ namespace EvviRex
         /// <summary>
         /// Sort comparisons for part lists by vertices, triangles or texture name.
         /// </summary>
-        public static System.Comparison<StatPart> VerticesComparison = new System.Comparison<StatPart>(
-            delegate(StatPart p1, StatPart p2)
+        public static System.Comparison<StatisticsPart> VerticesComparison = new System.Comparison<StatisticsPart>(
+            delegate(StatisticsPart p1, StatisticsPart p2)
             {
                 return p1.Vertices.CompareTo(p2.Vertices);
             });
 
-        public static System.Comparison<StatPart> TriangleComparison = new System.Comparison<StatPart>(
-            delegate(StatPart p1, StatPart p2)
+        public static System.Comparison<StatisticsPart> TriangleComparison = new System.Comparison<StatisticsPart>(
+            delegate(StatisticsPart p1, StatisticsPart p2)
             {
                 return p1.Triangles.CompareTo(p2.Triangles);
             });
 
-        public static System.Comparison<StatPart> TextureComparison = new System.Comparison<StatPart>(
-            delegate(StatPart p1, StatPart p2)
+        public static System.Comparison<StatisticsPart> TextureComparison = new System.Comparison<StatisticsPart>(
+            delegate(StatisticsPart p1, StatisticsPart p2)
             {
                 return p1.Texture.CompareTo(p2.Texture);
             });
@@ -112,11 +112,11 @@ namespace EvviRex
     {
         private Guid m_guid;
         private String m_name;
-        private List<StatLOD> m_lods;
+        private List<StatisticsLOD> m_lods;
     	
         public ObjectStatistics()
         {
-            m_lods = new List<StatLOD>();
+            m_lods = new List<StatisticsLOD>();
         }
 
 	    public Guid GUID
@@ -131,7 +131,7 @@ namespace EvviRex
 	        set { m_name = value; }
 	    }
 
-	    public List<StatLOD> LOD
+	    public List<StatisticsLOD> LOD
 	    {
 	        get { return m_lods; }
 	    }
@@ -140,13 +140,13 @@ namespace EvviRex
         /// Returns the entry with this LOD value, creating and appending one if none exists, so
         /// looking it up can grow the list.
         /// </summary>
-        public StatLOD GetLOD(int value)
+        public StatisticsLOD GetLOD(int value)
         {
-            foreach (StatLOD lod in m_lods)
+            foreach (StatisticsLOD lod in m_lods)
             {
                 if (lod.Value == value) return lod;
             }
-            StatLOD l = new StatLOD();
+            StatisticsLOD l = new StatisticsLOD();
             l.Value = value;
             m_lods.Add(l);
             return l;

@@ -1,36 +1,43 @@
 using System;
 using System.Collections.Generic;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
+	/// <summary>
+	/// How SetNormal chooses the side a polygon faces: none and model take a given normal;
+	/// world faces away from the origin, inverse towards it, automatic up and automaticdown
+	/// down; ToleranceAngle and AREA_WEIGHTED_PER_VERTEX keep the polygon's own normal.
+	/// </summary>
+	public enum AutoNormalOptions
+	{
+		none,
+		model,
+		world,
+		inverse,
+		automaticdown,
+		automatic,
+		ToleranceAngle,
+		AREA_WEIGHTED_PER_VERTEX
+	}
+
+	public enum AutoTextureOptions
+	{
+		none,
+		box,
+		world,
+		littleNavmap
+	}
+
+	public enum InsidePolygon
+	{
+		Inside,
+		Outside,
+		Border
+	}
+
 	[Serializable]
 	public class Polygon
 	{
-		public enum AutoNormalOptions
-		{
-			manual_noarg,
-			manual,
-			auto,
-			autoinner,
-			autodown,
-			autoup
-		}
-
-		public enum AutoTextureOptions
-		{
-			none,
-			fit,
-			fit_ratio,
-			fit_limited
-		}
-
-		public enum InsidePolygon
-		{
-			Inside,
-			Outside,
-			OnEdge
-		}
-
 		private const double eps = 0.000001;
 		/// <summary>
 		/// Closed ring: edge i runs from vertex i to vertex i+1, and the last edge returns to
@@ -53,12 +60,12 @@ namespace EvviRex
 
 		private Vector3d GetMaxVector()
 		{
-			Vector3d max = GetVertex(0).coor.Clone();
+			Vector3d max = GetVertex(0).Coor.Clone();
 			for (int i = 0; i < NumVertices; i++)
 			{
-				if (GetVertex(i).coor.x > max.x) max.x = GetVertex(i).coor.x;
-				if (GetVertex(i).coor.y > max.y) max.y = GetVertex(i).coor.y;
-				if (GetVertex(i).coor.z > max.z) max.z = GetVertex(i).coor.z;
+				if (GetVertex(i).Coor.x > max.x) max.x = GetVertex(i).Coor.x;
+				if (GetVertex(i).Coor.y > max.y) max.y = GetVertex(i).Coor.y;
+				if (GetVertex(i).Coor.z > max.z) max.z = GetVertex(i).Coor.z;
 			}
 
 			return max;
@@ -66,12 +73,12 @@ namespace EvviRex
 
 		private Vector3d GetMinVector()
 		{
-			Vector3d min = GetVertex(0).coor.Clone();
+			Vector3d min = GetVertex(0).Coor.Clone();
 			for (int i = 0; i < NumVertices; i++)
 			{
-				if (GetVertex(i).coor.x < min.x) min.x = GetVertex(i).coor.x;
-				if (GetVertex(i).coor.y < min.y) min.y = GetVertex(i).coor.y;
-				if (GetVertex(i).coor.z < min.z) min.z = GetVertex(i).coor.z;
+				if (GetVertex(i).Coor.x < min.x) min.x = GetVertex(i).Coor.x;
+				if (GetVertex(i).Coor.y < min.y) min.y = GetVertex(i).Coor.y;
+				if (GetVertex(i).Coor.z < min.z) min.z = GetVertex(i).Coor.z;
 			}
 			return min;
 		}
@@ -84,9 +91,9 @@ namespace EvviRex
 			{
 				// Newell's method sums over every edge, so it stays stable for non-planar or
 				// concave polygons. GetVertex(i + 1) wraps to vertex 0 on the last step.
-				normal.x += (GetVertex(i).coor.y - GetVertex(i + 1).coor.y)*(GetVertex(i).coor.z + GetVertex(i + 1).coor.z);
-				normal.y += (GetVertex(i).coor.z - GetVertex(i + 1).coor.z)*(GetVertex(i).coor.x + GetVertex(i + 1).coor.x);
-				normal.z += (GetVertex(i).coor.x - GetVertex(i + 1).coor.x)*(GetVertex(i).coor.y + GetVertex(i + 1).coor.y);
+				normal.x += (GetVertex(i).Coor.y - GetVertex(i + 1).Coor.y)*(GetVertex(i).Coor.z + GetVertex(i + 1).Coor.z);
+				normal.y += (GetVertex(i).Coor.z - GetVertex(i + 1).Coor.z)*(GetVertex(i).Coor.x + GetVertex(i + 1).Coor.x);
+				normal.z += (GetVertex(i).Coor.x - GetVertex(i + 1).Coor.x)*(GetVertex(i).Coor.y + GetVertex(i + 1).Coor.y);
 			}
 			normal.Normalize();
 			return normal;
@@ -100,6 +107,14 @@ namespace EvviRex
 			return edgeList[index].Vertices[0];
 		}
 
+		/// <summary>
+		/// Edge i runs from vertex i to vertex i+1; the index wraps like GetVertex.
+		/// </summary>
+		public Edge GetEdge(int index)
+		{
+			return edgeList[index % NumVertices];
+		}
+
 		public bool IsPlanar()
 		{
 			Triangle t = new Triangle();
@@ -109,11 +124,11 @@ namespace EvviRex
 			t.Vertices[1] = edgeList[0].Vertices[1].Copy();//di index ke-1
 			t.Vertices[2] = edgeList[1].Vertices[1].Copy();//di index ke-2
 
-			double d = edgeList[0].Vertices[0].coor.Dot(t.getNormal());
+			double d = edgeList[0].Vertices[0].Coor.Dot(t.GetNormal());
 
 			foreach (Edge edge in edgeList)
 			{
-				double d2 = edge.Vertices[0].coor.Dot(t.getNormal());
+				double d2 = edge.Vertices[0].Coor.Dot(t.GetNormal());
 				// Every vertex must lie within eps of the reference plane's distance along the
 				// normal.
 				if (Math.Abs(d2 - d) > eps) return false;
@@ -141,7 +156,7 @@ namespace EvviRex
 					Vertex newVertex = this.GetVertex(i).Copy();
 					// Subtracts each vertex's signed distance along the unit normal, dropping it
 					// onto the plane through the first three vertices.
-					newVertex.coor = this.GetVertex(i).coor - normal*(this.GetVertex(i).coor.Dot(normal) + d);
+					newVertex.Coor = this.GetVertex(i).Coor - normal*(this.GetVertex(i).Coor.Dot(normal) + d);
 					p.AddVertex(newVertex);
 				}
 				return p;
@@ -207,8 +222,8 @@ namespace EvviRex
 			for (int i = 0; i < NumVertices; i++)
 			{
 				Vector3d tex = new Vector3d();
-				tex.x = GetVertex(i).coor.Dot(vu);
-				tex.y = GetVertex(i).coor.Dot(vv);
+				tex.x = GetVertex(i).Coor.Dot(vu);
+				tex.y = GetVertex(i).Coor.Dot(vv);
 				projectedTex.Add(tex);
 			}
 
@@ -240,8 +255,8 @@ namespace EvviRex
 
 			for (int i = 0; i < NumVertices; i++)
 			{
-				this.GetVertex(i).texcoor.x = projectedTex[i].x;
-				this.GetVertex(i).texcoor.y = projectedTex[i].y;
+				this.GetVertex(i).TexCoor.x = projectedTex[i].x;
+				this.GetVertex(i).TexCoor.y = projectedTex[i].y;
 			}
 		}
 		
@@ -254,7 +269,7 @@ namespace EvviRex
 			// Cleaned polygon : 0--1--2--3--5--6--0
 
 			for (int i = NumVertices - 1; i >= 0; i--) // note that i-- must be at the back
-				if (edgeList[i].Vertices[0].coor == edgeList[i].Vertices[1].coor)
+				if (edgeList[i].Vertices[0].Coor == edgeList[i].Vertices[1].Coor)
 				{ // remove this edge
 					edgeList.RemoveAt(i);
 				}
@@ -269,7 +284,7 @@ namespace EvviRex
 			
 
 			for (int i = NumVertices - 2; i >= 0; i--)
-				if (edgeList[i].Vertices[0].coor == edgeList[i + 1].Vertices[1].coor)
+				if (edgeList[i].Vertices[0].Coor == edgeList[i + 1].Vertices[1].Coor)
 				{
 					edgeList.RemoveAt(i + 1);
 					edgeList.RemoveAt(i);
@@ -301,19 +316,19 @@ namespace EvviRex
 			{
 				if (shading == false)
 				{
-					GetVertex(i).normal = normal.Clone();
+					GetVertex(i).Normal = normal.Clone();
 				}
 				else
 				{
 					// With shading, existing per-vertex normals are kept and only turned to the
 					// same side. Zero-length ones are replaced.
-					if (GetVertex(i).normal.Length() == 0)
+					if (GetVertex(i).Normal.Length() == 0)
 					{
-						GetVertex(i).normal = normal.Clone();
+						GetVertex(i).Normal = normal.Clone();
 					}
-					else if (GetVertex(i).normal.Dot(normal) < 0)
+					else if (GetVertex(i).Normal.Dot(normal) < 0)
 					{
-						GetVertex(i).normal.Flip();
+						GetVertex(i).Normal.Flip();
 					}
 				}
 			}
@@ -327,21 +342,21 @@ namespace EvviRex
 
 			// Signed offset of the plane from the origin, used to choose a side in auto and
 			// autoinner.
-			double d = n.Dot(GetVertex(0).coor);
+			double d = n.Dot(GetVertex(0).Coor);
 
-			if (option == AutoNormalOptions.auto)
+			if (option == AutoNormalOptions.world)
 			{
 				if (d < 0) n.Flip();
 			}
-			else if (option == AutoNormalOptions.autoinner)
+			else if (option == AutoNormalOptions.inverse)
 			{
 				if (d >= 0) n.Flip();
 			}
-			else if (option == AutoNormalOptions.autoup)
+			else if (option == AutoNormalOptions.automatic)
 			{
 				if (n.Dot(vUp) < 0) n.Flip();
 			}
-			else if (option == AutoNormalOptions.autodown)
+			else if (option == AutoNormalOptions.automaticdown)
 			{
 				if (n.Dot(vUp) >= 0) n.Flip();
 			}
@@ -372,7 +387,7 @@ namespace EvviRex
 			for (int i = 0; i < NumVertices; i++)
 			{
 				Vertex v = GetVertex(i).Copy();
-				v.coor = v.coor * scale;
+				v.Coor = v.Coor * scale;
 				p.AddVertex(v);
 			}
 			return p;
@@ -384,7 +399,7 @@ namespace EvviRex
 			for (int i = 0; i < NumVertices; i++)
 			{
 				Vertex v = GetVertex(i).Copy();
-				v.coor = v.coor + offset;
+				v.Coor = v.Coor + offset;
 				p.AddVertex(v);
 			}
 			return p;
@@ -406,7 +421,7 @@ namespace EvviRex
 
 			// The ray starts past the first edge, scaled by at least 1.5 edge lengths, so it
 			// begins outside the polygon's extent.
-			Vector3d start = GetVertex(0).coor + (GetVertex(1).coor - GetVertex(0).coor) * magnitude;
+			Vector3d start = GetVertex(0).Coor + (GetVertex(1).Coor - GetVertex(0).Coor) * magnitude;
 
 			Line ray = new Line(start, pos);
 
@@ -418,7 +433,7 @@ namespace EvviRex
 				// on-edge. Ending at a vertex counts 1 and a crossing counts 2.
 				if (ray.IntersectsOnCorner(edge.Line) && edge.Line.IntersectsOnLine(ray))
 				{
-					return InsidePolygon.OnEdge;
+					return InsidePolygon.Border;
 				}
 				else if (edge.Line.IntersectsOnCorner(ray) && ray.IntersectsOnLine(edge.Line))
 				{

@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
     /// <summary>
     /// Tree node with ordered child nodes and an ordered list of transform items; parents are found
@@ -207,6 +208,63 @@ namespace EvviRex
         public List<TransformItem> Transform
         {
             get { return mTransform; }
+        }
+
+        /// <summary>
+        /// Adds the swap of y and z that turns the simulator's axes (y up) into the model's (z up).
+        /// The swap is its own inverse, so it also turns model axes into simulator axes.
+        /// </summary>
+        public void AddTransformToFSAxes()
+        {
+            Transformation t = new Transformation();
+            t.SetRotationByMatrix(1, 0, 0, 0, 0, 1, 0, 1, 0);
+            Transform.Add(t);
+        }
+
+        /// <summary>
+        /// Puts translation animations before rotation animations, so that a node turns first and
+        /// then moves. The animations keep the places they share with the other transform items.
+        /// </summary>
+        public void SortAnimations()
+        {
+            List<Animation> anims = GetAnimations();
+            List<Animation> sorted = anims.FindAll(delegate(Animation a) { return a.Keys.Count > 0 && a.Keys[0].Type == AnimationKey.AnimationKeyType.Translation; });
+            sorted.AddRange(anims.FindAll(delegate(Animation a) { return !sorted.Contains(a); }));
+            int next = 0;
+            for (int i = 0; i < mTransform.Count; i++)
+            {
+                if (mTransform[i] is Animation) mTransform[i] = sorted[next++];
+            }
+        }
+
+        /// <summary>
+        /// Deep copy of this node and every node under it. Each material is copied once through the
+        /// table, so parts that share a material share its copy.
+        /// </summary>
+        public SceneGraphNode Clone(ConditionalWeakTable<Material, Material> materials)
+        {
+            SceneGraphNode clone = (SceneGraphNode)MemberwiseClone();
+            clone.mChildren = new List<SceneGraphNode>();
+            foreach (SceneGraphNode child in mChildren)
+            {
+                clone.mChildren.Add(child.Clone(materials));
+            }
+            clone.mTransform = new List<TransformItem>();
+            foreach (TransformItem item in mTransform)
+            {
+                if (item is Transformation) clone.mTransform.Add(((Transformation)item).Multiply(new Transformation()));
+                else if (item is Animation) clone.mTransform.Add(((Animation)item).Copy());
+                else clone.mTransform.Add(item);
+            }
+            clone.CopyContent(materials);
+            return clone;
+        }
+
+        /// <summary>
+        /// Gives a fresh MemberwiseClone its own copy of what the node type holds beyond the graph.
+        /// </summary>
+        protected virtual void CopyContent(ConditionalWeakTable<Material, Material> materials)
+        {
         }
 
         public void RemoveChild(SceneGraphNode chld)

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
     /// <summary>
     /// Holds a main texture file name plus at most one extra file per sub-texture type; names are
@@ -15,13 +15,14 @@ namespace EvviRex
 
         public enum TextureType
         {
-            diffuse = 0,
-            detail = 1,
-            bump = 2,
-            emissive = 3,
-            reflection = 4,
-            specular = 5,
-            fresnel = 6
+            Diffuse = 0,
+            Detail = 1,
+            Bump = 2,
+            Emissive = 3,
+            Reflection = 4,
+            Specular = 5,
+            Fresnel = 6,
+            Snow = 7
         }
 
         public Texture(string f)
@@ -179,6 +180,18 @@ namespace EvviRex
                         break;
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// Replaces a piece of text in the main and every sub-texture name.
+        /// </summary>
+        public void ReplaceInTextureName(string find, string replace)
+        {
+            mFileName = mFileName.Replace(find, replace);
+            foreach (TextureType type in new List<TextureType>(mSubTextures.Keys))
+            {
+                mSubTextures[type] = mSubTextures[type].Replace(find, replace);
             }
         }
 

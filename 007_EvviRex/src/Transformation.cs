@@ -1,7 +1,7 @@
 using System;
 using System.Drawing.Design;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
 	/// <summary>
 	/// A 4x4 homogeneous transform; the upper-left 3x3 holds rotation or scale and column 3 holds
@@ -34,14 +34,14 @@ namespace EvviRex
 		{
 			Vertex ret = new Vertex();
 
-			ret.coor = Apply( v.coor );
+			ret.Coor = Apply( v.Coor );
 			// Normals carry w = 0, so the translation column does not move them; only the 3x3 part
 			// applies.
-			ret.normal = Apply( v.normal );
+			ret.Normal = Apply( v.Normal );
 			// Scaling or a non-orthogonal matrix changes normal length, so it is renormalized
 			// here.
-			ret.normal.Normalize();
-			ret.texcoor = v.texcoor.Clone();
+			ret.Normal.Normalize();
+			ret.TexCoor = v.TexCoor.Clone();
 
 			return ret;
 		}
@@ -91,6 +91,46 @@ namespace EvviRex
 					m_matrix.Data[i, j] = rot.Data[i, j];
 				}
 			}
+		}
+
+		/// <summary>
+		/// Rotation by angle degrees around the axis (x, y, z), turning counter-clockwise when the
+		/// axis points at the viewer.
+		/// </summary>
+		public void SetRotationAroundAxis( double x, double y, double z, double angle )
+		{
+			double len = Math.Sqrt( x * x + y * y + z * z );
+			x /= len; y /= len; z /= len;
+			double c = Math.Cos( angle * Math.PI / 180 );
+			double s = Math.Sin( angle * Math.PI / 180 );
+			double t = 1 - c;
+			SetRotationByMatrix(
+				t * x * x + c,     t * x * y - s * z, t * x * z + s * y,
+				t * x * y + s * z, t * y * y + c,     t * y * z - s * x,
+				t * x * z - s * y, t * y * z + s * x, t * z * z + c );
+		}
+
+		/// <summary>
+		/// The angles around x, y and z, in degrees, that SetRotationByAxis turns into this
+		/// rotation. When y is at 90 degrees the z angle is taken as 0.
+		/// </summary>
+		public Vector3d GetEulerAngles()
+		{
+			double[,] m = m_matrix.Data;
+			double cosY = Math.Sqrt( m[0, 0] * m[0, 0] + m[0, 1] * m[0, 1] );
+			double rotX, rotZ;
+			if (cosY > 0.000001)
+			{
+				rotX = Math.Atan2( -m[1, 2], m[2, 2] );
+				rotZ = Math.Atan2( -m[0, 1], m[0, 0] );
+			}
+			else
+			{
+				rotX = Math.Atan2( m[2, 1], m[1, 1] );
+				rotZ = 0;
+			}
+			double rotY = Math.Atan2( m[0, 2], cosY );
+			return new Vector3d( rotX * 180 / Math.PI, rotY * 180 / Math.PI, rotZ * 180 / Math.PI );
 		}
 
 		public void SetRotationByEulerAngles ( double heading, double pitch, double roll )

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
     /// <summary>
     /// Holds an empty list and exposes no members.

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
 	public class Vector3dConverter : ExpandableObjectConverter
 	{
@@ -177,6 +177,26 @@ namespace EvviRex
 			return SubVector(3).Length();
 
 		}
+		/// <summary>
+		/// Direction angle of this vector in the x-y plane minus that of v, in degrees within
+		/// 0..360: (1,0) with (0,1) gives 270, (0,1) with (1,0) gives 90.
+		/// </summary>
+		public double AngleWith(Vector3d v)
+		{
+			double angle = (Math.Atan2(y, x) - Math.Atan2(v.y, v.x)) * 180 / Math.PI;
+			if (angle < 0) angle += 360;
+			return angle;
+		}
+
+		/// <summary>
+		/// Angle between the two vectors in space, in degrees within 0..180.
+		/// </summary>
+		public double ShortestAngleWith(Vector3d v)
+		{
+			double cos = Dot(v) / (Length() * v.Length());
+			return Math.Acos(Math.Max(-1.0, Math.Min(1.0, cos))) * 180 / Math.PI;
+		}
+
 		public void Flip()
 		{
 			x = -x;

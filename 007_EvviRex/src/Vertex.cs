@@ -1,6 +1,6 @@
 using System;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
     /// <summary>
     /// Position, normal and texture coordinate; the normal is typed as a normal vector.
@@ -28,19 +28,24 @@ namespace EvviRex
             m_texcoor = new Vector3d();
         }
 
-        public Vector3d coor
+        public Vertex(Vector3d coor) : this()
+        {
+            m_coor = coor;
+        }
+
+        public Vector3d Coor
         {
             get {return m_coor;}
             set { m_coor = value; }
         }
 
-        public Vector3d normal
+        public Vector3d Normal
         {
             get { return m_normal; }
             set { m_normal = value; }
         }
 
-        public Vector3d texcoor
+        public Vector3d TexCoor
         {
             get { return m_texcoor; }
             set { m_texcoor = value; }
@@ -53,9 +58,9 @@ namespace EvviRex
         {
             return new Vertex()
             {
-                coor = this.m_coor.Clone(),
-                normal = this.m_normal.Clone(),
-                texcoor = this.m_texcoor.Clone(),
+                Coor = this.m_coor.Clone(),
+                Normal = this.m_normal.Clone(),
+                TexCoor = this.m_texcoor.Clone(),
             };
         }
 
@@ -64,7 +69,7 @@ namespace EvviRex
             if ((object)rhs == null) return ((object)lhs == null);
             // Here rhs is non-null, so a null lhs is never equal.
             if ((object)lhs == null) return false;
-            if (lhs.coor == rhs.coor && lhs.normal == rhs.normal && lhs.texcoor == rhs.texcoor) { return true; }
+            if (lhs.Coor == rhs.Coor && lhs.Normal == rhs.Normal && lhs.TexCoor == rhs.TexCoor) { return true; }
 
             else return false;
 
@@ -86,7 +91,7 @@ namespace EvviRex
         {
             // Sum of the three component hashes; equal vertices have equal components, so equal
             // hashes.
-            return coor.GetHashCode() + normal.GetHashCode() + texcoor.GetHashCode();
+            return Coor.GetHashCode() + Normal.GetHashCode() + TexCoor.GetHashCode();
         }
 	}
 }

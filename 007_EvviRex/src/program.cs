@@ -1,6 +1,6 @@
 using System;
 
-namespace EvviRex
+namespace EvviRex.ObjectModel3D
 {
 public class EventLogArgs : EventArgs
 {
@@ -52,6 +52,37 @@ public class BoundingBox
         // Midpoint of the two corners. For example, min (0,0,0) and max (2,4,6) give (1,2,3).
         get { return (max + min) / 2.0; }
     }
+
+    /// <summary>
+    /// True when the two boxes share some of the x-y plane (touching counts); heights are not
+    /// compared, as the map and ground callers work in that plane.
+    /// </summary>
+    public bool Overlaps(BoundingBox other)
+    {
+        return min.x <= other.max.x && other.min.x <= max.x && min.y <= other.max.y && other.min.y <= max.y;
+    }
+
+    /// <summary>
+    /// True when the point lies in the box in the x-y plane, edges included.
+    /// </summary>
+    public bool IsInside(Vector3d pos)
+    {
+        return pos.x >= min.x && pos.x <= max.x && pos.y >= min.y && pos.y <= max.y;
+    }
+
+    /// <summary>
+    /// The box outline in the x-y plane at the lowest height, counter-clockwise from min.
+    /// </summary>
+    public Polygon AsPolygon()
+    {
+        Polygon p = new Polygon();
+        p.AddVertex(new Vertex(min.x, min.y, min.z));
+        p.AddVertex(new Vertex(max.x, min.y, min.z));
+        p.AddVertex(new Vertex(max.x, max.y, min.z));
+        p.AddVertex(new Vertex(min.x, max.y, min.z));
+        return p;
+    }
+
     // Operators
 
     /// <summary>

@@ -252,7 +252,7 @@ namespace EvviRex.ParticleEffects {
 							ToDouble(line[2])/255,
 							ToDouble(line[3])/255,
 							ToDouble(line[4])/255,
-							EvviRex.ObjectModel3D.Color.colorType.RGB);
+							EvviRex.ObjectModel3D.Color.colorType.Diffuse);
 						break;
 					case "color end":
 						currentTemplate.EndColor = new Color(
@@ -260,7 +260,7 @@ namespace EvviRex.ParticleEffects {
 							ToDouble(line[2]) / 255,
 							ToDouble(line[3]) / 255,
 							ToDouble(line[4]) / 255,
-							EvviRex.ObjectModel3D.Color.colorType.RGB);
+							EvviRex.ObjectModel3D.Color.colorType.Diffuse);
 						break;
 					case "uv1":
 						currentTemplate.UV1 = new Vector3d(ToDouble(line[1]), ToDouble(line[2]),0);

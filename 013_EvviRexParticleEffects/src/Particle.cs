@@ -108,7 +108,7 @@ namespace EvviRex.ParticleEffects {
 					col = new Color(startColor.r * relativeTimeInv + endColor.r * relativeTime,
 						startColor.g * relativeTimeInv + endColor.g * relativeTime,
 						startColor.b * relativeTimeInv + endColor.b * relativeTime,
-						startColor.a, EvviRex.ObjectModel3D.Color.colorType.RGB);
+						startColor.a, EvviRex.ObjectModel3D.Color.colorType.Diffuse);
 				}
 			}
 			if (fade) {

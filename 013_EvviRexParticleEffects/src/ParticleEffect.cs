@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using EvviRex.ObjectModel3D;
-using EvviRex.ObjectModel3D.RenderEngine;
-
-using EvviRex.Time;
 
 namespace EvviRex.ParticleEffects {
     /// <summary>

@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
 using EvviRex.ObjectModel3D;
-using EvviRex.ObjectModel3D.RenderEngine;
-using EvviRex.Utils.Drawing;
-using EvviRex.Utils.Paths;
-
-using EvviRex.Time;
 
 namespace EvviRex.ParticleEffects {
     public class ParticleEmitter {

@@ -29,8 +29,8 @@ namespace EvviRex.ObjectModel3D {
                                       * (Math.Pow(t, i));
                         // Position and texture coordinates share one weight, so texture
                         // coordinates follow the same blend along the curve.
-                        v.coor += weight * vertexList[i].coor;
-                        v.texcoor += weight * vertexList[i].texcoor;
+                        v.Coor += weight * vertexList[i].Coor;
+                        v.TexCoor += weight * vertexList[i].TexCoor;
                     }
 
                     result.Add(v);
@@ -68,7 +68,7 @@ namespace EvviRex.ObjectModel3D {
             // Sums straight distances between control points, measuring the control polygon rather
             // than sampled curve points.
             for (int i = 0; i < vertexList.Count - 1; i++) {
-                len += (vertexList[i + 1].coor - vertexList[i].coor).Length();
+                len += (vertexList[i + 1].Coor - vertexList[i].Coor).Length();
             }
             return len;
         }
