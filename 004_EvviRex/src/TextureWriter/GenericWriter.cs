@@ -3,7 +3,8 @@ using EvviRex.TextureObject;
 namespace EvviRex.TextureWriter
 {
     /// <summary>
-    /// Saves through System.Drawing; only BMP, JPEG and PNG are written.
+    /// Saves through System.Drawing; only BMP (32-bit, also as A32, or 24-bit), JPEG and PNG are
+    /// written.
     /// </summary>
     internal class GenericWriter : ITextureWriter
     {
@@ -16,7 +17,20 @@ namespace EvviRex.TextureWriter
         {
             switch(format)
             {
-                case TextureFormatWrite.BMP: tex.Image.Save(filename, System.Drawing.Imaging.ImageFormat.Bmp); break;
+                case TextureFormatWrite.BMP:
+                case TextureFormatWrite.A32: tex.Image.Save(filename, System.Drawing.Imaging.ImageFormat.Bmp); break;
+                case TextureFormatWrite.bmp_24:
+                    using (System.Drawing.Bitmap rgb = new System.Drawing.Bitmap(tex.Size.Width, tex.Size.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+                    {
+                        for (int i = 0; i < tex.Data.Length; i += 4)
+                        {
+                            // Texture row 0 is the bottom row of the image; alpha is dropped.
+                            int pixel = i / 4;
+                            rgb.SetPixel(pixel % tex.Size.Width, tex.Size.Height - 1 - pixel / tex.Size.Width, System.Drawing.Color.FromArgb(tex.Data[i + 2], tex.Data[i + 1], tex.Data[i]));
+                        }
+                        rgb.Save(filename, System.Drawing.Imaging.ImageFormat.Bmp);
+                    }
+                    break;
                 case TextureFormatWrite.JPEG: tex.Image.Save(filename, System.Drawing.Imaging.ImageFormat.Jpeg); break;
                 case TextureFormatWrite.PNG: tex.Image.Save(filename, System.Drawing.Imaging.ImageFormat.Png); break;
                 // Any other format silently writes no file.
@@ -35,7 +49,7 @@ namespace EvviRex.TextureWriter
 
         public TextureFormatWrite[] Extension()
         {
-            return new TextureFormatWrite[] { TextureFormatWrite.BMP, TextureFormatWrite.JPEG, TextureFormatWrite.PNG };
+            return new TextureFormatWrite[] { TextureFormatWrite.BMP, TextureFormatWrite.JPEG, TextureFormatWrite.PNG, TextureFormatWrite.A32, TextureFormatWrite.bmp_24 };
         }
 
         #endregion

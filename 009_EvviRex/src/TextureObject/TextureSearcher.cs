@@ -82,10 +82,11 @@ namespace EvviRex.TextureObject
 
             if (tp.Contains("[MCXTEMP]"))
             {
-                tp = ReplaceTempVariable(tp, "[MCXTEMP]", Path.GetTempPath() + "\\ModelConverterX");
+                tp = ReplaceTempVariable(tp, "[MCXTEMP]", Path.Combine(Path.GetTempPath(), "ModelConverterX"));
             }
 
-            return tp;
+            // Entries are written with backslashes (e.g. "..\texture"); use this system's separator.
+            return tp.Replace('\\', Path.DirectorySeparatorChar);
         }
 
         /// <summary>
@@ -117,7 +118,7 @@ namespace EvviRex.TextureObject
                     {
                         // An entry that is not an existing folder is taken as relative to the
                         // start folder.
-                        AddFolderToList(paths, String.Format("{0}\\{1}", startFolder, ftp), livery);
+                        AddFolderToList(paths, Path.Combine(startFolder, ftp), livery);
                     }
                 }
             }
@@ -134,7 +135,7 @@ namespace EvviRex.TextureObject
             {
                 for (int i = 0; i < possibleFiles.Count; ++i)
                 {
-                    possibleFiles[i] = string.Format("{0}\\{1}", possibleFiles[i], filename);
+                    possibleFiles[i] = Path.Combine(possibleFiles[i], filename);
                 }
             }
             else
@@ -181,6 +182,8 @@ namespace EvviRex.TextureObject
         /// </summary>
         public static String FindTexture(String filename, String startFile, String livery, Boolean onlyStartFolder)
         {
+            // Model files name their textures with backslashes, e.g. "texture\wall.bmp".
+            filename = filename.Replace('\\', Path.DirectorySeparatorChar);
             if (File.Exists(filename))
             {
                 return filename;
