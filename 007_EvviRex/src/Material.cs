@@ -83,9 +83,9 @@ namespace EvviRex.ObjectModel3D
 		/// <summary>
 		/// A plain material of one diffuse colour.
 		/// </summary>
-		public Material(double r, double g, double b)
+		public Material(double r, double g, double b, double a = 1)
 		{
-			SetColor(new Color(r, g, b, Color.colorType.Diffuse));
+			SetColor(new Color(r, g, b, a, Color.colorType.Diffuse));
 		}
 
 		public Material(Color c1, Color c2)
@@ -1092,6 +1092,11 @@ namespace EvviRex.ObjectModel3D
 			return this == (Material)obj;
 		}
 
+		private static Color CopyColor(Color c)
+		{
+			return new Color(c.r, c.g, c.b, c.a, c.type);
+		}
+
 		public Material Clone()
 		{
 			// Starts from the field defaults, then overwrites every field, so the defaults here
@@ -1103,9 +1108,8 @@ namespace EvviRex.ObjectModel3D
 			retstate.m_alpha_test_function = m_alpha_test_function;
 			retstate.m_alpha_final_multiply = m_alpha_final_multiply;
 			retstate.m_alpha_test_threshold = m_alpha_test_threshold;
-			// Colours are assigned by reference, not copied, so the clone and the source share the
-			// same Color objects and a colour setter on one changes the other.
-			retstate.m_ambient_color = m_ambient_color;
+			// Colours are copied, so that a colour setter on the clone leaves the source alone.
+			retstate.m_ambient_color = CopyColor(m_ambient_color);
 			retstate.m_ambient_light_scale = m_ambient_light_scale;
 			retstate.m_apply_precipitation_offset = m_apply_precipitation_offset;
 			retstate.m_assume_vertical_normal = m_assume_vertical_normal;
@@ -1113,9 +1117,9 @@ namespace EvviRex.ObjectModel3D
 			retstate.m_bump_map_scale = m_bump_map_scale;
 			retstate.m_destination_blend = m_destination_blend;
 			retstate.m_detail_map_scale = m_detail_map_scale;
-			retstate.m_diffuse_color = m_diffuse_color;
+			retstate.m_diffuse_color = CopyColor(m_diffuse_color);
 			retstate.m_double_sided = m_double_sided;
-			retstate.m_emissive_color = m_emissive_color;
+			retstate.m_emissive_color = CopyColor(m_emissive_color);
 			retstate.m_emissive_mode = m_emissive_mode;
 			retstate.m_force_texture_clamp = m_force_texture_clamp;
 			retstate.m_force_texture_wrap = m_force_texture_wrap;
@@ -1130,7 +1134,7 @@ namespace EvviRex.ObjectModel3D
 			retstate.m_skinned_mesh = m_skinned_mesh;
 			retstate.m_source_blend = m_source_blend;
 			retstate.m_specular_bloom_floor = m_specular_bloom_floor;
-			retstate.m_specular_color = m_specular_color;
+			retstate.m_specular_color = CopyColor(m_specular_color);
 			retstate.m_specular_power = m_specular_power;
 			// The texture is deep-copied so sub-texture edits on the clone do not reach the
 			// source. A null texture stays null.

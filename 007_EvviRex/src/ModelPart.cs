@@ -78,8 +78,14 @@ namespace EvviRex.ObjectModel3D
 
         public override BoundingBox GetBoundingBox()
         {
-            // Grows the base box so that it also covers this part's vertices.
+            // Grows the base box so that it also covers this part's vertices. An empty base box
+            // starts at the first vertex, so that the origin is not taken in.
             BoundingBox box = base.GetBoundingBox();
+            if (box.min == box.max && m_triangleList.Count > 0)
+            {
+                box.min = m_triangleList[0].Vertices[0].Coor.Clone();
+                box.max = m_triangleList[0].Vertices[0].Coor.Clone();
+            }
 
             foreach (Triangle triangle in m_triangleList)
             {

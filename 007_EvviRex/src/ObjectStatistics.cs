@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using EvviRex.Utils;
 
 namespace EvviRex.ObjectModel3D
 {
@@ -117,7 +118,14 @@ namespace EvviRex.ObjectModel3D
         public ObjectStatistics()
         {
             m_lods = new List<StatisticsLOD>();
+            BoundingBox = new BoundingBox();
+            TextureList = new List<string>();
         }
+
+        public BoundingBox BoundingBox { get; set; }
+        public bool HasAnimations { get; set; }
+        public List<string> TextureList { get; set; }
+        public FSVersion Version { get; set; }
 
 	    public Guid GUID
 	    {

@@ -131,7 +131,7 @@ namespace EvviRex.ParticleEffects {
 
 		private string GetBaseSoundFolder() {
 			var setting = new FSSetting();
-			if (setting.PreferredFSVersion == FSVersion.FSX) {
+			if (setting.PreferredFSVersion == FSVersion.FlightSimulatorX) {
 				return setting.FSXPath + @"\Sound\";
 			}
 			return setting.FS2004Path + @"\Sound\";
@@ -355,7 +355,7 @@ namespace EvviRex.ParticleEffects {
 			// not found as given and that folder exists; otherwise the name is returned unchanged.
 			if (!File.Exists(filename)) {
 				var setting = new FSSetting();
-				if ((setting.PreferredFSVersion == FSVersion.FSX) && Directory.Exists(setting.FSXPath)) {
+				if ((setting.PreferredFSVersion == FSVersion.FlightSimulatorX) && Directory.Exists(setting.FSXPath)) {
 					return string.Format(@"{0}\effects\{1}", setting.FSXPath, filename);
 				}
 				if ((setting.PreferredFSVersion == FSVersion.FS2004) && Directory.Exists(setting.FS2004Path)) {

@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Threading;
+using EvviRex.ObjectModel3D;
+using EvviRex.ParticleEffects;
+using Xunit;
+
+namespace EvviRex.Tests
+{
+    [Collection("Settings")]
+    public class ParticleEffectTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "evvirex-fx-" + Guid.NewGuid().ToString("N"));
+
+        public ParticleEffectTests()
+        {
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void WrittenLightEffectReadsBackAndEmitsItsColour()
+        {
+            string file = Path.Combine(dir, "light.fx");
+            FXWriter.writeLightFX(file, new Color(1, 0.5, 0, Color.colorType.Diffuse));
+
+            // The name without extension finds the .fx file.
+            ParticleEffect effect = Assert.IsType<ParticleEffect>(new FXReader().Read(Path.Combine(dir, "light")));
+            ParticleEmitter emitter = Assert.Single(effect.GetEmitters());
+            Assert.True(emitter.Static);
+            Assert.Equal("fx_2.bmp", emitter.Texture);
+            Assert.Equal(2, emitter.BlendMode);
+
+            effect.Update();
+            Thread.Sleep(30);
+            effect.Update();
+            Color c = emitter.Particles[0].Color(false);
+            Assert.Equal(1.0, c.r, 6);
+            Assert.Equal(127 / 255.0, c.g, 6);
+            Assert.Equal(0.0, c.b, 6);
+            Assert.Equal(180 / 255.0, c.a, 6);
+        }
+
+        [Fact]
+        public void MissingEffectFileGivesAnEmptyEffect()
+        {
+            ParticleEffect effect = Assert.IsType<ParticleEffect>(new FXReader().Read(Path.Combine(dir, "none")));
+            Assert.Empty(effect.GetEmitters());
+        }
+    }
+}
