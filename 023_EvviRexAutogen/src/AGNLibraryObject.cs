@@ -1,0 +1,9 @@
+namespace EvviRex.Autogen
+{
+    /// <summary>
+    /// A library object placed by its GUID.
+    /// </summary>
+    public class AGNLibraryObject : AGNOrientedObject
+    {
+    }
+}
