@@ -257,6 +257,19 @@ namespace EvviRex.Tests
             AssertVector(4, 3, 3, boxes[1].max);
         }
 
+        [Fact]
+        public void DOSFilenamesKeepShortNamesAndShortenLongOnes()
+        {
+            string file = Path.Combine(dir, "grasstexture.bmp");
+            File.WriteAllText(file, "");
+            Assert.Equal("grasst~1.bmp", DOSFilenameGenerator.GetDOSFilename(null, "grasstexture.bmp"));
+            Assert.Equal("wall.bmp", DOSFilenameGenerator.GetDOSFilename(null, "wall.bmp"));
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                Assert.Equal("grasst~1.bmp", DOSFilenameGenerator.GetDOSFilename(file, "grasstexture.bmp"));
+            }
+        }
+
         /// <summary>
         /// The first-commit draw call steps of MinimizeDrawcallsForm, on the newer texture classes.
         /// </summary>

@@ -58,12 +58,13 @@ namespace EvviRex.Interfaces
 
     /// <summary>
     /// What an export request carries: the full output path, the 1-based index of the writer in
-    /// the list of all writers, and the model to write.
+    /// the list of all writers, the model to write, and whether it is part of a batch.
     /// </summary>
     public class ExporterParameters
     {
         public string FileName { get; set; }
         public int ExporterIndex { get; set; }
         public ObjectModel Object { get; set; }
+        public bool Batch { get; set; }
     }
 }
