@@ -951,14 +951,15 @@ namespace EvviRex.ObjectModel3D
 		}
 
 		/// <summary>
-		/// Every browsable property whose value differs from that of the other material.
+		/// Every property the property grid shows in one of its categories whose value differs
+		/// from that of the other material.
 		/// </summary>
 		public List<Varience> DetailedCompare(Material other)
 		{
 			List<Varience> list = new List<Varience>();
 			foreach (PropertyDescriptor prop in TypeDescriptor.GetProperties(this))
 			{
-				if (prop.IsBrowsable && !prop.IsReadOnly && !Equals(prop.GetValue(this), prop.GetValue(other)))
+				if (prop.IsBrowsable && prop.Category != CategoryAttribute.Default.Category && !prop.IsReadOnly && !Equals(prop.GetValue(this), prop.GetValue(other)))
 				{
 					list.Add(new Varience(prop.Name, prop.GetValue(this), prop.GetValue(other)));
 				}

@@ -169,6 +169,15 @@ namespace EvviRex.Tests
             LineIntersection corner = new LineIntersection(new Line(new Vector3d(0, 0, 0), new Vector3d(1, 1, 0)), new Line(new Vector3d(1, 1, 0), new Vector3d(2, 0, 0)));
             Assert.True(corner.IntersectsOnCornerA && corner.IntersectsOnCornerB);
 
+            PolyLine line = new PolyLine();
+            line.AddVertex(new Vertex(0, 0, 0));
+            line.AddVertex(new Vertex(3, 4, 0));
+            line.AddVertex(new Vertex(3, -1, 2));
+            Assert.Equal(2, line.Edges.Count);
+            Assert.Equal(5, line.Edges[0].Line.Length, 9);
+            AssertVector(0, -1, 0, line.GetBoundingBox().min);
+            AssertVector(3, 4, 2, line.GetBoundingBox().max);
+
             LineIntersection parallel = new LineIntersection(new Line(new Vector3d(0, 0, 0), new Vector3d(1, 0, 0)), new Line(new Vector3d(0, 1, 0), new Vector3d(1, 1, 0)));
             Assert.False(parallel.DoIntersect || parallel.IntersectsOnA);
         }
@@ -227,6 +236,87 @@ namespace EvviRex.Tests
             Assert.Same(inactive, obj.RootNode.Transform[0]);
             Transformation fixedPose = Assert.IsType<Transformation>(obj.RootNode.Transform[1]);
             AssertVector(5, 0, 0, fixedPose.GetTranslation());
+        }
+
+        [Fact]
+        public void ReaderHelpersSwapAxesAndOrderAnimations()
+        {
+            SceneGraphNode node = new SceneGraphNode();
+            node.AddTransformToFSAxes();
+            AssertVector(1, 3, 2, node.GetTransformation().Apply(new Vector3d(1, 2, 3)));
+            node.AddTransformToFSAxes();
+            AssertVector(1, 2, 3, node.GetTransformation().Apply(new Vector3d(1, 2, 3)));
+
+            Animation turn = new Animation();
+            turn.AddKey(new AnimationKey(0, new Vector3d(0, 0, 1), 0));
+            Animation move = new Animation();
+            move.AddKey(new AnimationKey(0, 1, 0, 0));
+            Transformation fixedItem = new Transformation();
+            SceneGraphNode animated = new SceneGraphNode();
+            animated.Transform.Add(turn);
+            animated.Transform.Add(fixedItem);
+            animated.Transform.Add(move);
+            animated.SortAnimations();
+            Assert.Equal(new TransformItem[] { move, fixedItem, turn }, animated.Transform);
+        }
+
+        [Fact]
+        public void MaterialsCompareAndTakeTemplates()
+        {
+            Material left = new Material("wall.bmp", new Color(1, 0, 0, Color.colorType.Diffuse), new Color(0, 0, 0, Color.colorType.Ambient));
+            Material right = left.Clone();
+            right.DoubleSided = true;
+            right.DetailTexture = "detail.bmp";
+            List<Varience> diff = left.DetailedCompare(right);
+            Assert.Equal(new[] { "DetailTexture", "DoubleSided" }, diff.ConvertAll(v => v.Prop).ToArray());
+            SimilarMaterialPair pair = new SimilarMaterialPair(left, right);
+            pair.SetProperty("DoubleSided", diff[1].valB);
+            pair.SetProperty("DetailTexture", diff[0].valA);
+            Assert.True(left == right);
+
+            string file = Path.Combine(dir, "glass.mcxmat");
+            File.WriteAllText(file, "<MaterialTemplate name=\"Glass\"><Property name=\"SpecularPower\" value=\"12.5\" /><Property name=\"NoShadow\" value=\"True\" /></MaterialTemplate>");
+            MaterialTemplate glass = MaterialTemplateUser.Read(file);
+            Assert.Equal("Glass", glass.ToString());
+            ObjectModel obj = new ObjectModel() { FilePath = Path.Combine(dir, "house.mdl") };
+            glass.Apply(obj, left);
+            Assert.Equal(12.5, left.SpecularPower);
+            Assert.True(left.NoShadow);
+
+            // The night texture is taken only when its file is there.
+            new MaterialTemplateNightTexture().Apply(obj, left);
+            Assert.Equal(string.Empty, left.NightmapTexture);
+            File.WriteAllText(Path.Combine(dir, "wall_lm.bmp"), "");
+            new MaterialTemplateNightTexture().Apply(obj, left);
+            Assert.Equal("wall_lm.bmp", left.NightmapTexture);
+        }
+
+        [Fact]
+        public void TextureNamesAndUseCountsFollowTheMaterials()
+        {
+            ObjectModel obj = Model(new Material("old.bmp", new Color(1, 1, 1, Color.colorType.Diffuse), new Color(1, 1, 1, Color.colorType.Ambient)),
+                new double[] { 0, 0, 1, 0, 0, 1, 0 });
+            obj.FilePath = Path.Combine(dir, "car.mdl");
+            TextureImage img = new TextureImage(4, 4);
+            obj.AddTextureDict("old.bmp", img);
+            obj.AddTextureDict("spare.bmp", new TextureImage(4, 4));
+            obj.UpdateTextures("old.bmp", "new.bmp", img);
+            Assert.Equal(new List<string> { "new.bmp" }, obj.TextureList);
+            Assert.Same(img, obj.GetTextureImage("new.bmp"));
+            Assert.Null(obj.GetTextureImage("old.bmp"));
+
+            obj.ResetTextureCount();
+            obj.CountTexture("new.bmp");
+            obj.RemoveUnusedTextures();
+            Assert.Same(img, obj.GetTextureImage("new.bmp"));
+            Assert.Null(obj.GetTextureImage("spare.bmp"));
+
+            AttachedEffect smoke = new AttachedEffect() { AttachPointName = "fx" };
+            obj.RootNode.Children.Add(smoke);
+            obj.RootNode.Children.Add(new AttachedLight() { AttachPointName = "fx" });
+            Assert.True(obj.HasEffects());
+            obj.MakeAttachpointNamesUnique();
+            Assert.Equal(new[] { "fx", "fx00" }, obj.AttachedObjectList.ConvertAll(a => ((AttachedObject)a).AttachPointName).ToArray());
         }
 
         [Fact]
