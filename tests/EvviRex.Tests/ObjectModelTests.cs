@@ -292,6 +292,16 @@ namespace EvviRex.Tests
         }
 
         [Fact]
+        public void EffectParameterDialogKeepsValuesInRange()
+        {
+            using (EffectParamEditorForm form = new EffectParamEditorForm())
+            {
+                form.Params = "NIGHT=1;RANDOM=0,150;BOGUS=3;HOD=5,30";
+                Assert.Equal("NIGHT=1;RANDOM=0,100;HOD=5,23", form.Params);
+            }
+        }
+
+        [Fact]
         public void TextureNamesAndUseCountsFollowTheMaterials()
         {
             ObjectModel obj = Model(new Material("old.bmp", new Color(1, 1, 1, Color.colorType.Diffuse), new Color(1, 1, 1, Color.colorType.Ambient)),
