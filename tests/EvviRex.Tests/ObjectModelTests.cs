@@ -314,6 +314,8 @@ namespace EvviRex.Tests
             Assert.Equal(new List<string> { "new.bmp" }, obj.TextureList);
             Assert.Same(img, obj.GetTextureImage("new.bmp"));
             Assert.Null(obj.GetTextureImage("old.bmp"));
+            // A model without a file looks for missing textures too.
+            Assert.Null(new ObjectModel().GetTextureImage("old.bmp"));
 
             obj.ResetTextureCount();
             obj.CountTexture("new.bmp");

@@ -97,7 +97,8 @@ namespace EvviRex.TextureObject
         {
             TextureSetting texSet = new TextureSetting();
             List<String> paths = new List<String>();
-            String startFolder = Path.GetDirectoryName(startFile);
+            // A model built in memory has no file: its textures are looked for by the search paths.
+            String startFolder = Path.GetDirectoryName(startFile) ?? String.Empty;
 
             AddFolderToList(paths, startFolder, livery);
 
