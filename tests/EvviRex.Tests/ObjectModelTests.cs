@@ -169,6 +169,15 @@ namespace EvviRex.Tests
             LineIntersection corner = new LineIntersection(new Line(new Vector3d(0, 0, 0), new Vector3d(1, 1, 0)), new Line(new Vector3d(1, 1, 0), new Vector3d(2, 0, 0)));
             Assert.True(corner.IntersectsOnCornerA && corner.IntersectsOnCornerB);
 
+            PolyLine line = new PolyLine();
+            line.AddVertex(new Vertex(0, 0, 0));
+            line.AddVertex(new Vertex(3, 4, 0));
+            line.AddVertex(new Vertex(3, -1, 2));
+            Assert.Equal(2, line.Edges.Count);
+            Assert.Equal(5, line.Edges[0].Line.Length, 9);
+            AssertVector(0, -1, 0, line.GetBoundingBox().min);
+            AssertVector(3, 4, 2, line.GetBoundingBox().max);
+
             LineIntersection parallel = new LineIntersection(new Line(new Vector3d(0, 0, 0), new Vector3d(1, 0, 0)), new Line(new Vector3d(0, 1, 0), new Vector3d(1, 1, 0)));
             Assert.False(parallel.DoIntersect || parallel.IntersectsOnA);
         }
@@ -230,6 +239,99 @@ namespace EvviRex.Tests
         }
 
         [Fact]
+        public void ReaderHelpersSwapAxesAndOrderAnimations()
+        {
+            SceneGraphNode node = new SceneGraphNode();
+            node.AddTransformToFSAxes();
+            AssertVector(1, 3, 2, node.GetTransformation().Apply(new Vector3d(1, 2, 3)));
+            node.AddTransformToFSAxes();
+            AssertVector(1, 2, 3, node.GetTransformation().Apply(new Vector3d(1, 2, 3)));
+
+            Animation turn = new Animation();
+            turn.AddKey(new AnimationKey(0, new Vector3d(0, 0, 1), 0));
+            Animation move = new Animation();
+            move.AddKey(new AnimationKey(0, 1, 0, 0));
+            Transformation fixedItem = new Transformation();
+            SceneGraphNode animated = new SceneGraphNode();
+            animated.Transform.Add(turn);
+            animated.Transform.Add(fixedItem);
+            animated.Transform.Add(move);
+            animated.SortAnimations();
+            Assert.Equal(new TransformItem[] { move, fixedItem, turn }, animated.Transform);
+        }
+
+        [Fact]
+        public void MaterialsCompareAndTakeTemplates()
+        {
+            Material left = new Material("wall.bmp", new Color(1, 0, 0, Color.colorType.Diffuse), new Color(0, 0, 0, Color.colorType.Ambient));
+            Material right = left.Clone();
+            right.DoubleSided = true;
+            right.DetailTexture = "detail.bmp";
+            List<Varience> diff = left.DetailedCompare(right);
+            Assert.Equal(new[] { "DetailTexture", "DoubleSided" }, diff.ConvertAll(v => v.Prop).ToArray());
+            SimilarMaterialPair pair = new SimilarMaterialPair(left, right);
+            pair.SetProperty("DoubleSided", diff[1].valB);
+            pair.SetProperty("DetailTexture", diff[0].valA);
+            Assert.True(left == right);
+
+            string file = Path.Combine(dir, "glass.mcxmat");
+            File.WriteAllText(file, "<MaterialTemplate name=\"Glass\"><Property name=\"SpecularPower\" value=\"12.5\" /><Property name=\"NoShadow\" value=\"True\" /></MaterialTemplate>");
+            MaterialTemplate glass = MaterialTemplateUser.Read(file);
+            Assert.Equal("Glass", glass.ToString());
+            ObjectModel obj = new ObjectModel() { FilePath = Path.Combine(dir, "house.mdl") };
+            glass.Apply(obj, left);
+            Assert.Equal(12.5, left.SpecularPower);
+            Assert.True(left.NoShadow);
+
+            // The night texture is taken only when its file is there.
+            new MaterialTemplateNightTexture().Apply(obj, left);
+            Assert.Equal(string.Empty, left.NightmapTexture);
+            File.WriteAllText(Path.Combine(dir, "wall_lm.bmp"), "");
+            new MaterialTemplateNightTexture().Apply(obj, left);
+            Assert.Equal("wall_lm.bmp", left.NightmapTexture);
+        }
+
+        [Fact]
+        public void EffectParameterDialogKeepsValuesInRange()
+        {
+            using (EffectParamEditorForm form = new EffectParamEditorForm())
+            {
+                form.Params = "NIGHT=1;RANDOM=0,150;BOGUS=3;HOD=5,30";
+                Assert.Equal("NIGHT=1;RANDOM=0,100;HOD=5,23", form.Params);
+            }
+        }
+
+        [Fact]
+        public void TextureNamesAndUseCountsFollowTheMaterials()
+        {
+            ObjectModel obj = Model(new Material("old.bmp", new Color(1, 1, 1, Color.colorType.Diffuse), new Color(1, 1, 1, Color.colorType.Ambient)),
+                new double[] { 0, 0, 1, 0, 0, 1, 0 });
+            obj.FilePath = Path.Combine(dir, "car.mdl");
+            TextureImage img = new TextureImage(4, 4);
+            obj.AddTextureDict("old.bmp", img);
+            obj.AddTextureDict("spare.bmp", new TextureImage(4, 4));
+            obj.UpdateTextures("old.bmp", "new.bmp", img);
+            Assert.Equal(new List<string> { "new.bmp" }, obj.TextureList);
+            Assert.Same(img, obj.GetTextureImage("new.bmp"));
+            Assert.Null(obj.GetTextureImage("old.bmp"));
+            // A model without a file looks for missing textures too.
+            Assert.Null(new ObjectModel().GetTextureImage("old.bmp"));
+
+            obj.ResetTextureCount();
+            obj.CountTexture("new.bmp");
+            obj.RemoveUnusedTextures();
+            Assert.Same(img, obj.GetTextureImage("new.bmp"));
+            Assert.Null(obj.GetTextureImage("spare.bmp"));
+
+            AttachedEffect smoke = new AttachedEffect() { AttachPointName = "fx" };
+            obj.RootNode.Children.Add(smoke);
+            obj.RootNode.Children.Add(new AttachedLight() { AttachPointName = "fx" });
+            Assert.True(obj.HasEffects());
+            obj.MakeAttachpointNamesUnique();
+            Assert.Equal(new[] { "fx", "fx00" }, obj.AttachedObjectList.ConvertAll(a => ((AttachedObject)a).AttachPointName).ToArray());
+        }
+
+        [Fact]
         public void LODValuesAndSwitchDistancesAreInverse()
         {
             ObjectModel obj = Model(new Material(), new double[] { 0, 0, 20, 0, 0, 0, 0 });
@@ -255,6 +357,19 @@ namespace EvviRex.Tests
             AssertVector(2, 2, 2, boxes[0].max);
             AssertVector(3, 2, 2, boxes[1].min);
             AssertVector(4, 3, 3, boxes[1].max);
+        }
+
+        [Fact]
+        public void DOSFilenamesKeepShortNamesAndShortenLongOnes()
+        {
+            string file = Path.Combine(dir, "grasstexture.bmp");
+            File.WriteAllText(file, "");
+            Assert.Equal("grasst~1.bmp", DOSFilenameGenerator.GetDOSFilename(null, "grasstexture.bmp"));
+            Assert.Equal("wall.bmp", DOSFilenameGenerator.GetDOSFilename(null, "wall.bmp"));
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                Assert.Equal("grasst~1.bmp", DOSFilenameGenerator.GetDOSFilename(file, "grasstexture.bmp"));
+            }
         }
 
         /// <summary>
