@@ -126,7 +126,7 @@ namespace EvviRex.ObjectEditor
 							Vector3d nA = eA.Vertices[0].Normal + li.IntersectionFactorA * (eA.Vertices[1].Normal - eA.Vertices[0].Normal);
 							// The interpolated normal is marked as a point type so it is not
 							// handled as a direction.
-							nA.Type = Vector3d.VectorType.Point;
+							nA.Type = Vector3d.VectorType.Coordinate;
 
 							// tex coords
 							Vector3d tA = eA.Vertices[0].TexCoor + li.IntersectionFactorA * (eA.Vertices[1].TexCoor - eA.Vertices[0].TexCoor);
@@ -144,7 +144,7 @@ namespace EvviRex.ObjectEditor
 
 							// normals
 							Vector3d nB = eB.Vertices[0].Normal + li.IntersectionFactorB * (eB.Vertices[1].Normal - eB.Vertices[0].Normal);
-							nB.Type = Vector3d.VectorType.Point;
+							nB.Type = Vector3d.VectorType.Coordinate;
 
 							// tex coords
 							Vector3d tB = eB.Vertices[0].TexCoor + li.IntersectionFactorB * (eB.Vertices[1].TexCoor - eB.Vertices[0].TexCoor);

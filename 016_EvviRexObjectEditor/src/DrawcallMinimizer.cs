@@ -169,13 +169,13 @@ namespace EvviRex.ObjectEditor
                 }
             // Colours are set to white diffuse and ambient with black emissive and specular, so
             // the texture alone decides the shown colour.
-            Color ambCol = new Color(1.0, 1.0, 1.0, Color.colorType.diffuse);
+            Color ambCol = new Color(1.0, 1.0, 1.0, Color.colorType.Diffuse);
             m.SetColor(ambCol);      //Ambient tint has no effect!?
-            Color difCol = new Color(1.0, 1.0, 1.0, Color.colorType.ambient);
+            Color difCol = new Color(1.0, 1.0, 1.0, Color.colorType.Ambient);
             m.SetColor(difCol);
-            Color emiCol = new Color(0.0, 0.0, 0.0, Color.colorType.emissive);
+            Color emiCol = new Color(0.0, 0.0, 0.0, Color.colorType.Emissive);
             m.SetColor(emiCol);
-            Color speCol = new Color(0.0, 0.0, 0.0, Color.colorType.specular);
+            Color speCol = new Color(0.0, 0.0, 0.0, Color.colorType.Specular);
             m.SetColor(speCol);
             }
 
@@ -222,6 +222,23 @@ namespace EvviRex.ObjectEditor
             }
 
         /// <summary>
+        /// Every sub-texture type that any of the given textures has.
+        /// </summary>
+        private static List<Texture.TextureType> GetSubTextureTypes(Dictionary<string, Texture> textures)
+            {
+            List<Texture.TextureType> types = new List<Texture.TextureType>();
+            foreach (Texture tex in textures.Values)
+                {
+                foreach (Texture.TextureType type in Enum.GetValues(typeof(Texture.TextureType)))
+                    {
+                    if (tex.HasSubTexture(type) && !types.Contains(type))
+                        types.Add(type);
+                    }
+                }
+            return types;
+            }
+
+        /// <summary>
         /// Initialise the suffix dictionary.
         /// </summary>
         /// <returns></returns>
@@ -230,9 +247,9 @@ namespace EvviRex.ObjectEditor
             Dictionary<Texture.TextureType, string> texNameDict = new Dictionary<Texture.TextureType, string>();
             texNameDict.Add(Texture.TextureType.Bump, "bump");
             texNameDict.Add(Texture.TextureType.Detail, "detail");
-            texNameDict.Add(Texture.TextureType.LightMap, "lm");
+            texNameDict.Add(Texture.TextureType.Emissive, "lm");
             texNameDict.Add(Texture.TextureType.Fresnel, "fresnel");
-            texNameDict.Add(Texture.TextureType.ReflectionMap, "reflection");
+            texNameDict.Add(Texture.TextureType.Reflection, "reflection");
             texNameDict.Add(Texture.TextureType.Specular, "specular");
             return texNameDict;
             }

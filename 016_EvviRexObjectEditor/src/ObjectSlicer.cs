@@ -32,7 +32,7 @@ namespace EvviRex.ObjectEditor
             // Pieces are oriented so they face +Z. Any other triangle normal is lost after
             // slicing.
             Vector3d up = new Vector3d(0, 0, 1);
-            up.Type = Vector3d.VectorType.normal;
+            up.Type = Vector3d.VectorType.Normal;
 
             foreach (ModelPart mp in currentObject.ModelPartList)
             {

@@ -22,7 +22,7 @@ namespace EvviRex.ObjectEditor
         /// </summary>
         public void CreatePlatforms(double normalUpwards, bool filterMaterial, string materialName)
         {
-            Vector3d up = new Vector3d(0, 0, 1, Vector3d.VectorType.normal);
+            Vector3d up = new Vector3d(0, 0, 1, Vector3d.VectorType.Normal);
             foreach (ModelPart mp in currentObject.ModelPartList)
             {
                 if (!filterMaterial || (filterMaterial && mp.Material.DisplayName == materialName))

@@ -118,7 +118,7 @@ namespace EvviRex.ObjectEditor
                             Animation anim = t as Animation;
                             // Only animations whose first key is a translation are treated as
                             // moves. The whole key list is then shifted the same way.
-                            if (anim.Keys[0].Type == AnimationKey.AnimationKeyType.translate)
+                            if (anim.Keys[0].Type == AnimationKey.AnimationKeyType.Translation)
                             {
                                 Transformation trans = obj.RootNode.GetTotalTransformation(node);
 

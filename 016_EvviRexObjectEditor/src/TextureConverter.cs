@@ -255,7 +255,7 @@ namespace EvviRex.ObjectEditor
                 // Path and format are set on the image before writing so the model afterwards
                 // refers to the converted file.
                 texImage.Path = newTexPath;
-                texImage.SourceFormat = outputFormat;
+                texImage.SourceFormat = (TextureFormatRead)Enum.Parse(typeof(TextureFormatRead), outputFormat.ToString());
 
                 // If the texture already exists skip writing if overwrite is off.
                 if (!System.IO.File.Exists(newTexPath) || overwriteExisting)
