@@ -144,5 +144,137 @@ namespace EvviRex {
                 this["LastTextureFolder"] = value;
             }
         }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        public double DefaultLatitude {
+            get {
+                return ((double)(this["DefaultLatitude"]));
+            }
+            set {
+                this["DefaultLatitude"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        public double DefaultLongitude {
+            get {
+                return ((double)(this["DefaultLongitude"]));
+            }
+            set {
+                this["DefaultLongitude"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        public double DefaultAltitude {
+            get {
+                return ((double)(this["DefaultAltitude"]));
+            }
+            set {
+                this["DefaultAltitude"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        public double DefaultHeading {
+            get {
+                return ((double)(this["DefaultHeading"]));
+            }
+            set {
+                this["DefaultHeading"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string LastWizardOutputFolder {
+            get {
+                return ((string)(this["LastWizardOutputFolder"]));
+            }
+            set {
+                this["LastWizardOutputFolder"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool UseTextureFolder {
+            get {
+                return ((bool)(this["UseTextureFolder"]));
+            }
+            set {
+                this["UseTextureFolder"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("1024")]
+        public int DCMTextureWidth {
+            get {
+                return ((int)(this["DCMTextureWidth"]));
+            }
+            set {
+                this["DCMTextureWidth"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("1024")]
+        public int DCMTextureHeight {
+            get {
+                return ((int)(this["DCMTextureHeight"]));
+            }
+            set {
+                this["DCMTextureHeight"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool CheckForUpdateAtStartUp {
+            get {
+                return ((bool)(this["CheckForUpdateAtStartUp"]));
+            }
+            set {
+                this["CheckForUpdateAtStartUp"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool EnableUndo {
+            get {
+                return ((bool)(this["EnableUndo"]));
+            }
+            set {
+                this["EnableUndo"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("500")]
+        public long MaximumUndoMemory {
+            get {
+                return ((long)(this["MaximumUndoMemory"]));
+            }
+            set {
+                this["MaximumUndoMemory"] = value;
+            }
+        }
     }
 }

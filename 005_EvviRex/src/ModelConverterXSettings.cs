@@ -130,6 +130,54 @@ namespace EvviRex
                 m_settings.Save();
             }
         }
+
+        [Browsable(true)]
+        [Category("Startup")]
+        [Description("Check at start-up whether a newer version is available")]
+        public bool CheckForUpdateAtStartUp
+        {
+            get
+            {
+                return m_settings.CheckForUpdateAtStartUp;
+            }
+            set
+            {
+                m_settings.CheckForUpdateAtStartUp = value;
+                m_settings.Save();
+            }
+        }
+
+        [Browsable(true)]
+        [Category("Undo")]
+        [Description("Keep a copy of the object for every change so that it can be undone")]
+        public bool EnableUndo
+        {
+            get
+            {
+                return m_settings.EnableUndo;
+            }
+            set
+            {
+                m_settings.EnableUndo = value;
+                m_settings.Save();
+            }
+        }
+
+        [Browsable(true)]
+        [Category("Undo")]
+        [Description("Memory use (MB) above which the oldest undo step is dropped")]
+        public long MaximumUndoMemory
+        {
+            get
+            {
+                return m_settings.MaximumUndoMemory;
+            }
+            set
+            {
+                m_settings.MaximumUndoMemory = value;
+                m_settings.Save();
+            }
+        }
        #endregion
 
         #region private data
