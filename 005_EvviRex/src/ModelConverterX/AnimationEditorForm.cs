@@ -265,7 +265,7 @@ namespace EvviRex.ModelConverterX
             UpdateForm(mObj);
             // Sent as NodeChanges, not AnimationChanges, because freezing changes the model itself
             // rather than only its active flags.
-            RaiseObjectChanged(ObjectChangeLevel.NodeChanges, mObj, "Fixed selected animations");
+            RaiseObjectChanged(ObjectChangeLevel.Geometry, mObj, "Fixed selected animations");
         }
 
         private void cmdSelectNameContaining_Click(object sender, EventArgs e)

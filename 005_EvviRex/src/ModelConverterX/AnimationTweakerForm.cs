@@ -61,15 +61,15 @@ namespace EvviRex.ModelConverterX
             ASMTweaker tweaker = new ASMTweaker();
             // The ASM kept by the export is patched in place: the animation variable is made local
             // and the animation length fixed, then it is saved under the same name.
-            tweaker.LoadASM(Path.GetTempPath() + "ModelConverterX\\anim_0.asm");
+            tweaker.LoadASM(Path.Combine(Path.GetTempPath(), "ModelConverterX", "anim_0.asm"));
             tweaker.MakeAnimationVarLocal();
             tweaker.FixAnimationLength();
-            tweaker.SaveASM(Path.GetTempPath() + "ModelConverterX\\anim_0.asm");
+            tweaker.SaveASM(Path.Combine(Path.GetTempPath(), "ModelConverterX", "anim_0.asm"));
 
-            BGLC_9.CompileASM(Path.GetTempPath() + "ModelConverterX\\anim.asm");
+            BGLC_9.CompileASM(Path.Combine(Path.GetTempPath(), "ModelConverterX", "anim.asm"));
 
             // Overwrites any existing file at the chosen export path.
-            File.Copy(Path.GetTempPath() + "\\ModelConverterX\\anim.mdl", txtExport.Text, true);
+            File.Copy(Path.Combine(Path.GetTempPath(), "ModelConverterX", "anim.mdl"), txtExport.Text, true);
 
             ClearForm();
         }
@@ -113,7 +113,7 @@ namespace EvviRex.ModelConverterX
                 txtImport.Text = fileSelected;
                 // Default output sits next to the input: dir\plane.x becomes
                 // dir\plane_tweaked.mdl.
-                txtExport.Text = String.Format("{0}\\{1}_tweaked.mdl", Path.GetDirectoryName(fileSelected), Path.GetFileNameWithoutExtension(fileSelected));
+                txtExport.Text = Path.Combine(Path.GetDirectoryName(fileSelected), Path.GetFileNameWithoutExtension(fileSelected) + "_tweaked.mdl");
                 RaiseImportObject(fileSelected);
             }
         }
@@ -145,7 +145,7 @@ namespace EvviRex.ModelConverterX
                 int exporterIndex = allWriter.GetIndexOf(mdlWriter.GetDescription()[0]);
                 // Generate Export Parameters
                 ExporterParameters param = new ExporterParameters();
-                param.FileName = Path.GetTempPath() + "\\ModelConverterX\\anim.mdl";
+                param.FileName = Path.Combine(Path.GetTempPath(), "ModelConverterX", "anim.mdl");
                 param.Object = currentObject;
                 param.ExporterIndex = exporterIndex;
 
@@ -160,7 +160,7 @@ namespace EvviRex.ModelConverterX
 
         private void EnsureTempFolderExists()
         {
-            string tempFolder = Path.GetTempPath() + "\\ModelConverterX";
+            string tempFolder = Path.Combine(Path.GetTempPath(), "ModelConverterX");
 
             if (!Directory.Exists(tempFolder))
             {

@@ -23,9 +23,9 @@ namespace EvviRex.ModelConverterX
     public event ObjectChanged ObjectChanged;
     public void OnObjectChanged(ObjectChangeLevel level, ObjectModel obj, object sender, string changeDescription)
     {
-      // Changes this editor raised itself are skipped, as are levels from VisibilityProperty up;
+      // Changes this editor raised itself are skipped, as are levels from ViewSettings up;
       // only lower levels rebuild the list.
-      if (sender != this && level < ObjectChangeLevel.VisibilityProperty)
+      if (sender != this && level < ObjectChangeLevel.ViewSettings)
       {
         SetObject(obj);
       }

@@ -301,7 +301,7 @@ namespace EvviRex.ModelConverterX {
 				// history window.
 				fileIndex = -1;
 				lstFiles.Items.Clear();
-				RaiseObjectChanged(ObjectChangeLevel.Global, null, "Cleared object");
+				RaiseObjectChanged(ObjectChangeLevel.AllObjects, null, "Cleared object");
 			}
 		}
 

@@ -19,9 +19,9 @@ namespace EvviRex.ModelConverterX {
 		}
 
 		public void OnObjectChanged(ObjectChangeLevel level, ObjectModel obj, object sender, string changeDescription) {
-			// A Global change empties the list first, so the list shows only changes since the
+			// An AllObjects change empties the list first, so the list shows only changes since the
 			// last global change.
-			if (level == ObjectChangeLevel.Global) {
+			if (level == ObjectChangeLevel.AllObjects) {
 				lstActions.Items.Clear();
 			}
 			lstActions.Items.Add(changeDescription);

@@ -279,9 +279,9 @@ namespace EvviRex.ModelConverterX {
       tn.Nodes.Add(animation.Name);
       foreach( AnimationKey key in animation.Keys ) {
         using( StringWriter sw = new StringWriter() ) {
-          // Scale keys show tx, ty and tz with the prefix V. Every other key type is shown as a
+          // Translation keys show tx, ty and tz with the prefix V. Every other key type is shown as a
           // quaternion qx, qy, qz, qw with the prefix Q. Time is shown to one decimal.
-          if( key.Type == AnimationKey.AnimationKeyType.Scale ) {
+          if( key.Type == AnimationKey.AnimationKeyType.Translation ) {
             sw.WriteLine("V {0} {1} {2} {3}", key.Time.ToString("0.0"),
                                             key.tx.ToString("0.000"),
                                             key.ty.ToString("0.000"),

@@ -9,6 +9,7 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Windows.Forms;
 using System.Xml;
+using Color = System.Drawing.Color;
 
 using GMap.NET;
 using GMap.NET.MapProviders;

@@ -132,10 +132,10 @@ namespace EvviRex.ModelConverterX
                 {
                     AddTexture(m.Texture.FileName);
                     AddTexture(m.Texture.GetSubTexture(Texture.TextureType.Emissive));
-                    AddTexture(m.Texture.GetSubTexture(Texture.TextureType.Normal));
+                    AddTexture(m.Texture.GetSubTexture(Texture.TextureType.Bump));
                     AddTexture(m.Texture.GetSubTexture(Texture.TextureType.Specular));
-                    AddTexture(m.Texture.GetSubTexture(Texture.TextureType.Height));
-                    AddTexture(m.Texture.GetSubTexture(Texture.TextureType.Reflective));
+                    AddTexture(m.Texture.GetSubTexture(Texture.TextureType.Detail));
+                    AddTexture(m.Texture.GetSubTexture(Texture.TextureType.Reflection));
                 }
             }
         }
@@ -248,7 +248,7 @@ namespace EvviRex.ModelConverterX
             }
         }
 
-        private void CreateConvertComboBox(TextureFormat defaultType, int i)
+        private void CreateConvertComboBox(TextureFormatWrite defaultType, int i)
         {
             ComboBox t = new ComboBox();
             cmbConvert.Add(t);
@@ -267,7 +267,7 @@ namespace EvviRex.ModelConverterX
             {
                 // Offers every format the writer supports, and preselects the default from
                 // TextureSettings.
-                foreach (TextureFormat f in tSave.GetExtensions()) 
+                foreach (TextureFormatWrite f in tSave.GetExtensions()) 
                 {
                     cmbConvert[i].Items.Add(f);	
                 } 
@@ -350,8 +350,8 @@ namespace EvviRex.ModelConverterX
             } 
             else 
             {
-                // See if the user wants to change name and extension
-                if (TextureConverter.CheckSettingsMessageBox()) 
+                // Stops when a chosen format needs a tool that is not set up
+                if (cmbConvert == null || !cmbConvert.Exists(c => c.SelectedItem != null && TextureConverter.CheckSettingsMessageBox((TextureFormatWrite)c.SelectedItem))) 
                 {
 
                     TextureConverter tC = new TextureConverter(mObj);
@@ -369,7 +369,7 @@ namespace EvviRex.ModelConverterX
                         {
                             TextureSize s = mImageList[i].Size;
                             if (chkResize[i].Checked) s = (TextureSize)cmbResize[i].SelectedItem;
-                            tC.ConvertTexture(mImageList[i], s, txtTextureFolder.Text, (TextureFormat)cmbConvert[i].SelectedItem, txtName[i].Text, true, mTextureList[i]);
+                            tC.ConvertTexture(mImageList[i], s, txtTextureFolder.Text, (TextureFormatWrite)cmbConvert[i].SelectedItem, txtName[i].Text, true, mTextureList[i]);
                         }
                     }
                     // Runs once after all textures are written, before other views are told about

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Color = System.Drawing.Color;
 using EvviRex.ObjectModel3D;
 using EvviRex.ObjectEditor;
 using EvviRex.Interfaces;
@@ -33,9 +34,33 @@ namespace EvviRex.ModelConverterX {
 			EventDistributor.Instance.RegisterComponent(this);
 		}
 
+		/// <summary>
+		/// Fills the texture format choices (the combo and the "Convert to..." menu, whose item
+		/// texts are the format names) and the power-of-two drawcall texture sizes, selecting the
+		/// saved ones without starting a prediction.
+		/// </summary>
+		private void InitComboBoxes() {
+			foreach (TextureFormatWrite format in Enum.GetValues(typeof(TextureFormatWrite))) {
+				tlstcTextureFormats.Items.Add(format);
+				convertToToolStripMenuItem.DropDownItems.Add(format.ToString(), null, convertToToolStripMenuItem_Click);
+			}
+			tlstcTextureFormats.SelectedItem = new TextureSettings().DefaultType;
+			cmbDCMWidth.SelectedIndexChanged -= cmbDCMWidth_SelectedIndexChanged;
+			cmbDCMHeight.SelectedIndexChanged -= cmbDCMHeight_SelectedIndexChanged;
+			for (int size = 64; size <= 4096; size *= 2) {
+				cmbDCMWidth.Items.Add(size.ToString());
+				cmbDCMHeight.Items.Add(size.ToString());
+			}
+			ModelConverterXSetting setting = new ModelConverterXSetting();
+			cmbDCMWidth.SelectedItem = setting.DCMTextureWidth.ToString();
+			cmbDCMHeight.SelectedItem = setting.DCMTextureHeight.ToString();
+			cmbDCMWidth.SelectedIndexChanged += cmbDCMWidth_SelectedIndexChanged;
+			cmbDCMHeight.SelectedIndexChanged += cmbDCMHeight_SelectedIndexChanged;
+		}
+
 		public void OnObjectChanged(ObjectChangeLevel level, ObjectModel obj, object sender, string changeDescription) {
-			// Changes at VIEWSETTINGS or above leave the lists as they are.
-			if (level < ObjectChangeLevel.VIEWSETTINGS) {
+			// Changes at ViewSettings or above leave the lists as they are.
+			if (level < ObjectChangeLevel.ViewSettings) {
 				mObj = obj;
 				UpdateList();
 			}
@@ -95,8 +120,8 @@ namespace EvviRex.ModelConverterX {
 			templates.Add(new MaterialTemplateNightTexture());
 			templates.Add(new MaterialTemplateTransparent());
 			// The two built-in templates come first, then every *.mcxmat file in the templates
-			// folder beside the executable.
-			string folder = System.IO.Path.GetDirectoryName(Application.ExecutablePath) + @"\templates";
+			// folder beside the executable (this assembly).
+			string folder = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(MaterialEditorForm).Assembly.Location), "templates");
 			foreach (string file in System.IO.Directory.GetFiles(folder, "*.mcxmat")) {
 				templates.Add(MaterialTemplateUser.Read(file));
 			}
@@ -260,7 +285,7 @@ namespace EvviRex.ModelConverterX {
 		}
 
 		private void grdProperties_PropertyValueChanged(object s, PropertyValueChangedEventArgs e) {
-			RaiseObjectChanged(ObjectChangeLevel.MATERIAL, mObj, "Change material property");
+			RaiseObjectChanged(ObjectChangeLevel.Material, mObj, "Change material property");
 		}
 
 		private void MaterialEditorForm_FormClosing(object sender, FormClosingEventArgs e) {
@@ -282,7 +307,7 @@ namespace EvviRex.ModelConverterX {
 			// indices still to be removed unchanged.
 			for (int i = coll.Count - 1; i >= 0; i--) {
 				mObj.RemoveMaterial(mObj.MaterialList[coll[i]]);
-				RaiseObjectChanged(ObjectChangeLevel.OBJECT_CHOMP_CHOMP, mObj, "Remove material");
+				RaiseObjectChanged(ObjectChangeLevel.Geometry, mObj, "Remove material");
 			}
 		}
 
@@ -333,7 +358,7 @@ namespace EvviRex.ModelConverterX {
 			unsavedTextureChanges = false;
 			TextureConverter converter = new TextureConverter(mObj);
 			converter.ConvertAllTextures(tlsttTextureFolder.Text, false, string.Empty, tlstiOverwriteTextures.Checked, tlstiPowerTwo.Checked, (TextureFormatWrite)tlstcTextureFormats.ComboBox.SelectedItem);
-			RaiseObjectChanged(ObjectChangeLevel.MATERIAL, mObj, "Textures format changed");
+			RaiseObjectChanged(ObjectChangeLevel.Material, mObj, "Textures format changed");
 		}
 
 		private void tlstiPowerTwo_Click(object sender, EventArgs e) {
@@ -377,7 +402,7 @@ namespace EvviRex.ModelConverterX {
 				}
 			}
 			mObj.OptimizeSceneGraph();
-			RaiseObjectChanged(ObjectChangeLevel.OBJECT_CHOMP_CHOMP, mObj, "Material property changed");
+			RaiseObjectChanged(ObjectChangeLevel.Geometry, mObj, "Material property changed");
 		}
 
 		private void mnuUseLeft_Click(object sender, EventArgs e) {
@@ -518,7 +543,7 @@ namespace EvviRex.ModelConverterX {
 			// model.
 			minimizer.MinimizeDrawcalls(string.Empty, newObj.Name, false, TextureFormatWrite.Automatic, dcmOptimalSize, chkRepeatingTextures.Checked);
 			// Sends the minimized clone, not mObj; OnObjectChanged then takes it over as mObj.
-			RaiseObjectChanged(ObjectChangeLevel.OBJECT_CHOMP_CHOMP, newObj, "Minimize drawcalls");
+			RaiseObjectChanged(ObjectChangeLevel.Geometry, newObj, "Minimize drawcalls");
 		}
 
 		private void tlstiAppyTemplate_Click(object sender, EventArgs e) {
@@ -528,7 +553,7 @@ namespace EvviRex.ModelConverterX {
 				template.Apply(mObj, mObj.MaterialList[coll[i]]);
 			}
 			mObj.OptimizeSceneGraph();
-			RaiseObjectChanged(ObjectChangeLevel.OBJECT_CHOMP_CHOMP, mObj, "Applied material template: " + template);
+			RaiseObjectChanged(ObjectChangeLevel.Geometry, mObj, "Applied material template: " + template);
 		}
 
 		private void tlistTemplateEditor_Click(object sender, EventArgs e) {
@@ -569,7 +594,7 @@ namespace EvviRex.ModelConverterX {
 			if (image != null) {
 				TextureConverter converter = new TextureConverter(mObj);
 				converter.ConvertTexture(image, image.Size, tlsttTextureFolder.Text, format, key, true, key);
-				RaiseObjectChanged(ObjectChangeLevel.MATERIAL, mObj, "Texture format changed");
+				RaiseObjectChanged(ObjectChangeLevel.Material, mObj, "Texture format changed");
 			}
 		}
 
@@ -599,7 +624,7 @@ namespace EvviRex.ModelConverterX {
 				TextureSize newSize = new TextureSize(Convert.ToInt32(set[0]), Convert.ToInt32(set[1]));
 				image = image.Resize(newSize);
 				mObj.UpdateTextures(key, key, image);
-				RaiseObjectChanged(ObjectChangeLevel.MATERIAL, mObj, "Texture size changed");
+				RaiseObjectChanged(ObjectChangeLevel.Material, mObj, "Texture size changed");
 			}
 		}
 
@@ -690,7 +715,7 @@ namespace EvviRex.ModelConverterX {
 					}
 					i2++;
 				}
-				RaiseObjectChanged(ObjectChangeLevel.MATERIAL, mObj, "Matched textures");
+				RaiseObjectChanged(ObjectChangeLevel.Material, mObj, "Matched textures");
 			} else {
 				MessageBox.Show("Please select a valid and existing texture folder first", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
@@ -713,7 +738,7 @@ namespace EvviRex.ModelConverterX {
 			string mapname = mObj.TextureList[e.Item];
 			TextureImage image = mObj.GetTextureImage(mapname);
 			mObj.UpdateTextures(mapname, e.Label, image);
-			RaiseObjectChanged(ObjectChangeLevel.MATERIAL, mObj, "Rename texture");
+			RaiseObjectChanged(ObjectChangeLevel.Material, mObj, "Rename texture");
 		}
 
 		private void tlstiPrefixTextures_Click_1(object sender, EventArgs e) {
@@ -725,7 +750,7 @@ namespace EvviRex.ModelConverterX {
 				string newname = string.Format("{0}_{1}",mObj.Name, System.IO.Path.GetFileName(textureName));
 				mObj.UpdateTextures(textureName, newname, image);
 			}
-			RaiseObjectChanged(ObjectChangeLevel.MATERIAL, mObj, "Prefix texture names");
+			RaiseObjectChanged(ObjectChangeLevel.Material, mObj, "Prefix texture names");
 		}
 
 		private void tlstiAllPowerTwo_Click(object sender, EventArgs e) {
@@ -740,7 +765,7 @@ namespace EvviRex.ModelConverterX {
 					}
 				}
 			}
-			RaiseObjectChanged(ObjectChangeLevel.MATERIAL, mObj, "Resize to power of two");
+			RaiseObjectChanged(ObjectChangeLevel.Material, mObj, "Resize to power of two");
 		}
 	}
 }

@@ -148,13 +148,13 @@ namespace EvviRex.ModelConverterX
 				ObjectMerger.MergeObjects(mObj, mLoadedObject, lod, offset);
 				// Notifies subscribers that mObj was merged into, with a description naming the
 				// source.
-				RaiseObjectChanged(ObjectChangeLevel.ReAnalyze, mObj, "Merged with " + mLoadedObject.Name);
+				RaiseObjectChanged(ObjectChangeLevel.Geometry, mObj, "Merged with " + mLoadedObject.Name);
 			}
 			else
 			{
 				ObjectModel mergeWith=GetSelectedObject();
 				ObjectMerger.MergeObjects(mObj, mergeWith, lod, offset);
-				RaiseObjectChanged(ObjectChangeLevel.ReAnalyze, mObj, "Merged with " + mergeWith.Name);
+				RaiseObjectChanged(ObjectChangeLevel.Geometry, mObj, "Merged with " + mergeWith.Name);
 			}
 			// The list selection is kept, so Merge stays enabled if an entry is still selected.
 			mLoadedObject=null;

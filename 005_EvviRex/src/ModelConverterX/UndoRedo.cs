@@ -55,7 +55,7 @@ namespace EvviRex.ModelConverterX
             // Changes this object raised itself during Undo or Redo come back here and are
             // ignored, so restoring a step never records a new history entry.
             if (sender != this)
-                if (level == ObjectChangeLevel.Increment || level == ObjectChangeLevel.New)
+                if (level == ObjectChangeLevel.AllObjects || level == ObjectChangeLevel.ModelLoaded)
                 {
                     undoStack.Clear();
                     redoStack.Clear();

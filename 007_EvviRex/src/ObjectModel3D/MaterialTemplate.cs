@@ -89,6 +89,25 @@ namespace EvviRex.ObjectModel3D
             return template;
         }
 
+        /// <summary>
+        /// Writes the template in the form that Read reads.
+        /// </summary>
+        public void Write(string file)
+        {
+            XmlDocument doc = new XmlDocument();
+            XmlElement root = doc.CreateElement("MaterialTemplate");
+            root.SetAttribute("name", Name);
+            doc.AppendChild(root);
+            foreach (KeyValuePair<string, string> kvp in mValues)
+            {
+                XmlElement prop = doc.CreateElement("Property");
+                prop.SetAttribute("name", kvp.Key);
+                prop.SetAttribute("value", kvp.Value);
+                root.AppendChild(prop);
+            }
+            doc.Save(file);
+        }
+
         public override void Apply(ObjectModel obj, Material mat)
         {
             foreach (KeyValuePair<string, string> kvp in mValues)
