@@ -112,7 +112,7 @@ namespace EvviRex.ModelConverterX {
 			}
 
 			ExporterParameters param = new ExporterParameters();
-			param.FileName = string.Format("{0}\\{1}", txtOutputFolder.Text, GetActiveTargetFilename());
+			param.FileName = Path.Combine(txtOutputFolder.Text, GetActiveTargetFilename());
 			// The exporter index is one above the combo position, so combo item 0 is sent as 1.
 			param.ExporterIndex = cmbExporter.SelectedIndex + 1;
 			param.Object = objToExport;
@@ -297,7 +297,7 @@ namespace EvviRex.ModelConverterX {
 			if (fileIndex < lstFiles.Items.Count) {
 				RaiseImportObject(GetActiveFilePath());
 			} else {
-				// The finished file list is cleared, and a Global change also clears the change
+				// The finished file list is cleared, and an AllObjects change also clears the change
 				// history window.
 				fileIndex = -1;
 				lstFiles.Items.Clear();

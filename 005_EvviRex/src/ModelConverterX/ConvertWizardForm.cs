@@ -169,12 +169,12 @@ namespace EvviRex.ModelConverterX
             if (Directory.Exists(s.FSXPath))
             {
                 this.optFSX.Enabled = true;
-                this.txtOutputFolder.Text = s.FSXPath + "\\Addon scenery";
+                this.txtOutputFolder.Text = Path.Combine(s.FSXPath, "Addon scenery");
             }
             else if (Directory.Exists(s.FS2004Path))
             {
                 this.optFS2004.Enabled = true;
-                this.txtOutputFolder.Text = s.FS2004Path + "\\Addon scenery";
+                this.txtOutputFolder.Text = Path.Combine(s.FS2004Path, "Addon scenery");
             }
             ModelConverterXSetting m = new ModelConverterXSetting();
             if (Directory.Exists(m.LastWizardOutputFolder))
@@ -256,8 +256,8 @@ namespace EvviRex.ModelConverterX
             string[] dirs = Directory.GetDirectories(outputDir);
             List<string> names = new List<string>();
             foreach (string s in dirs) { names.Add(Path.GetFileName(s).ToLower()); }
-            if (!names.Contains("scenery")) { Directory.CreateDirectory(outputDir + "\\scenery"); }
-            if (!names.Contains("texture")) { Directory.CreateDirectory(outputDir + "\\texture"); }
+            if (!names.Contains("scenery")) { Directory.CreateDirectory(Path.Combine(outputDir, "scenery")); }
+            if (!names.Contains("texture")) { Directory.CreateDirectory(Path.Combine(outputDir, "texture")); }
         }
 
         private bool ValidateInput()
@@ -299,7 +299,7 @@ namespace EvviRex.ModelConverterX
         private void ConvertObject()
         {
             // Example: folder "C:\Out" and name "Hangar" give "C:\Out\scenery\Hangar.bgl".
-            string filename = this.txtOutputFolder.Text + "\\scenery\\" + this.txtOutputName.Text + ".bgl";
+            string filename = Path.Combine(this.txtOutputFolder.Text, "scenery", this.txtOutputName.Text + ".bgl");
             AllObjectWriter obj = new AllObjectWriter();
             BGL9Writer fs2004 = new BGL9Writer();
             BGLXWriter fsx = new BGLXWriter();
@@ -348,7 +348,7 @@ namespace EvviRex.ModelConverterX
 
         private string GetTextureFolder()
         {
-            string outdir = this.txtOutputFolder.Text + "\\texture";
+            string outdir = Path.Combine(this.txtOutputFolder.Text, "texture");
             return outdir;
         }
 

@@ -120,8 +120,8 @@ namespace EvviRex.ModelConverterX {
 			templates.Add(new MaterialTemplateNightTexture());
 			templates.Add(new MaterialTemplateTransparent());
 			// The two built-in templates come first, then every *.mcxmat file in the templates
-			// folder beside the executable (this assembly).
-			string folder = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(MaterialEditorForm).Assembly.Location), "templates");
+			// folder beside the executable.
+			string folder = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates");
 			foreach (string file in System.IO.Directory.GetFiles(folder, "*.mcxmat")) {
 				templates.Add(MaterialTemplateUser.Read(file));
 			}

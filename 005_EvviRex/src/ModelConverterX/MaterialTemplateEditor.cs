@@ -10,7 +10,7 @@ namespace EvviRex.ModelConverterX
     /// <summary>
     /// Edits the list of material templates in place: user templates can be added, renamed,
     /// given property values and removed; the built-in ones are shown only. On closing, every
-    /// user template is written to the templates folder beside the executable (this assembly).
+    /// user template is written to the templates folder beside the executable.
     /// </summary>
     public partial class MaterialTemplateEditor : Form
     {
@@ -116,7 +116,7 @@ namespace EvviRex.ModelConverterX
         private void MaterialTemplateEditor_FormClosing(object sender, FormClosingEventArgs e)
         {
             StoreTemplate();
-            string folder = Path.Combine(Path.GetDirectoryName(typeof(MaterialTemplateEditor).Assembly.Location), "templates");
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates");
             Directory.CreateDirectory(folder);
             foreach (string file in Directory.GetFiles(folder, "*.mcxmat"))
             {

@@ -55,7 +55,7 @@ namespace EvviRex.ModelConverterX
 				txtLibrary.Text=dialog.FileName.ToLower();
 				if(Path.GetDirectoryName(txtLibrary.Text).EndsWith("scenery"))
 				{
-					txtTexture.Text=Path.GetDirectoryName(Path.GetDirectoryName(txtLibrary.Text))+"\\texture";
+					txtTexture.Text=Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(txtLibrary.Text)), "texture");
 				}
 			}
 		}
@@ -103,8 +103,8 @@ namespace EvviRex.ModelConverterX
 					// A file path inside each folder is passed, not the folder itself. A texture
 					// is reported only when neither the library texture folder nor the main folder
 					// yields a match.
-					string fullPath=TextureSearcher.FindTexture(texture, txtTexture.Text + "\\dummy.bmp", true);
-					string mainPath=TextureSearcher.FindTexture(texture, txtMainTexture.Text + "\\dummy.bmp", true);
+					string fullPath=TextureSearcher.FindTexture(texture, Path.Combine(txtTexture.Text, "dummy.bmp"), true);
+					string mainPath=TextureSearcher.FindTexture(texture, Path.Combine(txtMainTexture.Text, "dummy.bmp"), true);
 					if(fullPath==null && mainPath==null)
 						lstMissingTexture.Items.Add(texture);
 				}
