@@ -4,8 +4,8 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
-using ObjectEditor;
-using ObjectModel3D;
+using EvviRex.ObjectEditor;
+using EvviRex.ObjectModel3D;
 
 namespace EvviRex
 {
@@ -504,7 +504,7 @@ namespace EvviRex
             mStats = mObj.GetStatistics();
 
             // for each LOD in list
-            foreach (StatLOD pLOD in mStats.LOD)
+            foreach (StatisticsLOD pLOD in mStats.LOD)
             {
                 // add item to list
                 ListViewItem item = new ListViewItem();

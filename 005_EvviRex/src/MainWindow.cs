@@ -6,28 +6,36 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 using System.Threading;
-using GRV11.TextureLib;
-using ModelConverterX.ModelLib;
-using ModelConverterX.Renderer3D;
+using EvviRex.Interfaces;
+using EvviRex.ObjectModel3D;
+using EvviRex.ObjectReader;
+using EvviRex.ObjectRenderer;
+using EvviRex.ObjectWriter;
+using EvviRex.TextureObject;
 
-namespace EvviRex
+namespace EvviRex.ModelConverterX
 {
-    public class MainWindow : System.Windows.Forms.Form
+    /// <summary>
+    /// Holds the loaded objects and does the imports and exports that the other forms ask for
+    /// through the event distributor; the preview and the event log follow its messages.
+    /// </summary>
+    public class MainWindow : System.Windows.Forms.Form, TransmitObjectChanged, TransmitObjectListChanged, TransmitExportFinished,
+        TransmitDisplayLOD, ReceiveImportObject, ReceiveExportObject, ReceiveProgressMessage, ReceiveObjectChanged
     {
-        public delegate void ObjectChanged(ObjectModel obj);
-        public delegate void ObjectListChanged(List<ObjectModel> objs);
         private enum eLogStatusImage { none, info, warning, error };
 
-        public event ObjectListChanged OnObjectListChanged;
-        public event ObjectChanged OnObjectChanged;
+        public event ObjectListChanged ObjectListChanged;
+        public event ObjectChanged ObjectChanged;
+        public event ExportFinished ExportFinished;
+        public event DisplayLOD DisplayLODChanged;
 
         private int mdlIndex = 0;
         private List<ObjectModel> mdls;
-        private ObjectReader objReader;
-        private ObjectWriter objWriter;
-        private Renderer3DHandlerType previewHandler;
+        private AllObjectReader objReader;
+        private AllObjectWriter objWriter;
+        private UndoRedo undoRedo;
+        private ExporterParameters requestedExport;
         private List<object> settingsList;
-        private List<EventLogArgs> eventLogList;
         private Boolean batchMode;
 
         private string startupObject;
@@ -70,34 +78,22 @@ namespace EvviRex
             this.missingTextureFinderToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.flipAllTrianglesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.flipTrianglesWithInverseNormalsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.animationEditorToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.animationTweakerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.convertWizardToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.coordinateConverterToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.gUIDConverterToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.mDLTweakerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.mergeObjectsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.changeHistoryToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.undoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.redoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator10 = new System.Windows.Forms.ToolStripSeparator();
             this.tlstiAbout = new System.Windows.Forms.ToolStripButton();
             this.tlstiManual = new System.Windows.Forms.ToolStripButton();
             this.tlstiOptions = new System.Windows.Forms.ToolStripButton();
             this.tabControl = new System.Windows.Forms.TabControl();
             this.tabPreview = new System.Windows.Forms.TabPage();
-            this.tlstView = new System.Windows.Forms.ToolStrip();
-            this.tlstiResetView = new System.Windows.Forms.ToolStripButton();
-            this.toolStripSeparator15 = new System.Windows.Forms.ToolStripSeparator();
-            this.tlstiShowGrid = new System.Windows.Forms.ToolStripButton();
-            this.tlstiShowNormals = new System.Windows.Forms.ToolStripButton();
-            this.tlstiShowAttachedObjects = new System.Windows.Forms.ToolStripButton();
-            this.tlstiShowBoundingBox = new System.Windows.Forms.ToolStripButton();
-            this.toolStripSeparator14 = new System.Windows.Forms.ToolStripSeparator();
-            this.tlstiWireframe = new System.Windows.Forms.ToolStripButton();
-            this.tlstiFaces = new System.Windows.Forms.ToolStripButton();
-            this.tlstiTexturedFaces = new System.Windows.Forms.ToolStripButton();
-            this.toolStripSeparator16 = new System.Windows.Forms.ToolStripSeparator();
-            this.tlstiDay = new System.Windows.Forms.ToolStripButton();
-            this.tlstiNight = new System.Windows.Forms.ToolStripButton();
-            this.toolStripSeparator17 = new System.Windows.Forms.ToolStripSeparator();
-            this.toolStripLabel1 = new System.Windows.Forms.ToolStripLabel();
-            this.tlstiLODs = new System.Windows.Forms.ToolStripComboBox();
-            this.toolStripSeparator7 = new System.Windows.Forms.ToolStripSeparator();
-            this.tlstiAnimationPlay = new System.Windows.Forms.ToolStripButton();
-            this.tlstiAnimationBackward = new System.Windows.Forms.ToolStripButton();
-            this.tlstiAnimationFrame = new System.Windows.Forms.ToolStripTextBox();
-            this.tlstiAnimationForward = new System.Windows.Forms.ToolStripButton();
             this.pnlCopyright = new System.Windows.Forms.Panel();
             this.label5 = new System.Windows.Forms.Label();
             this.label4 = new System.Windows.Forms.Label();
@@ -105,7 +101,7 @@ namespace EvviRex
             this.label2 = new System.Windows.Forms.Label();
             this.label1 = new System.Windows.Forms.Label();
             this.picCopyright = new System.Windows.Forms.PictureBox();
-            this.mgrPreview = new GRV11.GRControl();
+            this.mgrPreview = new EvviRex.ObjectRenderer.Renderer3DControl();
             this.tlstPreview = new System.Windows.Forms.ToolStrip();
             this.tlstiPreviousObject = new System.Windows.Forms.ToolStripButton();
             this.tlstiNextObject = new System.Windows.Forms.ToolStripButton();
@@ -128,14 +124,7 @@ namespace EvviRex
             this.tlstiReport = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator11 = new System.Windows.Forms.ToolStripSeparator();
             this.tabLog = new System.Windows.Forms.TabPage();
-            this.lstEventLog = new System.Windows.Forms.ListView();
-            this.mnuLogCopy = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.copyEntryToClipboardToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.tlstLog = new System.Windows.Forms.ToolStrip();
-            this.tlstiSaveLog = new System.Windows.Forms.ToolStripButton();
-            this.tlstiClearLog = new System.Windows.Forms.ToolStripButton();
-            this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
-            this.cmbFilterLog = new System.Windows.Forms.ToolStripComboBox();
+            this.eventLog = new EvviRex.EventLog.EventLog();
             this.tabOptions = new System.Windows.Forms.TabPage();
             this.cmdRestore = new System.Windows.Forms.Button();
             this.lstSettings = new System.Windows.Forms.ListView();
@@ -146,21 +135,15 @@ namespace EvviRex
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.bwImporter = new System.ComponentModel.BackgroundWorker();
             this.bwExporter = new System.ComponentModel.BackgroundWorker();
-            this.tmAnim = new System.Windows.Forms.Timer(this.components);
-            this.tmAnimFw = new System.Windows.Forms.Timer(this.components);
-            this.tmAnimBw = new System.Windows.Forms.Timer(this.components);
             this.tmStartupLoad = new System.Windows.Forms.Timer(this.components);
             this.statusStrip.SuspendLayout();
             this.tlstMain.SuspendLayout();
             this.tabControl.SuspendLayout();
             this.tabPreview.SuspendLayout();
-            this.tlstView.SuspendLayout();
             this.pnlCopyright.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.picCopyright)).BeginInit();
             this.tlstPreview.SuspendLayout();
             this.tabLog.SuspendLayout();
-            this.mnuLogCopy.SuspendLayout();
-            this.tlstLog.SuspendLayout();
             this.tabOptions.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -278,7 +261,17 @@ namespace EvviRex
             this.textureConverterToolStripMenuItem,
             this.missingTextureFinderToolStripMenuItem,
             this.flipAllTrianglesToolStripMenuItem,
-            this.flipTrianglesWithInverseNormalsToolStripMenuItem});
+            this.flipTrianglesWithInverseNormalsToolStripMenuItem,
+            this.animationEditorToolStripMenuItem,
+            this.animationTweakerToolStripMenuItem,
+            this.convertWizardToolStripMenuItem,
+            this.coordinateConverterToolStripMenuItem,
+            this.gUIDConverterToolStripMenuItem,
+            this.mDLTweakerToolStripMenuItem,
+            this.mergeObjectsToolStripMenuItem,
+            this.changeHistoryToolStripMenuItem,
+            this.undoToolStripMenuItem,
+            this.redoToolStripMenuItem});
             this.tlstiTools.Image = global::EvviRex.Properties.Resources.applications_system;
             this.tlstiTools.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.tlstiTools.Name = "tlstiTools";
@@ -338,6 +331,76 @@ namespace EvviRex
             this.flipTrianglesWithInverseNormalsToolStripMenuItem.Text = "Fl&ip triangles with inverse normals";
             this.flipTrianglesWithInverseNormalsToolStripMenuItem.Click += new System.EventHandler(this.flipTrianglesWithInverseNormalsToolStripMenuItem_Click);
             // 
+            // animationEditorToolStripMenuItem
+            // 
+            this.animationEditorToolStripMenuItem.Name = "animationEditorToolStripMenuItem";
+            this.animationEditorToolStripMenuItem.Size = new System.Drawing.Size(312, 22);
+            this.animationEditorToolStripMenuItem.Text = "Animation &editor...";
+            this.animationEditorToolStripMenuItem.Click += new System.EventHandler(this.animationEditorToolStripMenuItem_Click);
+            // 
+            // animationTweakerToolStripMenuItem
+            // 
+            this.animationTweakerToolStripMenuItem.Name = "animationTweakerToolStripMenuItem";
+            this.animationTweakerToolStripMenuItem.Size = new System.Drawing.Size(312, 22);
+            this.animationTweakerToolStripMenuItem.Text = "Animation t&weaker...";
+            this.animationTweakerToolStripMenuItem.Click += new System.EventHandler(this.animationTweakerToolStripMenuItem_Click);
+            // 
+            // convertWizardToolStripMenuItem
+            // 
+            this.convertWizardToolStripMenuItem.Name = "convertWizardToolStripMenuItem";
+            this.convertWizardToolStripMenuItem.Size = new System.Drawing.Size(312, 22);
+            this.convertWizardToolStripMenuItem.Text = "&Convert wizard...";
+            this.convertWizardToolStripMenuItem.Click += new System.EventHandler(this.convertWizardToolStripMenuItem_Click);
+            // 
+            // coordinateConverterToolStripMenuItem
+            // 
+            this.coordinateConverterToolStripMenuItem.Name = "coordinateConverterToolStripMenuItem";
+            this.coordinateConverterToolStripMenuItem.Size = new System.Drawing.Size(312, 22);
+            this.coordinateConverterToolStripMenuItem.Text = "C&oordinate converter...";
+            this.coordinateConverterToolStripMenuItem.Click += new System.EventHandler(this.coordinateConverterToolStripMenuItem_Click);
+            // 
+            // gUIDConverterToolStripMenuItem
+            // 
+            this.gUIDConverterToolStripMenuItem.Name = "gUIDConverterToolStripMenuItem";
+            this.gUIDConverterToolStripMenuItem.Size = new System.Drawing.Size(312, 22);
+            this.gUIDConverterToolStripMenuItem.Text = "&GUID converter...";
+            this.gUIDConverterToolStripMenuItem.Click += new System.EventHandler(this.gUIDConverterToolStripMenuItem_Click);
+            // 
+            // mDLTweakerToolStripMenuItem
+            // 
+            this.mDLTweakerToolStripMenuItem.Name = "mDLTweakerToolStripMenuItem";
+            this.mDLTweakerToolStripMenuItem.Size = new System.Drawing.Size(312, 22);
+            this.mDLTweakerToolStripMenuItem.Text = "M&DL tweaker...";
+            this.mDLTweakerToolStripMenuItem.Click += new System.EventHandler(this.mDLTweakerToolStripMenuItem_Click);
+            // 
+            // mergeObjectsToolStripMenuItem
+            // 
+            this.mergeObjectsToolStripMenuItem.Name = "mergeObjectsToolStripMenuItem";
+            this.mergeObjectsToolStripMenuItem.Size = new System.Drawing.Size(312, 22);
+            this.mergeObjectsToolStripMenuItem.Text = "Merge o&bjects...";
+            this.mergeObjectsToolStripMenuItem.Click += new System.EventHandler(this.mergeObjectsToolStripMenuItem_Click);
+            // 
+            // changeHistoryToolStripMenuItem
+            // 
+            this.changeHistoryToolStripMenuItem.Name = "changeHistoryToolStripMenuItem";
+            this.changeHistoryToolStripMenuItem.Size = new System.Drawing.Size(312, 22);
+            this.changeHistoryToolStripMenuItem.Text = "C&hange history...";
+            this.changeHistoryToolStripMenuItem.Click += new System.EventHandler(this.changeHistoryToolStripMenuItem_Click);
+            // 
+            // undoToolStripMenuItem
+            // 
+            this.undoToolStripMenuItem.Name = "undoToolStripMenuItem";
+            this.undoToolStripMenuItem.Size = new System.Drawing.Size(312, 22);
+            this.undoToolStripMenuItem.Text = "&Undo";
+            this.undoToolStripMenuItem.Click += new System.EventHandler(this.undoToolStripMenuItem_Click);
+            // 
+            // redoToolStripMenuItem
+            // 
+            this.redoToolStripMenuItem.Name = "redoToolStripMenuItem";
+            this.redoToolStripMenuItem.Size = new System.Drawing.Size(312, 22);
+            this.redoToolStripMenuItem.Text = "&Redo";
+            this.redoToolStripMenuItem.Click += new System.EventHandler(this.redoToolStripMenuItem_Click);
+            // 
             // toolStripSeparator10
             // 
             this.toolStripSeparator10.Name = "toolStripSeparator10";
@@ -389,7 +452,6 @@ namespace EvviRex
             // 
             // tabPreview
             // 
-            this.tabPreview.Controls.Add(this.tlstView);
             this.tabPreview.Controls.Add(this.pnlCopyright);
             this.tabPreview.Controls.Add(this.mgrPreview);
             this.tabPreview.Controls.Add(this.tlstPreview);
@@ -400,219 +462,6 @@ namespace EvviRex
             this.tabPreview.TabIndex = 0;
             this.tabPreview.Text = "3D preview";
             this.tabPreview.UseVisualStyleBackColor = true;
-            // 
-            // tlstView
-            // 
-            this.tlstView.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
-            this.tlstView.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.tlstiResetView,
-            this.toolStripSeparator15,
-            this.tlstiShowGrid,
-            this.tlstiShowNormals,
-            this.tlstiShowAttachedObjects,
-            this.tlstiShowBoundingBox,
-            this.toolStripSeparator14,
-            this.tlstiWireframe,
-            this.tlstiFaces,
-            this.tlstiTexturedFaces,
-            this.toolStripSeparator16,
-            this.tlstiDay,
-            this.tlstiNight,
-            this.toolStripSeparator17,
-            this.toolStripLabel1,
-            this.tlstiLODs,
-            this.toolStripSeparator7,
-            this.tlstiAnimationPlay,
-            this.tlstiAnimationBackward,
-            this.tlstiAnimationFrame,
-            this.tlstiAnimationForward});
-            this.tlstView.Location = new System.Drawing.Point(3, 28);
-            this.tlstView.Name = "tlstView";
-            this.tlstView.Size = new System.Drawing.Size(648, 25);
-            this.tlstView.TabIndex = 10;
-            // 
-            // tlstiResetView
-            // 
-            this.tlstiResetView.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tlstiResetView.Image = global::EvviRex.Properties.Resources.view_fullscreen;
-            this.tlstiResetView.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlstiResetView.Name = "tlstiResetView";
-            this.tlstiResetView.Size = new System.Drawing.Size(23, 22);
-            this.tlstiResetView.Text = "Reset view";
-            this.tlstiResetView.Click += new System.EventHandler(this.tlstiResetView_Click);
-            // 
-            // toolStripSeparator15
-            // 
-            this.toolStripSeparator15.Name = "toolStripSeparator15";
-            this.toolStripSeparator15.Size = new System.Drawing.Size(6, 25);
-            // 
-            // tlstiShowGrid
-            // 
-            this.tlstiShowGrid.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tlstiShowGrid.Image = global::EvviRex.Properties.Resources.grid;
-            this.tlstiShowGrid.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlstiShowGrid.Name = "tlstiShowGrid";
-            this.tlstiShowGrid.Size = new System.Drawing.Size(23, 22);
-            this.tlstiShowGrid.Text = "Display grid";
-            this.tlstiShowGrid.Click += new System.EventHandler(this.tlstiShowGrid_Click);
-            // 
-            // tlstiShowNormals
-            // 
-            this.tlstiShowNormals.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tlstiShowNormals.Image = global::EvviRex.Properties.Resources.surfnormal;
-            this.tlstiShowNormals.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlstiShowNormals.Name = "tlstiShowNormals";
-            this.tlstiShowNormals.Size = new System.Drawing.Size(23, 22);
-            this.tlstiShowNormals.Text = "Display &normals";
-            this.tlstiShowNormals.Click += new System.EventHandler(this.tlstiShowNormals_Click);
-            // 
-            // tlstiShowAttachedObjects
-            // 
-            this.tlstiShowAttachedObjects.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tlstiShowAttachedObjects.Image = global::EvviRex.Properties.Resources.attach;
-            this.tlstiShowAttachedObjects.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlstiShowAttachedObjects.Name = "tlstiShowAttachedObjects";
-            this.tlstiShowAttachedObjects.Size = new System.Drawing.Size(23, 22);
-            this.tlstiShowAttachedObjects.Text = "Display attached objects";
-            this.tlstiShowAttachedObjects.Click += new System.EventHandler(this.tlstiShowAttachedObjects_Click);
-            // 
-            // tlstiShowBoundingBox
-            // 
-            this.tlstiShowBoundingBox.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tlstiShowBoundingBox.Image = global::EvviRex.Properties.Resources.icon_main_wireframe;
-            this.tlstiShowBoundingBox.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlstiShowBoundingBox.Name = "tlstiShowBoundingBox";
-            this.tlstiShowBoundingBox.Size = new System.Drawing.Size(23, 22);
-            this.tlstiShowBoundingBox.Text = "toolStripButton1";
-            this.tlstiShowBoundingBox.ToolTipText = "Display boundingbox";
-            this.tlstiShowBoundingBox.Click += new System.EventHandler(this.tlstiShowBoundingBox_Click);
-            // 
-            // toolStripSeparator14
-            // 
-            this.toolStripSeparator14.Name = "toolStripSeparator14";
-            this.toolStripSeparator14.Size = new System.Drawing.Size(6, 25);
-            // 
-            // tlstiWireframe
-            // 
-            this.tlstiWireframe.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tlstiWireframe.Image = global::EvviRex.Properties.Resources.wireframe;
-            this.tlstiWireframe.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlstiWireframe.Name = "tlstiWireframe";
-            this.tlstiWireframe.Size = new System.Drawing.Size(23, 22);
-            this.tlstiWireframe.Text = "Wireframe render mode";
-            this.tlstiWireframe.Click += new System.EventHandler(this.tlstiWireframe_Click);
-            // 
-            // tlstiFaces
-            // 
-            this.tlstiFaces.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tlstiFaces.Image = global::EvviRex.Properties.Resources.coloured_cube1;
-            this.tlstiFaces.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlstiFaces.Name = "tlstiFaces";
-            this.tlstiFaces.Size = new System.Drawing.Size(23, 22);
-            this.tlstiFaces.Text = "Faces render mode";
-            this.tlstiFaces.Click += new System.EventHandler(this.tlstiFaces_Click);
-            // 
-            // tlstiTexturedFaces
-            // 
-            this.tlstiTexturedFaces.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tlstiTexturedFaces.Image = global::EvviRex.Properties.Resources.textured_cube1;
-            this.tlstiTexturedFaces.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlstiTexturedFaces.Name = "tlstiTexturedFaces";
-            this.tlstiTexturedFaces.Size = new System.Drawing.Size(23, 22);
-            this.tlstiTexturedFaces.Text = "Textured faces render mode";
-            this.tlstiTexturedFaces.Click += new System.EventHandler(this.tlstiTexturedFaces_Click);
-            // 
-            // toolStripSeparator16
-            // 
-            this.toolStripSeparator16.Name = "toolStripSeparator16";
-            this.toolStripSeparator16.Size = new System.Drawing.Size(6, 25);
-            // 
-            // tlstiDay
-            // 
-            this.tlstiDay.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tlstiDay.Image = global::EvviRex.Properties.Resources.sun;
-            this.tlstiDay.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlstiDay.Name = "tlstiDay";
-            this.tlstiDay.Size = new System.Drawing.Size(23, 22);
-            this.tlstiDay.Text = "Render &day";
-            this.tlstiDay.Click += new System.EventHandler(this.tlstiDay_Click);
-            // 
-            // tlstiNight
-            // 
-            this.tlstiNight.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tlstiNight.Image = global::EvviRex.Properties.Resources.moon;
-            this.tlstiNight.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlstiNight.Name = "tlstiNight";
-            this.tlstiNight.Size = new System.Drawing.Size(23, 22);
-            this.tlstiNight.Text = "Render &night";
-            this.tlstiNight.Click += new System.EventHandler(this.tlstiNight_Click);
-            // 
-            // toolStripSeparator17
-            // 
-            this.toolStripSeparator17.Name = "toolStripSeparator17";
-            this.toolStripSeparator17.Size = new System.Drawing.Size(6, 25);
-            // 
-            // toolStripLabel1
-            // 
-            this.toolStripLabel1.Name = "toolStripLabel1";
-            this.toolStripLabel1.Size = new System.Drawing.Size(30, 22);
-            this.toolStripLabel1.Text = "LOD";
-            // 
-            // tlstiLODs
-            // 
-            this.tlstiLODs.Name = "tlstiLODs";
-            this.tlstiLODs.Size = new System.Drawing.Size(75, 25);
-            this.tlstiLODs.ToolTipText = "Set LOD to display in preview";
-            this.tlstiLODs.DropDownClosed += new System.EventHandler(this.tlstiLODs_DropDownClosed);
-            // 
-            // toolStripSeparator7
-            // 
-            this.toolStripSeparator7.Name = "toolStripSeparator7";
-            this.toolStripSeparator7.Size = new System.Drawing.Size(6, 25);
-            // 
-            // tlstiAnimationPlay
-            // 
-            this.tlstiAnimationPlay.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tlstiAnimationPlay.Image = global::EvviRex.Properties.Resources.media_playback_start;
-            this.tlstiAnimationPlay.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlstiAnimationPlay.Name = "tlstiAnimationPlay";
-            this.tlstiAnimationPlay.Size = new System.Drawing.Size(23, 22);
-            this.tlstiAnimationPlay.Text = "toolStripButton1";
-            this.tlstiAnimationPlay.ToolTipText = "Play animation";
-            this.tlstiAnimationPlay.Click += new System.EventHandler(this.tlstiAnimationPlay_Click);
-            // 
-            // tlstiAnimationBackward
-            // 
-            this.tlstiAnimationBackward.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tlstiAnimationBackward.Image = global::EvviRex.Properties.Resources.media_seek_backward;
-            this.tlstiAnimationBackward.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlstiAnimationBackward.Name = "tlstiAnimationBackward";
-            this.tlstiAnimationBackward.Size = new System.Drawing.Size(23, 22);
-            this.tlstiAnimationBackward.Text = "toolStripButton2";
-            this.tlstiAnimationBackward.ToolTipText = "Decrease animation frame";
-            this.tlstiAnimationBackward.MouseUp += new System.Windows.Forms.MouseEventHandler(this.tlstiAnimationBackward_MouseUp);
-            this.tlstiAnimationBackward.MouseDown += new System.Windows.Forms.MouseEventHandler(this.tlstiAnimationBackward_MouseDown);
-            // 
-            // tlstiAnimationFrame
-            // 
-            this.tlstiAnimationFrame.Name = "tlstiAnimationFrame";
-            this.tlstiAnimationFrame.Size = new System.Drawing.Size(50, 25);
-            this.tlstiAnimationFrame.Text = "0.0";
-            this.tlstiAnimationFrame.ToolTipText = "Animation frame";
-            this.tlstiAnimationFrame.Validated += new System.EventHandler(this.tlstiAnimationFrame_Validated);
-            this.tlstiAnimationFrame.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tlstiAnimationFrame_KeyPress);
-            // 
-            // tlstiAnimationForward
-            // 
-            this.tlstiAnimationForward.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tlstiAnimationForward.Image = global::EvviRex.Properties.Resources.media_seek_forward;
-            this.tlstiAnimationForward.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlstiAnimationForward.Name = "tlstiAnimationForward";
-            this.tlstiAnimationForward.Size = new System.Drawing.Size(23, 22);
-            this.tlstiAnimationForward.Text = "toolStripButton3";
-            this.tlstiAnimationForward.ToolTipText = "Increase animation frame";
-            this.tlstiAnimationForward.MouseUp += new System.Windows.Forms.MouseEventHandler(this.tlstiAnimationForward_MouseUp);
-            this.tlstiAnimationForward.MouseDown += new System.Windows.Forms.MouseEventHandler(this.tlstiAnimationForward_MouseDown);
             // 
             // pnlCopyright
             // 
@@ -699,7 +548,6 @@ namespace EvviRex
             this.mgrPreview.Size = new System.Drawing.Size(648, 401);
             this.mgrPreview.TabIndex = 7;
             this.mgrPreview.TabStop = false;
-            this.mgrPreview.Text = "GRControl #1";
             this.mgrPreview.DragDrop += new System.Windows.Forms.DragEventHandler(this.mgrPreview_DragDrop);
             this.mgrPreview.DragEnter += new System.Windows.Forms.DragEventHandler(this.mgrPreview_DragEnter);
             // 
@@ -916,8 +764,7 @@ namespace EvviRex
             // 
             // tabLog
             // 
-            this.tabLog.Controls.Add(this.lstEventLog);
-            this.tabLog.Controls.Add(this.tlstLog);
+            this.tabLog.Controls.Add(this.eventLog);
             this.tabLog.Location = new System.Drawing.Point(4, 4);
             this.tabLog.Name = "tabLog";
             this.tabLog.Padding = new System.Windows.Forms.Padding(3);
@@ -926,85 +773,14 @@ namespace EvviRex
             this.tabLog.Text = "Event log";
             this.tabLog.UseVisualStyleBackColor = true;
             // 
-            // lstEventLog
+            // eventLog
             // 
-            this.lstEventLog.ContextMenuStrip = this.mnuLogCopy;
-            this.lstEventLog.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.lstEventLog.FullRowSelect = true;
-            this.lstEventLog.GridLines = true;
-            this.lstEventLog.Location = new System.Drawing.Point(3, 28);
-            this.lstEventLog.MultiSelect = false;
-            this.lstEventLog.Name = "lstEventLog";
-            this.lstEventLog.Size = new System.Drawing.Size(648, 401);
-            this.lstEventLog.TabIndex = 11;
-            this.lstEventLog.UseCompatibleStateImageBehavior = false;
-            this.lstEventLog.View = System.Windows.Forms.View.Details;
-            // 
-            // mnuLogCopy
-            // 
-            this.mnuLogCopy.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.copyEntryToClipboardToolStripMenuItem});
-            this.mnuLogCopy.Name = "mnuLogCopy";
-            this.mnuLogCopy.Size = new System.Drawing.Size(200, 26);
-            this.mnuLogCopy.Opening += new System.ComponentModel.CancelEventHandler(this.mnuLogCopy_Opening);
-            // 
-            // copyEntryToClipboardToolStripMenuItem
-            // 
-            this.copyEntryToClipboardToolStripMenuItem.Name = "copyEntryToClipboardToolStripMenuItem";
-            this.copyEntryToClipboardToolStripMenuItem.Size = new System.Drawing.Size(199, 22);
-            this.copyEntryToClipboardToolStripMenuItem.Text = "&Copy entry to clipboard";
-            this.copyEntryToClipboardToolStripMenuItem.Click += new System.EventHandler(this.copyEntryToClipboardToolStripMenuItem_Click);
-            // 
-            // tlstLog
-            // 
-            this.tlstLog.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
-            this.tlstLog.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.tlstiSaveLog,
-            this.tlstiClearLog,
-            this.toolStripSeparator1,
-            this.cmbFilterLog});
-            this.tlstLog.Location = new System.Drawing.Point(3, 3);
-            this.tlstLog.Name = "tlstLog";
-            this.tlstLog.Size = new System.Drawing.Size(648, 25);
-            this.tlstLog.TabIndex = 10;
-            this.tlstLog.Text = "tlstLog";
-            // 
-            // tlstiSaveLog
-            // 
-            this.tlstiSaveLog.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tlstiSaveLog.Image = global::EvviRex.Properties.Resources.accessories_text_editor;
-            this.tlstiSaveLog.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlstiSaveLog.Name = "tlstiSaveLog";
-            this.tlstiSaveLog.Size = new System.Drawing.Size(23, 22);
-            this.tlstiSaveLog.Text = "Save event log to file";
-            this.tlstiSaveLog.Click += new System.EventHandler(this.tlstiSaveLog_Click);
-            // 
-            // tlstiClearLog
-            // 
-            this.tlstiClearLog.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tlstiClearLog.Image = global::EvviRex.Properties.Resources.edit_clear;
-            this.tlstiClearLog.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.tlstiClearLog.Name = "tlstiClearLog";
-            this.tlstiClearLog.Size = new System.Drawing.Size(23, 22);
-            this.tlstiClearLog.Text = "Clear event log";
-            this.tlstiClearLog.Click += new System.EventHandler(this.tlstiClearLog_Click);
-            // 
-            // toolStripSeparator1
-            // 
-            this.toolStripSeparator1.Name = "toolStripSeparator1";
-            this.toolStripSeparator1.Size = new System.Drawing.Size(6, 25);
-            // 
-            // cmbFilterLog
-            // 
-            this.cmbFilterLog.Items.AddRange(new object[] {
-            "Any",
-            "Info",
-            "Warning",
-            "Error"});
-            this.cmbFilterLog.Name = "cmbFilterLog";
-            this.cmbFilterLog.Size = new System.Drawing.Size(121, 25);
-            this.cmbFilterLog.Text = "Set event log filter level";
-            this.cmbFilterLog.TextChanged += new System.EventHandler(this.cmbFilterLog_TextChanged);
+            this.eventLog.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.eventLog.Location = new System.Drawing.Point(3, 3);
+            this.eventLog.Name = "eventLog";
+            this.eventLog.Size = new System.Drawing.Size(648, 426);
+            this.eventLog.TabIndex = 11;
+            this.eventLog.HighestEventLevelChanged += new EvviRex.EventLog.EventLog.HighestEventLevel(this.UpdateLogStatusImage);
             // 
             // tabOptions
             // 
@@ -1086,20 +862,6 @@ namespace EvviRex
             this.bwExporter.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bwExporter_RunWorkerCompleted);
             this.bwExporter.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.bwExporter_ProgressChanged);
             // 
-            // tmAnim
-            // 
-            this.tmAnim.Tick += new System.EventHandler(this.tmAnim_Tick);
-            // 
-            // tmAnimFw
-            // 
-            this.tmAnimFw.Interval = 50;
-            this.tmAnimFw.Tick += new System.EventHandler(this.tmAnimFw_Tick);
-            // 
-            // tmAnimBw
-            // 
-            this.tmAnimBw.Interval = 50;
-            this.tmAnimBw.Tick += new System.EventHandler(this.tmAnimBw_Tick);
-            // 
             // tmStartupLoad
             // 
             this.tmStartupLoad.Interval = 1000;
@@ -1125,8 +887,6 @@ namespace EvviRex
             this.tabControl.ResumeLayout(false);
             this.tabPreview.ResumeLayout(false);
             this.tabPreview.PerformLayout();
-            this.tlstView.ResumeLayout(false);
-            this.tlstView.PerformLayout();
             this.pnlCopyright.ResumeLayout(false);
             this.pnlCopyright.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.picCopyright)).EndInit();
@@ -1134,9 +894,6 @@ namespace EvviRex
             this.tlstPreview.PerformLayout();
             this.tabLog.ResumeLayout(false);
             this.tabLog.PerformLayout();
-            this.mnuLogCopy.ResumeLayout(false);
-            this.tlstLog.ResumeLayout(false);
-            this.tlstLog.PerformLayout();
             this.tabOptions.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -1161,7 +918,8 @@ namespace EvviRex
         private System.Windows.Forms.TabPage tabPreview;
         private System.Windows.Forms.TabPage tabLog;
         private System.Windows.Forms.TabPage tabOptions;
-        public GRV11.GRControl mgrPreview;
+        public EvviRex.ObjectRenderer.Renderer3DControl mgrPreview;
+        private EvviRex.EventLog.EventLog eventLog;
         private System.Windows.Forms.ToolStripMenuItem sCASMMacroToXMLPlacementConverterToolStripMenuItem;
         private System.Windows.Forms.ToolStrip tlstPreview;
         private System.Windows.Forms.ToolStripButton tlstiNextObject;
@@ -1175,25 +933,11 @@ namespace EvviRex
         private System.Windows.Forms.ToolStripMenuItem tlstiTransformRotate;
         private System.Windows.Forms.ToolStripMenuItem tlstiTransformScale;
         private System.Windows.Forms.ToolStripButton tlstiSavePreviewImage;
-        private System.Windows.Forms.ToolStrip tlstLog;
-        private System.Windows.Forms.ToolStripButton tlstiSaveLog;
-        private System.Windows.Forms.ToolStripButton tlstiClearLog;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
-        private System.Windows.Forms.ToolStripComboBox cmbFilterLog;
         private System.Windows.Forms.ListView lstSettings;
         private System.Windows.Forms.PropertyGrid prpGrdOptions;
         private System.ComponentModel.BackgroundWorker bwImporter;
         private System.ComponentModel.BackgroundWorker bwExporter;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
-        private System.Windows.Forms.ListView lstEventLog;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator7;
-        private System.Windows.Forms.Timer tmAnim;
-        private System.Windows.Forms.ToolStripButton tlstiAnimationPlay;
-        private System.Windows.Forms.ToolStripButton tlstiAnimationBackward;
-        private System.Windows.Forms.ToolStripButton tlstiAnimationForward;
-        private System.Windows.Forms.ToolStripTextBox tlstiAnimationFrame;
-        private System.Windows.Forms.Timer tmAnimFw;
-        private System.Windows.Forms.Timer tmAnimBw;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator11;
         private System.Windows.Forms.ToolStripButton tlstiAttachedObjectEditor;
         private System.Windows.Forms.ToolStripButton tlstiManual;
@@ -1202,8 +946,6 @@ namespace EvviRex
         private System.Windows.Forms.ToolStripStatusLabel ststiObjectCount;
         private System.Windows.Forms.ToolStripMenuItem xMLPlacementToSHPConverterToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem xMLApronToSurfaceTypeConverterToolStripMenuItem;
-        private System.Windows.Forms.ContextMenuStrip mnuLogCopy;
-        private System.Windows.Forms.ToolStripMenuItem copyEntryToClipboardToolStripMenuItem;
         private System.Windows.Forms.ToolStripButton tlstiOptions;
         private System.Windows.Forms.ToolStripButton tlstiHierarchy;
         private System.Windows.Forms.ToolStripButton tlstiReport;
@@ -1216,33 +958,26 @@ namespace EvviRex
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Label label5;
-        private System.Windows.Forms.ToolStrip tlstView;
-        private System.Windows.Forms.ToolStripButton tlstiResetView;
-        private System.Windows.Forms.ToolStripButton tlstiShowGrid;
-        private System.Windows.Forms.ToolStripButton tlstiShowAttachedObjects;
-        private System.Windows.Forms.ToolStripButton tlstiShowNormals;
-        private System.Windows.Forms.ToolStripButton tlstiShowBoundingBox;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
-        private System.Windows.Forms.ToolStripLabel toolStripLabel1;
-        private System.Windows.Forms.ToolStripComboBox tlstiLODs;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator12;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator13;
-        private System.Windows.Forms.ToolStripButton tlstiWireframe;
-        private System.Windows.Forms.ToolStripButton tlstiFaces;
-        private System.Windows.Forms.ToolStripButton tlstiTexturedFaces;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator15;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator14;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator16;
-        private System.Windows.Forms.ToolStripButton tlstiDay;
-        private System.Windows.Forms.ToolStripButton tlstiNight;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator17;
         private System.Windows.Forms.ToolStripMenuItem flipAllTrianglesToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem textureConverterToolStripMenuItem;
         private System.Windows.Forms.ToolStripButton tlstiMassTextureEditor;
         private System.Windows.Forms.Timer tmStartupLoad;
         private System.Windows.Forms.ToolStripButton tlstiMinimizeDrawcalls;
         private System.Windows.Forms.ToolStripMenuItem flipTrianglesWithInverseNormalsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem animationEditorToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem animationTweakerToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem convertWizardToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem coordinateConverterToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem gUIDConverterToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem mDLTweakerToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem mergeObjectsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem changeHistoryToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem undoToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem redoToolStripMenuItem;
 
         private void RaiseObjectListChangedEvent()
         {
@@ -1251,61 +986,53 @@ namespace EvviRex
         
         private void RaiseObjectListChangedEvent(List<ObjectModel> list)
         {
-            if (OnObjectListChanged != null)
-                OnObjectListChanged(list);
+            if (ObjectListChanged != null)
+                ObjectListChanged(list);
         }
 
+        /// <summary>
+        /// Tells every listener which object is shown now: a newly shown object is ModelLoaded,
+        /// no object at all clears them (AllObjects).
+        /// </summary>
         private void RaiseObjectChangedEvent()
         {
             if (mdls != null && mdls.Count > 0)
             {
-                RaiseObjectChangedEvent(mdls[mdlIndex]);
+                RaiseObjectChangedEvent(ObjectChangeLevel.ModelLoaded, mdls[mdlIndex], "Show object " + mdls[mdlIndex].Name);
             }
             else
             {
-                RaiseObjectChangedEvent(null);
+                RaiseObjectChangedEvent(ObjectChangeLevel.AllObjects, null, "Cleared objects");
             }
         }
 
-        private void RaiseObjectChangedEvent(ObjectModel obj)
+        private void RaiseObjectChangedEvent(ObjectChangeLevel level, ObjectModel obj, string changeDescription)
         {
-            if (OnObjectChanged != null)
-                OnObjectChanged(obj);
+            if (ObjectChanged != null)
+                ObjectChanged(level, obj, this, changeDescription);
+        }
+
+        private void RaiseExportFinishedEvent()
+        {
+            if (ExportFinished != null)
+                ExportFinished();
         }
 
         /// <summary>
         /// The order of steps matters. InitializeComponent must run first so the controls exist
-        /// before handlers are attached. eventLogList must be created before
-        /// cmbFilterLog.SelectedIndex is set, because that change raises TextChanged, which calls
-        /// RefreshEventLog and reads the list.
+        /// before the window registers: the preview and the event log register themselves as
+        /// they are created, and receive what the window sends from then on.
         /// </summary>
         public MainWindow(string[] args)
         {
             this.InitializeComponent();
-            // Log
-            eventLogList = new List<EventLogArgs>();
-            // Index 0 is "Any", so the log starts unfiltered.
-            this.cmbFilterLog.SelectedIndex = 0;
 
-            // Renderer
-            previewHandler = new Renderer3DHandlerType();
-            previewHandler.OnLogMessage += new Renderer3DHandlerType.EventLogMessageHandler(this.AddEventLog);
-            
-            // The preview control forwards its OpenGL start, mouse, key and paint events to the
-            // renderer handler. The handler therefore has to exist before these lines.
-            this.mgrPreview.OpenGLStarted += new GRV11.GRControl.DelegateOpenGLStarted(previewHandler.OpenGLStarted);
-            this.mgrPreview.MouseMove += new MouseEventHandler(previewHandler.MouseMove);
-            this.mgrPreview.MouseWheel += new MouseEventHandler(previewHandler.MouseWheel);
-            this.mgrPreview.KeyPress += new KeyPressEventHandler(previewHandler.KeyPress);
-            this.mgrPreview.Paint += new PaintEventHandler(previewHandler.Paint);
-
-            // Writer and reader
-            objWriter = new ObjectWriter();
-            objReader = new ObjectReader();
-            objReader.OnLogMessage += new ObjectReader.EventLogMessageHandler(this.AddEventLog);
-            objReader.OnProgressMessage += new ObjectReader.ProgressMessageHandler(this.UpdateProgressBar);
-            objWriter.OnLogMessage += new ObjectWriter.EventLogMessageHandler(this.AddEventLog);
-            objWriter.OnProgressMessage += new ObjectWriter.ProgressMessageHandler(this.UpdateProgressBar);
+            // Writer and reader; their log and progress messages come through the distributor.
+            objWriter = new AllObjectWriter();
+            objReader = new AllObjectReader();
+            // The window holds the undo history, the distributor only a weak reference to it.
+            undoRedo = new UndoRedo();
+            EventDistributor.Instance.RegisterComponent(this);
 
             batchMode = false;
 
@@ -1353,6 +1080,7 @@ namespace EvviRex
             {
                 retparam.FileName = saveFileDialog.FileName;
                 retparam.ExporterIndex = saveFileDialog.FilterIndex;
+                retparam.Object = mdls[mdlIndex];
                 conv.LastWriterIndex = saveFileDialog.FilterIndex;
 
                 conv.Save();
@@ -1374,7 +1102,7 @@ namespace EvviRex
 
             OpenFileDialog openFileDialog = new OpenFileDialog();
 
-            openFileDialog.Filter = objReader.getFilterString();
+            openFileDialog.Filter = objReader.GetFilterString();
             openFileDialog.FilterIndex = conv.LastReaderIndex;
 
             if (File.Exists(conv.LastFile))
@@ -1414,36 +1142,31 @@ namespace EvviRex
         }
 
         /// <summary>
-        /// Fits the camera to the current object's bounding box. With no objects loaded it only
-        /// repaints.
+        /// Tells the preview and the other listeners how the current object changed.
         /// </summary>
-        private void ResetPreview()
-        {
-            if (mdls != null && mdls.Count > 0 && mdls[mdlIndex] != null)
-            {
-                previewHandler.ResetView(mdls[mdlIndex].GetBoundingBox());
-            }
-            RefreshPreview();
-           }
-
-        private void UpdatePreview()
+        private void UpdatePreview(ObjectChangeLevel level, string changeDescription)
         {
             if (mdls != null && mdls.Count > 0)
             {
-                previewHandler.ObjectModel = mdls[mdlIndex];
+                RaiseObjectChangedEvent(level, mdls[mdlIndex], changeDescription);
             }
             RefreshPreview();
         }
 
+        /// <summary>
+        /// The LOD creator asks for this after it added or removed a LOD, so the preview rebuilds
+        /// its LOD list.
+        /// </summary>
         private void SetPreview()
         {
-            SetPreview(this.mdlIndex);
+            UpdatePreview(ObjectChangeLevel.Geometry, "Changed LODs");
         }
 
         /// <summary>
-        /// An index of -1 means "nothing loaded". In that case the preview and counter are cleared,
-        /// and listeners get null for both the list and the current object. Any other index must be
-        /// valid in mdls.
+        /// An index of -1 means "nothing loaded". In that case the counter is cleared, and
+        /// listeners get null for both the list and the current object. Any other index must be
+        /// valid in mdls; the preview takes the object shown from the ObjectChanged message that
+        /// the callers send.
         /// </summary>
         private void SetPreview(int index)
         {
@@ -1451,31 +1174,17 @@ namespace EvviRex
             {
                 // The counter is one-based, so index 0 of 5 objects shows "1/5".
                 this.ststiObjectCount.Text = (index + 1) + "/" + mdls.Count;
-                previewHandler.ObjectModel = mdls[index];
-
-                // The LOD box is rebuilt for each object. SelectedIndex is moved on every pass, so
-                // the LOD listed last ends up selected and shown.
-                this.tlstiLODs.Items.Clear();
-                foreach (int lod in mdls[index].GetLODs())
-                {
-                    this.tlstiLODs.Items.Add(lod);
-                    tlstiLODs.SelectedIndex = tlstiLODs.Items.Count - 1;
-                }
-                // The renderer's LOD is taken from the combo selection, so it always matches what
-                // the box displays.
-                previewHandler.LOD = (int)tlstiLODs.SelectedItem;
             }
             else
             {
-                previewHandler.ObjectModel = null;
                 this.ststiObjectCount.Text = "";
 
 
                 RaiseObjectListChangedEvent(null);
-                RaiseObjectChangedEvent(null);
+                RaiseObjectChangedEvent(ObjectChangeLevel.AllObjects, null, "Cleared objects");
             }
 
-            ResetPreview();
+            RefreshPreview();
         }
 
         private void SCASMMacroToXMLPlacementConverterToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1491,7 +1200,7 @@ namespace EvviRex
         void SavePreview(string filename)
         {
             this.RefreshPreview();
-            previewHandler.SaveImage(filename);
+            mgrPreview.SaveImage(filename);
         }
         #endregion
 
@@ -1501,152 +1210,19 @@ namespace EvviRex
             aboutBox.ShowDialog(this);
         }
 
-        #region Batch convert
-        /// <summary>
-        /// Multiselect is on. The result is the full list of chosen paths, or null on cancel.
-        /// </summary>
-        string[] SelectBatchConvertFiles()
-        {
-            ModelConverterXSetting conv = new ModelConverterXSetting();
-
-            OpenFileDialog openFileDialog = new OpenFileDialog();
-
-            openFileDialog.Filter = objReader.getFilterString();
-            openFileDialog.FilterIndex = 0;
-            openFileDialog.Multiselect = true;
-
-            if (File.Exists(conv.BatchLastFile))
-            {
-                openFileDialog.InitialDirectory = Path.GetDirectoryName(conv.BatchLastFile);
-            }
-
-            if (DialogResult.OK == openFileDialog.ShowDialog())
-            {
-                return openFileDialog.FileNames;
-            }
-            else
-            {
-                return null;
-            }
-        }
-        #endregion
-
         private void ClearEventLog()
         {
-            eventLogList.Clear();
-            RefreshEventLog();
+            eventLog.ClearEventLog();
         }
 
         /// <summary>
-        /// Batch conversion imports and exports each file in turn, on the UI thread, and waits for
-        /// every background job to finish.
+        /// The batch form runs on its own: it asks this window to import each file and to export
+        /// each object, and goes on when the window reports the export finished.
         /// </summary>
         private void tlstiBatchConvert_Click(object sender, EventArgs e)
         {
-            BatchConvertForm batchForm = new BatchConvertForm(objWriter.getWriterStrings());
-
-            if (DialogResult.OK != batchForm.ShowDialog())
-            {
-                return;
-            }
-
-            ModelConverterXSetting conv = new ModelConverterXSetting();
-            string[] files = SelectBatchConvertFiles();
-            if (files == null)
-            {
-                return;
-            }
-
-            // batchMode stops the per-file status reset and log autosave in UpdateFormAfterExport
-            // and UpdateFormAfterImport. The log is cleared once here so that it collects messages
-            // from every file in the batch.
-            batchMode = true;
-            ClearEventLog();
-            conv.BatchOutputFolder = batchForm.outputFolder;
-            // The first selected file is remembered so the next batch dialog opens in the same
-            // folder.
-            conv.BatchLastFile = files[0];
-            conv.Save();
-
-            for (int i = 0; i < files.Length; i++)
-            {
-                String filename = files[i];
-                // A non-zero batchCount makes the import keep the log, skip the recently-used
-                // list, and show "Importing object N".
-                ImportObject(filename, i + 1);
-
-                // Waits for the importer while still pumping messages.
-                // bwImporter_RunWorkerCompleted runs on the UI thread and sets mdls, so without
-                // DoEvents this loop would never see the result.
-                while (this.bwImporter.IsBusy)
-                {
-                    Application.DoEvents();
-                }
-
-                //add a lod
-                if (batchForm.EmptyLOD != -1)
-                {
-                    foreach (ObjectModel obj in mdls)
-                    {
-                        ModelPart part = new ModelPart();
-                        part.LOD = batchForm.EmptyLOD;
-                        part.EmptyLOD = true;
-                        obj.RootNode.Children.Add(part);
-                    }
-                }
-
-                ExporterParameters param = new ExporterParameters();
-                // The output name is the input's base name inside the output folder. For example,
-                // "C:\in\hangar.mdl" becomes "<out>\hangar"; the writer adds the extension.
-                param.FileName = batchForm.outputFolder + "\\" + Path.GetFileNameWithoutExtension(filename);
-                param.ExporterIndex = batchForm.selectedWriterIndex;
-                param.Batch = true;
-
-                UpdateFormBeforeExport(i + 1);
-                bwExporter.RunWorkerAsync(param);
-
-                // Same wait as for the importer, so the next file is not imported while this
-                // export is still writing mdls.
-                while (this.bwExporter.IsBusy)
-                {
-                    Application.DoEvents();
-                }
-
-                // Each object gets a preview image named after the object, "<out>\<Name>.jpg". The
-                // camera is reset to that object's bounding box first.
-                if (conv.AutoSavePreview)
-                {
-                    foreach (ObjectModel obj in mdls)
-                    {
-                        previewHandler.ObjectModel = obj;
-                        previewHandler.ResetView(obj.GetBoundingBox());
-                        this.mgrPreview.Refresh();
-
-                        string imagefilename = batchForm.outputFolder + "\\" + obj.Name + ".jpg";
-                        previewHandler.SaveImage(imagefilename);
-                    }
-                }
-            }
-
-            // In batch mode the log is saved once, for all files together, as batch_log.txt in the
-            // output folder.
-            if (conv.AutoSaveEventLog)
-            {
-                string filename = batchForm.outputFolder + "\\batch_log.txt";
-                WriteEventLogToFile(filename);
-            }
-
-            // After a batch the loaded objects are dropped and the preview is cleared. The window
-            // then looks as if nothing had been imported.
-            batchMode = false;
-            mdls = null;
-            SetPreview(-1);
-            UpdateFormAfterImport();
-        }
-
-        private void tlstiClearLog_Click(object sender, EventArgs e)
-        {
-            ClearEventLog();
+            BatchConvertForm batchForm = new BatchConvertForm(objWriter.getWriterStrings(), objWriter.getWriterExtensions(), objReader.GetFilterString());
+            batchForm.Show(this);
         }
 
         /// <summary>
@@ -1709,14 +1285,13 @@ namespace EvviRex
 
             RaiseObjectChangedEvent();
             SetPreview(mdlIndex);
-            RefreshEventLog();
         }
 
         private void tlstiObjectInformation_Click(object sender, EventArgs e)
         {
+            // The information form follows later object switches through the ObjectChanged
+            // messages.
             ObjectInformationForm frmObjInfo = new ObjectInformationForm(mdls[mdlIndex]);
-            // The information form follows later object switches through OnObjectChanged.
-            this.OnObjectChanged += new ObjectChanged(frmObjInfo.SetObject);
             frmObjInfo.Show(this);
         }
 
@@ -1736,47 +1311,14 @@ namespace EvviRex
 
             RaiseObjectChangedEvent();
             SetPreview(mdlIndex);
-            RefreshEventLog();
-        }
-
-        private void tlstiResetView_Click(object sender, EventArgs e)
-        {
-            ResetPreview();
         }
 
         /// <summary>
-        /// Writes the log as tab-separated text. Non-info entries get an extra empty field before
-        /// the message. The file is overwritten, not appended.
+        /// The event log writes every entry it holds, tab separated; the file is overwritten.
         /// </summary>
         private void WriteEventLogToFile(string filename)
         {
-            StreamWriter strWriter = new StreamWriter(filename, false);
-            foreach (EventLogArgs args in eventLogList)
-            {
-                if (args.level == EventLogArgs.EventLogLevel.info)
-                {
-                    strWriter.WriteLine("{0}\t{1}\t{2}\t{3}", args.time.ToShortTimeString(), args.sender,
-                        Enum.GetName(typeof(EventLogArgs.EventLogLevel), args.level), args.message);
-                }
-                else
-                {
-                    strWriter.WriteLine("{0}\t{1}\t{2}\t\t{3}", args.time.ToShortTimeString(), args.sender,
-                        Enum.GetName(typeof(EventLogArgs.EventLogLevel), args.level), args.message);
-                }
-            }
-            strWriter.Close();
-        }
-        
-        private void tlstiSaveLog_Click(object sender, EventArgs e)
-        {
-            SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-            saveFileDialog1.Filter = "Text file (*.txt)|*.txt";
-            saveFileDialog1.FilterIndex = 0;
-
-            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
-            {
-                WriteEventLogToFile(saveFileDialog1.FileName);
-            }
+            eventLog.WriteEventLogToFile(filename);
         }
 
         private void tlstiSavePreviewImage_Click(object sender, EventArgs e)
@@ -1800,39 +1342,11 @@ namespace EvviRex
             }
         }
 
-        private void tlstiShowAttachedObjects_Click(object sender, EventArgs e)
-        {
-            Renderer3DSettings setting = new Renderer3DSettings();
-            setting.ShowAttachedObjects = !setting.ShowAttachedObjects;
-            tlstiShowAttachedObjects.Checked = !tlstiShowAttachedObjects.Checked;
-            this.mgrPreview.Refresh();
-        }
-
-        private void tlstiShowGrid_Click(object sender, EventArgs e)
-        {
-            Renderer3DSettings setting = new Renderer3DSettings();
-            setting.ShowGrid = !setting.ShowGrid;
-            tlstiShowGrid.Checked = !tlstiShowGrid.Checked;
-            this.mgrPreview.Refresh();
-        }
-
-        private void tlstiShowNormals_Click(object sender, EventArgs e)
-        {
-            Renderer3DSettings setting = new Renderer3DSettings();
-            setting.ShowNormals = !setting.ShowNormals;
-            // The button state is read back from the setting here, while the grid, attachment and
-            // bounding-box toggles flip the button's own state.
-            this.tlstiShowNormals.Checked = setting.ShowNormals;
-
-            this.RefreshPreview();
-        }
-
         private void tlstiTextures_Click(object sender, EventArgs e)
         {
+            // The editor follows object switches, sends its changes and highlights materials in
+            // the preview through the event distributor.
             MaterialEditorForm matEditorForm = new MaterialEditorForm(mdls[mdlIndex]);
-            this.OnObjectChanged += new ObjectChanged(matEditorForm.UpdateList);
-            matEditorForm.OnSelectedMaterialChanged += new MaterialEditorForm.SelectedMaterialChanged(previewHandler.SetHighlightedMaterial);
-            matEditorForm.OnRequestPreviewRedraw += new MaterialEditorForm.RequestPreviewRedraw(this.UpdatePreview);
             matEditorForm.Show(this);
         }
 
@@ -1870,7 +1384,7 @@ namespace EvviRex
             if (moveForm.ShowDialog(this) == DialogResult.OK)
             {
                 mdls[mdlIndex].Move(moveForm.move_x, moveForm.move_y, moveForm.move_z);
-                SetPreview(mdlIndex);
+                UpdatePreview(ObjectChangeLevel.Geometry, "Move object");
             }
         }
 
@@ -1883,7 +1397,7 @@ namespace EvviRex
             {
                 // The arguments go in x, z, y order, not x, y, z.
                 mdls[mdlIndex].Rotate(rotateDialog.rotate_x, rotateDialog.rotate_z, rotateDialog.rotate_y);
-                SetPreview(mdlIndex);
+                UpdatePreview(ObjectChangeLevel.Geometry, "Rotate object");
             }
         }
 
@@ -1895,13 +1409,13 @@ namespace EvviRex
             if (scaleForm.ShowDialog(this) == DialogResult.OK)
             {
                 mdls[mdlIndex].Scale(scaleForm.scale_x, scaleForm.scale_y, scaleForm.scale_z);
-                SetPreview(mdlIndex);
+                UpdatePreview(ObjectChangeLevel.Geometry, "Scale object");
             }
         }
 
         /// <summary>
-        /// Brings button states in line with the loaded objects and the stored renderer settings.
-        /// Call it after anything that changes mdls or those settings.
+        /// Brings button states in line with the loaded objects. Call it after anything that
+        /// changes mdls.
         /// </summary>
         private void UpdateEnabled()
         {
@@ -1919,8 +1433,8 @@ namespace EvviRex
 
             if (mdls != null && mdls.Count > 0 && mdls[mdlIndex] != null)
             {
-                this.tlstiResetView.Enabled = true;
                 this.tlstiObjectInformation.Enabled = true;
+                this.tlstiHierarchy.Enabled = true;
                 this.tlstiTextures.Enabled = true;
                 this.tlstiMassTextureEditor.Enabled = true;
                 this.tlstiMinimizeDrawcalls.Enabled = true;
@@ -1934,7 +1448,6 @@ namespace EvviRex
             }
             else
             {
-                this.tlstiResetView.Enabled = false;
                 this.tlstiObjectInformation.Enabled = false;
                 this.tlstiHierarchy.Enabled = false;
                 this.tlstiTextures.Enabled = false;
@@ -1948,55 +1461,6 @@ namespace EvviRex
                 this.tlstiLOD.Enabled = false;
                 this.tlstiListObjects.Enabled = false;
             }
-
-            //update preview buttons
-            Renderer3DSettings setting = new Renderer3DSettings();
-
-            this.tlstiShowNormals.Checked = setting.ShowNormals;
-            this.tlstiShowAttachedObjects.Checked = setting.ShowAttachedObjects;
-            this.tlstiShowGrid.Checked = setting.ShowGrid;
-            this.tlstiShowBoundingBox.Checked = setting.ShowBoundingBox;
-
-            if (setting.RenderMode == RenderMode.Wireframe)
-            {
-                this.tlstiWireframe.Checked = true;
-                this.tlstiFaces.Checked = false;
-                this.tlstiTexturedFaces.Checked = false;
-            }
-            else if (setting.RenderMode == RenderMode.Faces)
-            {
-                this.tlstiWireframe.Checked = false;
-                this.tlstiFaces.Checked = true;
-                this.tlstiTexturedFaces.Checked = false;
-            }
-            else
-            {
-                this.tlstiWireframe.Checked = false;
-                this.tlstiFaces.Checked = false;
-                this.tlstiTexturedFaces.Checked = true;
-            }
-
-            if (setting.RenderTime == RenderTime.Day)
-            {
-                this.tlstiDay.Checked = true;
-                this.tlstiNight.Checked = false;
-            }
-            else
-            {
-                this.tlstiDay.Checked = false;
-                this.tlstiNight.Checked = true;
-            }
-
-            // Saving the log is only offered when there are entries.
-            if (this.eventLogList.Count > 0)
-            {
-                this.tlstiSaveLog.Enabled = true;
-            }
-            else
-            {
-                this.tlstiSaveLog.Enabled = false;
-            }
-
         }
 
         #region Form population
@@ -2025,8 +1489,7 @@ namespace EvviRex
 
             this.ststiProgressBar.Visible = false;
             pnlCopyright.Visible = false;
-            RefreshEventLog();
-            UpdatePreview();
+            RefreshPreview();
         }
 
         private void UpdateFormAfterImport()
@@ -2053,7 +1516,6 @@ namespace EvviRex
 
             RaiseObjectChangedEvent();
             UpdateEnabled();
-            RefreshEventLog();
         }
 
         private void UpdateFormBeforeExport()
@@ -2119,30 +1581,23 @@ namespace EvviRex
                 this.ClearEventLog();
             }
 
-            // Animation is stopped and rewound to frame 0 so the new object does not start
-            // mid-animation.
-            previewHandler.Time = 0;
-            tmAnim.Enabled = false;
-            tlstiAnimationPlay.Image = global::EvviRex.Properties.Resources.media_playback_start;
-            tlstiAnimationFrame.Text = previewHandler.Time.ToString("0.0");
-
             // The previous objects are cleared from the preview while the import is running.
             SetPreview(-1);
         }
 
-        private void UpdateLogStatusImage(EventLogArgs.EventLogLevel logStatus)
+        private void UpdateLogStatusImage(EventLogLevel logStatus)
         {
             switch (logStatus)
             {
-                case EventLogArgs.EventLogLevel.info:
+                case EventLogLevel.Information:
                     ststiLogStatus.Image = global::EvviRex.Properties.Resources.dialog_information;
                     ststiLogStatus.ToolTipText = "There is information in the event log";
                     break;
-                case EventLogArgs.EventLogLevel.warning:
+                case EventLogLevel.Warning:
                     ststiLogStatus.Image = global::EvviRex.Properties.Resources.dialog_warning;
                     ststiLogStatus.ToolTipText = "There are warnings in the event log";
                     break;
-                case EventLogArgs.EventLogLevel.error:
+                case EventLogLevel.Error:
                     ststiLogStatus.Image = global::EvviRex.Properties.Resources.dialog_error;
                     ststiLogStatus.ToolTipText = "There are errors in the event log";
                     break;
@@ -2155,26 +1610,21 @@ namespace EvviRex
         #endregion
 
         #region Readers, Writers
-        private void AddEventLog(EventLogArgs args)
-        {
-            eventLogList.Add(args);
-        }
-
         /// <summary>
         /// Runs on whichever thread the reader or writer reports from. ReportProgress hands the
         /// value to the UI thread through ProgressChanged. The percentage is a 0–1 fraction scaled
-        /// to 0–100, so 0.42 becomes 42.
+        /// to 0–100, so 0.42 becomes 42. Progress while neither worker runs is not shown.
         /// </summary>
-        private void UpdateProgressBar(ProgressArgs args)
+        public void OnProgressMessage(double progress, string action)
         {
             if (bwImporter.IsBusy)
             {
-                bwImporter.ReportProgress((int)(args.percentage * 100));
+                bwImporter.ReportProgress((int)(progress * 100));
             }
 
             if (bwExporter.IsBusy)
             {
-                bwExporter.ReportProgress((int)(args.percentage * 100));
+                bwExporter.ReportProgress((int)(progress * 100));
             }
         }
         #endregion
@@ -2182,7 +1632,8 @@ namespace EvviRex
         #region Background workers
         /// <summary>
         /// Runs on a worker thread. A batch with several objects writes into the target's
-        /// directory. A single object is written to the given file name.
+        /// directory. A single object, the one the parameters carry, is written to the given file
+        /// name.
         /// </summary>
         private void bwExporter_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -2205,7 +1656,7 @@ namespace EvviRex
                 }
                 else
                 {
-                    objWriter.write(param.FileName, mdls[mdlIndex], param.ExporterIndex);
+                    objWriter.write(param.FileName, param.Object, param.ExporterIndex);
                 }
             }
             catch (Exception err)
@@ -2220,9 +1671,18 @@ namespace EvviRex
             this.ststiProgressBar.Value = e.ProgressPercentage;
         }
 
+        /// <summary>
+        /// An export another form asked for is answered with ExportFinished, after the window is
+        /// ready for the next request.
+        /// </summary>
         private void bwExporter_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             UpdateFormAfterExport();
+            if (requestedExport != null)
+            {
+                requestedExport = null;
+                RaiseExportFinishedEvent();
+            }
         }
 
         /// <summary>
@@ -2233,7 +1693,7 @@ namespace EvviRex
         {
             try
             {
-                e.Result = objReader.read((string)e.Argument);
+                e.Result = objReader.Read((string)e.Argument);
             }
             catch (Exception err)
             {
@@ -2272,6 +1732,46 @@ namespace EvviRex
         {
             UpdateFormBeforeImport(filename, batchCount);
             bwImporter.RunWorkerAsync(filename);
+        }
+
+        public void OnImportObject(string filename)
+        {
+            ImportObject(filename);
+        }
+
+        /// <summary>
+        /// Writes the object the request carries on the export worker; the request is answered
+        /// with ExportFinished once it is written.
+        /// </summary>
+        public void OnExportObject(ExporterParameters param)
+        {
+            requestedExport = param;
+            UpdateFormBeforeExport();
+            bwExporter.RunWorkerAsync(param);
+        }
+
+        /// <summary>
+        /// An editor that hands on another model (undo and redo, drawcall minimizing) makes it the
+        /// current object. A form that clears the object (the convert wizard and the batch
+        /// converter after their run) empties the window.
+        /// </summary>
+        public void OnObjectChanged(ObjectChangeLevel level, ObjectModel obj, object sender, string changeDescription)
+        {
+            if (sender == this || mdls == null || mdls.Count == 0)
+            {
+                return;
+            }
+            if (obj == null)
+            {
+                mdls = null;
+                this.ststiObjectCount.Text = "";
+                this.Text = "ModelConverterX";
+                UpdateEnabled();
+            }
+            else
+            {
+                mdls[mdlIndex] = obj;
+            }
         }
         #endregion
 
@@ -2331,21 +1831,13 @@ namespace EvviRex
         /// </summary>
         private void MainWindow_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == 0x01)//Ctrl-A (shortcut)
-            {
-                this.tlstiShowAttachedObjects_Click(sender, e);
-            }
-            else if (e.KeyChar == 0x04 && tlstiMinimizeDrawcalls.Enabled)//Ctrl-D
+            if (e.KeyChar == 0x04 && tlstiMinimizeDrawcalls.Enabled)//Ctrl-D
             {
                 this.tlstiMinimizeDrawcalls_Click(sender, e);
             }
             else if (e.KeyChar == 0x05 && tlstiAttachedObjectEditor.Enabled)//Ctrl-E (E is used to edit attachpoints)
             {
                 this.tlstiAttachedObjectEditor_Click(sender, e);
-            }
-            else if (e.KeyChar == 0x07)//Ctrl-G (shortcut)
-            {
-                this.tlstiShowGrid_Click(sender, e);
             }
             else if (e.KeyChar == 0x08 && tlstiHierarchy.Enabled)//Ctrl-H (H stands for Hierarchy)
             {
@@ -2367,21 +1859,9 @@ namespace EvviRex
             {
                 this.tlstiMassTextureEditor_Click(sender, e);
             }
-            else if (e.KeyChar == 0x0E)//Ctrl-N (shortcut)
-            {
-                this.tlstiShowNormals_Click(sender, e);
-            }
             else if (e.KeyChar == 0x0F)//Ctrl-O (O is for open)
             {
                 this.tlstiImport.ShowDropDown();
-            }
-            else if (e.KeyChar == 0x10 && tlstiAnimationPlay.Enabled)//Ctrl-P (P is for play)
-            {
-                this.tlstiAnimationPlay_Click(sender, e);
-            }
-            else if (e.KeyChar == 0x12 && tlstiResetView.Enabled)//Ctrl-R (R is for reset)
-            {
-                this.tlstiResetView_Click(sender, e);
             }
             else if (e.KeyChar == 0x13 && tlstiReport.Enabled)//Ctrl-S
             {
@@ -2433,203 +1913,11 @@ namespace EvviRex
             this.tabControl.SelectedIndex = 1;
         }
 
-        /// <summary>
-        /// ListView.Clear also removes the columns, so they are re-added on every refresh. The
-        /// Message column takes the width left after the other three (225 px) and a further 25 px.
-        /// With a width of 648 it is 398 px.
-        /// </summary>
-        private void RefreshEventLog()
-        {
-            lstEventLog.Clear();
-            lstEventLog.Columns.Add("Time", 50);
-            lstEventLog.Columns.Add("Sender", 100);
-            lstEventLog.Columns.Add("Message", lstEventLog.Width - 250);
-            lstEventLog.Columns.Add("Level", 75);
-
-            // The status icon shows the highest level in the whole log, not just among the
-            // filtered entries. With an empty log it stays at 0.
-            EventLogArgs.EventLogLevel maxLevel = 0;
-            foreach (EventLogArgs args in eventLogList)
-            {
-                if (args.level > maxLevel)
-                {
-                    maxLevel = args.level;
-                }
-
-                // Filter index 0 ("Any") shows everything. Otherwise the combo position must equal
-                // the level's numeric value, so the combo items must keep the same order as
-                // EventLogLevel.
-                if (cmbFilterLog.SelectedIndex == 0 || (int)args.level == cmbFilterLog.SelectedIndex)
-                {
-                    ListViewItem item = new ListViewItem();
-                    item.Text = args.time.ToLongTimeString();
-                    item.SubItems.Add(args.sender);
-                    item.SubItems.Add(args.message);
-                    item.SubItems.Add(args.level.ToString());
-                    // The original entry is kept on the row so the clipboard copy can rebuild its
-                    // text.
-                    item.Tag = args;
-                    lstEventLog.Items.Add(item);
-                }
-            }
-
-            UpdateLogStatusImage(maxLevel);
-        }
-
-        private void cmbFilterLog_TextChanged(object sender, EventArgs e)
-        {
-            RefreshEventLog();
-        }
-
-        private void UpdateLOD()
-        {
-            if (tlstiLODs.SelectedItem != null)
-            {
-                previewHandler.LOD = (int)tlstiLODs.SelectedItem;
-                RefreshPreview();
-            }
-        }
-
-        private void tlstiLODs_DropDownClosed(object sender, EventArgs e)
-        {
-            UpdateLOD();
-        }
-
-        #region Animation
-        /// <summary>
-        /// Sets an absolute time with wrap-around. For example, a value above the animation length
-        /// goes to 0 and a negative value goes to the length. When no object is loaded the box is
-        /// reset to "0.0".
-        /// </summary>
-        private void SetAnimationFrame(double time)
-        {
-            if (mdls != null && mdls.Count > 0 && mdls[mdlIndex] != null)
-            {
-                previewHandler.Time = time;
-                if (previewHandler.Time > mdls[mdlIndex].GetAnimationLength())
-                {
-                    previewHandler.Time = 0;
-                }
-                if (previewHandler.Time < 0)
-                {
-                    previewHandler.Time = mdls[mdlIndex].GetAnimationLength();
-                }
-                tlstiAnimationFrame.Text = previewHandler.Time.ToString("0.0");
-                RefreshPreview();
-            }
-            else
-            {
-                tlstiAnimationFrame.Text = "0.0";
-            }
-        }
-
-        /// <summary>
-        /// Moves the time by delta with the same wrap. With a length of 10, time 9.5 plus 1 gives
-        /// 10.5, which wraps to 0. Time 0 minus 1 wraps to 10.
-        /// </summary>
-        private void ChangeAnimationFrame(double delta)
-        {
-            if (mdls != null && mdls.Count > 0 && mdls[mdlIndex] != null)
-            {
-                previewHandler.Time += delta;
-                if (previewHandler.Time > mdls[mdlIndex].GetAnimationLength())
-                {
-                    previewHandler.Time = 0;
-                }
-                if (previewHandler.Time < 0)
-                {
-                    previewHandler.Time = mdls[mdlIndex].GetAnimationLength();
-                }
-                tlstiAnimationFrame.Text = previewHandler.Time.ToString("0.0");
-                RefreshPreview();
-            }
-        }
-
-        /// <summary>
-        /// Each tick advances one frame. The play rate therefore follows tmAnim's interval.
-        /// </summary>
-        private void tmAnim_Tick(object sender, EventArgs e)
-        {
-            ChangeAnimationFrame(1);
-        }
-
-        private void tlstiAnimationPlay_Click(object sender, EventArgs e)
-        {
-            if (tmAnim.Enabled)
-            {
-                tmAnim.Enabled = false;
-                tlstiAnimationPlay.Image = global::EvviRex.Properties.Resources.media_playback_start;
-            }
-            else
-            {
-                tmAnim.Enabled = true;
-                tlstiAnimationPlay.Image = global::EvviRex.Properties.Resources.media_playback_pause;
-            }
-        }
-
-        /// <summary>
-        /// Holding a step button runs its 50 ms timer, one frame per tick. Releasing the button
-        /// stops it.
-        /// </summary>
-        private void tlstiAnimationForward_MouseDown(object sender, MouseEventArgs e)
-        {
-            tmAnimFw.Enabled = true;
-        }
-
-        /// <summary>
-        /// Enter applies the typed value. Only digits, Backspace and '.' reach the box. Every other
-        /// key, Enter included, is marked handled and swallowed.
-        /// </summary>
-        private void tlstiAnimationFrame_KeyPress(object sender, KeyPressEventArgs e)
-        {
-            if (e.KeyChar == '\r')
-            {
-                tlstiAnimationFrame_Validated(sender, e);
-            }
-            e.Handled = !char.IsDigit(e.KeyChar) && e.KeyChar != '\b' && e.KeyChar != '.';
-        }
-
-        private void tlstiAnimationFrame_Validated(object sender, EventArgs e)
-        {
-            double time;
-            if (double.TryParse(sender.ToString(), out time))
-            {
-                SetAnimationFrame(time);
-            }
-        }
-
-        private void tmAnimFw_Tick(object sender, EventArgs e)
-        {
-            ChangeAnimationFrame(1);
-        }
-
-        private void tmAnimBw_Tick(object sender, EventArgs e)
-        {
-            ChangeAnimationFrame(-1);
-        }
-
-        private void tlstiAnimationForward_MouseUp(object sender, MouseEventArgs e)
-        {
-            tmAnimFw.Enabled = false;
-        }
-
-        private void tlstiAnimationBackward_MouseDown(object sender, MouseEventArgs e)
-        {
-            tmAnimBw.Enabled = true;
-        }
-
-        private void tlstiAnimationBackward_MouseUp(object sender, MouseEventArgs e)
-        {
-            tmAnimBw.Enabled = false;
-        }
-        #endregion
-
         private void tlstiAttachedObjectEditor_Click(object sender, EventArgs e)
         {
+            // The editor follows object switches, sends its changes and highlights the selected
+            // attached object in the preview through the event distributor.
             AttachedObjectEditor attEditor = new AttachedObjectEditor(mdls[mdlIndex]);
-            this.OnObjectChanged += new ObjectChanged(attEditor.SetObject);
-            attEditor.OnRequestPreviewRedraw += new AttachedObjectEditor.RequestPreviewRedraw(this.UpdatePreview);
-            attEditor.OnSelectedAttachedObjectChanged += new AttachedObjectEditor.SelectedAttachedObjectChanged(previewHandler.SetHighlightedAttachedObject);
             attEditor.Show(this);
             this.RefreshPreview();
         }
@@ -2651,21 +1939,19 @@ namespace EvviRex
         }
 
         /// <summary>
-        /// A LOD the combo does not list is ignored, so the renderer and combo never disagree.
+        /// The preview shows the LOD if the object has it.
         /// </summary>
         private void ChangeLOD(int lod)
         {
-            if (tlstiLODs.Items.Contains(lod))
+            if (DisplayLODChanged != null)
             {
-                tlstiLODs.SelectedItem = lod;
-                UpdateLOD();
+                DisplayLODChanged(lod);
             }
         }
 
         private void tlstiListObjects_Click(object sender, EventArgs e)
         {
             ListObjects listObj = new ListObjects(mdls);
-            this.OnObjectListChanged += new ObjectListChanged(listObj.UpdateList);
             listObj.OnObjectChange += new ListObjects.ObjectChangeHandler(this.SetSelectedObject);
             listObj.Show(this);
         }
@@ -2679,7 +1965,6 @@ namespace EvviRex
             {
                 mdlIndex = index;
                 SetPreview(mdlIndex);
-                RefreshEventLog();
                 RaiseObjectChangedEvent();
             }
         }
@@ -2696,46 +1981,6 @@ namespace EvviRex
             xmlConverter.ShowDialog();
         }
 
-        private void tlstiShowBoundingBox_Click(object sender, EventArgs e)
-        {
-            Renderer3DSettings setting = new Renderer3DSettings();
-            setting.ShowBoundingBox = !setting.ShowBoundingBox;
-            tlstiShowBoundingBox.Checked = !tlstiShowBoundingBox.Checked;
-            this.mgrPreview.Refresh();
-        }
-
-        private void mnuLogCopy_Opening(object sender, CancelEventArgs e)
-        {
-            if (this.lstEventLog.SelectedItems.Count == 0)
-            {
-                e.Cancel = true;
-            }
-        }
-
-        /// <summary>
-        /// The text uses the same layout as the saved log file, including the extra tab for
-        /// non-info levels.
-        /// </summary>
-        private void copyEntryToClipboardToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            if (this.lstEventLog.SelectedItems.Count > 0)
-            {
-                EventLogArgs args = (EventLogArgs)this.lstEventLog.SelectedItems[0].Tag;
-                StringWriter writer = new StringWriter();
-                if (args.level == EventLogArgs.EventLogLevel.info)
-                {
-                    writer.WriteLine("{0}\t{1}\t{2}\t{3}", args.time.ToShortTimeString(), args.sender,
-                        args.level, args.message);
-                }
-                else
-                {
-                    writer.WriteLine("{0}\t{1}\t{2}\t\t{3}", args.time.ToShortTimeString(), args.sender,
-                        args.level, args.message);
-                }
-                Clipboard.SetText(writer.ToString());
-            }
-        }
-
         private void tlstiOptions_Click(object sender, EventArgs e)
         {
             // Index 2 is the Options tab.
@@ -2745,7 +1990,6 @@ namespace EvviRex
         private void tlstiHierarchy_Click(object sender, EventArgs e)
         {
             HierarchyViewer frmHierView = new HierarchyViewer(mdls[mdlIndex]);
-            this.OnObjectChanged += new ObjectChanged(frmHierView.SetObject);
             frmHierView.Show();
         }
 
@@ -2758,7 +2002,7 @@ namespace EvviRex
             saveHTMLDialog.FilterIndex = 0;
             // The suggested name is "<folder>\<base>_report.html", based on the last imported
             // file.
-            saveHTMLDialog.FileName = Path.GetDirectoryName(conv.LastFile) + "\\" + Path.GetFileNameWithoutExtension(conv.LastFile) + "_report.html";
+            saveHTMLDialog.FileName = Path.Combine(Path.GetDirectoryName(conv.LastFile), Path.GetFileNameWithoutExtension(conv.LastFile) + "_report.html");
 
             if (saveHTMLDialog.ShowDialog() == DialogResult.OK)
             {
@@ -2783,7 +2027,7 @@ namespace EvviRex
             List<string> textureList = new List<string>();
             List<string> fxFileList = new List<string>();
             string imageFilepath = Path.GetFileNameWithoutExtension(filename) + "_images";
-            string imageFull = Path.GetDirectoryName(filename) + "\\" + imageFilepath;
+            string imageFull = Path.Combine(Path.GetDirectoryName(filename), imageFilepath);
 
             if (!Directory.Exists(imageFull))
             {
@@ -2805,12 +2049,12 @@ namespace EvviRex
                 strWriter.WriteLine("<tr>");
                 strWriter.WriteLine("<td width=\"20%\" valign=\"top\">Name</td>");
                 strWriter.WriteLine("<td width=\"40%\" valign=\"top\">{0}</td>", lib.Name);
-                strWriter.WriteLine("<td width=\"40%\" rowspan=\"4\" valign=\"top\"><img src=\"{0}\" width=\"90%\"></td>", imageFilepath + "\\" + lib.Name + "_" + lib.GUID.ToString() + ".jpg");
+                strWriter.WriteLine("<td width=\"40%\" rowspan=\"4\" valign=\"top\"><img src=\"{0}\" width=\"90%\"></td>", imageFilepath + "/" + lib.Name + "_" + lib.GUID.ToString() + ".jpg");
                 strWriter.WriteLine("</tr>");
                 strWriter.WriteLine("<tr>");
                 strWriter.WriteLine("<td valign=\"top\">GUID</td>");
                 // The GUID is shown in the format picked in the general settings.
-                if (settings.GUIDStyle == GUIDConverter.GUIDStyle.OneLine)
+                if (settings.GUIDStyle == GUIDConverter.GUIDStyle.FSX)
                 {
                     strWriter.WriteLine("<td valign=\"top\">{0}</td>", lib.GUID.ToString());
                 }
@@ -2871,14 +2115,13 @@ namespace EvviRex
                 strWriter.WriteLine("</table>");
                 strWriter.WriteLine("<hr>");
 
-                // The preview is switched to this object and repainted. DoEvents lets the paint
-                // finish before the image is saved.
-                SetPreview(mdls.IndexOf(lib));
-                previewHandler.ResetView(lib.GetBoundingBox());
+                // The window is switched to this object, so the preview resets its view to it, and
+                // repainted. DoEvents lets the paint finish before the image is saved.
+                SetSelectedObject(mdls.IndexOf(lib));
                 RefreshPreview();
                 Application.DoEvents();
 
-                string preview_file = imageFull + "\\" + lib.Name + "_" + lib.GUID.ToString() + ".jpg";
+                string preview_file = Path.Combine(imageFull, lib.Name + "_" + lib.GUID.ToString() + ".jpg");
                 SavePreview(preview_file);
             }
 
@@ -2953,79 +2196,10 @@ namespace EvviRex
             }
         }
 
-        private void tlstiFaces_Click(object sender, EventArgs e)
-        {
-            Renderer3DSettings setting = new Renderer3DSettings();
-
-            // Nothing happens if the mode is already active, so clicking the checked button does
-            // not uncheck it.
-            if (setting.RenderMode != RenderMode.Faces)
-            {
-                this.tlstiWireframe.Checked = false;
-                this.tlstiFaces.Checked = true;
-                this.tlstiTexturedFaces.Checked = false;
-                setting.RenderMode = RenderMode.Faces;
-                this.UpdatePreview();
-            }
-        }
-
-        private void tlstiTexturedFaces_Click(object sender, EventArgs e)
-        {
-            Renderer3DSettings setting = new Renderer3DSettings();
-
-            if (setting.RenderMode != RenderMode.TexturedFaces)
-            {
-                this.tlstiWireframe.Checked = false;
-                this.tlstiFaces.Checked = false;
-                this.tlstiTexturedFaces.Checked = true;
-                setting.RenderMode = RenderMode.TexturedFaces;
-                this.UpdatePreview();
-            }
-        }
-
-        private void tlstiWireframe_Click(object sender, EventArgs e)
-        {
-            Renderer3DSettings setting = new Renderer3DSettings();
-            
-            if (setting.RenderMode != RenderMode.Wireframe)
-            {
-                this.tlstiWireframe.Checked = true;
-                this.tlstiFaces.Checked = false;
-                this.tlstiTexturedFaces.Checked = false;
-                setting.RenderMode = RenderMode.Wireframe;
-                this.UpdatePreview();
-            }
-        }
-
-        private void tlstiDay_Click(object sender, EventArgs e)
-        {
-            Renderer3DSettings setting = new Renderer3DSettings();
-
-            if (setting.RenderTime != RenderTime.Day)
-            {
-                this.tlstiDay.Checked = true;
-                this.tlstiNight.Checked = false;
-                setting.RenderTime = RenderTime.Day;
-                this.UpdatePreview();           
-            }
-        }
-
-        private void tlstiNight_Click(object sender, EventArgs e)
-        {
-            Renderer3DSettings setting = new Renderer3DSettings();
-
-            if (setting.RenderTime != RenderTime.Night)
-            {
-                this.tlstiDay.Checked = false;
-                this.tlstiNight.Checked = true;
-                setting.RenderTime = RenderTime.Night;
-                this.UpdatePreview();
-            }
-        }
-
         /// <summary>
-        /// The flip tools act on the current object, so they are only enabled when at least one
-        /// object is loaded.
+        /// The flip tools, the animation editor and the merge act on the current object, so they
+        /// are only enabled when at least one object is loaded. Undo and redo name the change
+        /// they take back or do again.
         /// </summary>
         private void tlstiTools_DropDownOpening(object sender, EventArgs e)
         {
@@ -3033,23 +2207,31 @@ namespace EvviRex
             {
                 this.flipAllTrianglesToolStripMenuItem.Enabled = true;
                 this.flipTrianglesWithInverseNormalsToolStripMenuItem.Enabled = true;
+                this.animationEditorToolStripMenuItem.Enabled = true;
+                this.mergeObjectsToolStripMenuItem.Enabled = true;
             }
             else
             {
                 this.flipAllTrianglesToolStripMenuItem.Enabled = false;
                 this.flipTrianglesWithInverseNormalsToolStripMenuItem.Enabled = false;
+                this.animationEditorToolStripMenuItem.Enabled = false;
+                this.mergeObjectsToolStripMenuItem.Enabled = false;
             }
+            this.undoToolStripMenuItem.Enabled = undoRedo.CanUndo();
+            this.undoToolStripMenuItem.Text = ("&Undo " + undoRedo.NextUndoText()).Trim();
+            this.redoToolStripMenuItem.Enabled = undoRedo.CanRedo();
+            this.redoToolStripMenuItem.Text = ("&Redo " + undoRedo.NextRedoText()).Trim();
         }
 
         private void flipAllTrianglesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.mdls[mdlIndex].FlipTriangles();
-            this.UpdatePreview();            
+            this.UpdatePreview(ObjectChangeLevel.Geometry, "Flip all triangles");
         }
 
         private void textureConverterToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            TextureConverter texConv = new TextureConverter();
+            TextureConverterForm texConv = new TextureConverterForm();
             texConv.Show();
         }
 
@@ -3099,14 +2281,81 @@ namespace EvviRex
             MinimizeDrawcallsForm minForm = new MinimizeDrawcallsForm(mdls[mdlIndex]);
             if (minForm.ShowDialog() == DialogResult.OK)
             {
-                this.UpdatePreview();
+                this.UpdatePreview(ObjectChangeLevel.Geometry, "Minimize drawcalls");
             }
         }
 
         private void flipTrianglesWithInverseNormalsToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.mdls[mdlIndex].FlipInverseNormals();
-            this.UpdatePreview();
+            this.UpdatePreview(ObjectChangeLevel.Geometry, "Flip triangles with inverse normals");
+        }
+
+        private void animationEditorToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            AnimationEditorForm animEditor = new AnimationEditorForm(mdls[mdlIndex]);
+            animEditor.Show(this);
+        }
+
+        /// <summary>
+        /// The tweaker imports and exports through this window.
+        /// </summary>
+        private void animationTweakerToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            AnimationTweakerForm tweaker = new AnimationTweakerForm();
+            tweaker.Show(this);
+        }
+
+        /// <summary>
+        /// The wizard imports and exports through this window and opens the map itself.
+        /// </summary>
+        private void convertWizardToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ConvertWizardForm wizard = new ConvertWizardForm();
+            wizard.Show(this);
+        }
+
+        private void coordinateConverterToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            CoordinateConverterForm converter = new CoordinateConverterForm();
+            converter.Show(this);
+        }
+
+        private void gUIDConverterToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            GUIDConverterForm converter = new GUIDConverterForm();
+            converter.Show(this);
+        }
+
+        private void mDLTweakerToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            MDLTweakerForm tweaker = new MDLTweakerForm();
+            tweaker.Show(this);
+        }
+
+        private void mergeObjectsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            MergeObjectsForm mergeForm = new MergeObjectsForm(mdls, mdls[mdlIndex]);
+            mergeForm.Show(this);
+        }
+
+        private void changeHistoryToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ChangeHistory history = new ChangeHistory();
+            history.Show(this);
+        }
+
+        /// <summary>
+        /// The restored object comes back as a Revert change, which makes it the current object.
+        /// </summary>
+        private void undoToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            undoRedo.Undo();
+        }
+
+        private void redoToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            undoRedo.Redo();
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.IO;
+using EvviRex.ObjectModel3D;
 
 namespace EvviRex
 {

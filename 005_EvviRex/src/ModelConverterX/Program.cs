@@ -24,25 +24,25 @@ namespace EvviRex.ModelConverterX {
 
 			if (!File.Exists(fsSettings.ModelDefPath)) {
 				if (FSXSDKPath != null) {
-					fsSettings.ModelDefPath = FSXSDKPath + @"\environment kit\modeling sdk\bin\modeldef.xml";
+					fsSettings.ModelDefPath = Path.Combine(FSXSDKPath, "environment kit", "modeling sdk", "bin", "modeldef.xml");
 				}
 			}
 
 			if (!File.Exists(objWriterSettings.XtoMDLPath)) {
 				if (FSXSDKPath != null) {
-					objWriterSettings.XtoMDLPath = FSXSDKPath + @"\environment kit\modeling sdk\FSX_GmaxGamePack\plugins\xtomdl.exe";
+					objWriterSettings.XtoMDLPath = Path.Combine(FSXSDKPath, "environment kit", "modeling sdk", "FSX_GmaxGamePack", "plugins", "xtomdl.exe");
 				}
 			}
 
 			if (!File.Exists(objWriterSettings.FSXBGLCompPath)) {
 				if (FSXSDKPath != null) {
-					objWriterSettings.FSXBGLCompPath = FSXSDKPath + @"\environment kit\bgl compiler sdk\bglcomp.exe";
+					objWriterSettings.FSXBGLCompPath = Path.Combine(FSXSDKPath, "environment kit", "bgl compiler sdk", "bglcomp.exe");
 				}
 			}
 
 			if (!File.Exists(txWriterSettings.ImageToolPath)) {
 				if (FSXSDKPath != null) {
-					txWriterSettings.ImageToolPath = FSXSDKPath + @"\environment kit\terrain sdk\imagetool.exe";
+					txWriterSettings.ImageToolPath = Path.Combine(FSXSDKPath, "environment kit", "terrain sdk", "imagetool.exe");
 				}
 			}
 
@@ -127,7 +127,7 @@ namespace EvviRex.ModelConverterX {
 				// strip a potential backslash at the end
 				if (fsRootDir != null && fsRootDir.EndsWith(@"\")) {
 					// TrimEnd removes every trailing backslash, so "C:\SDK\\" becomes "C:\SDK".
-					// The fixed sub-paths appended later start with their own backslash.
+					// The fixed sub-paths are joined to it later with Path.Combine.
 					fsRootDir = fsRootDir.TrimEnd(new char[] { '\\' });
 				}
 
@@ -192,6 +192,27 @@ namespace EvviRex.ModelConverterX {
 			} else {
 				return null;
 			}
+		}
+	}
+
+	static class Program {
+
+		/// <summary>
+		/// The licence agreement comes first; a declined agreement ends the program. The first
+		/// argument is a file to import once the window is up.
+		/// </summary>
+		[STAThread]
+		static void Main(string[] args) {
+			Application.EnableVisualStyles();
+			Application.SetCompatibleTextRenderingDefault(false);
+			if (!CheckLicense.ValidLicense()) {
+				return;
+			}
+			CheckPath.CheckPaths();
+			if (CheckForUpdate.IsUpdateAvailable()) {
+				MessageBox.Show("A newer version of ModelConverterX is available", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+			}
+			Application.Run(new MainWindow(args));
 		}
 	}
 
