@@ -38,6 +38,11 @@ namespace EvviRex
            
         }
 
+        public static string FSXtoFS2004(Guid guid)
+        {
+            return FSXtoFS2004(guid.ToString());
+        }
+
         public static string FS2004toFSX(string guid)
         {
             // The input must be exactly 32 characters. The result has dashes but no braces.

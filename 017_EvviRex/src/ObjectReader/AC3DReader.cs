@@ -193,10 +193,10 @@ namespace EvviRex.ObjectReader
             Material mat = new Material();
 
             //Format: material "name" rgb %f %f %f  amb %f %f %f  emis %f %f %f  spec %f %f %f  shi %d  trans %f
-            mat.SetColor(new Color(ToDouble(s[3]), ToDouble(s[4]), ToDouble(s[5]), 1 - ToDouble(s[21]), Color.colorType.difColor));
-            mat.SetColor(new Color(ToDouble(s[7]), ToDouble(s[8]), ToDouble(s[9]), Color.colorType.ambColor));
-            mat.SetColor(new Color(ToDouble(s[11]), ToDouble(s[12]), ToDouble(s[13]), Color.colorType.emisColor));
-            mat.SetColor(new Color(ToDouble(s[15]), ToDouble(s[16]), ToDouble(s[17]), Color.colorType.specColor));
+            mat.SetColor(new Color(ToDouble(s[3]), ToDouble(s[4]), ToDouble(s[5]), 1 - ToDouble(s[21]), Color.colorType.Diffuse));
+            mat.SetColor(new Color(ToDouble(s[7]), ToDouble(s[8]), ToDouble(s[9]), Color.colorType.Ambient));
+            mat.SetColor(new Color(ToDouble(s[11]), ToDouble(s[12]), ToDouble(s[13]), Color.colorType.Emissive));
+            mat.SetColor(new Color(ToDouble(s[15]), ToDouble(s[16]), ToDouble(s[17]), Color.colorType.Specular));
             materialList.Add(mat);
         }
 
@@ -433,12 +433,12 @@ namespace EvviRex.ObjectReader
             InitializeObjectss();
             SetObjectPathAndName(filename);
             SetupRootNode();
-            RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.Routine);
+            RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.Information);
             RaiseProgressEvent(0);
             ProcessACFile(filename);
             // Runs only after every material and texture has been read.
             currentObject.SetAlphaTextures();
-            RaiseLogEvent("Finished reading objects", EventLogLevel.Routine);
+            RaiseLogEvent("Finished reading objects", EventLogLevel.Information);
             RaiseProgressEvent(1);
             return ReturnCurrentObject();
         }

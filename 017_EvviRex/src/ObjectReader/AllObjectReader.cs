@@ -116,7 +116,7 @@ namespace EvviRex.ObjectReader
             // reader.
             if (FileLocked.IsFileLocked(fi))
             {
-                RaiseLogEvent("The file is in use by another process and can't be opened now: " + fileName, EventLogLevel.Urgent);
+                RaiseLogEvent("The file is in use by another process and can't be opened now: " + fileName, EventLogLevel.Error);
                 return new List<ObjectModel>();
             }
 
@@ -139,10 +139,10 @@ namespace EvviRex.ObjectReader
                         }
                         else if (retStr != null && retStr.Count > 0)
                         {
-                            RaiseLogEvent("Cleaning object: " + obj.Name, EventLogLevel.Routine);
+                            RaiseLogEvent("Cleaning object: " + obj.Name, EventLogLevel.Information);
                             foreach (string s in retStr)
                             {
-                                RaiseLogEvent(s, EventLogLevel.Routine);
+                                RaiseLogEvent(s, EventLogLevel.Information);
                             }
                         }
                     }
@@ -151,7 +151,7 @@ namespace EvviRex.ObjectReader
                     return ret;
                 }
             }
-            RaiseLogEvent("No reader supports reading object: " + fileName, EventLogLevel.Urgent);
+            RaiseLogEvent("No reader supports reading object: " + fileName, EventLogLevel.Error);
             return new List<ObjectModel>();
         }
     }

@@ -210,7 +210,7 @@ namespace EvviRex.ObjectReader
                 UInt16 test = binReader.ReadUInt16();
                 if (test == 0xEF01)
                 {
-                    RaiseLogEvent("This BGL file is compressed and can not be read.", EventLogLevel.Urgent);
+                    RaiseLogEvent("This BGL file is compressed and can not be read.", EventLogLevel.Error);
                     return new List<SCASMCommand>();
                 }
             }
@@ -306,7 +306,7 @@ namespace EvviRex.ObjectReader
         /// <returns></returns>
         public List<ObjectModel> Read(string filename)
         {
-            RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.Routine);
+            RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.Information);
             RaiseProgressEvent(0);
             List<ObjectModel> objList = new List<ObjectModel>();
 
@@ -341,7 +341,7 @@ namespace EvviRex.ObjectReader
                     }
                 }
             }
-            RaiseLogEvent("Finished reading file", EventLogLevel.Routine);
+            RaiseLogEvent("Finished reading file", EventLogLevel.Information);
             return objList;
         }
 

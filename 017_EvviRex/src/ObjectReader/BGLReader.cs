@@ -132,7 +132,7 @@ namespace EvviRex.ObjectReader
                 oml = reader9.Read(filename);
             else
                 RaiseLogEvent("The file " + Path.GetFileName(filename) + 
-                    " is of a non-supported BGL format", EventLogLevel.error);
+                    " is of a non-supported BGL format", EventLogLevel.Error);
 
             return oml;
         }

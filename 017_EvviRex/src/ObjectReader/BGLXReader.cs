@@ -141,7 +141,7 @@ namespace EvviRex.ObjectReader
 		/// <returns></returns>
 		public List<ObjectModel> Read (String filename)
 		{
-			RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.minor);
+			RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.Information);
 			RaiseProgressEvent(0.00);
 
             List<ObjectModel> oml = new List<ObjectModel>();
@@ -267,7 +267,7 @@ namespace EvviRex.ObjectReader
                             // this is always just a single entry in the list
 							for(uint ii=0; ii < subPCount; ii++)
 							{
-								RaiseLogEvent("Starting reading of object " +  (ii + 1), EventLogLevel.minor);
+								RaiseLogEvent("Starting reading of object " +  (ii + 1), EventLogLevel.Information);
 								Guid objectGUID = new Guid(binReader.ReadBytes(16));
 
                                 // read pointer to serialized object data block
@@ -311,7 +311,7 @@ namespace EvviRex.ObjectReader
 								}
 
 								binReader.BaseStream.Position = backPos3;
-								RaiseLogEvent("Finished reading of object " + (ii + 1), EventLogLevel.minor);
+								RaiseLogEvent("Finished reading of object " + (ii + 1), EventLogLevel.Information);
 							}
 							binReader.BaseStream.Position = backPos2;
 						}
@@ -320,7 +320,7 @@ namespace EvviRex.ObjectReader
 				}
 			}
 			else 
-				RaiseLogEvent ("This is not a supported BGL file", EventLogLevel.error);
+				RaiseLogEvent ("This is not a supported BGL file", EventLogLevel.Error);
 
 			// This closes the file even when the magic check failed, but an exception thrown
 			// earlier leaves it open until CleanUp.
@@ -334,9 +334,9 @@ namespace EvviRex.ObjectReader
 			}
 
 			if (oml.Count == 0)
-				RaiseLogEvent ("No objects found in file",EventLogLevel.warning);
+				RaiseLogEvent ("No objects found in file",EventLogLevel.Warning);
 			else
-				RaiseLogEvent("Finished reading objects", EventLogLevel.minor);
+				RaiseLogEvent("Finished reading objects", EventLogLevel.Information);
 
 			// The final progress value of 1.0 is sent even when nothing was found.
 			RaiseProgressEvent (1.0);
@@ -386,7 +386,7 @@ namespace EvviRex.ObjectReader
 			}
 			catch
 			{
-				RaiseLogEvent ("Reading of library name TXT file failed, some object names might be incorrect",EventLogLevel.warning);
+				RaiseLogEvent ("Reading of library name TXT file failed, some object names might be incorrect",EventLogLevel.Warning);
 				nameDict = null;
 			}
 		}

@@ -156,7 +156,7 @@ namespace EvviRex.ObjectReader {
 								// A diffuse alpha below 1 marks the material as transparent by
 								// default.
 								if (diffuse.floats[3] < 1) {
-									mat.SetDefaultTransparent(diffuse.floats[3]);
+									mat.SetDefaultTransparent(mat.GetColor(Color.colorType.Diffuse).A);
 								}
 
 							} else if (shader.diffuse is COLLADA.Document.Texture) {
@@ -192,7 +192,7 @@ namespace EvviRex.ObjectReader {
 
 							if (shader.emission is COLLADA.Document.Color) {
 								COLLADA.Document.Color emission = shader.emission as COLLADA.Document.Color;
-								mat.SetColor(new Color(emission.floats[0], emission.floats[1], emission.floats[2], emission.floats[3], Color.colorType.Emission));
+								mat.SetColor(new Color(emission.floats[0], emission.floats[1], emission.floats[2], emission.floats[3], Color.colorType.Emissive));
 							} else if (shader.emission is COLLADA.Document.Texture) {
 								COLLADA.Document.Texture emission = shader.emission as COLLADA.Document.Texture;
 								mat.Texture.AddSubTexture(GetTexture(emission.texture, profile), Texture.TextureType.Emissive);
@@ -332,7 +332,7 @@ namespace EvviRex.ObjectReader {
 
 						if (vertNorm != -1) {
 							float[] normalData = COLLADA.Util.GetSourceElement(dae, Inputs[vertNorm], normalIndex);
-							v.Normal = new Vector3d(normalData[0], normalData[1], normalData[2], Vector3d.VectorType.View);
+							v.Normal = new Vector3d(normalData[0], normalData[1], normalData[2], Vector3d.VectorType.Normal);
 						}
 
 						if (texIndex != -1) {
@@ -371,7 +371,7 @@ namespace EvviRex.ObjectReader {
 						} else if (prim is COLLADA.Document.Line) {
 							// DO NOTHING
 						} else {
-							RaiseLogEvent("Found unsupported primitive " + prim.GetType(), EventLogLevel.High);
+							RaiseLogEvent("Found unsupported primitive " + prim.GetType(), EventLogLevel.Warning);
 						}
 					}
 				}
@@ -393,7 +393,7 @@ namespace EvviRex.ObjectReader {
 					if (node != null) return node;
 				}
 			}
-			RaiseLogEvent("Could not find node " + url, EventLogLevel.High);
+			RaiseLogEvent("Could not find node " + url, EventLogLevel.Warning);
 			return null;
 		}
 
@@ -479,7 +479,7 @@ namespace EvviRex.ObjectReader {
 						}
 
 						else {
-							RaiseLogEvent("Found unsupported instance " + inst.GetType(), EventLogLevel.High);
+							RaiseLogEvent("Found unsupported instance " + inst.GetType(), EventLogLevel.Warning);
 						}
 					}
 				}
@@ -493,7 +493,7 @@ namespace EvviRex.ObjectReader {
 		}
 
 		public List<ObjectModel> Read(string filename) {
-			RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.Medium);
+			RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.Information);
 			RaiseProgressEvent(0.0d);
 			List<ObjectModel> lst = new List<ObjectModel>();
 
@@ -524,7 +524,7 @@ namespace EvviRex.ObjectReader {
 				obj.SetAlphaTextures();
 				lst.Add(obj);
 			}
-			RaiseLogEvent("Finished reading objects", EventLogLevel.Medium);
+			RaiseLogEvent("Finished reading objects", EventLogLevel.Information);
 			RaiseProgressEvent(1.0d);
 
 			return lst;

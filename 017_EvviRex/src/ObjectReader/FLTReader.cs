@@ -667,11 +667,11 @@ namespace EvviRex.ObjectReader
                 // scaled against plain white light.
                 if (materialIndex != -1)
                 {
-                    lightColor = currentMaterial.GetColor(Color.colorType.Light);
+                    lightColor = currentMaterial.GetColor(Color.colorType.Diffuse);
                 }
                 else
                 {
-                    lightColor = new Color(1, 1, 1, 1, Color.colorType.Light);
+                    lightColor = new Color(1, 1, 1, 1, Color.colorType.Diffuse);
                 }
 
                 Color color = new Color(
@@ -679,7 +679,7 @@ namespace EvviRex.ObjectReader
                     colorBright * (materialColor.g * lightColor.g),
                     colorBright * (materialColor.b * lightColor.b),
                     materialColor.a * lightColor.a,
-                    Color.colorType.Light);
+                    Color.colorType.Diffuse);
 
                 currentMaterial.SetColor(color);
             }
@@ -827,9 +827,9 @@ namespace EvviRex.ObjectReader
             fltReader.ReadBytes(16);
 
             theMaterial.SetColor(ReadColor(Color.colorType.Ambient));
-            Color lightColor = ReadColor(Color.colorType.Light);
+            Color lightColor = ReadColor(Color.colorType.Diffuse);
             theMaterial.SetColor(ReadColor(Color.colorType.Specular));
-            theMaterial.SetColor(ReadColor(Color.colorType.Emission));
+            theMaterial.SetColor(ReadColor(Color.colorType.Emissive));
             fltReader.ReadBytes(4);
             double alpha = fltReader.ReadSingle();
             // The diffuse colour carries the material's alpha, which is read after the other
@@ -872,7 +872,7 @@ namespace EvviRex.ObjectReader
                 double alpha = fltReader.ReadByte() / 255.0;
                 // Each palette entry is read as four bytes in file order. The components are
                 // passed to Color in reverse of the order they were read.
-                colorPalette.Add(new Color(alpha, blue, green, red, Color.colorType.Light));
+                colorPalette.Add(new Color(alpha, blue, green, red, Color.colorType.Diffuse));
             }
 
             // The palette always consumes 128 + 4096 bytes after the header. Any extra length,

@@ -141,17 +141,17 @@ namespace EvviRex.ObjectReader
                               }
                               else
                               {
-                                    RaiseLogEvent("FSC files prior to version 2 are not supported", EventLogLevel.LEVEL_ERROR);
+                                    RaiseLogEvent("FSC files prior to version 2 are not supported", EventLogLevel.Error);
                               }
                         }
                         else
                         {
-                              RaiseLogEvent("The FSC file is from a not supported version", EventLogLevel.LEVEL_ERROR);
+                              RaiseLogEvent("The FSC file is from a not supported version", EventLogLevel.Error);
                         }
                   }
                   else
                   {
-                        RaiseLogEvent("The FSC file is from a not supported version", EventLogLevel.LEVEL_ERROR);
+                        RaiseLogEvent("The FSC file is from a not supported version", EventLogLevel.Error);
                   }
                   fscReader.Close();
                   return result;
@@ -164,7 +164,7 @@ namespace EvviRex.ObjectReader
             /// <returns>A list of objects from that file</returns>
             public List<ObjectModel> Read(String filename)
             {
-                  RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.LEVEL_INFORM);
+                  RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.Information);
                   RaiseProgressEvent(0);
 
                   List<ObjectModel> result = new List<ObjectModel>();
@@ -182,7 +182,7 @@ namespace EvviRex.ObjectReader
                         }
                   }
 
-                  RaiseLogEvent("Finished reading objects", EventLogLevel.LEVEL_INFORM);
+                  RaiseLogEvent("Finished reading objects", EventLogLevel.Information);
                   RaiseProgressEvent(1.0);
                   return result;
             }
@@ -490,7 +490,7 @@ namespace EvviRex.ObjectReader
                   }
                   fscReader.ReadInt32();        //normals
                   Vector3d normal = ReadVector();
-                  normal.Type = Vector3d.VectorType.NORMAL;
+                  normal.Type = Vector3d.VectorType.Normal;
                   String texture = ReadTexture();
                   fscReader.ReadInt32();        //colors
                   int numTextureCoordinates = fscReader.ReadInt32();
@@ -523,14 +523,14 @@ namespace EvviRex.ObjectReader
                         }
                         ModelPart part = mObj.GetPart(localRoot, mat, activeLOD);
                         bool success;
-                        Triangle[] trias = EvviRex.ObjectEditor.Triangulator.TriangulatePolygon(p, out success);
+                        Triangle[] trias = EvviRex.ObjectEditor.Triangulator.TriangulatePolygon(p, out success).ToArray();
                         foreach (Triangle t in trias)
                         {
                               part.TriangleList.Add(t);
                         }
                         if (!success)
                         {
-                              RaiseLogEvent("The triangulation failed, some polygons might be missing!", EventLogLevel.LEVEL_WARN);
+                              RaiseLogEvent("The triangulation failed, some polygons might be missing!", EventLogLevel.Warning);
                         }
                   }
             }
@@ -568,10 +568,10 @@ namespace EvviRex.ObjectReader
                   fscReader.ReadInt32();     //textured
                   fscReader.ReadInt32();     //special
                   fscReader.ReadString();    //name
-                  Color ambient = new Color(fscReader.ReadUInt32(), Color.colorType.AMBIENT);
-                  Color diffuse = new Color(fscReader.ReadUInt32(), Color.colorType.DIFFUSE);
-                  Color emission = new Color(fscReader.ReadUInt32(), Color.colorType.EMISSION);
-                  Color specular = new Color(fscReader.ReadUInt32(), Color.colorType.SPECULAR);
+                  Color ambient = new Color(fscReader.ReadUInt32(), Color.colorType.Ambient);
+                  Color diffuse = new Color(fscReader.ReadUInt32(), Color.colorType.Diffuse);
+                  Color emission = new Color(fscReader.ReadUInt32(), Color.colorType.Emissive);
+                  Color specular = new Color(fscReader.ReadUInt32(), Color.colorType.Specular);
                   double power = fscReader.ReadDouble();
                   Material result = new Material(ambient, diffuse, specular, emission);
                   result.SpecularPower = power;
@@ -606,7 +606,7 @@ namespace EvviRex.ObjectReader
                   fscReader.ReadInt32();             //mag filter
                   fscReader.ReadInt32();             //mip filter
                   fscReader.ReadSingle();            //border color alpha
-                  new Color(fscReader.ReadUInt32(), Color.colorType.AMBIENT);           //border color
+                  new Color(fscReader.ReadUInt32(), Color.colorType.Ambient);           //border color
                   fscReader.ReadInt32();             //use ref 1
                   fscReader.ReadInt32();             //ref 2
                   if (texture.Length > 0)

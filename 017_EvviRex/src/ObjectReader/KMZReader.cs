@@ -113,7 +113,7 @@ namespace EvviRex.ObjectReader
 
             public List<ObjectModel> Read(String filename)
             {
-                  RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.LEVEL_INFORM);
+                  RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.Information);
                   RaiseProgressEvent(0);
 
                   objs = new List<ObjectModel>();
@@ -129,7 +129,7 @@ namespace EvviRex.ObjectReader
                         }
                         else
                         {
-                              RaiseLogEvent("Skipped archive entry outside the extraction folder: " + entry.FileName, EventLogLevel.LEVEL_WARN);
+                              RaiseLogEvent("Skipped archive entry outside the extraction folder: " + entry.FileName, EventLogLevel.Warning);
                         }
                   }
                   zf.Dispose();
@@ -149,7 +149,7 @@ namespace EvviRex.ObjectReader
                   {
                         objs[0].Placement = places[0];
                   }
-                  RaiseLogEvent("Finished reading objects", EventLogLevel.LEVEL_INFORM);
+                  RaiseLogEvent("Finished reading objects", EventLogLevel.Information);
                   RaiseProgressEvent(1);
                   return objs;
             }
@@ -198,7 +198,7 @@ namespace EvviRex.ObjectReader
                                     }
                                     else
                                     {
-                                          RaiseLogEvent("KMZ files that reference models from the web are not supported", EventLogLevel.LEVEL_ERROR);
+                                          RaiseLogEvent("KMZ files that reference models from the web are not supported", EventLogLevel.Error);
                                     }
                               }
                         }

@@ -155,7 +155,7 @@ namespace EvviRex.ObjectReader
             public List<ObjectModel> Read(String filename)
             {
                   List<ObjectModel> result = new List<ObjectModel>();
-                  RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.LEVEL_INFORM);
+                  RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.Information);
                   RaiseProgressEvent(0);
                   binReader = new BinaryReader(File.Open(filename, FileMode.Open, FileAccess.Read), Encoding.ASCII);
                   LocateStartOfObject();
@@ -181,7 +181,7 @@ namespace EvviRex.ObjectReader
                                     }
                                     line += ")";
                               }
-                              RaiseLogEvent(line, EventLogLevel.LEVEL_INFORM);
+                              RaiseLogEvent(line, EventLogLevel.Information);
                         }
                   }
                   if (commands.Count > 0)
@@ -202,7 +202,7 @@ namespace EvviRex.ObjectReader
 
                         }
                   }
-                  RaiseLogEvent("Finished reading objects", EventLogLevel.LEVEL_INFORM);
+                  RaiseLogEvent("Finished reading objects", EventLogLevel.Information);
                   RaiseProgressEvent(1);
                   return result;
             }

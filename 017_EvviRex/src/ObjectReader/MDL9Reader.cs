@@ -191,7 +191,7 @@ namespace EvviRex.ObjectReader {
 							return new List<SCASMCommand>();
 						}
 						if (settings.DebugMode) {
-							RaiseLogEvent("Found section " + sectionName, EventLogLevel.Info);
+							RaiseLogEvent("Found section " + sectionName, EventLogLevel.Information);
 						}
 						RaiseProgressEvent(((double)binReader.BaseStream.Position / (double)binReader.BaseStream.Length));
 						switch (sectionName) {
@@ -447,12 +447,12 @@ namespace EvviRex.ObjectReader {
 							Vector3d v = ti.GetTransformation().GetTranslation();
 							using (StringWriter sw = new StringWriter()) {
 								sw.Write("AnimationData( {0} {1} {2} {3} {4} {5} {6} ",
-									0, 0, a.Keys.Count, (a.Keys[0].Type == AnimationKey.AnimationKeyType.StraightLine ? 1 : 3),
+									0, 0, a.Keys.Count, (a.Keys[0].Type == AnimationKey.AnimationKeyType.Translation ? 1 : 3),
 									v.x, v.y, v.z);
 								foreach (AnimationKey ak in a.Keys) {
-									if (ak.Type == AnimationKey.AnimationKeyType.StraightLine) {
+									if (ak.Type == AnimationKey.AnimationKeyType.Translation) {
 										sw.Write(" {0} {1} {2} {3}", ak.Time.ToString("0.000000"), ak.tx.ToString("0.000000"), ak.ty.ToString("0.000000"), ak.tz.ToString("0.000000"));
-									} else if (ak.Type == AnimationKey.AnimationKeyType.Slerp) {
+									} else if (ak.Type == AnimationKey.AnimationKeyType.Quaternion) {
 										sw.Write(" {0} {1} {2} {3} {4}", ak.Time.ToString("0.000000"), ak.qx.ToString("0.000000"), ak.qy.ToString("0.000000"), ak.qz.ToString("0.000000"), ak.qw.ToString("0.000000"));
 									}
 								}
@@ -683,7 +683,7 @@ namespace EvviRex.ObjectReader {
 		#region IObjectReader Members
 
 		public List<ObjectModel> Read(string filename) {
-			RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.Info);
+			RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.Information);
 			RaiseProgressEvent(0);
 			binReader = new BinaryReader(File.Open(filename, FileMode.Open, FileAccess.Read), Encoding.ASCII);
 			ObjectModel retObj = ReadMDL(binReader.BaseStream.Length);
@@ -695,7 +695,7 @@ namespace EvviRex.ObjectReader {
 				retObj.SetAlphaTextures();
 				retList.Add(retObj);
 			}
-			RaiseLogEvent("Finished reading objects", EventLogLevel.Info);
+			RaiseLogEvent("Finished reading objects", EventLogLevel.Information);
 			RaiseProgressEvent(1);
 			return retList;
 		}

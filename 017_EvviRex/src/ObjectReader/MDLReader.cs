@@ -67,7 +67,7 @@ namespace EvviRex.ObjectReader
 				objs = reader7.Read(filename);
 			}
 			else
-				RaiseLogEvent(string.Format("The file {0} is of a non-supported MDL format", Path.GetFileName(filename)), Interfaces.EventLogLevel.error);
+				RaiseLogEvent(string.Format("The file {0} is of a non-supported MDL format", Path.GetFileName(filename)), Interfaces.EventLogLevel.Error);
 
 			// Liveries are looked up even when no reader matched, so an unsupported file still
 			// returns an empty list and the lookup result goes unused.

@@ -99,7 +99,7 @@ namespace EvviRex.ObjectReader
 				{
 					if (fileType == "MDLX")
 					{
-						stats.Version = Utils.FSVersion.FSX;
+						stats.Version = Utils.FSVersion.FlightSimulatorX;
 					}
 					else
 					{

@@ -1102,7 +1102,7 @@ namespace EvviRex.ObjectReader
                         (flags & MaterialFlags.HasFresnelRampTexture_Reflection) == MaterialFlags.HasFresnelRampTexture_Reflection ||
                         (flags & MaterialFlags.HasFresnelRampTexture_Specular) == MaterialFlags.HasFresnelRampTexture_Specular)
                     {
-                        texture.AddSubTexture(textureList[tex7].TrimEnd(new char[] { '\0' }), Texture.TextureType.FresnelRamp);
+                        texture.AddSubTexture(textureList[tex7].TrimEnd(new char[] { '\0' }), Texture.TextureType.Fresnel);
                     }
 
                     if ((flags & MaterialFlags.HasReflectionTexture) == MaterialFlags.HasReflectionTexture)
@@ -1168,7 +1168,7 @@ namespace EvviRex.ObjectReader
                 mat.ZTestAlpha = (flags & MaterialFlags.ZTestAlpha) == MaterialFlags.ZTestAlpha;
                 mat.SetFinalAlphaRender = (flags & MaterialFlags.SetFinalAlphaValueAtRenderTime) == MaterialFlags.SetFinalAlphaValueAtRenderTime;
                 mat.SkinnedMesh = (flags & MaterialFlags.SkinnedMesh) == MaterialFlags.SkinnedMesh;
-                mat.AllowBloom = (flags & MaterialFlags.AllowSpecularBloom) == MaterialFlags.AllowSpecularBloom;
+                mat.AllowSpecularBloom = (flags & MaterialFlags.AllowSpecularBloom) == MaterialFlags.AllowSpecularBloom;
                 mat.AllowEmissiveBloom = (flags & MaterialFlags.AllowEmissiveBloom) == MaterialFlags.AllowEmissiveBloom;
                 mat.BlendDiffuseByDiffuseAlpha = (flags & MaterialFlags.BlendDiffuseByDiffuseAlpha) == MaterialFlags.BlendDiffuseByDiffuseAlpha;
                 mat.BlendDiffuseByInverseSpecularAlpha = (flags & MaterialFlags.BlendDiffuseByInverseSpecularAlpha) == MaterialFlags.BlendDiffuseByInverseSpecularAlpha;

@@ -151,16 +151,16 @@ namespace EvviRex.ObjectReader
 
 			//Default material
 			Color diffuse = new Color(1f, 1f, 1f, EvviRex.ObjectModel3D.Color.colorType.Diffuse);
-			Color ambient = new Color(1f, 1f, 1f, EvviRex.ObjectModel3D.Color.colorType.Ambiant);
+			Color ambient = new Color(1f, 1f, 1f, EvviRex.ObjectModel3D.Color.colorType.Ambient);
 			Color specular = new Color(0, 0, 0, EvviRex.ObjectModel3D.Color.colorType.Specular);
-			Color emmisive = new Color(0, 0, 0, EvviRex.ObjectModel3D.Color.colorType.Emmisive);
+			Color emmisive = new Color(0, 0, 0, EvviRex.ObjectModel3D.Color.colorType.Emissive);
 			Material defaultMaterial = new Material(diffuse, ambient, specular, emmisive);
 			// Faces that appear before any usemtl go into this part, which uses white diffuse and
 			// ambient colours.
 			ModelPart curPart = model.GetPart(rootNode, diffuse, ambient, specular, emmisive);
 
 			//Start of the file, open it and start scanning
-			RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.Info);
+			RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.Information);
 			RaiseProgressEvent(0);
 			objFile = new StreamReader(filename);
 			// Progress is raised about every 5% of the file. For example, a 2,000,000-byte file
@@ -292,7 +292,7 @@ namespace EvviRex.ObjectReader
 
 			}
 			objFile.Close();
-			RaiseLogEvent("Finished reading objects", EventLogLevel.Info);
+			RaiseLogEvent("Finished reading objects", EventLogLevel.Information);
 			RaiseProgressEvent(1.0f);
 
 			model.FilePath = filename;
@@ -355,7 +355,7 @@ namespace EvviRex.ObjectReader
 					}
 					else if (tokens[0] == "Ka")
 					{
-						Color c = curMat.GetColor(EvviRex.ObjectModel3D.Color.colorType.Ambiant);
+						Color c = curMat.GetColor(EvviRex.ObjectModel3D.Color.colorType.Ambient);
 						c.r = ToDouble(tokens[1]);
 						c.g = ToDouble(tokens[2]);
 						c.b = ToDouble(tokens[3]);
@@ -376,7 +376,7 @@ namespace EvviRex.ObjectReader
 					}
 					else if (tokens[0] == "Ke")
 					{
-						Color c = curMat.GetColor(EvviRex.ObjectModel3D.Color.colorType.Emmisive);
+						Color c = curMat.GetColor(EvviRex.ObjectModel3D.Color.colorType.Emissive);
 						c.r = ToDouble(tokens[1]);
 						c.g = ToDouble(tokens[2]);
 						c.b = ToDouble(tokens[3]);

@@ -1178,9 +1178,9 @@ namespace EvviRex.ObjectReader
                 else if (cmdTemp.Command.ToLower() == "surfacecolor" || cmdTemp.Command.ToLower() == "linecolor" || cmdTemp.Command.ToLower() == "shadedcolor")
                 {
                     Color amb = SurfaceColor2Color(cmdTemp.Arguments[0], cmdTemp.Arguments[1]);
-                    Color dif = SurfaceColor2Color(cmdTemp.Arguments[0], cmdTemp.Arguments[1], Color.colorType.ambient);
-                    Color spec = new Color(0, 0, 0, Color.colorType.specular);
-                    Color emis = SurfaceColor2Color(cmdTemp.Arguments[0], cmdTemp.Arguments[1], Color.colorType.emission);
+                    Color dif = SurfaceColor2Color(cmdTemp.Arguments[0], cmdTemp.Arguments[1], Color.colorType.Ambient);
+                    Color spec = new Color(0, 0, 0, Color.colorType.Specular);
+                    Color emis = SurfaceColor2Color(cmdTemp.Arguments[0], cmdTemp.Arguments[1], Color.colorType.Emissive);
                     modelPart_notex = obj.GetPart(attachNodeStack.Peek(), amb, dif, spec, emis);
                     // A colour switch selects a part whose material carries no bias, so the active
                     // z-bias is applied again.
@@ -1190,9 +1190,9 @@ namespace EvviRex.ObjectReader
                 else if (cmdTemp.Command.ToLower() == "rgbscolor" | cmdTemp.Command.ToLower() == "rgblcolor")
                 {
                     Color amb = RGBColor2Color(cmdTemp);
-                    Color dif = RGBColor2Color(cmdTemp, Color.colorType.ambient);
-                    Color spec = new Color(0, 0, 0, Color.colorType.specular);
-                    Color emis = new Color(0, 0, 0, Color.colorType.emission);
+                    Color dif = RGBColor2Color(cmdTemp, Color.colorType.Ambient);
+                    Color spec = new Color(0, 0, 0, Color.colorType.Specular);
+                    Color emis = new Color(0, 0, 0, Color.colorType.Emissive);
                     modelPart_notex = obj.GetPart(attachNodeStack.Peek(), amb, dif, spec, emis);
                     if (zbias != 0) SetZBias(zbias);
                     currCmdIndex++;
@@ -1500,7 +1500,7 @@ namespace EvviRex.ObjectReader
                 }
                 else if (cmdTemp.Command.ToLower() == "emptycrashocttree")
                 {
-                    obj.CrashTree = new SceneGraphNode();
+                    obj.CrashTree = new CrashTree();
                     currCmdIndex++;
                 }
                 else if (cmdTemp.Command.ToLower() == "dot")
@@ -1508,7 +1508,7 @@ namespace EvviRex.ObjectReader
                     AttachedLight tempLight = new AttachedLight();
                     tempLight.AttachPointName = obj.GetUniqueAttachPointName("attpt_light");
                     tempLight.Position = new Vector3d(ToDouble(cmdTemp.Arguments[0]), ToDouble(cmdTemp.Arguments[1]), ToDouble(cmdTemp.Arguments[2]));
-                    tempLight.Color = modelPart_notex.Material.GetColor(Color.colorType.diffuse);
+                    tempLight.Color = modelPart_notex.Material.GetColor(Color.colorType.Diffuse);
                     attachNodeStack.Peek().Children.Add(tempLight);
                     currCmdIndex++;
                 }
@@ -1517,7 +1517,7 @@ namespace EvviRex.ObjectReader
                     AttachedLight tempLight = new AttachedLight();
                     tempLight.AttachPointName = obj.GetUniqueAttachPointName("attpt_light");
                     tempLight.Position = new Vector3d(ToDouble(cmdTemp.Arguments[1]), ToDouble(cmdTemp.Arguments[2]), ToDouble(cmdTemp.Arguments[3]));
-                    tempLight.Color = modelPart_notex.Material.GetColor(Color.colorType.diffuse);
+                    tempLight.Color = modelPart_notex.Material.GetColor(Color.colorType.Diffuse);
                     attachNodeStack.Peek().Children.Add(tempLight);
                     currCmdIndex++;
                 }
@@ -1529,7 +1529,7 @@ namespace EvviRex.ObjectReader
                         tempLight.AttachPointName = obj.GetUniqueAttachPointName("attpt_light");
                         int verIndex = Convert.ToInt32(cmdTemp.Arguments[i]);
                         tempLight.Position = vertexList[verIndex].Coor.Clone();
-                        tempLight.Color = modelPart_notex.Material.GetColor(Color.colorType.diffuse);
+                        tempLight.Color = modelPart_notex.Material.GetColor(Color.colorType.Diffuse);
                         attachNodeStack.Peek().Children.Add(tempLight);
                     }
                     currCmdIndex++;
@@ -1903,14 +1903,14 @@ namespace EvviRex.ObjectReader
                 {
                     // Example: "wall.bmp" gives the light map name "wall_lm.bmp".
                     string lmName = Path.GetFileNameWithoutExtension(tempTex.FileName) + "_lm" + Path.GetExtension(tempTex.FileName);
-                    tempTex.AddSubTexture(lmName, Texture.TextureType.lm);
+                    tempTex.AddSubTexture(lmName, Texture.TextureType.Emissive);
                 }
             }
 
-            Color defaultDif = new Color(1, 1, 1, Color.colorType.diffuse); ;
-            Color defaultAmb = new Color(1, 1, 1, Color.colorType.ambient);
-            Color defaultSpec = new Color(0, 0, 0, Color.colorType.specular);
-            Color defaultEmis = new Color(0, 0, 0, Color.colorType.emission);
+            Color defaultDif = new Color(1, 1, 1, Color.colorType.Diffuse); ;
+            Color defaultAmb = new Color(1, 1, 1, Color.colorType.Ambient);
+            Color defaultSpec = new Color(0, 0, 0, Color.colorType.Specular);
+            Color defaultEmis = new Color(0, 0, 0, Color.colorType.Emissive);
             return obj.GetPart(attachNodeStack.Peek(), tempTex, defaultDif, defaultAmb, defaultSpec, defaultEmis);
         }
 
@@ -1927,9 +1927,9 @@ namespace EvviRex.ObjectReader
                 if (materialList.ContainsKey(matKey))
                 {
                     Material tempMat = materialList[matKey];
-                    retMP = obj.GetPart(attachNodeStack.Peek(), tempMat.GetColor(Color.colorType.ambient),
-                        tempMat.GetColor(Color.colorType.diffuse), tempMat.GetColor(Color.colorType.emission),
-                        tempMat.GetColor(Color.colorType.specular));
+                    retMP = obj.GetPart(attachNodeStack.Peek(), tempMat.GetColor(Color.colorType.Ambient),
+                        tempMat.GetColor(Color.colorType.Diffuse), tempMat.GetColor(Color.colorType.Emissive),
+                        tempMat.GetColor(Color.colorType.Specular));
                 }
                 else
                 {
@@ -1940,10 +1940,10 @@ namespace EvviRex.ObjectReader
             {
                 if (textureList.ContainsKey(texKey))
                 {
-                    Color defaultDif = new Color(1, 1, 1, Color.colorType.diffuse);
-                    Color defaultAmb = new Color(1, 1, 1, Color.colorType.ambient);
-                    Color defaultSpec = new Color(0, 0, 0, Color.colorType.specular);
-                    Color defaultEmis = new Color(0, 0, 0, Color.colorType.emission);
+                    Color defaultDif = new Color(1, 1, 1, Color.colorType.Diffuse);
+                    Color defaultAmb = new Color(1, 1, 1, Color.colorType.Ambient);
+                    Color defaultSpec = new Color(0, 0, 0, Color.colorType.Specular);
+                    Color defaultEmis = new Color(0, 0, 0, Color.colorType.Emissive);
                     Texture tempTex = textureList[texKey];
                     // A valid texture index replaces any part chosen from the material index.
                     retMP = obj.GetPart(attachNodeStack.Peek(), tempTex, defaultDif, defaultAmb, defaultSpec, defaultEmis);
@@ -2020,7 +2020,7 @@ namespace EvviRex.ObjectReader
         private List<Triangle> Polygon2TriList(SCASMCommand sca, bool textureMapping, bool shading, bool vecpoly)
         {
             int argsPerVert = 1;
-            Vector3d planeNormal = new Vector3d(Vector3d.VectorType.normal);
+            Vector3d planeNormal = new Vector3d(Vector3d.VectorType.Normal);
             AutoNormalOptions normalOption = AutoNormalOptions.none;
             AutoTextureOptions textureOption = AutoTextureOptions.none;
             double result;
@@ -2146,7 +2146,7 @@ namespace EvviRex.ObjectReader
             ToDouble(sca.Arguments[1]) / 255,
             ToDouble(sca.Arguments[2]) / 255,
             ToDouble(sca.Arguments[3]) / 255,
-            Color.colorType.diffuse);
+            Color.colorType.Diffuse);
             return retCol;
         }
 
@@ -2239,7 +2239,7 @@ namespace EvviRex.ObjectReader
             }
             else if (typeCode == 0xF0 && index < 15)
             {
-                if (ctype == Color.colorType.emission) retCol = new Color(0, 0, 0, ctype);
+                if (ctype == Color.colorType.Emissive) retCol = new Color(0, 0, 0, ctype);
             }
 
             return retCol;
@@ -2248,7 +2248,7 @@ namespace EvviRex.ObjectReader
         private Color SurfaceColor2Color(string colorcode, string type)
         {
             // Without an explicit type, the colour is marked diffuse.
-            return SurfaceColor2Color(colorcode, type, Color.colorType.diffuse);
+            return SurfaceColor2Color(colorcode, type, Color.colorType.Diffuse);
         }
 
         private void Point2VertexList(SCASMCommand sca)
@@ -2445,25 +2445,25 @@ namespace EvviRex.ObjectReader
                 ToDouble(sca.Arguments[i + 2]),
                 ToDouble(sca.Arguments[i + 3]),
                 ToDouble(sca.Arguments[i + 4]),
-                Color.colorType.diffuse);
+                Color.colorType.Diffuse);
                 Color dif = new Color(
                 ToDouble(sca.Arguments[i + 5]),
                 ToDouble(sca.Arguments[i + 6]),
                 ToDouble(sca.Arguments[i + 7]),
                 ToDouble(sca.Arguments[i + 8]),
-                Color.colorType.ambient);
+                Color.colorType.Ambient);
                 Color spec = new Color(
                 ToDouble(sca.Arguments[i + 9]),
                 ToDouble(sca.Arguments[i + 10]),
                 ToDouble(sca.Arguments[i + 11]),
                 ToDouble(sca.Arguments[i + 12]),
-                Color.colorType.specular);
+                Color.colorType.Specular);
                 Color emis = new Color(
                 ToDouble(sca.Arguments[i + 13]),
                 ToDouble(sca.Arguments[i + 14]),
                 ToDouble(sca.Arguments[i + 15]),
                 ToDouble(sca.Arguments[i + 16]),
-                Color.colorType.emission);
+                Color.colorType.Emissive);
                 Material tempMat = new Material(amb, dif, spec, emis);
                 if (materialList.ContainsKey(index))
                 {
@@ -2493,11 +2493,11 @@ namespace EvviRex.ObjectReader
                     // This is not a texture but a sub texture
                     if (type == 256)
                     {
-                        tempTex.AddSubTexture(sca.Arguments[8 * i + 8], Texture.TextureType.lm);
+                        tempTex.AddSubTexture(sca.Arguments[8 * i + 8], Texture.TextureType.Emissive);
                     }
                     else if (type == 512)
                     {
-                        tempTex.AddSubTexture(sca.Arguments[8 * i + 8], Texture.TextureType.snow);
+                        tempTex.AddSubTexture(sca.Arguments[8 * i + 8], Texture.TextureType.Snow);
                     }
                 }
                 else

@@ -110,10 +110,10 @@ namespace EvviRex.ObjectReader
 
         private void ResetDefaultMaterial()
         {
-            Color diffuse = new Color(1, 1, 1, Color.colorType.diffuse);
-            Color ambient = new Color(1, 1, 1, Color.colorType.ambient);
-            Color specular = new Color(0, 0, 0, Color.colorType.specular);
-            Color emission = new Color(0, 0, 0, Color.colorType.emission);
+            Color diffuse = new Color(1, 1, 1, Color.colorType.Diffuse);
+            Color ambient = new Color(1, 1, 1, Color.colorType.Ambient);
+            Color specular = new Color(0, 0, 0, Color.colorType.Specular);
+            Color emission = new Color(0, 0, 0, Color.colorType.Emissive);
 
             // White diffuse and ambient, black specular and emission, attached to the node on top
             // of the stack.
@@ -152,7 +152,7 @@ namespace EvviRex.ObjectReader
             // A vt line carries eight numbers: position x y z, normal x y z, texture u v. Fewer
             // numbers make this throw.
             v.Coor = new Vector3d(ToDouble(s[1]), ToDouble(s[2]), ToDouble(s[3]));
-            v.Normal = new Vector3d(ToDouble(s[4]), ToDouble(s[5]), ToDouble(s[6]), Vector3d.VectorType.normal);
+            v.Normal = new Vector3d(ToDouble(s[4]), ToDouble(s[5]), ToDouble(s[6]), Vector3d.VectorType.Normal);
             v.TexCoor = new Vector3d(ToDouble(s[7]), ToDouble(s[8]), 0);
             vertexList.Add(v);
         }
@@ -207,7 +207,7 @@ namespace EvviRex.ObjectReader
         {
             if (s.Count > 1)
             {
-                activePart.Material.Texture.AddSubTexture(s[1], Texture.TextureType.WinterDayBump);
+                activePart.Material.Texture.AddSubTexture(s[1], Texture.TextureType.Emissive);
             }
         }
 
@@ -284,17 +284,17 @@ namespace EvviRex.ObjectReader
 
         private void ProcessAmbientRGB(List<String> s)
         {
-            ChangeMaterialColor(s, Color.colorType.ambient);
+            ChangeMaterialColor(s, Color.colorType.Ambient);
         }
 
         private void ProcessSpecularRGB(List<String> s)
         {
-            ChangeMaterialColor(s, Color.colorType.specular);
+            ChangeMaterialColor(s, Color.colorType.Specular);
         }
 
         private void ProcessEmissionRGB(List<String> s)
         {
-            ChangeMaterialColor(s, Color.colorType.emission);
+            ChangeMaterialColor(s, Color.colorType.Emissive);
         }
 
         private void ChangeMaterialColor(List<String> s, Color.colorType type)
@@ -422,7 +422,7 @@ namespace EvviRex.ObjectReader
                 else
                 {
                     // Unknown keywords are logged and skipped, and reading continues.
-                    RaiseLogEvent("Unsupported element " + s[0], EventLogLevel.warning);
+                    RaiseLogEvent("Unsupported element " + s[0], EventLogLevel.Warning);
                 }
 
             }
@@ -441,7 +441,7 @@ namespace EvviRex.ObjectReader
             SetupRootNode();
             ResetDefaultMaterial();
 
-            RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.information);
+            RaiseLogEvent("Starting reading of file " + filename, EventLogLevel.Information);
             RaiseProgressEvent(0);
 
             this.objFile = new StreamReader(filename);
@@ -455,14 +455,14 @@ namespace EvviRex.ObjectReader
             }
             else
             {
-                RaiseLogEvent("This version of X-Plane OBJ is not supported", EventLogLevel.error);
+                RaiseLogEvent("This version of X-Plane OBJ is not supported", EventLogLevel.Error);
                 // On this path the stream stays open until CleanUp, and nothing from the file body
                 // is in the returned object.
                 return ReturnCurrentObject();
             }
             this.objFile.Close();
 
-            RaiseLogEvent("Finished reading objects", EventLogLevel.information);
+            RaiseLogEvent("Finished reading objects", EventLogLevel.Information);
             RaiseProgressEvent(1);
 
             return ReturnCurrentObject();

@@ -107,7 +107,7 @@ namespace EvviRex.ObjectReader
         //Interface
         public List<ObjectModel> Read(String filename)
         {
-            RaiseLogEvent("Starting reading of file " + filename, EvviRex.Interfaces.EventLogLevel.Info);
+            RaiseLogEvent("Starting reading of file " + filename, EvviRex.Interfaces.EventLogLevel.Information);
             RaiseProgressEvent(0);
 
             //let`s see if there is a corresponding xanim file
@@ -126,7 +126,7 @@ namespace EvviRex.ObjectReader
             List<EvviRex.ObjectModel3D.ObjectModel> list = new List<EvviRex.ObjectModel3D.ObjectModel>();
             list.Add(obj);
 
-            RaiseLogEvent("Finished reading objects", EventLogLevel.Info);
+            RaiseLogEvent("Finished reading objects", EventLogLevel.Information);
             RaiseProgressEvent(1);
 
             return list;
@@ -459,7 +459,7 @@ namespace EvviRex.ObjectReader
             }
             else if (command.Command.ToLower() == "allowbloom")
             {
-                currentMaterial.AllowBloom = (ToInt(command.Arguments[0]) == 1);
+                currentMaterial.AllowSpecularBloom = (ToInt(command.Arguments[0]) == 1);
             }
             else if (command.Command.ToLower() == "alphadata")
             {
@@ -631,7 +631,7 @@ namespace EvviRex.ObjectReader
                     foreach (Animation anim in animDict[command.Name])
                     {
                         //fix translate if not Default Keyframe
-                        if (anim.Keys[0].Type == AnimationKey.AnimationKeyType.Default)
+                        if (anim.Keys[0].Type == AnimationKey.AnimationKeyType.Translation)
                         {
                             foreach (TransformItem item in cur.Transform)
                             {
