@@ -1,23 +1,33 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using EvviRex.Interfaces;
+using EvviRex.ObjectModel3D;
 
-namespace EvviRex
+namespace EvviRex.ObjectWriter
 {
     /// <summary>
     /// Writes an OBJ file plus a same-named MTL file. The outFile and vertexCount fields are shared
     /// between calls, so one instance should not write two files at once.
     /// </summary>
-    public class OBJWriter : IObjectWriter
+    public class OBJWriter : IObjectWriter, TransmitEventLogMessage, TransmitProgressMessage
     {
 
-        public event EventLogMessageHandler OnLogMessage;
-        public event ProgressMessageHandler OnProgressMessage;
-        public delegate void EventLogMessageHandler(EventLogArgs logMessage);
-        public delegate void ProgressMessageHandler(ProgressArgs progressMessage);
+        public event EventLogMessage EventLogMessage;
+        public event ProgressMessage ProgressMessage;
 
         StreamWriter outFile;
         int vertexCount;
+
+        public OBJWriter()
+        {
+            EventDistributor.Instance.RegisterComponent(this);
+        }
+
+        ~OBJWriter()
+        {
+            EventDistributor.Instance.UnRegisterComponent(this);
+        }
 
         public string[] GetDescription() {
             string[] description = new string[] { "Wavefront OBJ" };
@@ -35,38 +45,31 @@ namespace EvviRex
         public bool Validate(ObjectModel objectModel)  {
             return true;
         }
-        
-        private void raiseLogEvent(string message, EventLogArgs.EventLogLevel level) {
-            EventLogArgs evtLog = new EventLogArgs(message, "OBJWriter", DateTime.Now, level);
-            if (OnLogMessage != null)
-                OnLogMessage(evtLog);
 
+        public bool CheckSettingsCorrectForUsage(bool visualFeedback) {
+            return true;
         }
         
-        private void raiseLogEvent(object sender, EventLogArgs args) {
-            if (OnLogMessage != null)
-                OnLogMessage(args);
+        private void raiseLogEvent(string message, EventLogLevel level) {
+            if (EventLogMessage != null)
+                EventLogMessage(message, "OBJWriter", DateTime.Now, level);
 
         }
         
         private void raiseProgressEvent(double p){
-            ProgressArgs evt = new ProgressArgs(p);
-            if (OnProgressMessage != null)
-                OnProgressMessage(evt);
+            if (ProgressMessage != null)
+                ProgressMessage(p, "Writing OBJ");
         }
         
         private void raiseProgressEvent(object sender, ProgressArgs args)
         {
             // Progress forwarded from another source is scaled to at most 90%, so a source
             // reporting 0.5 is shown as 0.45.
-            ProgressArgs evt = new ProgressArgs(args.percentage * .9);  // leave 10% for the file writing
-
-            if (OnProgressMessage != null)
-                OnProgressMessage(evt);
+            raiseProgressEvent(args.percentage * .9);  // leave 10% for the file writing
         }
         
         public void Write(string fileName, ObjectModel objectModel) {
-            raiseLogEvent("Starting writing of file " + fileName, EventLogArgs.EventLogLevel.FINEST);
+            raiseLogEvent("Starting writing of file " + fileName, EventLogLevel.Information);
             raiseProgressEvent(0);
 
             // The MTL file is written first, next to the OBJ with the same base name. The mtllib
@@ -75,7 +78,7 @@ namespace EvviRex
             WriteMTLFile(Path.ChangeExtension(fileName, ".mtl"), objectModel.MaterialList);            
             WriteOBJFile(fileName, objectModel);
 
-            raiseLogEvent("Finished writing of file " + fileName, EventLogArgs.EventLogLevel.FINEST);
+            raiseLogEvent("Finished writing of file " + fileName, EventLogLevel.Information);
             raiseProgressEvent(1);
 
         }
@@ -101,10 +104,10 @@ namespace EvviRex
                 outFile.WriteLine("newmtl mat{0}", matList.IndexOf(mat).ToString("000"));
 
                 Texture tex = mat.Texture;
-                Color diff = mat.Find(Color.colorType.DIFFUSE);
-                Color ambi = mat.Find(Color.colorType.AMBIENT);
-                Color spec = mat.Find(Color.colorType.SPECULAR);
-                Color emis = mat.Find(Color.colorType.EMISSIVE);
+                Color diff = mat.Find(Color.colorType.Diffuse);
+                Color ambi = mat.Find(Color.colorType.Ambient);
+                Color spec = mat.Find(Color.colorType.Specular);
+                Color emis = mat.Find(Color.colorType.Emissive);
 
                 if (ambi != null) 
                     outFile.WriteLine("Ka {0} {1} {2}", ambi.r.ToString("0.000", inv), ambi.g.ToString("0.000", inv), ambi.b.ToString("0.000", inv));
@@ -121,11 +124,11 @@ namespace EvviRex
                 if (tex != null)
                     outFile.WriteLine("map_Kd {0}", tex.FileName);
 
-                if (tex != null && tex.HasSubTexture(Texture.TextureType.SPECULAR))
-                    outFile.WriteLine("map_Ks {0}", tex.GetSubTexture(Texture.TextureType.SPECULAR));
+                if (tex != null && tex.HasSubTexture(Texture.TextureType.Specular))
+                    outFile.WriteLine("map_Ks {0}", tex.GetSubTexture(Texture.TextureType.Specular));
 
-                if (tex != null && tex.HasSubTexture(Texture.TextureType.BUMP))
-                    outFile.WriteLine("map_bump {0}", tex.GetSubTexture(Texture.TextureType.BUMP));
+                if (tex != null && tex.HasSubTexture(Texture.TextureType.Bump))
+                    outFile.WriteLine("map_bump {0}", tex.GetSubTexture(Texture.TextureType.Bump));
 
             }
 
@@ -146,14 +149,16 @@ namespace EvviRex
 
             Transformation t;
             int partIndex, matIndex;
+            // With ExportHighestLOD only the parts of the model's highest LOD are written.
+            ObjectWriterSettings settings = new ObjectWriterSettings();
+            int highestLOD = obj.GetHighestLOD();
 
             foreach (ModelPart mp in obj.ModelPartList)
             {
                 // Parts flagged EmptyLOD produce no output and do not advance the vertex counter.
-                if (!mp.EmptyLOD)
+                if (!mp.EmptyLOD && (!settings.ExportHighestLOD || mp.LOD == highestLOD))
                 {
-                    // The transformation is computed and passed on, but the vertex coordinates are
-                    // written as they are stored.
+                    // The part's total transformation is applied to the vertices it writes.
                     t = obj.RootNode.GetTotalTransformation(mp);
                     partIndex = obj.ModelPartList.IndexOf(mp);
                     // If the part's material is not in MaterialList, IndexOf yields -1 and the
@@ -179,21 +184,21 @@ namespace EvviRex
             
             foreach (Triangle tri in p.TriangleList) {
 
-                foreach(Vertex v in tri.Vertices) {
+                foreach(Vertex v in t.Apply(tri).Vertices) {
                     outFile.WriteLine("v {0} {1} {2}",
-                            v.coor.x.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo),
-                            v.coor.y.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo),
-                            v.coor.z.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo));
+                            v.Coor.x.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo),
+                            v.Coor.y.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo),
+                            v.Coor.z.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo));
 
                     outFile.WriteLine("vn {0} {1} {2}",
-                            v.normal.x.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo),
-                            v.normal.y.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo),
-                            v.normal.z.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo));
+                            v.Normal.x.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo),
+                            v.Normal.y.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo),
+                            v.Normal.z.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo));
 
                     outFile.WriteLine("vt {0} {1} {2}",
-                            v.texcoor.x.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo),
-                            v.texcoor.y.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo),
-                            v.texcoor.z.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo));
+                            v.TexCoor.x.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo),
+                            v.TexCoor.y.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo),
+                            v.TexCoor.z.ToString("0.00000", System.Globalization.NumberFormatInfo.InvariantInfo));
                 }
             }
 

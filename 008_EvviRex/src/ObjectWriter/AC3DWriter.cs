@@ -89,16 +89,16 @@ namespace EvviRex.ObjectWriter
 			System.IO.FileInfo lFileInfo = new System.IO.FileInfo(fileName);
 			if (FileLocked.IsFileLocked(lFileInfo))
 			{
-				RaiseLogEvent("The file is in use by another process and can't be written now: " + fileName, EventLogLevel.error);
+				RaiseLogEvent("The file is in use by another process and can't be written now: " + fileName, EventLogLevel.Error);
 				return;
 			}
 
-			RaiseLogEvent("Starting writing of file " + fileName, EventLogLevel.debug);
+			RaiseLogEvent("Starting writing of file " + fileName, EventLogLevel.Information);
 			RaiseProgressEvent(0);
 
 			WriteACFile(fileName, objectModel);
 
-			RaiseLogEvent("Finished writing of file " + fileName, EventLogLevel.debug);
+			RaiseLogEvent("Finished writing of file " + fileName, EventLogLevel.Information);
 			RaiseProgressEvent(1.0);
 		}
 
@@ -141,10 +141,10 @@ namespace EvviRex.ObjectWriter
 		{
 			foreach (Material material in materialList)
 			{
-				Color diffuse = material.GetColor(Color.colorType.DIFFUSE);
-				Color ambient = material.GetColor(Color.colorType.AMBIENT);
-				Color emissive = material.GetColor(Color.colorType.EMISSIVE);
-				Color specular = material.GetColor(Color.colorType.SPECULAR);
+				Color diffuse = material.GetColor(Color.colorType.Diffuse);
+				Color ambient = material.GetColor(Color.colorType.Ambient);
+				Color emissive = material.GetColor(Color.colorType.Emissive);
+				Color specular = material.GetColor(Color.colorType.Specular);
 
 				// Materials are named "mat0", "mat1" and so on in list order, and the transparency
 				// is 1 minus the diffuse alpha, e.g. alpha 0.8 gives trans 0.2.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using EvviRex.ObjectModel3D;
 
 namespace EvviRex.ObjectWriter
@@ -49,6 +50,9 @@ namespace EvviRex.ObjectWriter
 
 			FSCWriter fscWriter = new FSCWriter();
 			writerList.Add(fscWriter);
+
+			BGLGpWriter bglGpWriter = new BGLGpWriter();
+			writerList.Add(bglGpWriter);
 		}
 
 		/// <summary>
@@ -130,9 +134,8 @@ namespace EvviRex.ObjectWriter
 		{
 			foreach (ObjectModel objMod in objectModels)
 			{
-				// Each model is saved in outputPath under its own file name, with a backslash
-				// separator.
-				String file = outputPath + "\\" + objMod.GetFilename();
+				// Each model is saved in outputPath under its own file name.
+				String file = Path.Combine(outputPath, objMod.GetFilename());
 				this.write(file, objMod, filterIndex);
 			}
 		}

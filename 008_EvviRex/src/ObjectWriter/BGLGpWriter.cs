@@ -69,7 +69,7 @@ namespace EvviRex.ObjectWriter
 				}
 				else
 				{
-					RaiseLogEvent("Failed to locate SCASM, please update the path in the options", EventLogLevel.error);
+					RaiseLogEvent("Failed to locate SCASM, please update the path in the options", EventLogLevel.Error);
 				}
 				return false;
 			}
@@ -96,7 +96,7 @@ namespace EvviRex.ObjectWriter
 			if (!String.IsNullOrEmpty(outLine.Data) && this.EventLogMessage != null)
 			{
 				// push the message to the UI
-				EventLogMessage(outLine.Data, "SCASM", DateTime.Now, EventLogLevel.debug);
+				EventLogMessage(outLine.Data, "SCASM", DateTime.Now, EventLogLevel.Information);
 			}
 		}
 
@@ -136,8 +136,8 @@ namespace EvviRex.ObjectWriter
 			ObjectWriterSettings objWriterSettings = new ObjectWriterSettings();
 			// The output always gets a ".bgl" extension whatever was chosen; a kept SCA copy goes
 			// beside it with the same base name.
-			String xOutputPath = Path.GetDirectoryName(fileName) + "\\" + Path.GetFileNameWithoutExtension(fileName) + ".bgl";
-			String scaFile = Path.GetDirectoryName(fileName) + "\\" + Path.GetFileNameWithoutExtension(fileName) + ".sca";
+			String xOutputPath = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + ".bgl");
+			String scaFile = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + ".sca");
 			// The SCA source goes to a unique temporary file first, so nothing is left beside the
 			// output unless KeepSCA is set.
 			String tempScaFile = Path.GetTempFileName();
@@ -150,7 +150,7 @@ namespace EvviRex.ObjectWriter
 				return;
 			}
 
-			RaiseLogEvent("Starting writing of file " + fileName, EventLogLevel.debug);
+			RaiseLogEvent("Starting writing of file " + fileName, EventLogLevel.Information);
 			RaiseProgressEvent(0);
 
 			// first create the sca file
@@ -187,7 +187,7 @@ namespace EvviRex.ObjectWriter
 			// remove temporary file used for SCA
 			File.Delete(tempScaFile);
 
-			RaiseLogEvent("Finished writing of file " + fileName, EventLogLevel.debug);
+			RaiseLogEvent("Finished writing of file " + fileName, EventLogLevel.Information);
 			RaiseProgressEvent(1.0);
 		}
 
@@ -199,7 +199,7 @@ namespace EvviRex.ObjectWriter
 			// extension.
 			if (EvviRex.Utils.FileLocked.IsFileLocked(lFileInfo))
 			{
-				RaiseLogEvent("The file is in use by another process and can't be written now: " + fileName, EventLogLevel.error);
+				RaiseLogEvent("The file is in use by another process and can't be written now: " + fileName, EventLogLevel.Error);
 				return;
 			}
 

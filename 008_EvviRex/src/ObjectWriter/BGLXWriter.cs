@@ -135,8 +135,8 @@ namespace EvviRex.ObjectWriter {
 			ObjectWriterSettings osettings = new ObjectWriterSettings();
 			// The MDL and XML take the target's base name in the same folder, so
 			// "C:\out\tower.bgl" gives tower.mdl and tower.xml beside it.
-			string mdlFile = string.Format(@"{0}\{1}.mdl", Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName));
-			string xmlFile = string.Format(@"{0}\{1}.xml", Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName));
+			string mdlFile = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + ".mdl");
+			string xmlFile = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + ".xml");
 			string filePath = Path.GetDirectoryName(fileName);
 
 			RaiseLogEvent(@"Starting writing of file " + fileName, EventLogLevel.Information);
@@ -172,7 +172,7 @@ namespace EvviRex.ObjectWriter {
 			}
 
 			ObjectWriterSettings osettings = new ObjectWriterSettings();
-			string baseName = string.Format(@"{0}\{1}", Path.GetDirectoryName(filename), Path.GetFileNameWithoutExtension(filename));
+			string baseName = Path.Combine(Path.GetDirectoryName(filename), Path.GetFileNameWithoutExtension(filename));
 
 			string filePath = Path.GetDirectoryName(filename);
 

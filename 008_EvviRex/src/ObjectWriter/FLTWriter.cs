@@ -143,14 +143,14 @@ namespace EvviRex.ObjectWriter
                 return;
             }
 
-            RaiseLogEvent("Starting writing of file " + fileName, EventLogLevel.Minor);
+            RaiseLogEvent("Starting writing of file " + fileName, EventLogLevel.Information);
             RaiseProgressEvent(0.0);
 
             outputFolder = Path.GetDirectoryName(fileName);
             
             // Whatever extension the caller gives, the output is written with ".flt" in the same
             // folder.
-            string fltFileName = Path.GetDirectoryName(fileName) + @"\" + Path.GetFileNameWithoutExtension(fileName) + ".flt";
+            string fltFileName = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + ".flt");
             fltFile = new BigEndianBinaryWriter(File.Open(fltFileName, FileMode.Create), Encoding.ASCII);
 
             WriteHeader();
@@ -158,7 +158,7 @@ namespace EvviRex.ObjectWriter
 
             fltFile.Close();
 
-            RaiseLogEvent("Finished writing of file " + fileName, EventLogLevel.Minor);
+            RaiseLogEvent("Finished writing of file " + fileName, EventLogLevel.Information);
             RaiseProgressEvent(1.0);
         }
 
@@ -979,12 +979,12 @@ namespace EvviRex.ObjectWriter
             // colour index.
             foreach (Material material in colors)
             {
-                Color c = material.GetColor(Color.colorType.Faceted);
+                Color c = material.GetColor(Color.colorType.Diffuse);
                 fltFile.Write((UInt32)c.PackedColor());
             }
 
             // End of colors filled by ffffffff
-            Color endColor = new Color(1, 1, 1, Color.colorType.Faceted);
+            Color endColor = new Color(1, 1, 1, Color.colorType.Diffuse);
             // The palette always has 1024 entries. More than 1024 materials would overflow the
             // fixed 4228-byte record size.
             for (int i = 0; i < 1024 - colors.Count; i++)
@@ -1016,7 +1016,7 @@ namespace EvviRex.ObjectWriter
         {
             // Settings are read fresh for each material, so the specular switch applies per call.
             ObjectWriterSetting setting = new ObjectWriterSetting();
-            Color diffuse = material.GetColor(Color.colorType.Faceted);
+            Color diffuse = material.GetColor(Color.colorType.Diffuse);
             Color ambient = material.GetColor(Color.colorType.Ambient);
             Color specular = material.GetColor(Color.colorType.Specular);
             Color emissive = material.GetColor(Color.colorType.Emissive);
@@ -1121,7 +1121,7 @@ namespace EvviRex.ObjectWriter
         /// <param name="name">The name.</param>
         private void WriteTextureAttributeFile(string name)
         {
-            string attrFileName = outputFolder + @"\" + name + ".attr";
+            string attrFileName = Path.Combine(outputFolder, name + ".attr");
             // The attribute file shares the texture name plus ".attr" and is always written into
             // the .flt's folder, overwriting any existing file.
             BigEndianBinaryWriter attrFile = new BigEndianBinaryWriter(File.Open(attrFileName, FileMode.Create), Encoding.ASCII);

@@ -405,10 +405,10 @@ namespace EvviRex.ObjectWriter {
 			fscFile.Write(1);
 
 			fscFile.Write(mat.DisplayName);
-			fscFile.Write(mat.GetColor(Color.colorType.MaterialDiffuse).PackedColor());
-			fscFile.Write(mat.GetColor(Color.colorType.MaterialAmbient).PackedColor());
-			fscFile.Write(mat.GetColor(Color.colorType.MaterialSpecular).PackedColor());
-			fscFile.Write(mat.GetColor(Color.colorType.MaterialEmissive).PackedColor());
+			fscFile.Write(mat.GetColor(Color.colorType.Diffuse).PackedColor());
+			fscFile.Write(mat.GetColor(Color.colorType.Ambient).PackedColor());
+			fscFile.Write(mat.GetColor(Color.colorType.Specular).PackedColor());
+			fscFile.Write(mat.GetColor(Color.colorType.Emissive).PackedColor());
 			fscFile.Write(mat.SpecularPower);
 		}
 

@@ -84,15 +84,15 @@ namespace EvviRex.ObjectWriter
                 RaiseLogEvent("The file is in use by another process and can't be written now: " + fileName, EventLogLevel.Error);
                 return;
             }
-            RaiseLogEvent("Starting writing of file " + fileName, EventLogLevel.Info);
+            RaiseLogEvent("Starting writing of file " + fileName, EventLogLevel.Information);
             RaiseProgressEvent(0);
 
             // Texture file names are looked up relative to the folder of the source model. This
             // must be set before any material or length is written.
-            sourceLocation = Path.GetDirectoryName(objectModel.FilePath) + @"\";
+            sourceLocation = Path.GetDirectoryName(objectModel.FilePath) + Path.DirectorySeparatorChar;
 
             // The extension is always replaced with .3ds, whatever the caller passed in.
-            string newFile = Path.GetDirectoryName(fileName) + @"\" + Path.GetFileNameWithoutExtension(fileName) + ".3ds";
+            string newFile = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + ".3ds");
 
             m3dsFile = new BinaryWriter(File.Open(newFile, FileMode.Create), Encoding.ASCII);
 
@@ -107,7 +107,7 @@ namespace EvviRex.ObjectWriter
             // Close flushes the stream; the file is only complete after this.
             m3dsFile.Close();
 
-            RaiseLogEvent("Finished writing of file " + fileName, EventLogLevel.Info);
+            RaiseLogEvent("Finished writing of file " + fileName, EventLogLevel.Information);
             RaiseProgressEvent(1);
         }
 
@@ -457,9 +457,9 @@ namespace EvviRex.ObjectWriter
                 }
 
                 //Texture 3
-                if (t.HasSubTexture(Texture.TextureType.NormalMap))
+                if (t.HasSubTexture(Texture.TextureType.Bump))
                 {
-                    string subTexture = t.GetSubTexture(Texture.TextureType.NormalMap);
+                    string subTexture = t.GetSubTexture(Texture.TextureType.Bump);
                     textureLocation = TextureSearcher.FindTexture(subTexture, sourceLocation);
                     textureName = DOSFilenameGenerator.GetDOSFilename(textureLocation, subTexture);
 
@@ -517,9 +517,9 @@ namespace EvviRex.ObjectWriter
                     size += textureName.Length + 39;
                 }
 
-                if (t.HasSubTexture(Texture.TextureType.NormalMap))
+                if (t.HasSubTexture(Texture.TextureType.Bump))
                 {
-                    string subTexture = t.GetSubTexture(Texture.TextureType.NormalMap);
+                    string subTexture = t.GetSubTexture(Texture.TextureType.Bump);
                     textureLocation = TextureSearcher.FindTexture(subTexture, sourceLocation);
                     textureName = DOSFilenameGenerator.GetDOSFilename(textureLocation, subTexture);
 

@@ -61,7 +61,7 @@ namespace EvviRex.ObjectWriter
             {
                 if (EventLogMessage != null)
                 {
-                    EventLogMessage(outLine.Data, "MakeMDL", DateTime.Now, EventLogLevel.DEBUG);
+                    EventLogMessage(outLine.Data, "MakeMDL", DateTime.Now, EventLogLevel.Information);
                 }
             }
         }
@@ -100,7 +100,7 @@ namespace EvviRex.ObjectWriter
                 }
                 else
                 {
-                    raiseLogEvent("The decimal character on your machine is not set to dot. This is required for MakeMDL to run, please change it in your Windows Regional settings in the Control Panel.", EventLogLevel.ERROR);
+                    raiseLogEvent("The decimal character on your machine is not set to dot. This is required for MakeMDL to run, please change it in your Windows Regional settings in the Control Panel.", EventLogLevel.Error);
                 }
                 // Returns at the first failing check, so at most one problem is reported per call.
                 return false;
@@ -119,7 +119,7 @@ namespace EvviRex.ObjectWriter
                 }
                 else
                 {
-                    raiseLogEvent("Failed to locate MakeMDL, please update the path in the options", EventLogLevel.ERROR);
+                    raiseLogEvent("Failed to locate MakeMDL, please update the path in the options", EventLogLevel.Error);
                 }
                 return false;
             }
@@ -137,19 +137,19 @@ namespace EvviRex.ObjectWriter
             FileInfo fileInfo = new FileInfo(fileName);
             if (EvviRex.Utils.FileLocked.IsFileLocked(fileInfo))
             {
-                raiseLogEvent(@"The file is in use by another process and can't be written now: " + fileName, EventLogLevel.ERROR);
+                raiseLogEvent(@"The file is in use by another process and can't be written now: " + fileName, EventLogLevel.Error);
                 return;
             }
 
             ObjectWriterSettings settings = new ObjectWriterSettings();
 
             // Some Variable Declarations
-            string xName = Path.GetDirectoryName(fileName) + "\\" + Path.GetFileNameWithoutExtension(fileName) + ".x";
-            string mdlName = Path.GetDirectoryName(fileName) + "\\" + Path.GetFileNameWithoutExtension(fileName) + ".mdl";
+            string xName = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + ".x");
+            string mdlName = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + ".mdl");
             string mdlPath = Path.GetDirectoryName(mdlName);
             // A fixed scratch name in the output folder, and the ASM names below are derived from
             // it. Only one export per folder may run at a time.
-            string tempXName = Path.GetDirectoryName(fileName) + "\\_MCX_temp.x";
+            string tempXName = Path.Combine(Path.GetDirectoryName(fileName), "_MCX_temp.x");
 
             // Runs after the lock check and without a message box, so failures here only reach the
             // log.
@@ -159,7 +159,7 @@ namespace EvviRex.ObjectWriter
             }
 
             // Write a X File to Disk
-            raiseLogEvent("Starting writing of file " + fileName, EventLogLevel.DEBUG);
+            raiseLogEvent("Starting writing of file " + fileName, EventLogLevel.Information);
             RaiseProgressEvent(0);
 
             //Check to see if any parts exceed 65535 vertices
@@ -170,7 +170,7 @@ namespace EvviRex.ObjectWriter
                 // report.
                 if (sLod.Vertices > 65535)
                 {
-                    raiseLogEvent("This object has over 65535 vertices and can not be exported to FS2004 MDL", EventLogLevel.ERROR);
+                    raiseLogEvent("This object has over 65535 vertices and can not be exported to FS2004 MDL", EventLogLevel.Error);
                     return;
                 }
             }
@@ -269,11 +269,11 @@ namespace EvviRex.ObjectWriter
                 while (! log.EndOfStream)
                 {
                     string logRow = log.ReadLine();
-                    raiseLogEvent(logRow, EventLogLevel.WARNING);
+                    raiseLogEvent(logRow, EventLogLevel.Warning);
                 }
                 log.Close();
             }
-            raiseLogEvent("Finished writing of file " + fileName, EventLogLevel.DEBUG);
+            raiseLogEvent("Finished writing of file " + fileName, EventLogLevel.Information);
             RaiseProgressEvent(1);
         }
         
@@ -309,7 +309,7 @@ namespace EvviRex.ObjectWriter
         /// </summary>
         private void ChangeASMInclude(string filename, string newincludename)
         {
-            string tempfilename = Path.GetDirectoryName(filename) + "\\_MCX_temp.asm";
+            string tempfilename = Path.Combine(Path.GetDirectoryName(filename), "_MCX_temp.asm");
             StreamReader origASM = new StreamReader(filename);
             StreamWriter tempASM = new StreamWriter(tempfilename);
             while (!origASM.EndOfStream)

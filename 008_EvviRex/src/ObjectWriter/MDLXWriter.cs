@@ -84,7 +84,7 @@ namespace EvviRex.ObjectWriter
             {
                 if (EventLogMessage != null)
                 {
-                    EventLogMessage(outLine.Data, "XtoMDL", DateTime.Now, EventLogLevel.DEBUG);
+                    EventLogMessage(outLine.Data, "XtoMDL", DateTime.Now, EventLogLevel.Information);
                 }
             }
         }
@@ -123,7 +123,7 @@ namespace EvviRex.ObjectWriter
                 }
                 else
                 {
-                    raiseLogEvent("The decimal character on your machine is not set to dot. This is required for XtoMDL to run, please change it in your Windows Regional settings in the Control Panel.", EventLogLevel.ERROR);
+                    raiseLogEvent("The decimal character on your machine is not set to dot. This is required for XtoMDL to run, please change it in your Windows Regional settings in the Control Panel.", EventLogLevel.Error);
                 }
                 // Returns at the first failing check, and later checks are skipped.
                 return false;
@@ -141,7 +141,7 @@ namespace EvviRex.ObjectWriter
                 }
                 else
                 {
-                    raiseLogEvent("Failed to locate XtoMDL, please update the path in the options", EventLogLevel.ERROR);
+                    raiseLogEvent("Failed to locate XtoMDL, please update the path in the options", EventLogLevel.Error);
                 }
                 return false;
             }
@@ -158,7 +158,7 @@ namespace EvviRex.ObjectWriter
                 }
                 else
                 {
-                    raiseLogEvent("Failed to locate ModelDef.xml, please update the path in the options", EventLogLevel.ERROR);
+                    raiseLogEvent("Failed to locate ModelDef.xml, please update the path in the options", EventLogLevel.Error);
                 }
                 return false;
             }
@@ -177,17 +177,17 @@ namespace EvviRex.ObjectWriter
             FileInfo fileInfo = new FileInfo(fileName);
             if (EvviRex.Utils.FileLocked.IsFileLocked(fileInfo))
             {
-                raiseLogEvent(@"The file is in use by another process and can't be written now: " + fileName, EventLogLevel.ERROR);
+                raiseLogEvent(@"The file is in use by another process and can't be written now: " + fileName, EventLogLevel.Error);
                 return;
             }
 
             ObjectWriterSettings settings = new ObjectWriterSettings();
 
             // Some Variable Declarations
-            string xName = Path.GetDirectoryName(fileName) + "\\" + Path.GetFileNameWithoutExtension(fileName) + ".x";
+            string xName = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + ".x");
             // The extension of fileName is ignored, so "tower" and "tower.MDL" both give tower.x
             // and tower.mdl in the same folder.
-            string mdlName = Path.GetDirectoryName(fileName) + "\\" + Path.GetFileNameWithoutExtension(fileName) + ".mdl";
+            string mdlName = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + ".mdl");
             string mdlPath = Path.GetDirectoryName(mdlName);
 
             // Runs after the lock check with visualFeedback false, so settings problems only reach
@@ -198,15 +198,15 @@ namespace EvviRex.ObjectWriter
             }
 
             // Write a X File to Disk
-            raiseLogEvent("Starting writing of file " + fileName, EventLogLevel.DEBUG);
+            raiseLogEvent("Starting writing of file " + fileName, EventLogLevel.Information);
             RaiseProgressEvent(0);
             if (objectModel.HasAnimation())
             {
-                raiseLogEvent("Object contains animations", EventLogLevel.DEBUG);
+                raiseLogEvent("Object contains animations", EventLogLevel.Information);
             }
             if (objectModel.AttachedObjectList.Count > 0)
             {
-                raiseLogEvent("Object contains attachpoints", EventLogLevel.DEBUG);
+                raiseLogEvent("Object contains attachpoints", EventLogLevel.Information);
             }
 
             // Update the GUID
@@ -296,7 +296,7 @@ namespace EvviRex.ObjectWriter
                 // for exports without animation.
                 File.Delete(Path.ChangeExtension(xName, ".xanim"));
             }
-            raiseLogEvent("Finished writing of file " + fileName, EventLogLevel.DEBUG);
+            raiseLogEvent("Finished writing of file " + fileName, EventLogLevel.Information);
             RaiseProgressEvent(1);
         }
         #endregion

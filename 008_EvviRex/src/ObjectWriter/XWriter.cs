@@ -162,7 +162,7 @@ namespace EvviRex.ObjectWriter
                     string lightName = string.Format("fx_light{0:X2}{1:X2}{2:X2}", ri, gi, bi);
                     // The effect file sits next to the X file, so xFileName must be set before
                     // this runs, which Write does.
-                    string effectFile = string.Format("{0}\\{1}.fx", Path.GetDirectoryName(xFileName), lightName);
+                    string effectFile = Path.Combine(Path.GetDirectoryName(xFileName), lightName + ".fx");
                     
                     if (light.AttachPointName != null && light.AttachPointName.Length > 0)
                     {
@@ -290,19 +290,19 @@ namespace EvviRex.ObjectWriter
             // is locked.
             if (FileLocked.IsFileLocked(fi))
             {
-                RaiseLogEvent("The file is in use by another process and can't be written now: " + fileName, EventLogLevel.error);
+                RaiseLogEvent("The file is in use by another process and can't be written now: " + fileName, EventLogLevel.Error);
                 return;
             }
 
             ObjectWriterSetting setting = new ObjectWriterSetting();
             
-            RaiseLogEvent("Starting writing of file " + fileName, EventLogLevel.information);
+            RaiseLogEvent("Starting writing of file " + fileName, EventLogLevel.Information);
             RaiseProgressEvent(0.0);            
                         
             // The output always gets the ".x" extension in the directory of the requested file,
             // whatever extension was passed in. The light .fx files and the xanim file are placed
             // next to it.
-            xFileName = string.Format("{0}\\{1}.x", Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName));
+            xFileName = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + ".x");
             xFile = new StreamWriter(xFileName, false);
             frameNumDict = new Dictionary<SceneGraphNode, int>();
             frameNameDict = new Dictionary<SceneGraphNode, string>();
@@ -318,11 +318,11 @@ namespace EvviRex.ObjectWriter
                     {
                         Triangle t = new Triangle();
                         t.Vertices[0] = new Vertex(0.0,0.0,0.0);
-                        t.Vertices[0].Normal = new Vector3d(0.0,0.0,1.0,Vector3d.VectorType.normal);
+                        t.Vertices[0].Normal = new Vector3d(0.0,0.0,1.0,Vector3d.VectorType.Normal);
                         t.Vertices[1] = new Vertex(0.01, 0.0, 0.0);
-                        t.Vertices[1].Normal = new Vector3d(0.0, 0.0, 1.0, Vector3d.VectorType.normal);
+                        t.Vertices[1].Normal = new Vector3d(0.0, 0.0, 1.0, Vector3d.VectorType.Normal);
                         t.Vertices[2] = new Vertex(0.01, 0.01, 0.0);
-                        t.Vertices[2].Normal = new Vector3d(0.0, 0.0, 1.0, Vector3d.VectorType.normal);
+                        t.Vertices[2].Normal = new Vector3d(0.0, 0.0, 1.0, Vector3d.VectorType.Normal);
                         mp.TriangleList.Add(t);
                         // This relies on MaterialList having at least one entry.
                         mp.Material = objectModel.MaterialList[0]; // in case there were no materials, the importer added one 
@@ -367,7 +367,7 @@ namespace EvviRex.ObjectWriter
                 WriteXANIMFile(Path.ChangeExtension(xFileName, "xanim"), objectModel);
             }
 
-            RaiseLogEvent("Finished writing of file " + fileName, EventLogLevel.information);
+            RaiseLogEvent("Finished writing of file " + fileName, EventLogLevel.Information);
             RaiseProgressEvent(1.0); 
         }
 
@@ -411,12 +411,12 @@ namespace EvviRex.ObjectWriter
             xFile.WriteLine("AnimationKey {");
             // Key type 0 is rotation and 2 is position. The type of the whole block is taken from
             // the first key, so Keys must not be empty and must not mix types.
-            xFile.WriteLine("{0};", an.Keys[0].Type == AnimationKey.AnimationKeyType.quaternion ? 0 : 2);
+            xFile.WriteLine("{0};", an.Keys[0].Type == AnimationKey.AnimationKeyType.Quaternion ? 0 : 2);
             xFile.WriteLine("{0};", an.Keys.Count);
 
             foreach (AnimationKey k in an.Keys)
             {
-                if (k.Type == AnimationKey.AnimationKeyType.quaternion)
+                if (k.Type == AnimationKey.AnimationKeyType.Quaternion)
                 {
                     // The last key is found by reference comparison. The same key object appearing
                     // earlier in the list would also get the final terminator.
@@ -475,7 +475,7 @@ namespace EvviRex.ObjectWriter
             // The xanim file is still written when ModelDef.xml is missing, and the lookups then
             // have no definitions to draw from.
             if (ModelDef.XMLNotFound())
-                RaiseLogEvent("Failed to locate ModelDef.xml file, please update the path in the options", EventLogLevel.error);
+                RaiseLogEvent("Failed to locate ModelDef.xml file, please update the path in the options", EventLogLevel.Error);
 
             xanimFile.WriteLine("<?xml version=\"1.0\" encoding=\"ISO-8859-1\" ?>");
             xanimFile.WriteLine("<AnimLib version=\"9.1\">");
@@ -495,8 +495,8 @@ namespace EvviRex.ObjectWriter
                                 if (an.Name == s)
                                 {
                                     xanimFile.WriteLine("    <AnimStream name=\"{0}\" id=\"{1}\" partName=\"{2}\" length=\"{3}\">",
-                                                        an.Keys[0].Type != AnimationKey.AnimationKeyType.translation ? "Rotation" : "Position",
-                                                        an.Keys[0].Type != AnimationKey.AnimationKeyType.translation ? 0 : 2,
+                                                        an.Keys[0].Type != AnimationKey.AnimationKeyType.Translation ? "Rotation" : "Position",
+                                                        an.Keys[0].Type != AnimationKey.AnimationKeyType.Translation ? 0 : 2,
                                                         "node" + frameNumDict[node].ToString("00"),
                                                         an.GetLength().ToString("0.000", System.Globalization.NumberFormatInfo.InvariantInfo));
                                     foreach (AnimationKey ak in an.Keys)
@@ -1108,9 +1108,9 @@ namespace EvviRex.ObjectWriter
         private void WriteMaterial(Material mat, int index)
         {
             Texture tex = mat.Texture;
-            Color col = mat.GetColor(Color.colorType.diffuse);
-            Color emi = mat.GetColor(Color.colorType.emissive);
-            Color spe = mat.GetColor(Color.colorType.specular);
+            Color col = mat.GetColor(Color.colorType.Diffuse);
+            Color emi = mat.GetColor(Color.colorType.Emissive);
+            Color spe = mat.GetColor(Color.colorType.Specular);
 
             string matSuffix = string.Empty;
             // The FS2004 target encodes double sidedness and z-bias in the material name. For
@@ -1144,7 +1144,7 @@ namespace EvviRex.ObjectWriter
                 xFile.WriteLine("  DiffuseTextureFileName  {");
                 xFile.WriteLine("     \"{0}\";", ProcessTextureName(tex.FileName));
                 xFile.WriteLine("  }");
-                if (tex.HasSubTexture(Texture.TextureType.emissive))
+                if (tex.HasSubTexture(Texture.TextureType.Emissive))
                 {
                     // The emissive subtexture is labelled EmissiveTextureFileName for FSX and
                     // AmbientTextureFileName for FS2004.
@@ -1152,13 +1152,13 @@ namespace EvviRex.ObjectWriter
                         xFile.WriteLine("  EmissiveTextureFileName  {");
                     else
                         xFile.WriteLine("  AmbientTextureFileName  {");
-                    xFile.WriteLine("     \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.emissive)));
+                    xFile.WriteLine("     \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.Emissive)));
                     xFile.WriteLine("  }");
                 }
-                if (tex.HasSubTexture(Texture.TextureType.reflective))
+                if (tex.HasSubTexture(Texture.TextureType.Reflection))
                 {
                     xFile.WriteLine("  ReflectionTextureFileName  {");
-                    xFile.WriteLine("     \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.reflective)));
+                    xFile.WriteLine("     \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.Reflection)));
                     xFile.WriteLine("  }");
                 }
             }
@@ -1186,7 +1186,7 @@ namespace EvviRex.ObjectWriter
             xFile.WriteLine("      {0};", mat.BlendDiffuseByInverseSpecularAlpha ? 1 : 0);
             xFile.WriteLine("    }");
             xFile.WriteLine("    AllowBloom  {");
-            xFile.WriteLine("      {0};", mat.AllowBloom ? 1 : 0);
+            xFile.WriteLine("      {0};", mat.AllowSpecularBloom ? 1 : 0);
             xFile.WriteLine("    }");
             xFile.WriteLine("    BloomData {");
             xFile.WriteLine("      {0};", mat.BloomMaterialByCopying ? 1 : 0);
@@ -1248,40 +1248,40 @@ namespace EvviRex.ObjectWriter
                 xFile.WriteLine("    DiffuseTextureFileName  {");
                 xFile.WriteLine("     \"{0}\";", ProcessTextureName(tex.FileName));
                 xFile.WriteLine("    }");
-                if (tex.HasSubTexture(Texture.TextureType.emissive))
+                if (tex.HasSubTexture(Texture.TextureType.Emissive))
                 {
                     xFile.WriteLine("     EmissiveTextureFileName  {");
-                    xFile.WriteLine("      \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.emissive)));
+                    xFile.WriteLine("      \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.Emissive)));
                     xFile.WriteLine("    }");
                 }
-                if (tex.HasSubTexture(Texture.TextureType.reflective))
+                if (tex.HasSubTexture(Texture.TextureType.Reflection))
                 {
                     xFile.WriteLine("     ReflectionTextureFileName  {");
-                    xFile.WriteLine("      \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.reflective)));
+                    xFile.WriteLine("      \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.Reflection)));
                     xFile.WriteLine("     }");
                 }
-                if (tex.HasSubTexture(Texture.TextureType.normal))
+                if (tex.HasSubTexture(Texture.TextureType.Bump))
                 {
                     xFile.WriteLine("     BumpTextureFileName  {");
-                    xFile.WriteLine("      \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.normal)));
+                    xFile.WriteLine("      \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.Bump)));
                     xFile.WriteLine("     }");
                 }
-                if (tex.HasSubTexture(Texture.TextureType.detail))
+                if (tex.HasSubTexture(Texture.TextureType.Detail))
                 {
                     xFile.WriteLine("     DetailTextureFileName  {");
-                    xFile.WriteLine("      \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.detail)));
+                    xFile.WriteLine("      \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.Detail)));
                     xFile.WriteLine("     }");
                 }
-                if (tex.HasSubTexture(Texture.TextureType.specular))
+                if (tex.HasSubTexture(Texture.TextureType.Specular))
                 {
                     xFile.WriteLine("     SpecularTextureFileName  {");
-                    xFile.WriteLine("      \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.specular)));
+                    xFile.WriteLine("      \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.Specular)));
                     xFile.WriteLine("     }");
                 }
-                if (tex.HasSubTexture(Texture.TextureType.fresnel))
+                if (tex.HasSubTexture(Texture.TextureType.Fresnel))
                 {
                     xFile.WriteLine("     FresnelTextureFileName  {");
-                    xFile.WriteLine("      \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.fresnel)));
+                    xFile.WriteLine("      \"{0}\";", ProcessTextureName(tex.GetSubTexture(Texture.TextureType.Fresnel)));
                     xFile.WriteLine("     }");
                 }
             }
