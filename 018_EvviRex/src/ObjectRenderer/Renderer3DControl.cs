@@ -301,7 +301,7 @@ namespace EvviRex.ObjectRenderer
             if (this.tlstiLiveries.SelectedIndex > -1)
             {
                 this.currentObject.ActiveLivery = this.tlstiLiveries.SelectedIndex;
-                this.previewHandler.SetObjectModel(this.currentObject, ObjectChangeLevel.Liveries);
+                this.previewHandler.SetObjectModel(this.currentObject, ObjectChangeLevel.TextureChanged);
                 this.RefreshPreview();
             }
         }

@@ -84,26 +84,26 @@ namespace EvviRex.ObjectRenderer {
 		#region constructor and destructor
 		public Renderer3DHandlerType() {
 			blendDict = new Dictionary<Material.EBlend,int>();
-			blendDict.Add(Material.EBlend.ZERO, CSGL12.GLextConst.GL_ZERO);
-			blendDict.Add(Material.EBlend.ONE, CSGL12.GLextConst.GL_ONE);
-			blendDict.Add(Material.EBlend.SRC_COLOR, CSGL12.GLextConst.GL_SRC_COLOR);
-			blendDict.Add(Material.EBlend.INV_SRC_COLOR, CSGL12.GLextConst.GL_ONE_MINUS_SRC_COLOR);
-			blendDict.Add(Material.EBlend.SRC_ALPHA, CSGL12.GLextConst.GL_SRC_ALPHA);
-			blendDict.Add(Material.EBlend.INV_SRC_ALPHA, CSGL12.GLextConst.GL_ONE_MINUS_SRC_ALPHA);
-			blendDict.Add(Material.EBlend.DEST_ALPHA, CSGL12.GLextConst.GL_DST_ALPHA);
-			blendDict.Add(Material.EBlend.INV_DEST_ALPHA, CSGL12.GLextConst.GL_ONE_MINUS_DST_ALPHA);
-			blendDict.Add(Material.EBlend.DEST_COLOR, CSGL12.GLextConst.GL_DST_COLOR);
-			blendDict.Add(Material.EBlend.INV_DEST_COLOR, CSGL12.GLextConst.GL_ONE_MINUS_DST_COLOR);
+			blendDict.Add(Material.EBlend.Zero, CSGL12.GLextConst.GL_ZERO);
+			blendDict.Add(Material.EBlend.One, CSGL12.GLextConst.GL_ONE);
+			blendDict.Add(Material.EBlend.SrcColor, CSGL12.GLextConst.GL_SRC_COLOR);
+			blendDict.Add(Material.EBlend.InvSrcColor, CSGL12.GLextConst.GL_ONE_MINUS_SRC_COLOR);
+			blendDict.Add(Material.EBlend.SrcAlpha, CSGL12.GLextConst.GL_SRC_ALPHA);
+			blendDict.Add(Material.EBlend.InvSrcAlpha, CSGL12.GLextConst.GL_ONE_MINUS_SRC_ALPHA);
+			blendDict.Add(Material.EBlend.DestAlpha, CSGL12.GLextConst.GL_DST_ALPHA);
+			blendDict.Add(Material.EBlend.InvDestAlpha, CSGL12.GLextConst.GL_ONE_MINUS_DST_ALPHA);
+			blendDict.Add(Material.EBlend.DestColor, CSGL12.GLextConst.GL_DST_COLOR);
+			blendDict.Add(Material.EBlend.InvDestColor, CSGL12.GLextConst.GL_ONE_MINUS_DST_COLOR);
 
 			alphaTestDict = new Dictionary<Material.EAlphaTest,int>();
-			alphaTestDict.Add(Material.EAlphaTest.NEVER, CSGL12.GLextConst.GL_NEVER);
-			alphaTestDict.Add(Material.EAlphaTest.LESS, CSGL12.GLextConst.GL_LESS);
-			alphaTestDict.Add(Material.EAlphaTest.EQUAL, CSGL12.GLextConst.GL_EQUAL);
-			alphaTestDict.Add(Material.EAlphaTest.LEQUAL, CSGL12.GLextConst.GL_LEQUAL);
-			alphaTestDict.Add(Material.EAlphaTest.GREATER, CSGL12.GLextConst.GL_GREATER);
-			alphaTestDict.Add(Material.EAlphaTest.NOTEQUAL, CSGL12.GLextConst.GL_NOTEQUAL);
-			alphaTestDict.Add(Material.EAlphaTest.GEQUAL, CSGL12.GLextConst.GL_GEQUAL);
-			alphaTestDict.Add(Material.EAlphaTest.ALWAYS, CSGL12.GLextConst.GL_ALWAYS);
+			alphaTestDict.Add(Material.EAlphaTest.Never, CSGL12.GLextConst.GL_NEVER);
+			alphaTestDict.Add(Material.EAlphaTest.Less, CSGL12.GLextConst.GL_LESS);
+			alphaTestDict.Add(Material.EAlphaTest.Equal, CSGL12.GLextConst.GL_EQUAL);
+			alphaTestDict.Add(Material.EAlphaTest.LessEqual, CSGL12.GLextConst.GL_LEQUAL);
+			alphaTestDict.Add(Material.EAlphaTest.Greater, CSGL12.GLextConst.GL_GREATER);
+			alphaTestDict.Add(Material.EAlphaTest.NotEqual, CSGL12.GLextConst.GL_NOTEQUAL);
+			alphaTestDict.Add(Material.EAlphaTest.GreaterEqual, CSGL12.GLextConst.GL_GEQUAL);
+			alphaTestDict.Add(Material.EAlphaTest.Always, CSGL12.GLextConst.GL_ALWAYS);
 
 			mHighlightedMaterials = new List<Material>();
 			mSecondaryHighlightedMaterials = new List<Material>();
@@ -178,7 +178,7 @@ namespace EvviRex.ObjectRenderer {
 
 			//origin lines
 			//don't care about last active material, will be reset when rendering model
-			material.SetColor(new Color((double)setting.GridOriginColor.R / 255, (double)setting.GridOriginColor.G / 255, (double)setting.GridOriginColor.B / 255, Color.colorType.AMBIENT));
+			material.SetColor(new Color((double)setting.GridOriginColor.R / 255, (double)setting.GridOriginColor.G / 255, (double)setting.GridOriginColor.B / 255, Color.colorType.Ambient));
 			SetColorsAndTextures(material);
 			activeShaderProgram.SetIntValue("uDoLightCalculations", 0); //disable lighting when drawing grid
 
@@ -250,7 +250,7 @@ namespace EvviRex.ObjectRenderer {
 			activeShaderProgram.SetIntValue("uAssumeVerticalNormal", mMaterial.AssumeVerticalNormal ? 1 : 0);
 			activeShaderProgram.SetIntValue("uDoLightCalculations", setting.RenderMode == RenderMode.Wireframe ? 0 : 1);
 
-			Color col = mMaterial.GetColor(Color.colorType.AMBIENT);
+			Color col = mMaterial.GetColor(Color.colorType.Ambient);
 			activeShaderProgram.SetFloat4Values("uAmbientColor", col.r, col.g, col.b, col.a);
 
 			// Red highlighting takes priority over green when a material is in both lists. Either
@@ -264,12 +264,12 @@ namespace EvviRex.ObjectRenderer {
 			} else {
 				// The diffuse uniform gets the ambient colour, so materials are tinted by their
 				// ambient value alone.
-				col = mMaterial.GetColor(Color.colorType.AMBIENT);
+				col = mMaterial.GetColor(Color.colorType.Ambient);
 				activeShaderProgram.SetFloat4Values("uDiffuseColor", col.r, col.g, col.b, col.a);
 				activeShaderProgram.SetIntValue("uBlendColorAndTexture", 0);
 			}
 
-			col = mMaterial.GetColor(Color.colorType.SPECULAR);
+			col = mMaterial.GetColor(Color.colorType.Specular);
 			activeShaderProgram.SetFloat4Values("uSpecularColor", col.r, col.g, col.b, col.a);
 			activeShaderProgram.SetFloatValue("uSpecularPower", mMaterial.SpecularPower);
 
@@ -292,8 +292,8 @@ namespace EvviRex.ObjectRenderer {
 			// Bump maps are allowed in Colored mode as well as the textured modes. The other maps
 			// below need a textured mode.
 			if (useTextures) {
-				activeShaderProgram.SetIntValue("uHasBumpTexture", mMaterial.Texture.HasSubTexture(Texture.TextureType.BUMP_NORMAL_MAP) ? 1 : 0);
-				if (mMaterial.Texture.HasSubTexture(Texture.TextureType.BUMP_NORMAL_MAP)) {
+				activeShaderProgram.SetIntValue("uHasBumpTexture", mMaterial.Texture.HasSubTexture(Texture.TextureType.Bump) ? 1 : 0);
+				if (mMaterial.Texture.HasSubTexture(Texture.TextureType.Bump)) {
 					// The lookup throws if the name was not loaded by LoadTextures or ReadTexture.
 					// Every texture name used here must have gone through those first.
 					nTexID = textureDict[mMaterial.BumpTexture];
@@ -320,8 +320,8 @@ namespace EvviRex.ObjectRenderer {
 
 				activeShaderProgram.SetIntValue("uHasDiffuseTexture", 1);
 
-				activeShaderProgram.SetIntValue("uHasDetailTexture", mMaterial.Texture.HasSubTexture(Texture.TextureType.DETAIL_MAP) ? 1 : 0);
-				if (mMaterial.Texture.HasSubTexture(Texture.TextureType.DETAIL_MAP)) {
+				activeShaderProgram.SetIntValue("uHasDetailTexture", mMaterial.Texture.HasSubTexture(Texture.TextureType.Detail) ? 1 : 0);
+				if (mMaterial.Texture.HasSubTexture(Texture.TextureType.Detail)) {
 					nTexID = textureDict[mMaterial.DetailTexture];
 					gl.glActiveTexture(CSGL12.GLextConst.GL_TEXTURE2);
 					gl.glBindTexture(CSGL12.GLconst.GL_TEXTURE_2D, nTexID);
@@ -329,8 +329,8 @@ namespace EvviRex.ObjectRenderer {
 					activeShaderProgram.SetFloatValue("uDetailTextureScale", mMaterial.DetailMapScale);
 				}
 
-				activeShaderProgram.SetIntValue("uHasSpecularTexture", mMaterial.Texture.HasSubTexture(Texture.TextureType.SPECULAR_MAP) ? 1 : 0);
-				if (mMaterial.Texture.HasSubTexture(Texture.TextureType.SPECULAR_MAP)) {
+				activeShaderProgram.SetIntValue("uHasSpecularTexture", mMaterial.Texture.HasSubTexture(Texture.TextureType.Specular) ? 1 : 0);
+				if (mMaterial.Texture.HasSubTexture(Texture.TextureType.Specular)) {
 					nTexID = textureDict[mMaterial.SpecularTexture];
 					gl.glActiveTexture(CSGL12.GLextConst.GL_TEXTURE3);
 					gl.glBindTexture(CSGL12.GLconst.GL_TEXTURE_2D, nTexID);
@@ -338,7 +338,7 @@ namespace EvviRex.ObjectRenderer {
 					activeShaderProgram.SetFloatValue("uSpecularMapPowerScale", mMaterial.SpecularMapPowerScale);
 				}
 
-				bool useEnvMap = mMaterial.Texture.HasSubTexture(Texture.TextureType.ENVIRONMENT_CUBE_MAP) || mMaterial.UseGlobalEnvironmentMap;
+				bool useEnvMap = mMaterial.Texture.HasSubTexture(Texture.TextureType.Reflection) || mMaterial.UseGlobalEnvironmentMap;
 				activeShaderProgram.SetIntValue("uHasEnvTexture", useEnvMap ? 1 : 0);
 				if (useEnvMap) {
 					if (mMaterial.UseGlobalEnvironmentMap) {
@@ -358,8 +358,8 @@ namespace EvviRex.ObjectRenderer {
 					activeShaderProgram.SetFloatValue("uReflectionScale", mMaterial.ReflectionScale);
 				}
 
-				activeShaderProgram.SetIntValue("uHasEmissiveTexture", mMaterial.Texture.HasSubTexture(Texture.TextureType.EMISSIVE_MAP) ? 1 : 0);
-				if (mMaterial.Texture.HasSubTexture(Texture.TextureType.EMISSIVE_MAP)) {
+				activeShaderProgram.SetIntValue("uHasEmissiveTexture", mMaterial.Texture.HasSubTexture(Texture.TextureType.Emissive) ? 1 : 0);
+				if (mMaterial.Texture.HasSubTexture(Texture.TextureType.Emissive)) {
 					nTexID = textureDict[mMaterial.NightmapTexture];
 					gl.glActiveTexture(CSGL12.GLextConst.GL_TEXTURE5);
 					gl.glBindTexture(CSGL12.GLconst.GL_TEXTURE_2D, nTexID);
@@ -367,8 +367,8 @@ namespace EvviRex.ObjectRenderer {
 					activeShaderProgram.SetIntValue("uEmissiveMode", Convert.ToInt32(mMaterial.EmissiveMode));
 				}
 
-				activeShaderProgram.SetIntValue("uHasFresnelTexture", mMaterial.Texture.HasSubTexture(Texture.TextureType.FRESNEL_TEXTURE) ? 1 : 0);
-				if (mMaterial.Texture.HasSubTexture(Texture.TextureType.FRESNEL_TEXTURE)) {
+				activeShaderProgram.SetIntValue("uHasFresnelTexture", mMaterial.Texture.HasSubTexture(Texture.TextureType.Fresnel) ? 1 : 0);
+				if (mMaterial.Texture.HasSubTexture(Texture.TextureType.Fresnel)) {
 					nTexID = textureDict[mMaterial.FresnelTexture];
 					gl.glActiveTexture(CSGL12.GLextConst.GL_TEXTURE6);
 					gl.glBindTexture(CSGL12.GLconst.GL_TEXTURE_2D, nTexID);
@@ -516,35 +516,35 @@ namespace EvviRex.ObjectRenderer {
 						if (!usedTextures.Contains(t.FileName)) {
 							usedTextures.Add(t.FileName);
 						}
-						if (t.HasSubTexture(Texture.TextureType.EMISSIVE_MAP)) {
-							if (!usedTextures.Contains(t.GetSubTexture(Texture.TextureType.EMISSIVE_MAP))) {
-								usedTextures.Add(t.GetSubTexture(Texture.TextureType.EMISSIVE_MAP));
+						if (t.HasSubTexture(Texture.TextureType.Emissive)) {
+							if (!usedTextures.Contains(t.GetSubTexture(Texture.TextureType.Emissive))) {
+								usedTextures.Add(t.GetSubTexture(Texture.TextureType.Emissive));
 							}
 						}
-						if (t.HasSubTexture(Texture.TextureType.DETAIL_MAP)) {
-							if (!usedTextures.Contains(t.GetSubTexture(Texture.TextureType.DETAIL_MAP))) {
-								usedTextures.Add(t.GetSubTexture(Texture.TextureType.DETAIL_MAP));
+						if (t.HasSubTexture(Texture.TextureType.Detail)) {
+							if (!usedTextures.Contains(t.GetSubTexture(Texture.TextureType.Detail))) {
+								usedTextures.Add(t.GetSubTexture(Texture.TextureType.Detail));
 							}
 						}
-						if (t.HasSubTexture(Texture.TextureType.BUMP_NORMAL_MAP)) {
-							if (!usedTextures.Contains(t.GetSubTexture(Texture.TextureType.BUMP_NORMAL_MAP))) {
-								usedTextures.Add(t.GetSubTexture(Texture.TextureType.BUMP_NORMAL_MAP));
+						if (t.HasSubTexture(Texture.TextureType.Bump)) {
+							if (!usedTextures.Contains(t.GetSubTexture(Texture.TextureType.Bump))) {
+								usedTextures.Add(t.GetSubTexture(Texture.TextureType.Bump));
 							}
 						}
-						if (t.HasSubTexture(Texture.TextureType.SPECULAR_MAP)) {
-							if (!usedTextures.Contains(t.GetSubTexture(Texture.TextureType.SPECULAR_MAP))) {
-								usedTextures.Add(t.GetSubTexture(Texture.TextureType.SPECULAR_MAP));
+						if (t.HasSubTexture(Texture.TextureType.Specular)) {
+							if (!usedTextures.Contains(t.GetSubTexture(Texture.TextureType.Specular))) {
+								usedTextures.Add(t.GetSubTexture(Texture.TextureType.Specular));
 							}
 						}
-						if (t.HasSubTexture(Texture.TextureType.ENVIRONMENT_CUBE_MAP)) {
-							if (!usedTextures.Contains(t.GetSubTexture(Texture.TextureType.ENVIRONMENT_CUBE_MAP))) {
-								usedTextures.Add(t.GetSubTexture(Texture.TextureType.ENVIRONMENT_CUBE_MAP));
+						if (t.HasSubTexture(Texture.TextureType.Reflection)) {
+							if (!usedTextures.Contains(t.GetSubTexture(Texture.TextureType.Reflection))) {
+								usedTextures.Add(t.GetSubTexture(Texture.TextureType.Reflection));
 							}
 						}
 
-						if (t.HasSubTexture(Texture.TextureType.FRESNEL_TEXTURE)) {
-							if (!usedTextures.Contains(t.GetSubTexture(Texture.TextureType.FRESNEL_TEXTURE))) {
-								usedTextures.Add(t.GetSubTexture(Texture.TextureType.FRESNEL_TEXTURE));
+						if (t.HasSubTexture(Texture.TextureType.Fresnel)) {
+							if (!usedTextures.Contains(t.GetSubTexture(Texture.TextureType.Fresnel))) {
+								usedTextures.Add(t.GetSubTexture(Texture.TextureType.Fresnel));
 							}
 						}
 
@@ -557,23 +557,23 @@ namespace EvviRex.ObjectRenderer {
 						//now read textures from disk
 						if (t != null) {
 							ReadTexture(t.FileName);
-							if (t.HasSubTexture(Texture.TextureType.EMISSIVE_MAP)) {
-								ReadTexture(t.GetSubTexture(Texture.TextureType.EMISSIVE_MAP));
+							if (t.HasSubTexture(Texture.TextureType.Emissive)) {
+								ReadTexture(t.GetSubTexture(Texture.TextureType.Emissive));
 							}
-							if (t.HasSubTexture(Texture.TextureType.DETAIL_MAP)) {
-								ReadTexture(t.GetSubTexture(Texture.TextureType.DETAIL_MAP));
+							if (t.HasSubTexture(Texture.TextureType.Detail)) {
+								ReadTexture(t.GetSubTexture(Texture.TextureType.Detail));
 							}
-							if (t.HasSubTexture(Texture.TextureType.BUMP_NORMAL_MAP)) {
-								ReadTexture(t.GetSubTexture(Texture.TextureType.BUMP_NORMAL_MAP));
+							if (t.HasSubTexture(Texture.TextureType.Bump)) {
+								ReadTexture(t.GetSubTexture(Texture.TextureType.Bump));
 							}
-							if (t.HasSubTexture(Texture.TextureType.SPECULAR_MAP)) {
-								ReadTexture(t.GetSubTexture(Texture.TextureType.SPECULAR_MAP));
+							if (t.HasSubTexture(Texture.TextureType.Specular)) {
+								ReadTexture(t.GetSubTexture(Texture.TextureType.Specular));
 							}
-							if (t.HasSubTexture(Texture.TextureType.ENVIRONMENT_CUBE_MAP)) {
-								ReadTextureCube(t.GetSubTexture(Texture.TextureType.ENVIRONMENT_CUBE_MAP));
+							if (t.HasSubTexture(Texture.TextureType.Reflection)) {
+								ReadTextureCube(t.GetSubTexture(Texture.TextureType.Reflection));
 							}
-							if (t.HasSubTexture(Texture.TextureType.FRESNEL_TEXTURE)) {
-								ReadTexture(t.GetSubTexture(Texture.TextureType.FRESNEL_TEXTURE));
+							if (t.HasSubTexture(Texture.TextureType.Fresnel)) {
+								ReadTexture(t.GetSubTexture(Texture.TextureType.Fresnel));
 							}
 
 							if (m.UseGlobalEnvironmentMap) {
@@ -662,16 +662,16 @@ namespace EvviRex.ObjectRenderer {
 					RaiseLogEvent("Loaded texture: " + txi.Path);
 
 					if (!txi.Size.IsSizePowerOfTwo()) {
-						RaiseLogEvent(string.Format("The size of {0} is not a power of 2, this is required by FS", texture), EventLogLevel.HIGH);
+						RaiseLogEvent(string.Format("The size of {0} is not a power of 2, this is required by FS", texture), EventLogLevel.Error);
 					}
 				} else {
 					gl.glTexImage2D(CSGL12.GLconst.GL_TEXTURE_2D, 0, CSGL12.GLconst.GL_RGBA, 256, 256, 0, CSGL12.GLconst.GL_BGRA_EXT,
 						CSGL12.GLconst.GL_UNSIGNED_BYTE, gltex.GetRGBAData());
 					// It is normal if we can't find VC related gauge textures.
 					if (vcTexture) {
-						RaiseLogEvent("Can not load VC gauge texture: " + texture, EventLogLevel.NORMAL);
+						RaiseLogEvent("Can not load VC gauge texture: " + texture, EventLogLevel.Information);
 					} else {
-						RaiseLogEvent("Failed to load texture: " + texture, EventLogLevel.HIGH);
+						RaiseLogEvent("Failed to load texture: " + texture, EventLogLevel.Error);
 					}
 				}
 
@@ -693,7 +693,7 @@ namespace EvviRex.ObjectRenderer {
 					// A cube map needs exactly six faces, uploaded in order starting from +X. Any
 					// other count leaves the texture name allocated but with no image.
 					if (txi.Count != 6) {
-						RaiseLogEvent("Texture is not a valid cube map: " + texture, EventLogLevel.HIGH);
+						RaiseLogEvent("Texture is not a valid cube map: " + texture, EventLogLevel.Error);
 					} else {
 						gl.glBindTexture(CSGL12.GLextConst.GL_TEXTURE_CUBE_MAP_ARB, textureDict[texture]);
 						//Clamp on edges and linear in between
@@ -709,7 +709,7 @@ namespace EvviRex.ObjectRenderer {
 						RaiseLogEvent("Loaded texture: " + txi[0].Path);
 					}
 				} else {
-					RaiseLogEvent("Failed to load texture: " + texture, EventLogLevel.HIGH);
+					RaiseLogEvent("Failed to load texture: " + texture, EventLogLevel.Error);
 				}
 			}
 
@@ -834,10 +834,10 @@ namespace EvviRex.ObjectRenderer {
 				if (standardShaderProgram.HasErrors()) {
 					shaderErrorForm.AddErrors("simple", standardShaderProgram.GetErrors());
 					shaderErrorForm.ShowNoShader();
-					RaiseLogEvent("The preview is not working due to shader errors. Please use version 1.3 until these issues have been fixed.", EventLogLevel.HIGH);
+					RaiseLogEvent("The preview is not working due to shader errors. Please use version 1.3 until these issues have been fixed.", EventLogLevel.Error);
 				} else {
 					shaderErrorForm.ShowLimitedShader();
-					RaiseLogEvent("The preview is working with limited functionality due to shader errors.", EventLogLevel.HIGH);
+					RaiseLogEvent("The preview is working with limited functionality due to shader errors.", EventLogLevel.Error);
 				}
 			}
 
@@ -935,7 +935,7 @@ namespace EvviRex.ObjectRenderer {
 		/// </summary>
 		/// <param name="message">message to send out in an event</param>
 		private void RaiseLogEvent(string message) {
-			RaiseLogEvent(message, EventLogLevel.NORMAL);
+			RaiseLogEvent(message, EventLogLevel.Information);
 		}
 
 		/// <summary>
@@ -1604,7 +1604,7 @@ namespace EvviRex.ObjectRenderer {
 				// The change levels are ordered so that a lower value means a larger reset. Each
 				// level also does every step of the levels above it, from view reset down to
 				// texture reload.
-				if (level <= ObjectChangeLevel.RESET_COLORS_AND_TEXTURES) {
+				if (level <= ObjectChangeLevel.ModelLoaded) {
 					BoundingBox bbox = newObj.GetBoundingBox();
 					// A model with zero radius gets a 20-unit box around the origin, so the zoom
 					// is not driven by a zero size.
@@ -1616,13 +1616,13 @@ namespace EvviRex.ObjectRenderer {
 					ResetView(bbox);
 				}
 
-				if (level <= ObjectChangeLevel.RESET_GEOMETRY) {
+				if (level <= ObjectChangeLevel.Geometry) {
 					particleEffectDict.Clear();
 					StopEffectSound();
 					GenerateArrays();
 				}
 				
-				if (level <= ObjectChangeLevel.RESET_TEXTURES) {
+				if (level <= ObjectChangeLevel.TextureChanged) {
 					// The GL textures are deleted before the texture counts on the object are
 					// reset, so LoadTextures starts with no cached names.
 					ClearTextureDict();
@@ -1630,7 +1630,7 @@ namespace EvviRex.ObjectRenderer {
 					mObject.ResetTextureCount();
 				}
 
-				if (level <= ObjectChangeLevel.RELOAD_TEXTURES) {
+				if (level <= ObjectChangeLevel.Material) {
 					LoadTextures();
 				}
 			} else {
@@ -1783,7 +1783,7 @@ namespace EvviRex.ObjectRenderer {
 				double normalR = (texCoorCount == 0) ? 1 - ((double)normalCount / 2) : 1;
 				double normalG = 1 - ((double)generalCount / 2);
 				double normalB = (normalCount == 0) ? 1 - ((double)texCoorCount / 2) : 1;
-				Color col = new Color(normalR, normalG, normalB, 1, Color.colorType.AMBIENT);
+				Color col = new Color(normalR, normalG, normalB, 1, Color.colorType.Ambient);
 				pdict.Add(k.Key, col);
 			}
 			return pdict;
