@@ -74,7 +74,7 @@ namespace EvviRex.FXEditor
             // gives no warning.
             if (settings.PreferredFSVersion == FSVersion.FS2004 && !Directory.Exists(settings.FS2004Path))
                 valid = false;
-            else if (settings.PreferredFSVersion == FSVersion.FSX && !Directory.Exists(settings.FSXPath))
+            else if (settings.PreferredFSVersion == FSVersion.FlightSimulatorX && !Directory.Exists(settings.FSXPath))
                 valid = false;
            
             if (!valid)
@@ -300,7 +300,7 @@ namespace EvviRex.FXEditor
         {
             FSSetting settings = new FSSetting();
 
-            settings.PreferredFSVersion = FSVersion.FSX;
+            settings.PreferredFSVersion = FSVersion.FlightSimulatorX;
         }
 
         private void preferedFSVersionToolStripMenuItem_DropDownOpening(object sender, EventArgs e)

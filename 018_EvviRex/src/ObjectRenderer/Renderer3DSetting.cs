@@ -11,6 +11,19 @@ namespace EvviRex.ObjectRenderer
     /// </summary>
     public sealed class Renderer3DSetting : ApplicationSettingsBase
     {
+        /// <summary>
+        /// Mono writes the settings that were not set on this instance as empty values, which read
+        /// back as an empty colour or date; setting each one to its own value keeps them all.
+        /// </summary>
+        public override void Save()
+        {
+            foreach (SettingsProperty property in Properties)
+            {
+                this[property.Name] = this[property.Name];
+            }
+            base.Save();
+        }
+
         [UserScopedSetting()]
         [DefaultSettingValue("Blue")]
         public Color AttachPointColor
