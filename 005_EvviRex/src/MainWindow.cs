@@ -46,6 +46,12 @@ namespace EvviRex.ModelConverterX
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                // A closed window no longer answers the other forms, nor records their changes.
+                EventDistributor.Instance.UnRegisterComponent(this);
+                EventDistributor.Instance.UnRegisterComponent(undoRedo);
+            }
             base.Dispose(disposing);
         }
 
