@@ -627,9 +627,6 @@ namespace EvviRex.ObjectWriter
             //Transparency
             fltFile.Write((ushort)0);
 
-            //spare
-            fltFile.Write((short)0);
-
             //special effects id 1
             fltFile.Write((short)0);
 

@@ -239,9 +239,6 @@ namespace EvviRex.ObjectWriter {
 			// bunching
 			fscFile.Write(0);
 
-			// smoothing
-			fscFile.Write(0);
-
 			// nPoints (==3)
 			fscFile.Write(3);
 
@@ -340,9 +337,9 @@ namespace EvviRex.ObjectWriter {
 			fscFile.Write(0);
 			fscFile.Write(string.Format(@"{0}_LOD{1}", currentObject.Name, lod));
 			fscFile.Write(0);
-			// The LOD number divides 1000000, so LOD 100 gives 10000; a LOD of 0 throws
-			// DivideByZeroException.
-			fscFile.Write(1000000 / lod);
+			// The LOD number divides 1000000, so LOD 100 gives 10000; LOD 0 gets the largest
+			// distance, which reads back as LOD 0.
+			fscFile.Write(lod != 0 ? 1000000 / lod : int.MaxValue);
 			fscFile.Write(1);
 		}
 

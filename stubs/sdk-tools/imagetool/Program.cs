@@ -30,6 +30,11 @@ namespace SdkTools
 			{
 				return SdkTool.Fail("imagetool", "can't read image " + files[1] + ": " + e.Message);
 			}
+			if (switches.ContainsKey("-bmp"))
+			{
+				// A bitmap holds its rows bottom first, its DXT blocks as well.
+				image.RotateFlip(RotateFlipType.RotateNoneFlipY);
+			}
 			byte[] blocks = Compress(image, dxt);
 			string fourCC = "DXT" + dxt;
 			string outFile = files[0];
