@@ -100,7 +100,7 @@ namespace EvviRex.ObjectReader
         public List<ObjectModel> Read(string fileName)
         {
             // clean out the large XFile temporary directory if it exists
-            string path = Path.GetTempPath() + "\\" + "ModelConverterX";
+            string path = Path.Combine(Path.GetTempPath(), "ModelConverterX");
             if (Directory.Exists(path))
             {
                 try

@@ -194,7 +194,7 @@ namespace EvviRex.ObjectReader
                                     String path = link.SelectSingleNode("ns:href", mm).InnerText;
                                     if (!path.StartsWith("http:"))
                                     {
-                                          ReadDAEFile(Path.GetDirectoryName(f) + "\\" + path, name);
+                                          ReadDAEFile(Path.Combine(Path.GetDirectoryName(f), path), name);
                                     }
                                     else
                                     {

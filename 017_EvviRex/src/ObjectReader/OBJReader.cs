@@ -265,7 +265,7 @@ namespace EvviRex.ObjectReader
 					// The library path is resolved relative to the directory of the model file,
 					// and only the first name token is used. A missing library is skipped; later
 					// usemtl lines then log warnings.
-					ReadMtlLib(Path.GetDirectoryName(filename) + "\\" + tokens[1]);
+					ReadMtlLib(Path.Combine(Path.GetDirectoryName(filename), tokens[1]));
 				}
 				else if (tokens[0] == "usemtl")
 				{

@@ -630,7 +630,7 @@ namespace EvviRex.ObjectReader
                     {
                         // Include paths are resolved relative to the including file, not the
                         // top-level file.
-                        string includePath = Path.GetFullPath(Path.GetDirectoryName(fullPath) + "\\" + cmdTemp.Arguments[0]);
+                        string includePath = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(fullPath), cmdTemp.Arguments[0]));
                         if (!IsInsideFolder(includePath, baseDir))
                         {
                             RaiseLogEvent(string.Format("Include file {0} in line {1} is outside the folder {2}, skipping it", cmdTemp.Arguments[0], cmdTemp.LineNumber, baseDir), EventLogLevel.Warning);
@@ -1061,7 +1061,7 @@ namespace EvviRex.ObjectReader
                         if (conditionValueDict.ContainsKey(cmdTemp.Arguments[7])) offset2 = (double)conditionValueDict[cmdTemp.Arguments[7]] / 182;
                         if (conditionValueDict.ContainsKey(cmdTemp.Arguments[9])) offset3 = (double)conditionValueDict[cmdTemp.Arguments[9]] / 182;
                     }
-                    tempTransPos.SetRotationByEulerAnglesFS(Argument2Double(cmdTemp.Arguments[8] + offset3, 0), Argument2Double(cmdTemp.Arguments[6] + offset2, 0), Argument2Double(cmdTemp.Arguments[4] + offset1, 0));
+                    tempTransPos.SetRotationByEulerAnglesFS(Argument2Double(cmdTemp.Arguments[8], 0) + offset3, Argument2Double(cmdTemp.Arguments[6], 0) + offset2, Argument2Double(cmdTemp.Arguments[4], 0) + offset1);
 
                     string animVar = GetAnimationVariable(cmdTemp.Arguments[5], cmdTemp.Arguments[7], cmdTemp.Arguments[9]);
                     if (animVar != null)
