@@ -40,6 +40,12 @@ namespace EvviRex.ObjectReader
             // first chance.
             this.reader9 = new BGL9Reader();
             this.reader9.ProgressMessage += new ProgressMessage(RaiseProgressEvent);
+            EventDistributor.Instance.RegisterComponent(this);
+        }
+
+        ~BGLReader()
+        {
+            EventDistributor.Instance.UnRegisterComponent(this);
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ using EvviRex.Interfaces;
 using EvviRex.Utils;
 
 namespace EvviRex.ObjectReader {
-	public class MDL9Reader : IObjectReader, TransmitEventLogMessage {
+	public class MDL9Reader : IObjectReader, TransmitEventLogMessage, TransmitProgressMessage {
 
 		#region Internal Events
 		public event EventLogMessage EventLogMessage;

@@ -106,8 +106,9 @@ namespace EvviRex.ObjectReader
 						stats.Version = Utils.FSVersion.FS2004;
 					}
 
-					//Length includes ID with 'MDLX'
-					while (mdlReader.BaseStream.Position + 8 < startPos + length)	//Continue reading while there are still 4 bytes left
+					//Length includes ID with 'MDLX'; the section lengths below reuse the variable
+					long riffEnd = startPos + length;
+					while (mdlReader.BaseStream.Position + 8 < riffEnd)	//Continue reading while there are still 4 bytes left
 					{
 						//There can be padding bytes at various locations in the file. So we need to check if a byte is 0x00
 						while (mdlReader.PeekChar() == 0x00)
