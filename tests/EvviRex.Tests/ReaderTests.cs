@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using EvviRex.Interfaces;
 using EvviRex.ObjectModel3D;
@@ -236,6 +237,93 @@ namespace EvviRex.Tests
             Assert.Equal(4.5, obj.Placement.Longitude);
             Assert.Equal(90, obj.Placement.Heading);
             Assert.Equal(2, obj.Placement.Scale);
+        }
+
+        private List<string> ReadLogged(string file, out List<ObjectModel> objs)
+        {
+            LogListener listener = new LogListener();
+            EventDistributor.Instance.RegisterComponent(listener);
+            try
+            {
+                objs = new AllObjectReader().Read(file);
+            }
+            finally
+            {
+                EventDistributor.Instance.UnRegisterComponent(listener);
+            }
+            return listener.Log;
+        }
+
+        [Fact]
+        public void FileInUseIsNotRead()
+        {
+            string file = Write("house.sca", "Points( 0  0 0 0  1 0 0  1 0 1 )\nPoly( a 0 1 2 )\n");
+            List<ObjectModel> objs;
+            List<string> log;
+            using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+                log = ReadLogged(file, out objs);
+            }
+            Assert.Empty(objs);
+            Assert.Contains(log, l => l.StartsWith("Error AllObjectReader") && l.Contains("in use"));
+        }
+
+        [Fact]
+        public void UnknownExtensionIsNotRead()
+        {
+            List<ObjectModel> objs;
+            List<string> log = ReadLogged(Write("notes.xyz", "nothing"), out objs);
+            Assert.Empty(objs);
+            Assert.Contains(log, l => l.StartsWith("Error AllObjectReader: No reader supports"));
+        }
+
+        [Theory]
+        [InlineData("odd.mdl", "RIFF\u0004\0\0\0ABCD", "Error MDLReader")]
+        [InlineData("odd.bgl", "\u0002\0\0\0\0\0\0\0", "Error BGLReader")]
+        [InlineData("odd.fsc", "\u0005FSCAX\u0002\0\0\0", "Error FSCReader")]
+        [InlineData("odd.fsc", "\u0005FSCAD\u0001\0\0\0\0\0\0\0", "Error FSCReader: FSC files prior to version 2")]
+        public void BadHeaderIsRefused(string name, string content, string expected)
+        {
+            List<ObjectModel> objs;
+            List<string> log = ReadLogged(Write(name, Encoding.ASCII.GetBytes(content)), out objs);
+            Assert.Empty(objs);
+            Assert.Contains(log, l => l.StartsWith(expected));
+        }
+
+        [Theory]
+        [InlineData(SCASMReader.ConditionOption.AlwaysTrue, 2)]
+        [InlineData(SCASMReader.ConditionOption.AlwaysFalse, 0)]
+        public void ScasmConditionFollowsTheSetting(SCASMReader.ConditionOption option, int triangles)
+        {
+            new ObjectReaderSettings().useCondition = option;
+            string file = Write("gear.sca",
+                "Points( 0  0 0 0  10 0 0  10 0 10  0 0 10 )\nSurfaceColor( 5 F0 )\n" +
+                "IfVarRange( :skip 28C 1 1 )\nPoly( a 0 1 2 3 )\n:skip\nReturn\n");
+            Assert.Equal(triangles, new AllObjectReader().Read(file).Sum(Triangles));
+        }
+
+        [Fact]
+        public void ConditionDialogWritesTheValuesBack()
+        {
+            Dictionary<string, int> values = new Dictionary<string, int> { { "28C", 0 } };
+            using (SCASMConditionVariables dialog = new SCASMConditionVariables(values, new Dictionary<string, Guid>()))
+            {
+                dialog.Show();
+                dialog.Controls.OfType<System.Windows.Forms.DataGridView>().Single().Rows[0].Cells[1].Value = 3;
+                dialog.Controls.OfType<System.Windows.Forms.Button>().Single().PerformClick();
+            }
+            Assert.Equal(3, values["28C"]);
+        }
+
+        [Fact]
+        public void GuidConverterRoundTrip()
+        {
+            Guid fsx = new Guid("6C71FB6F-DCCD-11CF-85CC-000026102040");
+            string fs2004 = GUIDConverter.FSXtoFS2004(fsx);
+            Assert.Equal("6C71FB6F11CFDCCD0000CC8540201026", fs2004.ToUpper());
+            Assert.Equal(fs2004, GUIDConverter.FSXtoFS2004("{" + fsx + "}"));
+            Assert.Equal(fsx, new Guid(GUIDConverter.FS2004toFSX(fs2004)));
+            Assert.Null(GUIDConverter.FS2004toFSX("6C71FB6F"));
         }
     }
 }
