@@ -40,6 +40,12 @@ namespace EvviRex.ObjectReader
             // first chance.
             this.reader9 = new BGL9Reader();
             this.reader9.ProgressMessage += new ProgressMessage(RaiseProgressEvent);
+            EventDistributor.Instance.RegisterComponent(this);
+        }
+
+        ~BGLReader()
+        {
+            EventDistributor.Instance.UnRegisterComponent(this);
         }
 
         /// <summary>
@@ -132,7 +138,7 @@ namespace EvviRex.ObjectReader
                 oml = reader9.Read(filename);
             else
                 RaiseLogEvent("The file " + Path.GetFileName(filename) + 
-                    " is of a non-supported BGL format", EventLogLevel.error);
+                    " is of a non-supported BGL format", EventLogLevel.Error);
 
             return oml;
         }
