@@ -303,6 +303,20 @@ namespace EvviRex.Tests
         }
 
         [Fact]
+        public void ScasmTransformCallTurnsAndAnimatesThePart()
+        {
+            // Pitched 90 degrees the flat square stands up; variable 30A animates it.
+            string file = Write("flap.sca",
+                "Points( 0  0 0 0  10 0 0  10 0 10  0 0 10 )\nTransformCall( :part 0 0 0 90 30A 0 0 0 0 )\nReturn\n" +
+                ":part\nSurfaceColor( 5 F0 )\nPoly( a 0 1 2 3 )\nReturn\n");
+            ObjectModel obj = ReadOne(file);
+            BoundingBox box = obj.GetBoundingBox();
+            Assert.Equal(10, Math.Abs(box.max.z - box.min.z), 6);
+            Assert.Equal(0, box.max.y - box.min.y, 6);
+            Assert.True(obj.HasAnimation());
+        }
+
+        [Fact]
         public void ConditionDialogWritesTheValuesBack()
         {
             Dictionary<string, int> values = new Dictionary<string, int> { { "28C", 0 } };
