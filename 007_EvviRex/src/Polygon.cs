@@ -414,6 +414,8 @@ namespace EvviRex.ObjectModel3D
 			if (max.x < pos.x || min.x > pos.x) return InsidePolygon.Outside;
 			if (max.y < pos.y || min.y > pos.y) return InsidePolygon.Outside;
 			if (max.z < pos.z || min.z > pos.z) return InsidePolygon.Outside;
+			// The ray below runs along the first edge, so a point on that edge is found here.
+			if (GetEdge(0).Line.IsOnLine(pos)) return InsidePolygon.Border;
 
 			// Create a ray that goes from a point far along the first edge to the position
 			// Use winding number method (works for both convex & concave polygon)

@@ -290,7 +290,7 @@ namespace EvviRex.ObjectEditor
                 {
                 // Sheet files are named by their index in the combiner list, for example
                 // "folder\\base_0.png".
-                string path = string.Format("{0}\\{1}_{2}.{3}", textureFolder, baseName, ilist.IndexOf(img), extension);
+                string path = Path.Combine(textureFolder, string.Format("{0}_{1}.{2}", baseName, ilist.IndexOf(img), extension));
 
                 if (writeTextures)
                     {
@@ -312,7 +312,7 @@ namespace EvviRex.ObjectEditor
                     {
                     // Subtexture sheets share the main sheet index and add a type suffix, for
                     // example "base_2_bump.png".
-                    string path = string.Format("{0}\\{1}_{2}_{3}.{4}", textureFolder, baseName, kpInner.Key, texSuffix[kpOuter.Key], extension);
+                    string path = Path.Combine(textureFolder, string.Format("{0}_{1}_{2}.{3}", baseName, kpInner.Key, texSuffix[kpOuter.Key], extension));
                     
                     if (writeTextures)
                         {

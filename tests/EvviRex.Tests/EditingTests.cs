@@ -1,0 +1,351 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using EvviRex.Interfaces;
+using EvviRex.ObjectEditor;
+using EvviRex.ObjectModel3D;
+using EvviRex.TextureObject;
+using Xunit;
+
+namespace EvviRex.Tests
+{
+    [Collection("Settings")]
+    public class EditingTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "evvirex-edit-" + Guid.NewGuid().ToString("N"));
+
+        public EditingTests()
+        {
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        /// <summary>
+        /// A square of n by n cells of the given size, two up-facing triangles a cell, at height z
+        /// (a bump of height bump at the inner corners), in one part at LOD 100.
+        /// </summary>
+        private static ObjectModel Grid(int n, double size, double z, Material mat = null, double bump = 0)
+        {
+            ObjectModel obj = new ObjectModel();
+            obj.Name = "grid";
+            ModelPart part = obj.GetPart(obj.RootNode, mat ?? new Material(), 100);
+            Func<int, int, Vertex> v = delegate(int i, int j)
+            {
+                bool inner = i > 0 && j > 0 && i < n && j < n;
+                Vertex vert = new Vertex(i * size, j * size, z + (inner ? bump : 0));
+                vert.TexCoor = new Vector3d((double)i / n, (double)j / n, 0);
+                return vert;
+            };
+            for (int i = 0; i < n; i++)
+            {
+                for (int j = 0; j < n; j++)
+                {
+                    part.TriangleList.Add(new Triangle(v(i, j), v(i + 1, j), v(i + 1, j + 1)));
+                    part.TriangleList.Add(new Triangle(v(i, j), v(i + 1, j + 1), v(i, j + 1)));
+                }
+            }
+            return obj;
+        }
+
+        private static Polygon Poly(params double[] xy)
+        {
+            Polygon p = new Polygon();
+            for (int i = 0; i < xy.Length; i += 2)
+            {
+                p.AddVertex(new Vertex(xy[i], xy[i + 1], 0));
+            }
+            return p;
+        }
+
+        private static double Area(IEnumerable<Triangle> tris)
+        {
+            return tris.Sum(t => t.GetArea()) / 2;
+        }
+
+        /// <summary>
+        /// Area in the x-y plane by the shoelace formula (holes joined by a slit count right).
+        /// </summary>
+        private static double Area(Polygon p)
+        {
+            double a = 0;
+            for (int i = 0; i < p.NumVertices; i++)
+            {
+                a += p.GetVertex(i).Coor.x * p.GetVertex(i + 1).Coor.y - p.GetVertex(i + 1).Coor.x * p.GetVertex(i).Coor.y;
+            }
+            return Math.Abs(a) / 2;
+        }
+
+        private static int Triangles(ObjectModel obj, int lod)
+        {
+            return obj.ModelPartList.Cast<ModelPart>().Where(p => p.LOD == lod).Sum(p => p.TriangleList.Count);
+        }
+
+        private string Png(string name, System.Drawing.Color c, int size = 16)
+        {
+            string path = Path.Combine(dir, name);
+            new TextureImage(size, size, c).Image.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+            return path;
+        }
+
+        private static Material Textured(string tex)
+        {
+            return new Material() { DiffuseTexture = tex };
+        }
+
+        /// <summary>
+        /// One part of one cell (two triangles) per material, side by side along x.
+        /// </summary>
+        private ObjectModel Parts(params Material[] mats)
+        {
+            ObjectModel obj = new ObjectModel();
+            obj.Name = "parts";
+            obj.FilePath = Path.Combine(dir, "parts.x");
+            for (int i = 0; i < mats.Length; i++)
+            {
+                ObjectModel cell = Grid(1, 1, 0, mats[i]);
+                cell.Move(i * 2, 0, 0);
+                obj.RootNode.Children.Add(cell.ModelPartList[0]);
+            }
+            return obj;
+        }
+
+        [Fact]
+        public void DrawcallMinimizerPutsAllTexturesOnOneSheet()
+        {
+            Png("a.png", System.Drawing.Color.Red);
+            Png("b.png", System.Drawing.Color.Red);
+            Png("c.png", System.Drawing.Color.Blue, 32);
+            ObjectModel obj = Parts(Textured("a.png"), Textured("b.png"), Textured("c.png"), new Material(0, 1, 0));
+            List<double> progress = new List<double>();
+            DrawcallMinimizer dm = new DrawcallMinimizer(obj);
+            dm.ProgressMessage += (p, a) => progress.Add(p);
+
+            dm.MinimizeDrawcalls(dir, "sheet", true, TextureFormatWrite.PNG, new TextureSize(64, 64), true);
+
+            Assert.Equal(new[] { "sheet_0.png" }, obj.TextureList);
+            Assert.True(File.Exists(Path.Combine(dir, "sheet_0.png")));
+            // Each former part (one cell every 2 along x) keeps its own slot of the sheet, but
+            // the duplicate red image went, so the two red parts share one.
+            Func<int, Vector3d> slot = delegate(int i)
+            {
+                List<Vertex> vs = obj.ModelPartList.Cast<ModelPart>().SelectMany(p => p.TriangleList).Where(t => Math.Floor(t.GetBoundingBox().min.x / 2) == i).SelectMany(t => t.Vertices).ToList();
+                Assert.All(vs, v => Assert.InRange(v.TexCoor.x, 0, 1));
+                Assert.All(vs, v => Assert.InRange(v.TexCoor.y, 0, 1));
+                return new Vector3d(vs.Min(v => v.TexCoor.x), vs.Min(v => v.TexCoor.y), vs.Max(v => v.TexCoor.x));
+            };
+            Assert.Equal(slot(0), slot(1));
+            Assert.NotEqual(slot(0), slot(2));
+            Assert.NotEqual(slot(2), slot(3));
+            Assert.Equal(1.0, progress.Last());
+            TextureImage sheet = obj.GetTextureImage("sheet_0.png");
+            Assert.Equal(64, sheet.Size.Width);
+        }
+
+        [Fact]
+        public void MergedObjectKeepsItsHighestLODAtTheOffset()
+        {
+            ObjectModel main = Grid(1, 1, 0);
+            ObjectModel insert = Grid(2, 1, 0);
+            insert.CloneLOD(100, 50);
+            AttachedObject ao = new AttachedObject() { AttachPointName = "light" };
+            main.RootNode.Children.Add(ao);
+            insert.RootNode.Children.Add(new AttachedObject() { AttachPointName = "light" });
+
+            ObjectMerger.MergeObjects(main, insert, 60, new Vector3d(10, 0, 0));
+
+            Assert.Equal(2, Triangles(main, 100));
+            Assert.Equal(8, Triangles(main, 60));
+            Assert.Equal(0, Triangles(main, 50));
+            Assert.Equal(12, main.GetBoundingBox().max.x, 6);
+            // The insert model itself is untouched.
+            Assert.Equal(8, Triangles(insert, 50));
+            List<string> names = main.AttachedObjectList.Cast<AttachedObject>().Select(a => a.AttachPointName).ToList();
+            Assert.Equal(2, names.Distinct().Count());
+        }
+
+        [Fact]
+        public void SlicerCutsBigTrianglesAlongTheGrid()
+        {
+            ObjectModel obj = Grid(1, 200, 0);
+            obj.ModelPartList.Cast<ModelPart>().First().TriangleList.Add(new Triangle(new Vertex(0, 0, 1), new Vertex(10, 0, 1), new Vertex(0, 10, 1)));
+
+            new ObjectSlicer(obj).Slice(100);
+
+            List<Triangle> tris = ((ModelPart)obj.ModelPartList[0]).TriangleList;
+            // The small triangle stays whole; the two big ones are cut into the four cells.
+            Assert.Contains(tris, t => t.Vertices[0].Coor.z == 1);
+            Assert.Equal(200 * 200 + 50, Area(tris), 3);
+            foreach (Triangle t in tris)
+            {
+                BoundingBox box = t.GetBoundingBox();
+                Assert.Equal(Math.Floor(box.min.x / 100 + 1e-9), Math.Floor(box.max.x / 100 - 1e-9));
+                Assert.Equal(Math.Floor(box.min.y / 100 + 1e-9), Math.Floor(box.max.y / 100 - 1e-9));
+                Assert.True(t.GetNormal().z > 0);
+                // Texture coordinates follow the position over the source cell.
+                foreach (Vertex v in t.Vertices)
+                {
+                    if (v.Coor.z == 0)
+                    {
+                        Assert.Equal(v.Coor.x / 200, v.TexCoor.x, 6);
+                        Assert.Equal(v.Coor.y / 200, v.TexCoor.y, 6);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void GridFilterGivesOneModelPerCell()
+        {
+            ObjectModel obj = Grid(4, 10, 0);
+
+            List<ObjectModel> cells = new ObjectGridFilter(obj).GridFilterObject(20);
+
+            // 0..40 in steps of 20 with both ends counted: three columns and rows, the last empty.
+            Assert.Equal(9, cells.Count);
+            Assert.Equal(new[] { 8, 8, 0, 8, 8, 0, 0, 0, 0 }, cells.Select(c => c.ModelPartList.Cast<ModelPart>().Sum(p => p.TriangleList.Count)));
+            Assert.Equal(20, cells[3].GetBoundingBox().min.x, 6);
+        }
+
+        [Fact]
+        public void ObjectFilterKeepsRemovesOrFlattensGroundFaces()
+        {
+            ObjectModel ground = Grid(1, 1, 0);
+            ModelPart part = (ModelPart)ground.ModelPartList[0];
+            part.TriangleList.Add(new Triangle(new Vertex(0, 0, 3), new Vertex(1, 0, 3), new Vertex(0, 1, 3)));
+            part.TriangleList.Add(new Triangle(new Vertex(0, 0, 0), new Vertex(0, 1, 0), new Vertex(1, 0, 0)));
+            ObjectModel flat = ground.Clone();
+            ObjectModel raised = ground.Clone();
+
+            new ObjectFilter(ground).FilterNonGroundPolygons();
+            Assert.Equal(2, Triangles(ground, 100));
+
+            new ObjectFilter(flat).FilterGroundPolygons();
+            Assert.Equal(1, Triangles(flat, 100));
+            Assert.Equal(3, flat.GetBoundingBox().min.z);
+
+            // Up-facing faces go down to the ground; the down-facing one stays.
+            new ObjectFilter(raised).ProjectPolygonsOnGround(0.5);
+            Assert.Equal(0, raised.GetBoundingBox().max.z);
+        }
+
+        [Fact]
+        public void TriangulatorClipsEarsOfAConcavePolygon()
+        {
+            Polygon l = Poly(0, 0, 2, 0, 2, 1, 1, 1, 1, 2, 0, 2);
+            bool ok;
+
+            List<Triangle> tris = Triangulator.TriangulatePolygon(l, out ok);
+
+            Assert.True(ok);
+            Assert.Equal(4, tris.Count);
+            Assert.Equal(3, Area(tris), 9);
+            // The input stays as it was.
+            Assert.Equal(6, l.NumVertices);
+            Assert.Empty(Triangulator.TriangulatePolygon(Poly(0, 0, 1, 0), out ok));
+            Assert.False(ok);
+        }
+
+        [Fact]
+        public void BooleanOperationsOfTwoOverlappingSquares()
+        {
+            BooleanOperator op = new BooleanOperator(Poly(0, 0, 2, 0, 2, 2, 0, 2), Poly(1, 1, 3, 1, 3, 3, 1, 3));
+
+            Assert.Equal(7, op.Union.Sum(p => Area(p)), 9);
+            Assert.Equal(1, op.Intersection.Sum(p => Area(p)), 9);
+            Assert.Equal(3, op.AminusB.Sum(p => Area(p)), 9);
+            Assert.Equal(3, op.BminusA.Sum(p => Area(p)), 9);
+            Assert.Single(op.Intersection);
+        }
+
+        [Fact]
+        public void BooleanOperationsOfAPolygonInsideAnother()
+        {
+            BooleanOperator op = new BooleanOperator(Poly(0, 0, 4, 0, 4, 4, 0, 4), Poly(1, 1, 2, 1, 2, 2, 1, 2));
+
+            Assert.Equal(1, op.Intersection.Sum(p => Area(p)), 9);
+            Assert.Equal(16, op.Union.Sum(p => Area(p)), 9);
+            // A minus B reaches the hole through a slit: the hole is outside what remains.
+            Polygon rest = op.AminusB.Single();
+            Assert.Equal(InsidePolygon.Outside, rest.IsInside(new Vector3d(1.5, 1.5, 0)));
+            Assert.Equal(InsidePolygon.Inside, rest.IsInside(new Vector3d(3, 3, 0)));
+        }
+
+        [Fact]
+        public void ExtruderBuildsATubeAlongTheLines()
+        {
+            List<Line> lines = new List<Line>() { new Line(new Vector3d(0, 0, 0), new Vector3d(10, 0, 0)), new Line(new Vector3d(10, 0, 0), new Vector3d(10, 10, 0)) };
+
+            List<Triangle> tris = Extruder.extrudeAlongLine(lines, 1, 6, new Vector3d(0, 0, 1));
+
+            Assert.Equal(24, tris.Count);
+            // The first segment's start ring lies on the circle around the start point.
+            foreach (Vertex v in tris.Take(12).SelectMany(t => t.Vertices).Where(v => v.Coor.x == 0))
+            {
+                Assert.Equal(1, Math.Sqrt(v.Coor.y * v.Coor.y + v.Coor.z * v.Coor.z), 9);
+                Assert.Equal(1, v.Normal.Length(), 9);
+            }
+            // The rings at the bend are joined: the outer ring points meet beyond the corner.
+            Assert.Equal(10 + Math.Sin(Math.PI / 3), tris.Max(t => t.GetBoundingBox().max.x), 9);
+        }
+
+        [Fact]
+        public void PlatformsTakeTheUpFacingTriangles()
+        {
+            Material roof = Textured("roof.png");
+            ObjectModel obj = Parts(roof, new Material(1, 0, 0));
+            ModelPart wall = (ModelPart)obj.ModelPartList[1];
+            wall.TriangleList.Add(new Triangle(new Vertex(0, 0, 0), new Vertex(1, 0, 0), new Vertex(0, 0, 1)));
+
+            new PlatformGenerator(obj).CreatePlatforms(0.9, false, null);
+            List<AttachedPlatform> platforms = obj.AttachedObjectList.Cast<AttachedPlatform>().ToList();
+            Assert.Equal(2, platforms.Count);
+            Assert.Equal(new[] { 2, 2 }, platforms.Select(p => p.TriangleList.Count));
+            Assert.Equal("AutoPlatform1", platforms[1].AttachPointName);
+
+            ObjectModel only = Parts(roof, new Material(1, 0, 0));
+            new PlatformGenerator(only).CreatePlatforms(0.9, true, "roof");
+            Assert.Equal("AutoPlatform0", ((AttachedObject)only.AttachedObjectList.Single()).AttachPointName);
+        }
+
+        [Fact]
+        public void QuadricLODKeepsTheTargetShareOfTriangles()
+        {
+            ObjectModel obj = Grid(4, 1, 1, null, 0.5);
+            QuadraticLODCreator lod = new QuadraticLODCreator() { TriangleTarget = 50 };
+            List<double> progress = new List<double>();
+            lod.ProgressMessage += (p, a) => progress.Add(p);
+
+            Assert.Same(obj, lod.GetLOD(obj, 100, 50));
+            Assert.Equal(32, Triangles(obj, 100));
+            int left = obj.GetStatistics(true).GetLOD(50).Triangles;
+            Assert.InRange(left, 1, 16);
+            Assert.Equal(0, progress[0]);
+            // The outline stays: ground and border are kept in the box.
+            BoundingBox box = obj.GetBoundingBox();
+            Assert.Equal(4, box.max.x, 6);
+            Assert.Null(lod.GetLOD(obj, 100, 100));
+        }
+
+        [Fact]
+        public void VertexClusterLODMergesVerticesPerCell()
+        {
+            ObjectModel obj = Grid(4, 1, 1, null, 0.5);
+            VertexClusterLODCreator lod = new VertexClusterLODCreator() { GridSize = 2.5 };
+
+            lod.GetLOD(obj, 100, 50);
+            Assert.Equal(32, Triangles(obj, 100));
+            Assert.InRange(Triangles(obj, 50), 1, 31);
+
+            // Fixed cells: each cell of the grid keeps one vertex.
+            ObjectModel fixedCells = Grid(4, 1, 1, null, 0.5);
+            new VertexClusterLODCreator() { GridSize = 2.5, FloatingCell = false }.GetLOD(fixedCells, 100, 50);
+            Assert.InRange(Triangles(fixedCells, 50), 1, 31);
+        }
+    }
+}
