@@ -120,7 +120,9 @@ namespace EvviRex.ObjectEditor
                             // moves. The whole key list is then shifted the same way.
                             if (anim.Keys[0].Type == AnimationKey.AnimationKeyType.Translation)
                             {
-                                Transformation trans = obj.RootNode.GetTotalTransformation(node);
+                                // The keys are the node's own move, so only the nodes above it count.
+                                SceneGraphNode parent = obj.RootNode.GetParent(node);
+                                Transformation trans = parent == obj.RootNode ? parent.GetTransformation() : obj.RootNode.GetTotalTransformation(parent);
 
                                 foreach (AnimationKey key in anim.Keys)
                                 {

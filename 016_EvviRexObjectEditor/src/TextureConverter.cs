@@ -40,7 +40,7 @@ namespace EvviRex.ObjectEditor
             TextureFormat = TextureFormatWrite.A32;
             FSSetting mySet = new FSSetting();
             // Output goes under the simulator's add-on scenery texture folder read from FSSetting.
-            OutputPath = mySet.FSXPath + @"\Addon scenery\texture";
+            OutputPath = System.IO.Path.Combine(mySet.FSXPath, "Addon scenery", "texture");
             texWriter = new AllTextureWriter();
         }
 
@@ -286,9 +286,9 @@ namespace EvviRex.ObjectEditor
                 if (existingName.ToLower() == texNameWithExt.ToLower() && existingName.ToLower() != orgTexName.ToLower())
                 {
                     // Make path unique by appening an a.
-                    string testPath = System.IO.Path.GetDirectoryName(texturePath) + @"\" +
+                    string testPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(texturePath),
                             System.IO.Path.GetFileNameWithoutExtension(texturePath) + "a" +
-                            System.IO.Path.GetExtension(texturePath);
+                            System.IO.Path.GetExtension(texturePath));
 
                     
                     // Recursively verify the new gen path, it has to be unique too.

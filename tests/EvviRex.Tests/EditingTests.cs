@@ -314,6 +314,222 @@ namespace EvviRex.Tests
         }
 
         [Fact]
+        public void RefPointMoverCentresTheModelAndMovesThePlacement()
+        {
+            ObjectModel obj = Grid(1, 100, 0);
+            obj.Move(1000, 0, 0);
+            obj.Placement = new ObjectPlacement(52, 4);
+            Vector3d from = new Vector3d(4, 52, 0);
+
+            new RefPointMover(obj).MoveAndCenter(from, false);
+
+            BoundingBox box = obj.GetBoundingBox();
+            Assert.Equal(0, box.Center.x, 6);
+            Assert.Equal(0, box.Center.y, 6);
+            Assert.Equal(52 + 50 / 6367311.808277457 * 180 / Math.PI, obj.Placement.Latitude, 9);
+            Assert.True(obj.Placement.Longitude > 4.015);
+
+            // Around the same point in the curved (FSX) frame: the far corner drops below the
+            // tangent plane, by about d²/2R.
+            ObjectModel curved = Grid(1, 1000, 0);
+            new RefPointMover(curved).Move(from, true);
+            Assert.Null(curved.Placement);
+            Assert.InRange(curved.GetBoundingBox().min.z, -0.2, -0.1);
+            Assert.Equal(0, curved.GetBoundingBox().max.z, 6);
+        }
+
+        [Fact]
+        public void ProjectionCorrectionBendsGeometryKeysAndPlatformsAroundTheEarth()
+        {
+            ObjectModel obj = Grid(1, 1000, 0);
+            obj.Placement = new ObjectPlacement(52, 4) { Altitude = 10 };
+            SceneGraphNode moving = new SceneGraphNode();
+            Animation anim = new Animation();
+            anim.AddKey(new AnimationKey(0, 1000, 0, 0));
+            moving.Transform.Add(anim);
+            AttachedPlatform platform = new AttachedPlatform(true);
+            platform.TriangleList.Add(new Triangle(new Vertex(0, 0, 5), new Vertex(1000, 0, 5), new Vertex(0, 1000, 5)));
+            moving.Children.Add(new AttachedObject() { Position = new Vector3d(1000, 0, 0) });
+            obj.RootNode.Children.Add(moving);
+            obj.RootNode.Children.Add(platform);
+            ProjectionCorrection pc = new ProjectionCorrection();
+
+            pc.ProjectObjectToGeoCentric(obj);
+
+            // 1000 m away the surface lies about 0.08 m below the tangent plane (0.16 m along
+            // the diagonal); the reference point stays put.
+            List<Vertex> vs = ((ModelPart)obj.ModelPartList[0]).TriangleList.SelectMany(t => t.Vertices).ToList();
+            Assert.All(vs.Where(v => v.Coor.x == 0 && v.Coor.y == 0), v => Assert.Equal(0, v.Coor.z, 6));
+            Assert.InRange(vs.Min(v => v.Coor.z), -0.2, -0.1);
+            Assert.InRange(anim.Keys[0].tz, -0.1, -0.05);
+            Assert.InRange(platform.TriangleList[0].Vertices[1].Coor.z, 4.9, 4.95);
+
+            Vector3d before = ((AttachedObject)obj.AttachedObjectList[0]).Position.Clone();
+            pc.ProjectAttachPointsToGeoCentric(obj);
+            Vector3d after = ((AttachedObject)obj.AttachedObjectList[0]).Position;
+            Assert.Equal(0, after.z, 9);
+            Assert.InRange((after - before).Length(), 0.01, 10);
+        }
+
+        [Fact]
+        public void TextureConverterWritesPowerOfTwoTexturesUnderTheModelName()
+        {
+            Png("wall.png", System.Drawing.Color.Red, 20);
+            Png("roof.png", System.Drawing.Color.Blue, 32);
+            ObjectModel obj = Parts(Textured("wall.png"), Textured("roof.png"));
+            TextureConverter tc = (TextureConverter)Activator.CreateInstance(typeof(TextureConverter));
+            tc.OutputPath = Path.Combine(dir, "out");
+            tc.PrefixWithModelName = true;
+            Directory.CreateDirectory(tc.OutputPath);
+
+            tc.Perform(obj);
+
+            Assert.Equal(new[] { "parts_roof.bmp", "parts_wall.bmp" }, obj.TextureList);
+            Assert.Equal(new[] { "parts_roof.bmp", "parts_wall.bmp" }, Directory.GetFiles(tc.OutputPath).Select(Path.GetFileName).OrderBy(n => n));
+            using (Bitmap wall = new Bitmap(Path.Combine(tc.OutputPath, "parts_wall.bmp")))
+            {
+                Assert.Equal(16, wall.Width);
+                Assert.Equal(255, wall.GetPixel(3, 3).R);
+            }
+        }
+
+        [Fact]
+        public void TextureConverterKeepsNamesUniqueAndCanMinimizeFirst()
+        {
+            Png("a.png", System.Drawing.Color.Red);
+            Png("a.bmp", System.Drawing.Color.Green);
+            Png("b.png", System.Drawing.Color.Blue);
+            ObjectModel obj = Parts(Textured("a.png"), Textured("a.bmp"));
+            TextureConverter tc = new TextureConverter(obj);
+
+            tc.ConvertAllTextures(dir, false, null, false, true, TextureFormatWrite.bmp_24);
+
+            // a.bmp stays a.bmp; a.png would become a.bmp as well and gets an "a" added.
+            Assert.Equal(new[] { "a.bmp", "aa.bmp" }, obj.TextureList);
+            Assert.True(File.Exists(Path.Combine(dir, "aa.bmp")));
+
+            ObjectModel two = Parts(Textured("a.png"), Textured("b.png"));
+            TextureConverter minimize = new TextureConverter() { OutputPath = Path.Combine(dir, "min"), MinimizeAmountTextures = true, TextureFormat = TextureFormatWrite.PNG };
+            Directory.CreateDirectory(minimize.OutputPath);
+            minimize.Perform(two);
+            Assert.Equal(new[] { "parts_0.png" }, two.TextureList);
+            Assert.Single(Directory.GetFiles(minimize.OutputPath));
+        }
+
+        [Fact]
+        public void NightTextureIsAddedWhereTheLightMapFileExists()
+        {
+            Png("wall_lm.png", System.Drawing.Color.Yellow);
+            ObjectModel obj = Parts(Textured("wall.png"), Textured("roof.png"), new Material(1, 1, 1));
+
+            new AddNightTexture().Perform(obj);
+
+            Assert.Equal(new[] { "wall_lm.png", "", "" }, obj.ModelPartList.Cast<ModelPart>().Select(p => p.Material.NightmapTexture));
+        }
+
+        [Fact]
+        public void AssignNewGuidGivesAFreshGuid()
+        {
+            ObjectModel obj = Grid(1, 1, 0);
+            Guid old = obj.GUID;
+
+            new AssignNewGuid().Perform(obj);
+
+            Assert.NotEqual(old, obj.GUID);
+            Assert.NotEqual(Guid.Empty, obj.GUID);
+        }
+
+        [Fact]
+        public void EmptyLODIsAddedOnce()
+        {
+            ObjectModel obj = Grid(1, 1, 0);
+            AddEmptyLOD op = new AddEmptyLOD() { LOD = 10 };
+
+            op.Perform(obj);
+            op.Perform(obj);
+
+            Assert.Equal(new[] { 10, 100 }, obj.GetLODs());
+            ModelPart empty = obj.ModelPartList.Cast<ModelPart>().Single(p => p.EmptyLOD);
+            Assert.Same(obj.RootNode, obj.RootNode.GetParent(empty));
+        }
+
+        [Fact]
+        public void BatchOperatorsAreFoundAndCreatedByReflection()
+        {
+            List<string> names = typeof(BatchOperator).Assembly.GetTypes()
+                .Where(t => typeof(BatchOperator).IsAssignableFrom(t) && t != typeof(BatchOperator))
+                .Select(t => Activator.CreateInstance(t).ToString()).OrderBy(n => n).ToList();
+
+            Assert.Equal(new[] { "Add empty LOD", "Add night texture", "Assign new GUID", "Convert textures" }, names);
+        }
+
+        [Fact]
+        public void MaterialPairsJoinMaterialsOfTheSameName()
+        {
+            Material first = Textured("wall.png");
+            Material second = Textured("wall.png");
+            second.DoubleSided = true;
+            Material third = Textured("wall.png");
+            third.ZBias = 2;
+            ObjectModel obj = Parts(first, second, Textured("roof.png"), third);
+
+            List<SimilarMaterialPair> pairs = new OptimizeMaterial(obj).FindMaterialPairs();
+
+            Assert.Equal(2, pairs.Count);
+            Assert.All(pairs, p => Assert.Same(first, p.Left));
+            Assert.Same(second, pairs[0].Right);
+            Assert.Same(third, pairs[1].Right);
+        }
+
+        [Fact]
+        public void ASMTweakerMakesTheVariableLocalAndStretchesLongAnimations()
+        {
+            string asm = Path.Combine(dir, "anim_0.asm");
+            File.WriteAllLines(asm, new[]
+            {
+                "animation_parameters_riff_end label word",
+                "  anim_0_trans label word", "dw 1", "dw 0", "dw 0", "dw 2", "dw 0", "dw 2047",
+                "anim_0_convert_hi label word",
+                "tick18_mod_1 label word", "dw 4", "dw 0,0,2047,2047", "dw 2048,0,4095,2047",
+                "tick18_mod_2 label word", "dw 2", "dw 0,0,65535,65535",
+                "float_convert_hi  label word", "dw 1", "dw 0,0",
+                "; Animation command for animation 0",
+                "VAR_BASE_32 VAR_BASE_GLOBAL,usrvar",
+                "LOCAL_BASE_32 0",
+                "IFIN1 next, usrvar, 0, 2047",
+                "SETWRD (offset anim_0_trans - offset usrvar), 0",
+                "_fc_1024 label word",
+                "",
+                "BGL_END"
+            });
+            ASMTweaker tweaker = new ASMTweaker();
+
+            tweaker.LoadASM(asm);
+            tweaker.MakeAnimationVarLocal();
+            tweaker.FixAnimationLength();
+            tweaker.SaveASM(asm);
+
+            List<string> lines = File.ReadAllLines(asm).ToList();
+            Assert.Equal(new[] { "_MCX_temp_local_var label word", "dw 0", "dw 0", "dw 0" }, lines.Skip(1).Take(4));
+            Assert.DoesNotContain(lines, l => l.StartsWith("VAR_BASE_32") || l.Contains("usrvar"));
+            Assert.Contains("LOCAL_BASE_32 _MCX_temp_local_var", lines);
+            Assert.Contains("IFIN1 next, 0h, 0, 2047", lines);
+            Assert.Contains("SETWRD (offset anim_0_trans -  offset _MCX_temp_local_var ), 0", lines);
+            // 2047 frames: 9 rows of 2048 * 4 over the signed range, the last one cut at 32767.
+            int mod1 = lines.IndexOf("tick18_mod_1 label word");
+            Assert.Equal("dw 18", lines[mod1 + 1]);
+            Assert.Equal("dw -32768,0,-24577,8191", lines[mod1 + 2]);
+            Assert.Equal("dw 32768,0,32767,-1", lines[mod1 + 10]);
+            Assert.Equal("tick18_mod_2 label word", lines[mod1 + 11]);
+            Assert.Equal("dw 8", lines[mod1 + 12]);
+            Assert.Equal("dw 17", lines[lines.IndexOf("float_convert_hi  label word") + 1]);
+            int fc = lines.IndexOf("_fc_1024 label word");
+            Assert.Equal("IFIN1 _MCX_temp_0_fc_2048, 0h,1025,2048", lines[fc + 1]);
+            Assert.Equal("_MCX_temp_0_fc_2048 label word", lines[fc + 16]);
+            Assert.Equal("BGL_END", lines.Last());
+        }
+
+        [Fact]
         public void QuadricLODKeepsTheTargetShareOfTriangles()
         {
             ObjectModel obj = Grid(4, 1, 1, null, 0.5);
@@ -323,8 +539,7 @@ namespace EvviRex.Tests
 
             Assert.Same(obj, lod.GetLOD(obj, 100, 50));
             Assert.Equal(32, Triangles(obj, 100));
-            int left = obj.GetStatistics(true).GetLOD(50).Triangles;
-            Assert.InRange(left, 1, 16);
+            Assert.Equal(16, obj.GetStatistics(true).GetLOD(50).Triangles);
             Assert.Equal(0, progress[0]);
             // The outline stays: ground and border are kept in the box.
             BoundingBox box = obj.GetBoundingBox();
@@ -342,10 +557,11 @@ namespace EvviRex.Tests
             Assert.Equal(32, Triangles(obj, 100));
             Assert.InRange(Triangles(obj, 50), 1, 31);
 
-            // Fixed cells: each cell of the grid keeps one vertex.
+            // Fixed cells: the four cells of 2.5 m over the model keep one vertex each.
             ObjectModel fixedCells = Grid(4, 1, 1, null, 0.5);
             new VertexClusterLODCreator() { GridSize = 2.5, FloatingCell = false }.GetLOD(fixedCells, 100, 50);
-            Assert.InRange(Triangles(fixedCells, 50), 1, 31);
+            List<Vector3d> kept = fixedCells.ModelPartList.Cast<ModelPart>().Where(p => p.LOD == 50).SelectMany(p => p.TriangleList).SelectMany(t => t.Vertices).Select(v => v.Coor).Distinct().ToList();
+            Assert.InRange(kept.Count, 3, 4);
         }
     }
 }
