@@ -6,6 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 using EvviRex.Interfaces;
 using EvviRex.ObjectModel3D;
+using Color = System.Drawing.Color;
 
 namespace EvviRex.EventLog
 {
@@ -87,7 +88,7 @@ namespace EvviRex.EventLog
         public void OnObjectChanged(ObjectChangeLevel level, ObjectModel obj, object sender, String description)
         {
             // On Reset, both stored and pending entries are discarded.
-            if (level == ObjectChangeLevel.Reset)
+            if (level == ObjectChangeLevel.AllObjects)
             {
                 eventLogList.Clear();
                 newEventQueue.Clear();
@@ -248,7 +249,7 @@ namespace EvviRex.EventLog
                 foreach (EventLogArgs ea in eventLogList)
                 {
                     // Info lines have one tab before the message, and other levels have two.
-                    if (ea.level == EventLogLevel.Info)
+                    if (ea.level == EventLogLevel.Information)
                     {
                         w.WriteLine("{0}\t{1}\t{2}\t{3}", ea.time.ToShortTimeString(),ea.sender, Enum.GetName(typeof(EventLogLevel), ea.level), ea.message);
                     }
@@ -270,7 +271,7 @@ namespace EvviRex.EventLog
                 EventLogArgs ea = (EventLogArgs)lstEventLog.SelectedItems[0].Tag;
                 using (StringWriter w = new StringWriter())
                 {
-                    if (ea.level == EventLogLevel.Info)
+                    if (ea.level == EventLogLevel.Information)
                     {
                         w.WriteLine("{0}\t{1}\t{2}\t{3}", ea.time.ToShortTimeString(), ea.sender, ea.level, ea.message);
                     }
