@@ -71,13 +71,16 @@ namespace EvviRex.ObjectConverter
                     {
                         objectName = mdl2guid[key];
                     }
-                    else if (File.Exists(apifolder + "\\" + Path.GetFileName(sceneryObject)))
+                    else if (File.Exists(Path.Combine(apifolder, Path.GetFileName(sceneryObject))))
                     {
                         StringBuilder longPath = new StringBuilder(255);
                         // The buffer holds 255 characters. If the call fails or the name is
                         // longer, the buffer stays empty and the lookup falls through to
-                        // Guid.Empty.
-                        GetLongPathName(apifolder + "\\" + Path.GetFileName(sceneryObject), longPath, longPath.Capacity);
+                        // Guid.Empty. Only Windows has short names: elsewhere the name is the long one.
+                        if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                            GetLongPathName(Path.Combine(apifolder, Path.GetFileName(sceneryObject)), longPath, longPath.Capacity);
+                        else
+                            longPath.Append(Path.Combine(apifolder, Path.GetFileName(sceneryObject)));
                         key = Path.GetFileNameWithoutExtension(longPath.ToString()).ToLower();
                         
                         if (mdl2guid.ContainsKey(key))

@@ -83,9 +83,9 @@ namespace EvviRex.ObjectConverter
             }
 
 
-            // Header and LatRange take latitude (y) first. The bounding box spans all triangles of
-            // all aprons.
-            writer.WriteLine("Header( 1 {0} {1} {2} {3} )", bbox.max.y, bbox.min.y, bbox.min.x, bbox.min.y);
+            // Header takes north, south, east and west; LatRange takes latitude (y) first. The
+            // bounding box spans all triangles of all aprons.
+            writer.WriteLine("Header( 1 {0} {1} {2} {3} )", bbox.max.y, bbox.min.y, bbox.max.x, bbox.min.x);
             writer.WriteLine("LatRange( {0} {1} )", bbox.min.y, bbox.max.y);
 
             for (int i = 0; i < triangles.Count; i++)
