@@ -13,6 +13,7 @@ using Xunit;
 
 namespace EvviRex.Tests
 {
+    [Collection("Settings")]
     public class ConverterTests : IDisposable
     {
         private static readonly Guid HangarGuid = new Guid("6c71fb6f-dccd-11cf-85cc-000026102040");
@@ -109,6 +110,10 @@ namespace EvviRex.Tests
             Assert.Equal(40.0, (double)points[2].Attributes["wid"], 6);
             Assert.Equal(16.0, (double)points[2].Attributes["hgt"], 6);
             Assert.Equal(1.0, (double)points[2].Attributes["Scale"], 6);
+
+            // Without the model folder every code is the GUID itself.
+            new Xml2ShpConverter().ConvertXML2SHP(xml, shp, Path.Combine(dir, "none"));
+            Assert.Equal("{6c71fb6f-dccd-11cf-85cc-000026102040}", NetTopologySuite.IO.Esri.Shapefile.ReadAllFeatures(shp)[0].Attributes["code"]);
         }
 
         [Fact]

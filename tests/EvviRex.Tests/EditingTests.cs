@@ -148,6 +148,30 @@ namespace EvviRex.Tests
         }
 
         [Fact]
+        public void DrawcallMinimizerSheetsSubTexturesLeavesRepeatsAndKeepsColourAlpha()
+        {
+            Png("a.png", System.Drawing.Color.Red);
+            Png("a_bump.png", System.Drawing.Color.Gray);
+            Png("r.png", System.Drawing.Color.Blue);
+            Material bumped = Textured("a.png");
+            bumped.BumpTexture = "a_bump.png";
+            ObjectModel obj = Parts(bumped, Textured("r.png"), new Material(0, 1, 0, 0.5));
+            foreach (Vertex v in ((ModelPart)obj.ModelPartList[1]).TriangleList.SelectMany(t => t.Vertices))
+            {
+                v.TexCoor = v.TexCoor * 2;
+            }
+
+            new DrawcallMinimizer(obj).MinimizeDrawcalls(dir, "sheet", true, TextureFormatWrite.PNG, new TextureSize(64, 64), false);
+
+            // The texture repeated twice keeps its own file; the bump map gets a sheet of its own.
+            Assert.Equal(new[] { "r.png", "sheet_0.png", "sheet_0_bump.png" }, obj.TextureList);
+            Assert.True(File.Exists(Path.Combine(dir, "sheet_0_bump.png")));
+            Material colour = obj.MaterialList.Single(m => m.DiffuseTexture == "sheet_0.png" && m.BumpTexture == "");
+            Assert.True(colour.HasTransparency());
+            Assert.Equal(Material.EAlphaTest.GreaterEqual, colour.AlphaTestFunction);
+        }
+
+        [Fact]
         public void MergedObjectKeepsItsHighestLODAtTheOffset()
         {
             ObjectModel main = Grid(1, 1, 0);
@@ -264,7 +288,7 @@ namespace EvviRex.Tests
         }
 
         [Fact]
-        public void BooleanOperationsOfAPolygonInsideAnother()
+        public void BooleanOperationsOfPolygonsInsideOrApart()
         {
             BooleanOperator op = new BooleanOperator(Poly(0, 0, 4, 0, 4, 4, 0, 4), Poly(1, 1, 2, 1, 2, 2, 1, 2));
 
@@ -274,6 +298,11 @@ namespace EvviRex.Tests
             Polygon rest = op.AminusB.Single();
             Assert.Equal(InsidePolygon.Outside, rest.IsInside(new Vector3d(1.5, 1.5, 0)));
             Assert.Equal(InsidePolygon.Inside, rest.IsInside(new Vector3d(3, 3, 0)));
+
+            BooleanOperator apart = new BooleanOperator(Poly(0, 0, 1, 0, 1, 1, 0, 1), Poly(3, 0, 4, 0, 4, 1, 3, 1));
+            Assert.Empty(apart.Intersection);
+            Assert.Equal(new[] { 1.0, 1.0 }, apart.Union.Select(p => Area(p)));
+            Assert.Equal(1, apart.AminusB.Single().GetBoundingBox().max.x, 9);
         }
 
         [Fact]
@@ -292,6 +321,11 @@ namespace EvviRex.Tests
             }
             // The rings at the bend are joined: the outer ring points meet beyond the corner.
             Assert.Equal(10 + Math.Sin(Math.PI / 3), tris.Max(t => t.GetBoundingBox().max.x), 9);
+
+            // A line along the up vector takes another one for its rings.
+            List<Triangle> up = Extruder.extrudeAlongLine(new List<Line>() { new Line(new Vector3d(0, 0, 0), new Vector3d(0, 0, 5)) }, 2, 4, new Vector3d(0, 0, 1));
+            Assert.Equal(8, up.Count);
+            Assert.All(up.SelectMany(t => t.Vertices), v => Assert.Equal(2, Math.Sqrt(v.Coor.x * v.Coor.x + v.Coor.y * v.Coor.y), 9));
         }
 
         [Fact]
@@ -311,6 +345,12 @@ namespace EvviRex.Tests
             ObjectModel only = Parts(roof, new Material(1, 0, 0));
             new PlatformGenerator(only).CreatePlatforms(0.9, true, "roof");
             Assert.Equal("AutoPlatform0", ((AttachedObject)only.AttachedObjectList.Single()).AttachPointName);
+
+            // A part with no walkable face gets no platform.
+            ObjectModel ceiling = Grid(1, 1, 0);
+            ((ModelPart)ceiling.ModelPartList[0]).TriangleList.ForEach(t => t.Flip());
+            new PlatformGenerator(ceiling).CreatePlatforms(0.9, false, null);
+            Assert.Empty(ceiling.AttachedObjectList);
         }
 
         [Fact]
@@ -346,10 +386,14 @@ namespace EvviRex.Tests
             SceneGraphNode moving = new SceneGraphNode();
             Animation anim = new Animation();
             anim.AddKey(new AnimationKey(0, 1000, 0, 0));
+            anim.AddKey(new AnimationKey(10, 1000, 0, 20));
             moving.Transform.Add(anim);
             AttachedPlatform platform = new AttachedPlatform(true);
             platform.TriangleList.Add(new Triangle(new Vertex(0, 0, 5), new Vertex(1000, 0, 5), new Vertex(0, 1000, 5)));
             moving.Children.Add(new AttachedObject() { Position = new Vector3d(1000, 0, 0) });
+            ModelPart car = new ModelPart(new Material());
+            car.TriangleList.Add(new Triangle(new Vertex(0, 0, 0), new Vertex(1000, 0, 0), new Vertex(0, 1000, 0)));
+            moving.Children.Add(car);
             obj.RootNode.Children.Add(moving);
             obj.RootNode.Children.Add(platform);
             ProjectionCorrection pc = new ProjectionCorrection();
@@ -363,6 +407,8 @@ namespace EvviRex.Tests
             Assert.InRange(vs.Min(v => v.Coor.z), -0.2, -0.1);
             Assert.InRange(anim.Keys[0].tz, -0.1, -0.05);
             Assert.InRange(platform.TriangleList[0].Vertices[1].Coor.z, 4.9, 4.95);
+            // A part that moves with an animation follows its keys and keeps its own coordinates.
+            Assert.Equal(0, car.TriangleList[0].Vertices[1].Coor.z);
 
             Vector3d before = ((AttachedObject)obj.AttachedObjectList[0]).Position.Clone();
             pc.ProjectAttachPointsToGeoCentric(obj);
@@ -377,12 +423,18 @@ namespace EvviRex.Tests
             Png("wall.png", System.Drawing.Color.Red, 20);
             Png("roof.png", System.Drawing.Color.Blue, 32);
             ObjectModel obj = Parts(Textured("wall.png"), Textured("roof.png"));
+            // The batch creates the operator, whose output folder is that of the simulator.
+            EvviRex.Utils.FSSetting fs = new EvviRex.Utils.FSSetting();
+            string fsxPath = fs.FSXPath;
+            fs.FSXPath = dir;
             TextureConverter tc = (TextureConverter)Activator.CreateInstance(typeof(TextureConverter));
-            tc.OutputPath = Path.Combine(dir, "out");
+            fs.FSXPath = fsxPath;
             tc.PrefixWithModelName = true;
             Directory.CreateDirectory(tc.OutputPath);
 
             tc.Perform(obj);
+
+            Assert.Equal(Path.Combine(dir, "Addon scenery", "texture"), tc.OutputPath);
 
             Assert.Equal(new[] { "parts_roof.bmp", "parts_wall.bmp" }, obj.TextureList);
             Assert.Equal(new[] { "parts_roof.bmp", "parts_wall.bmp" }, Directory.GetFiles(tc.OutputPath).Select(Path.GetFileName).OrderBy(n => n));
@@ -399,14 +451,16 @@ namespace EvviRex.Tests
             Png("a.png", System.Drawing.Color.Red);
             Png("a.bmp", System.Drawing.Color.Green);
             Png("b.png", System.Drawing.Color.Blue);
-            ObjectModel obj = Parts(Textured("a.png"), Textured("a.bmp"));
+            ObjectModel obj = Parts(Textured("a.png"), Textured("a.bmp"), Textured("gone.png"));
             TextureConverter tc = new TextureConverter(obj);
 
             tc.ConvertAllTextures(dir, false, null, false, true, TextureFormatWrite.bmp_24);
 
-            // a.bmp stays a.bmp; a.png would become a.bmp as well and gets an "a" added.
-            Assert.Equal(new[] { "a.bmp", "aa.bmp" }, obj.TextureList);
+            // a.bmp stays a.bmp; a.png would become a.bmp as well and gets an "a" added. A
+            // texture that is not found is only renamed.
+            Assert.Equal(new[] { "a.bmp", "aa.bmp", "gone.bmp" }, obj.TextureList);
             Assert.True(File.Exists(Path.Combine(dir, "aa.bmp")));
+            Assert.False(File.Exists(Path.Combine(dir, "gone.bmp")));
 
             ObjectModel two = Parts(Textured("a.png"), Textured("b.png"));
             TextureConverter minimize = new TextureConverter() { OutputPath = Path.Combine(dir, "min"), MinimizeAmountTextures = true, TextureFormat = TextureFormatWrite.PNG };
@@ -530,6 +584,21 @@ namespace EvviRex.Tests
         }
 
         [Fact]
+        public void ASMTweakerLeavesShortAnimationsAsTheyAre()
+        {
+            string asm = Path.Combine(dir, "short.asm");
+            string[] source = { "anim_0_trans label word", "dw 1", "dw 0", "dw 0", "dw 2", "dw 0", "dw 1000", "tick18_mod_1 label word", "dw 2", "dw 0,0,1000,1000", "; Animation command for animation 0", "_fc_1024 label word", "BGL_END" };
+            File.WriteAllLines(asm, source);
+            ASMTweaker tweaker = new ASMTweaker();
+
+            tweaker.LoadASM(asm);
+            tweaker.FixAnimationLength();
+            tweaker.SaveASM(asm);
+
+            Assert.Equal(source, File.ReadAllLines(asm));
+        }
+
+        [Fact]
         public void QuadricLODKeepsTheTargetShareOfTriangles()
         {
             ObjectModel obj = Grid(4, 1, 1, null, 0.5);
@@ -554,6 +623,7 @@ namespace EvviRex.Tests
             VertexClusterLODCreator lod = new VertexClusterLODCreator() { GridSize = 2.5 };
 
             lod.GetLOD(obj, 100, 50);
+            Assert.Null(lod.GetLOD(obj, 50, 50));
             Assert.Equal(32, Triangles(obj, 100));
             Assert.InRange(Triangles(obj, 50), 1, 31);
 
