@@ -11,7 +11,7 @@ using EvviRex.ObjectReader;
 
 namespace EvviRex.LibraryCreatorXML
 {
-	class SBuilderListing
+	public class SBuilderListing
 	{
 		#region Private attributes
 

@@ -15,7 +15,7 @@ namespace EvviRex.LibraryCreatorXML
 	/// <summary>
 	/// Writes each texture path once, in the order it is first met across all objects.
 	/// </summary>
-	class TextureListing
+	public class TextureListing
 	{
 		#region Private attributes
 

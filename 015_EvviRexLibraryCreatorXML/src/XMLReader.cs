@@ -40,9 +40,9 @@ namespace EvviRex.LibraryCreatorXML
 			foreach (XmlNode node in root.SelectNodes("ModelData"))
 			{
 				string path = node.Attributes.GetNamedItem("sourceFile").Value;
-				// A path without ':' is taken as relative to the XML's folder. For example,
-				// mdl\x.mdl next to C:\lib\a.xml becomes C:\lib\mdl\x.mdl.
-				if (settings.RelativePaths  && !path.Contains(":")) { path = string.Format(@"{0}\{1}", Path.GetDirectoryName(filename), path); }
+				// A path without ':' is taken as relative to the XML's folder unless it is rooted. For
+				// example, mdl\x.mdl next to C:\lib\a.xml becomes C:\lib\mdl\x.mdl.
+				if (settings.RelativePaths  && !path.Contains(":")) { path = Path.Combine(Path.GetDirectoryName(filename), path); }
 				Guid objectGuid = Guid.Empty;
 				if (node.Attributes.GetNamedItem("name") != null)
 				{
@@ -53,7 +53,7 @@ namespace EvviRex.LibraryCreatorXML
 					objectGuid = new Guid(GUIDConverter.FS2004toFSX(searchName));
 				}
 				else
-					result.Version = FSVersion.FSX;
+					result.Version = FSVersion.FlightSimulatorX;
 				ObjectReference objectRef = new ObjectReference();
 				objectRef.Path = Path.GetFullPath(path);
 				objectRef.GUID = objectGuid;
