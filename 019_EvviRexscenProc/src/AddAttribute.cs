@@ -72,7 +72,7 @@ namespace EvviRex.scenProc
             // Only the presence of a fourth argument counts, so any value there, even "false",
             // turns on replace mode.
             bool unique = (arguments.Length > 3);
-            RaiseEventLogMessage(String.Format("Adding attribute {0} with value {1} to features {2}", category, value, filter), EventLogLevel.Info);
+            RaiseEventLogMessage(String.Format("Adding attribute {0} with value {1} to features {2}", category, value, filter), EventLogLevel.Information);
 
             foreach (GridCell cell in cells)
             {

@@ -59,7 +59,7 @@ namespace EvviRex.scenProc
         public override void Process(List<GridCell> cells, string[] arguments)
         {
             string texture = arguments[0];
-            RaiseEventLogMessage("Setting autogen building texture...", EvviRex.Interfaces.EventLogLevel.Info);
+            RaiseEventLogMessage("Setting autogen building texture...", EvviRex.Interfaces.EventLogLevel.Information);
             // All cells share the same texture name.
             foreach (GridCell cell in cells) {
                 cell.AutogenTile.GenericBuildingTexture = texture;
@@ -123,7 +123,7 @@ namespace EvviRex.scenProc
             // At least four semicolon-separated values are needed. With fewer, vals[3] throws;
             // values after the fourth are ignored.
             string[] vals = heights.Split(';');
-            RaiseEventLogMessage("Setting autogen building heigth...", EvviRex.Interfaces.EventLogLevel.Info);
+            RaiseEventLogMessage("Setting autogen building heigth...", EvviRex.Interfaces.EventLogLevel.Information);
             foreach (GridCell cell in cells)
             {
                 // The values map in order to the 1-2, 3-5, 6-8 and 9-12 floor bands. For example,
@@ -188,7 +188,7 @@ namespace EvviRex.scenProc
         public override void Process(List<GridCell> cells, string[] arguments)
         {
             string texture = arguments[0];
-            RaiseEventLogMessage("Setting autogen rowhouse texture...", EvviRex.Interfaces.EventLogLevel.Info);
+            RaiseEventLogMessage("Setting autogen rowhouse texture...", EvviRex.Interfaces.EventLogLevel.Information);
             foreach (GridCell cell in cells) {
                 cell.AutogenTile.RowHouseTexture = texture;
             }

@@ -76,7 +76,7 @@ namespace EvviRex.scenProc
             String baseName = arguments[2];
             String folder = arguments[3];
 
-            XMLWriter xmlWriter = new XMLWriter(FSVersion.FSX);
+            XMLWriter xmlWriter = new XMLWriter(FSVersion.FlightSimulatorX);
             MDLXWriter mdlxWriter = new MDLXWriter();
             scenProcSettings settings = new scenProcSettings();
             ObjectWriterSettings writerSettings = new ObjectWriterSettings();
@@ -123,8 +123,8 @@ namespace EvviRex.scenProc
             newObject.RootNode = root;
             
             
-            Color colDif = new Color(1.0, 1.0, 1.0, Color.colorType.DIFFUSE);
-            Color colAmb = new Color(1.0, 1.0, 1.0, Color.colorType.AMBIENT);
+            Color colDif = new Color(1.0, 1.0, 1.0, Color.colorType.Diffuse);
+            Color colAmb = new Color(1.0, 1.0, 1.0, Color.colorType.Ambient);
             Material mat = new Material("BLD_Europe_Northwest_2.dds", colDif, colAmb);
             ModelPart part = newObject.GetPart(newObject.RootNode, mat);
             Polygon roof = new Polygon();

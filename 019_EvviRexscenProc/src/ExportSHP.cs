@@ -122,7 +122,7 @@ namespace EvviRex.scenProc
 			string basename = arguments[1];
 			// The type flags below come from all features in the cell, not from the filtered ones,
 			// so a file set can be created and left empty when the filter excludes that type.
-			RaiseEventLogMessage(String.Format("Writing SHP file {0}", basename), Interfaces.EventLogLevel.LogLevelVerbose);
+			RaiseEventLogMessage(String.Format("Writing SHP file {0}", basename), Interfaces.EventLogLevel.Information);
 			foreach (GridCell cell in cells)
 			{
 				if (cell.Features.Count > 0)

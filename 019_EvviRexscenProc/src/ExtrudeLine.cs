@@ -119,7 +119,7 @@ namespace EvviRex.scenProc
 			string filter = arguments[0];
 			double defaultWidth = Converter.ToDouble(arguments[1]);
 			string materialName = arguments[2];
-			RaiseEventLogMessage(String.Format("Extruding lines with filter {0}...", filter), Interfaces.EventLogLevel.LogLevelVerbose);
+			RaiseEventLogMessage(String.Format("Extruding lines with filter {0}...", filter), Interfaces.EventLogLevel.Information);
 			foreach (GridCell cell in cells)
 			{
 				List<BaseFeature> lineFeats = cell.FilteredFeatures(filter);
@@ -198,8 +198,8 @@ namespace EvviRex.scenProc
 			double ar = 1.0;
 			double ag = 1.0;
 			double ab = 1.0;
-			Color ambient = new Color(ar, ag, ab, Color.colorType.ColorAmbient);
-			Color diffuse = new Color(ar, ag, ab, Color.colorType.ColorDiffuse);
+			Color ambient = new Color(ar, ag, ab, Color.colorType.Ambient);
+			Color diffuse = new Color(ar, ag, ab, Color.colorType.Diffuse);
 			Material mat = new Material(matDef.Texture, ambient, diffuse);
 			ObjectModel om = cell.ObjectModel;
 			ModelPart mp = om.GetPart(om.RootNode, mat);

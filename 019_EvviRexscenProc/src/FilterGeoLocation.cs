@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using EvviRex.Utils;
+using EvviRex.ObjectModel3D;
 
 namespace EvviRex.scenProc
 {
@@ -128,7 +129,7 @@ namespace EvviRex.scenProc
 				cell.Features.Clear();
 				cell.Features.AddRange(newFeatures);
 				int featsAfter = cell.Features.Count;
-				RaiseEventLogMessage(String.Format("Filtered features on geo location: {0} of {1} features passed", featsAfter, featsBefore), Interfaces.EventLogLevel.LogLevelVerbose);
+				RaiseEventLogMessage(String.Format("Filtered features on geo location: {0} of {1} features passed", featsAfter, featsBefore), Interfaces.EventLogLevel.Information);
 			}
 		}
 	}

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 using EvviRex.Utils;
+using EvviRex.ObjectModel3D;
 
 namespace EvviRex.scenProc
 {
@@ -85,7 +86,7 @@ namespace EvviRex.scenProc
 		/// <param name="arguments">No argument</param>
 		public override void Process(List<GridCell> cells, string[] arguments)
 		{
-			RaiseEventLogMessage("Filtering out lines that are on polygons...", Interfaces.EventLogLevel.LogLevelVerbose);
+			RaiseEventLogMessage("Filtering out lines that are on polygons...", Interfaces.EventLogLevel.Information);
 			int featsBefore = 0;
 			int featsAfter  = 0;
 			foreach (GridCell cell in cells)
@@ -114,7 +115,7 @@ namespace EvviRex.scenProc
 				}
 				featsAfter  += cell.Features.Count;
 			}
-			RaiseEventLogMessage(String.Format("Reduced amount of features from {0} to {1}", featsBefore, featsAfter), Interfaces.EventLogLevel.LogLevelVerbose);
+			RaiseEventLogMessage(String.Format("Reduced amount of features from {0} to {1}", featsBefore, featsAfter), Interfaces.EventLogLevel.Information);
 		}
 
 		#region Private methods

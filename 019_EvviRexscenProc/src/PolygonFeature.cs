@@ -243,7 +243,7 @@ namespace EvviRex.scenProc
 
         internal bool IsInside(Vector3d pos)
         {
-            return poly.IsInside(pos) == InsidePolygon.IN;
+            return poly.IsInside(pos) == InsidePolygon.Inside;
         }
     }
 

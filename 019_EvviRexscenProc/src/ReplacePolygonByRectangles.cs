@@ -81,7 +81,7 @@ namespace EvviRex.scenProc
 
             int createCount = 0;
 
-            RaiseEventLogMessage(String.Format("Replacing polygons with rectangles for polygons that match filter {0}", filter), EventLogLevel.Info);
+            RaiseEventLogMessage(String.Format("Replacing polygons with rectangles for polygons that match filter {0}", filter), EventLogLevel.Information);
 
             RaiseProgressMessage(0.0, "Creating rectangles");
             foreach (GridCell cell in cells)
@@ -143,7 +143,7 @@ namespace EvviRex.scenProc
                 }
             }
             RaiseProgressMessage(1.0, "Creating rectangles");
-            RaiseEventLogMessage(String.Format("Created {0} rectangles", createCount), EventLogLevel.Info);
+            RaiseEventLogMessage(String.Format("Created {0} rectangles", createCount), EventLogLevel.Information);
         }
     }
 }

@@ -79,7 +79,7 @@ namespace EvviRex.scenProc
             string[] class1Heights = arguments[4].Split(';');
             string[] class2Heights = arguments[5].Split(';');
 
-            RaiseEventLogMessage("Setting autogen vegetation settings...", EventLogLevel.Info);
+            RaiseEventLogMessage("Setting autogen vegetation settings...", EventLogLevel.Information);
 
             foreach (GridCell cell in cells)
             {

@@ -100,7 +100,7 @@ namespace EvviRex.scenProc
 
             List<GridCell> newCells = new List<GridCell>();
 
-            RaiseEventLogMessage(string.Format("Splitting features in {0} x {1} grid...", gridSizeX, gridSizeY), EvviRex.Interfaces.EventLogLevel.Info);
+            RaiseEventLogMessage(string.Format("Splitting features in {0} x {1} grid...", gridSizeX, gridSizeY), EvviRex.Interfaces.EventLogLevel.Information);
 
             foreach (GridCell cell in cells) {
                 newCells.AddRange(SplitCell(cell, gridSizeX, gridSizeY));
@@ -109,7 +109,7 @@ namespace EvviRex.scenProc
             // The list is changed in place, so the caller's list ends up holding the new cells.
             cells.Clear();
             cells.AddRange(newCells);
-            RaiseEventLogMessage(string.Format("Features divided in {0} cells", newCells.Count), EvviRex.Interfaces.EventLogLevel.Info);
+            RaiseEventLogMessage(string.Format("Features divided in {0} cells", newCells.Count), EvviRex.Interfaces.EventLogLevel.Information);
         }
 
         /// <summary>

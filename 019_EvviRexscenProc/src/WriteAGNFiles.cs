@@ -60,7 +60,7 @@ namespace EvviRex.scenProc
         {
             string version = arguments[0];
             string folder = arguments[1];
-            RaiseEventLogMessage(string.Format("Writing AGN files to folder {0}", folder), EvviRex.Interfaces.EventLogLevel.Info);
+            RaiseEventLogMessage(string.Format("Writing AGN files to folder {0}", folder), EvviRex.Interfaces.EventLogLevel.Information);
 
             // Both encoders are created once and reused for every cell.
             AGNEncoderX encoderX = new AGNEncoderX();
@@ -81,7 +81,7 @@ namespace EvviRex.scenProc
                 }
             }
 
-            RaiseEventLogMessage(string.Format("Written {0} autogen files", numWritten), EvviRex.Interfaces.EventLogLevel.Info);
+            RaiseEventLogMessage(string.Format("Written {0} autogen files", numWritten), EvviRex.Interfaces.EventLogLevel.Information);
         }
     }
 }
