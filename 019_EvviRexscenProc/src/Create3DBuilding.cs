@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 using EvviRex.ObjectModel3D;
 using EvviRex.Autogen;
@@ -81,9 +82,9 @@ namespace EvviRex.scenProc
             scenProcSettings settings = new scenProcSettings();
             ObjectWriterSettings writerSettings = new ObjectWriterSettings();
             // The tool paths are built from the SDK path in the scenProc settings.
-            writerSettings.XtoMDLPath = settings.SDKPath + @"\environment kit\modeling sdk\FSX_GmaxGamePack\plugins\xtomdl.exe";
+            writerSettings.XtoMDLPath = Path.Combine(settings.SDKPath, "environment kit", "modeling sdk", "FSX_GmaxGamePack", "plugins", "xtomdl.exe");
             FSSetting fsSettings = new FSSetting();
-            fsSettings.ModelDefPath = settings.SDKPath + @"\environment kit\modeling sdk\bin\modeldef.xml";
+            fsSettings.ModelDefPath = Path.Combine(settings.SDKPath, "environment kit", "modeling sdk", "bin", "modeldef.xml");
 
             Int32 buildingNum = 0;
             Int32 fileNum = 0;
@@ -99,11 +100,11 @@ namespace EvviRex.scenProc
                     ObjectModel3D.ObjectModel newObject = CreateBuilding(feat as PolygonFeature, height);
                     newObject.Name = String.Format("{0}_building_{1:00}", baseName, buildingNum);
                     newObject.FilePath = newObject.Name + ".mdl";
-                    mdlxWriter.Write(String.Format("{0}\\{1}_building_{2:00}.mdl", folder, baseName, buildingNum), newObject);
+                    mdlxWriter.Write(Path.Combine(folder, String.Format("{0}_building_{1:00}.mdl", baseName, buildingNum)), newObject);
                     buildings.Add(newObject);
                     buildingNum++;
                 }
-                xmlWriter.Write(String.Format("{0}\\{1}_{2}.xml", folder, baseName, fileNum), buildings);
+                xmlWriter.Write(Path.Combine(folder, String.Format("{0}_{1}.xml", baseName, fileNum)), buildings);
                 fileNum++;
             }
         }

@@ -137,9 +137,11 @@ namespace EvviRex.scenProc
     {
         protected override List<BaseFeature> CreateGeometries(bool polylineAsPolygon)
         {
-            double start = GetDouble(41, 0) * 180.0 / Math.PI;
-            double end = GetDouble(42, 2 * Math.PI) * 180.0 / Math.PI;
-            return AsList(LineFeature.CreateCurvedPolyLine(GetPoint(10), GetPoint(11), GetDouble(40, 1), start, end));
+            // The parameters count from the major axis, the arc's angles from the x axis.
+            Vector3d majorEnd = GetPoint(11);
+            double start = (GetDouble(41, 0) + Math.Atan2(majorEnd.y, majorEnd.x)) * 180.0 / Math.PI;
+            double end = (GetDouble(42, 2 * Math.PI) + Math.Atan2(majorEnd.y, majorEnd.x)) * 180.0 / Math.PI;
+            return AsList(LineFeature.CreateCurvedPolyLine(GetPoint(10), majorEnd, GetDouble(40, 1), start, end));
         }
     }
 

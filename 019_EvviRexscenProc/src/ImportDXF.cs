@@ -193,15 +193,14 @@ namespace EvviRex.scenProc
                     // so block definitions must come before their inserts.
                     foreach (BaseFeature f in blockDict[blockName])
                     {
-                        // These calls act on the stored block features themselves, so a block
-                        // inserted twice is optimized, reprojected and tagged again on each insert
-                        // before it is copied.
-                        f.Optimize();
-                        ReProjectFeature(f);
-                        AddFromFileAttribute(f,fromFile);
                         // The copy applies rotation and then offset; LineFeature and PointFeature
-                        // ignore the scale, and only PolygonFeature applies it.
-                        mainCell.Features.Add(f.Copy(offset, rotation, scale));
+                        // ignore the scale, and only PolygonFeature applies it. The copy is placed
+                        // in the file's coordinates before it is reprojected.
+                        BaseFeature copy = f.Copy(offset, rotation, scale);
+                        copy.Optimize();
+                        ReProjectFeature(copy);
+                        AddFromFileAttribute(copy,fromFile);
+                        mainCell.Features.Add(copy);
                     }
  
 

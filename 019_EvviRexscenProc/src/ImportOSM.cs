@@ -392,7 +392,7 @@ namespace EvviRex.scenProc
                 {
                     if (nodes.ContainsKey(s))
                     {
-                        newFeat.AddVertex(nodes[s]);
+                        newFeat.AddVertex(nodes[s].Clone());
                     }
                     else
                     {

@@ -80,7 +80,7 @@ namespace EvviRex.scenProc
             // make sure path to file exists
             string fn = filename;
             if (!System.IO.Path.IsPathRooted(fn))
-                fn = String.Format("{0}\\{1}", System.IO.Directory.GetCurrentDirectory(), fn);
+                fn = System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), fn);
 
             // Attributes are read through the ACE OLEDB dBase provider, which must be installed.
             // {0} is filled in by the Shapefile library.

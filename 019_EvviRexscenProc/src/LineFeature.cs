@@ -184,11 +184,10 @@ namespace EvviRex.scenProc
             // Normalize changes the caller's majorEnd vector in place.
             majorEnd.Normalize();
 
-            double majorAngle = axis.AngleWith(majorEnd);
+            // Counterclockwise from the x axis to the major axis.
+            double majorAngle = majorEnd.AngleWith(axis);
 
             Transformation undo = new Transformation();
-            // AngleWith gives an unsigned angle, so a major axis below the x axis turns the same
-            // way as its mirror image.
             undo.SetRotationByAxis(0.0, 0.0, -majorAngle);
 
             Transformation scale = new Transformation();

@@ -174,7 +174,7 @@ namespace EvviRex.scenProc
             XmlElement root;
 
             scenProcSettings settings = new scenProcSettings();
-            string path = settings.FSXPath + @"\Autogen\default.xml";
+            string path = Path.Combine(settings.FSXPath, "Autogen", "default.xml");
 
             if (File.Exists(path))
             {
@@ -212,7 +212,7 @@ namespace EvviRex.scenProc
             XmlElement root;
 
             scenProcSettings settings = new scenProcSettings();
-            string path = settings.SDKPath + @"\Environment kit\Autogen SDK\Autogen source xml\RoofDescriptions.xml";
+            string path = Path.Combine(settings.SDKPath, "Environment kit", "Autogen SDK", "Autogen source xml", "RoofDescriptions.xml");
 
             if (File.Exists(path))
             {
@@ -250,7 +250,7 @@ namespace EvviRex.scenProc
             XmlElement root;
 
             scenProcSettings settings = new scenProcSettings();
-            string path = settings.SDKPath + @"\Environment kit\Autogen SDK\Autogen source xml\Extrusions.xml";
+            string path = Path.Combine(settings.SDKPath, "Environment kit", "Autogen SDK", "Autogen source xml", "Extrusions.xml");
 
             if (File.Exists(path))
             {
@@ -287,7 +287,7 @@ namespace EvviRex.scenProc
             XmlElement root;
 
             scenProcSettings settings = new scenProcSettings();
-            string path = settings.SDKPath + @"\Environment kit\Autogen SDK\Autogen source xml\TerrainAutogenClassDescriptions.xml";
+            string path = Path.Combine(settings.SDKPath, "Environment kit", "Autogen SDK", "Autogen source xml", "TerrainAutogenClassDescriptions.xml");
 
             if (File.Exists(path))
             {

@@ -101,7 +101,10 @@ namespace Catfood.Shapefile
 		{
 			DataTable table = new DataTable();
 			List<Geometry> geometries = new List<Geometry>();
-			using (ShapefileReader reader = Esri.Shapefile.OpenRead(path))
+			// Rings are taken as written, as the shapefile format allows: a polygon whose ring runs out to
+			// a hole and back, as clipping leaves it, is no error.
+			ShapefileReaderOptions options = new ShapefileReaderOptions() { GeometryBuilderMode = GeometryBuilderMode.IgnoreInvalidShapes };
+			using (ShapefileReader reader = Esri.Shapefile.OpenRead(path, options))
 			{
 				foreach (DbfField field in reader.Fields)
 				{

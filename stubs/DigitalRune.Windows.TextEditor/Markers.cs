@@ -1,4 +1,4 @@
-// Stand-in for the DigitalRune text editor's text markers: the markers are kept but not drawn.
+// Stand-in for the DigitalRune text editor's text markers: the editor shows them by colouring their text.
 using System.Collections.Generic;
 using System.Drawing;
 
@@ -30,7 +30,7 @@ namespace DigitalRune.Windows.TextEditor.Markers
 	/// </summary>
 	public class MarkerStrategy
 	{
-		private readonly List<Marker> markers = new List<Marker>();
+		internal readonly List<Marker> markers = new List<Marker>();
 
 		internal MarkerStrategy()
 		{

@@ -25,6 +25,7 @@ namespace DigitalRune.Windows.TextEditor
 		private string fileName;
 		private int completionStart;
 		private int toolTipOffset = -1;
+		private bool colouring;
 
 		// Views of the full editor that this one does not draw.
 		public bool IsIconBarVisible;
@@ -181,8 +182,32 @@ namespace DigitalRune.Windows.TextEditor
 			}
 		}
 
+		/// <summary>
+		/// Redraws the editor with the document's markers shown in their colours.
+		/// </summary>
+		public override void Refresh()
+		{
+			int start = textBox.SelectionStart;
+			int length = textBox.SelectionLength;
+			colouring = true;
+			textBox.SelectAll();
+			textBox.SelectionColor = textBox.ForeColor;
+			foreach (Markers.Marker marker in document.MarkerStrategy.markers)
+			{
+				textBox.Select(marker.Offset, marker.Length);
+				textBox.SelectionColor = marker.Color;
+			}
+			textBox.Select(start, length);
+			colouring = false;
+			base.Refresh();
+		}
+
 		private void TextBoxTextChanged(object sender, EventArgs e)
 		{
+			if (colouring)
+			{
+				return;
+			}
 			if (completionList.Visible)
 			{
 				if (textBox.SelectionStart < completionStart)

@@ -64,7 +64,7 @@ namespace EvviRex.Tests
         /// <summary>
         /// Runs a tool of the build under mono, as a user does, and returns what it prints.
         /// </summary>
-        private static string Run(string tool, params string[] args)
+        internal static string Run(string tool, params string[] args)
         {
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, tool + ".exe") + "\" " +
                 string.Join(" ", Array.ConvertAll(args, a => "\"" + a + "\"")));
