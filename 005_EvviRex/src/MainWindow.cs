@@ -12,6 +12,7 @@ using EvviRex.ObjectReader;
 using EvviRex.ObjectRenderer;
 using EvviRex.ObjectWriter;
 using EvviRex.TextureObject;
+using EvviRex.Utils;
 
 namespace EvviRex.ModelConverterX
 {
@@ -48,9 +49,12 @@ namespace EvviRex.ModelConverterX
             }
             if (disposing)
             {
-                // A closed window no longer answers the other forms, nor records their changes.
+                // A closed window no longer answers the other forms, nor records, shows or logs
+                // what they send.
                 EventDistributor.Instance.UnRegisterComponent(this);
                 EventDistributor.Instance.UnRegisterComponent(undoRedo);
+                EventDistributor.Instance.UnRegisterComponent(mgrPreview);
+                EventDistributor.Instance.UnRegisterComponent(eventLog);
             }
             base.Dispose(disposing);
         }
@@ -1798,6 +1802,9 @@ namespace EvviRex.ModelConverterX
             lijst.Add("Exporter settings");
             lijst.Add("Texture settings");
             lijst.Add("ObjectModel settings");
+            // The simulator folders and the modeldef.xml path, which the writers and the convert
+            // wizard read; only the registry fills them otherwise.
+            lijst.Add("Flight simulator settings");
 
             ModelConverterXSettings generalSet = new ModelConverterXSettings();
             Renderer3DSettings renderSet = new Renderer3DSettings();
@@ -1811,6 +1818,7 @@ namespace EvviRex.ModelConverterX
             settingsList.Add(exportSet);
             settingsList.Add(textureSet);
             settingsList.Add(modelSet);
+            settingsList.Add(new FSSetting());
 
             for (int i = 0; i < lijst.Count; i++)
             {
@@ -2195,6 +2203,11 @@ namespace EvviRex.ModelConverterX
                     else if (obj is TextureSettings)
                     {
                         TextureSettings setting = obj as TextureSettings;
+                        setting.Reset();
+                    }
+                    else if (obj is FSSetting)
+                    {
+                        FSSetting setting = obj as FSSetting;
                         setting.Reset();
                     }
                     prpGrdOptions.Refresh();

@@ -333,7 +333,7 @@ namespace EvviRex.ModelConverterX
             }
             else
             {
-                tw = TextureFormatWrite.bmp;
+                tw = TextureFormatWrite.BMP;
             }
             return tw;
         }
