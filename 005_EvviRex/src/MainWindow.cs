@@ -2295,11 +2295,17 @@ namespace EvviRex.ModelConverterX
             }
         }
 
+        /// <summary>
+        /// The dialog works on a copy, so the preview keeps drawing the object it knows until the
+        /// minimized one replaces it.
+        /// </summary>
         private void tlstiMinimizeDrawcalls_Click(object sender, EventArgs e)
         {
-            MinimizeDrawcallsForm minForm = new MinimizeDrawcallsForm(mdls[mdlIndex]);
+            ObjectModel minimized = mdls[mdlIndex].Clone();
+            MinimizeDrawcallsForm minForm = new MinimizeDrawcallsForm(minimized);
             if (minForm.ShowDialog() == DialogResult.OK)
             {
+                mdls[mdlIndex] = minimized;
                 this.UpdatePreview(ObjectChangeLevel.Geometry, "Minimize drawcalls");
             }
         }
