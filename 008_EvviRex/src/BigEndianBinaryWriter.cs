@@ -1,15 +1,15 @@
 using System;
 using System.IO;
 
-namespace EvviRex
+namespace EvviRex.Utils
 {
     /// <summary>
     /// Writes multi-byte numbers most-significant byte first by reversing BitConverter's
     /// little-endian output. Byte arrays, chars and strings are passed through unchanged.
     /// </summary>
-    class BigEndianBinaryWriter : BinaryWriter
+    public class BigEndianBinaryWriter : BinaryWriter
     {
-        public BigEndianBinaryWriter(FileStream fstream, System.Text.Encoding enc)
+        public BigEndianBinaryWriter(Stream fstream, System.Text.Encoding enc)
             : base(fstream, enc)
         {
         }
