@@ -1,18 +1,18 @@
-namespace EvviRex
+namespace EvviRex.Utils
 {
     /// <summary>
     /// Position of a section within a RIFF-style file: its parent chunk name, whether it contains
     /// child chunks, and its data length.
     /// </summary>
-    struct RIFFSectionInfo
+    public struct RIFFSectionInfo
     {
         private bool m_hasChild;
         private string m_parent;
         private int m_dataLength;
 
-        public RIFFSectionInfo(string parent, bool hasChild, int dataLength)
+        public RIFFSectionInfo(bool hasChild, int dataLength)
         {
-            m_parent = parent;
+            m_parent = null;
             m_hasChild = hasChild;
             m_dataLength = dataLength;
         }
@@ -23,13 +23,13 @@ namespace EvviRex
             set { m_parent = value; }
         }
 
-        public bool hasChild
+        public bool HasChild
         {
             get { return m_hasChild; }
             set { m_hasChild = value; }
         }
 
-        public int dataLength
+        public int DataLength
         {
             get { return m_dataLength; }
             set { m_dataLength = value; }
