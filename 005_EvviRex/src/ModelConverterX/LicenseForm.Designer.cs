@@ -72,7 +72,7 @@ namespace EvviRex.ModelConverterX
             this.MinimizeBox = false;
             this.Name = "LicenseForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-            this.Text = "ModelConverterX licence agreement";
+            this.Text = "Licence agreement";
             this.ResumeLayout(false);
             this.PerformLayout();
         }

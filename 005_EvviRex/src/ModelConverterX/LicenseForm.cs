@@ -13,20 +13,12 @@ namespace EvviRex.ModelConverterX
         {
             InitializeComponent();
             txtAgreement.Text = string.Join(Environment.NewLine, new string[] {
-                "ModelConverterX licence agreement",
+                "Licence agreement",
                 "",
-                "ModelConverterX is free to use for creating and converting scenery objects.",
-                "It may not be sold, and it may not be distributed without this agreement.",
+                "This program is provided as is, without any warranty. Convert only objects",
+                "and textures that you made yourself or that you may use.",
                 "",
-                "Only convert objects that you made yourself or that you have the author's",
-                "permission to convert. You are responsible for respecting the copyright of",
-                "the objects and textures you convert.",
-                "",
-                "ModelConverterX is provided as is, without any warranty. The author is not",
-                "liable for any damage or loss of data caused by its use.",
-                "",
-                "Click Accept to agree with these terms and start ModelConverterX, or Decline",
-                "to close it."});
+                "Click Accept to agree and start the program, or Decline to close it."});
         }
 
         private void cmdAccept_Click(object sender, EventArgs e)
