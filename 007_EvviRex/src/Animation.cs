@@ -222,8 +222,8 @@ namespace EvviRex.ObjectModel3D
 
         public override int GetHashCode()
         {
-            // This throws when AnimationStream is null, for example after the default constructor.
-            return this.AnimationStream.GUID.GetHashCode();
+            // The readers leave AnimationStream null.
+            return this.AnimationStream == null ? 0 : this.AnimationStream.GUID.GetHashCode();
         }
     }
 }

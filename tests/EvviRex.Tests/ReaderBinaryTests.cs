@@ -210,14 +210,12 @@ namespace EvviRex.Tests
         }
 
         /// <summary>
-        /// FSX BGL: a placement section (tag 11) and a model data section holding an FSX MDL,
-        /// joined by the model's GUID.
+        /// The FSX BGL of the house MDL (texture brick.dds), as a library holds it.
         /// </summary>
-        [Fact]
-        public void FsxBgl()
+        internal static byte[] FsxBglFile()
         {
             byte[] mdl = MdlX();
-            byte[] file = Bytes(w =>
+            return Bytes(w =>
             {
                 w.Write((ushort)513); w.Write((ushort)6546); w.Write(0); w.Write(new byte[12]);
                 w.Write(2); w.Write(new byte[32]);
@@ -232,7 +230,16 @@ namespace EvviRex.Tests
                 w.Write(ModelGuid.ToByteArray()); w.Write(24); w.Write(mdl.Length);          // 192
                 w.Write(mdl);                                                                 // 216
             });
-            ObjectModel obj = ReadOne(Write("objects.bgl", file));
+        }
+
+        /// <summary>
+        /// FSX BGL: a placement section (tag 11) and a model data section holding an FSX MDL,
+        /// joined by the model's GUID.
+        /// </summary>
+        [Fact]
+        public void FsxBgl()
+        {
+            ObjectModel obj = ReadOne(Write("objects.bgl", FsxBglFile()));
             Assert.Equal("house", obj.Name);
             Assert.Equal(2, Triangles(obj));
             Assert.Equal(52.25, obj.Placement.Latitude, 5);

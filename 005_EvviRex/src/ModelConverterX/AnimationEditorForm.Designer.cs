@@ -140,6 +140,7 @@ namespace EvviRex.ModelConverterX
             // 
             this.lstAnims.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left)));
+            this.lstAnims.DisplayMember = "Name";
             this.lstAnims.FormattingEnabled = true;
             this.lstAnims.Location = new System.Drawing.Point(12, 12);
             this.lstAnims.Name = "lstAnims";

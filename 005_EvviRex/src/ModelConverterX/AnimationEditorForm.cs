@@ -263,7 +263,7 @@ namespace EvviRex.ModelConverterX
             newModel.RemoveActiveAnimations(animFrame);
             mObj = newModel;
             UpdateForm(mObj);
-            // Sent as NodeChanges, not AnimationChanges, because freezing changes the model itself
+            // Sent as Geometry, not AnimationChanges, because freezing changes the model itself
             // rather than only its active flags.
             RaiseObjectChanged(ObjectChangeLevel.Geometry, mObj, "Fixed selected animations");
         }
