@@ -6,7 +6,7 @@ namespace IxvaRex
 {
 	partial class Form_principale
 	{
-		private void ReplaceGUID(AGN_vogel_Tool.AGN_objet AGNobj)
+		private void ReplaceGUID(AGN_zenreza_Tool.AGN_objet AGNobj)
 		{
 			if (frm_pref.chkB_GUID_Rempl.Checked)
 			{
@@ -22,7 +22,7 @@ namespace IxvaRex
 				{
 					this.frm_status.textBox_status.Text += "Utilisation des données saisies pour les remplacements de GUID\r\n";
 				}
-				foreach (AGN_vogel_Tool.ligne_AGNGenericBuilding aLigne_AGNGenericBuilding in AGNobj.list_GenericBuilding)
+				foreach (AGN_zenreza_Tool.ligne_AGNGenericBuilding aLigne_AGNGenericBuilding in AGNobj.list_GenericBuilding)
 				{
 					if (this.chkB_Fichier_Rempl.Checked)
 					{
@@ -57,7 +57,7 @@ namespace IxvaRex
 						aLigne_AGNGenericBuilding.GUID = this.GetGuid(this.txtB_Guid_GenericBuilding_guid_Defaut.Text);
 					}
 				}
-				foreach (AGN_vogel_Tool.ligne_AGNRectangularVegetation aLigne_AGNRectangularVegetation in AGNobj.list_RectangularVegetation)
+				foreach (AGN_zenreza_Tool.ligne_AGNRectangularVegetation aLigne_AGNRectangularVegetation in AGNobj.list_RectangularVegetation)
 				{
 					if (this.chkB_Fichier_Rempl.Checked)
 					{
@@ -92,7 +92,7 @@ namespace IxvaRex
 						aLigne_AGNRectangularVegetation.GUID = this.GetGuid(this.txtB_Guid_RectVeget_guid_Defaut.Text);
 					}
 				}
-				foreach (AGN_vogel_Tool.ligne_AGNPolyVegetation aLigne_AGNPolyVegetation in AGNobj.list_PolyVegetation)
+				foreach (AGN_zenreza_Tool.ligne_AGNPolyVegetation aLigne_AGNPolyVegetation in AGNobj.list_PolyVegetation)
 				{
 					if (this.chkB_Fichier_Rempl.Checked)
 					{
@@ -127,7 +127,7 @@ namespace IxvaRex
 						aLigne_AGNPolyVegetation.GUID = this.GetGuid(this.txtB_Guid_PolyVeget_guid_Defaut.Text);
 					}
 				}
-				foreach (AGN_vogel_Tool.ligne_AGNPolyBuilding aLigne_AGNPolyBuilding in AGNobj.list_PolyBuilding)
+				foreach (AGN_zenreza_Tool.ligne_AGNPolyBuilding aLigne_AGNPolyBuilding in AGNobj.list_PolyBuilding)
 				{
 					if (this.chkB_Fichier_Rempl.Checked)
 					{
@@ -166,7 +166,7 @@ namespace IxvaRex
 			this.toolStripStatusLabel1.Text = "";
 		}
 
-		private void Replace_FS9_Data(AGN_vogel_Tool.AGN_objet AGNobj)
+		private void Replace_FS9_Data(AGN_zenreza_Tool.AGN_objet AGNobj)
 		{
 			AGNobj.VegetationClasses.A = this.frm_prefFS9.txtB_VegetationClasses_1.Text;
 			AGNobj.VegetationClasses.B = this.frm_prefFS9.txtB_VegetationClasses_2.Text;
@@ -178,7 +178,7 @@ namespace IxvaRex
 			AGNobj.VegetationHeights.D = this.frm_prefFS9.txtB_VegetationHeights_4.Text;
 		}
 
-		private void ReplaceAGNGenericBuildingTexture_Manuel(AGN_vogel_Tool.AGN_objet AGNobj)
+		private void ReplaceAGNGenericBuildingTexture_Manuel(AGN_zenreza_Tool.AGN_objet AGNobj)
 		{
 			if (this.frm_pref.txtB_GenericBuildTexture.Text.Length >= 5)
 			{
@@ -186,7 +186,7 @@ namespace IxvaRex
 			}
 		}
 
-		private void ReplaceAGNRowHouseTexture_Manuel(AGN_vogel_Tool.AGN_objet AGNobj)
+		private void ReplaceAGNRowHouseTexture_Manuel(AGN_zenreza_Tool.AGN_objet AGNobj)
 		{
 			if (this.frm_pref.txtB_RowHouseTexture.Text.Length >= 5)
 			{
@@ -194,7 +194,7 @@ namespace IxvaRex
 			}
 		}
 
-		private void ReplaceBuildingHeight_Manuel(AGN_vogel_Tool.AGN_objet AGNobj)
+		private void ReplaceBuildingHeight_Manuel(AGN_zenreza_Tool.AGN_objet AGNobj)
 		{
 			AGNobj.BuildingHeight.A = this.frm_pref.txtB_buildH_1.Text;
 			AGNobj.BuildingHeight.B = this.frm_pref.txtB_buildH_2.Text;
@@ -202,19 +202,19 @@ namespace IxvaRex
 			AGNobj.BuildingHeight.D = this.frm_pref.txtB_buildH_4.Text;
 		}
 
-		private void Filtrage_Veget(AGN_vogel_Tool.AGN_objet poly_en_cours)
+		private void Filtrage_Veget(AGN_zenreza_Tool.AGN_objet poly_en_cours)
 		{
 			if (this.frm_pref.chkB_optimise_Veget.Checked)
 			{
 				this.toolStripStatusLabel1.Text = "Filtre: Optimisation de la Vegetation...";
 				this.Refresh();
-				poly_en_cours.list_RectangularVegetation = new List<AGN_vogel_Tool.ligne_AGNRectangularVegetation>(this.AGN_Poly_initial1.list_RectangularVegetation);
+				poly_en_cours.list_RectangularVegetation = new List<AGN_zenreza_Tool.ligne_AGNRectangularVegetation>(this.AGN_Poly_initial1.list_RectangularVegetation);
 				poly_en_cours.Trie_Vegetation(int.Parse(this.frm_pref.txtB_resolution.Text), this.frm_pref.trkB_vegetation.Value);
 				this.frm_status.textBox_status.Text += " - Filtre: Optimisation de la Vegetation effectué\r\n";
 			}
 		}
 
-		private void Filtrage_BuildingOnVeget(AGN_vogel_Tool.AGN_objet poly_en_cours)
+		private void Filtrage_BuildingOnVeget(AGN_zenreza_Tool.AGN_objet poly_en_cours)
 		{
 			if (this.frm_pref.chkB_superpos_VegetOnBuilding.Checked)
 			{
@@ -226,7 +226,7 @@ namespace IxvaRex
 			}
 		}
 
-		private void Filtrage_Building(AGN_vogel_Tool.AGN_objet poly_en_cours)
+		private void Filtrage_Building(AGN_zenreza_Tool.AGN_objet poly_en_cours)
 		{
 			if (this.frm_pref.chkB_optimise_Building.Checked)
 			{
@@ -239,7 +239,7 @@ namespace IxvaRex
 			}
 		}
 
-		private void Filtrage_Doublons(AGN_vogel_Tool.AGN_objet poly_en_cours)
+		private void Filtrage_Doublons(AGN_zenreza_Tool.AGN_objet poly_en_cours)
 		{
 			if (this.frm_pref.chkB_optimise_doublons.Checked)
 			{
@@ -274,7 +274,7 @@ namespace IxvaRex
 			}
 		}
 
-		private void Filtrage_Masque(AGN_vogel_Tool.AGN_objet poly_en_cours)
+		private void Filtrage_Masque(AGN_zenreza_Tool.AGN_objet poly_en_cours)
 		{
 			if (this.frm_pref.chkB_optimise_Masque.Checked && File.Exists(this.appPath + "\\Masque\\" + poly_en_cours.Location + "an.agn"))
 			{
@@ -285,7 +285,7 @@ namespace IxvaRex
 				{
 					this.Agn2txt_mono(poly_en_cours.Location + "an.agn", "Masque");
 				}
-				AGN_vogel_Tool.AGN_objet objet_masque = new AGN_vogel_Tool.AGN_objet(poly_en_cours.Location + "an.txt", repertoire_source_masque, "Masque", this.GetGuid(this.txtB_Guid_GenericBuilding_guid_Defaut.Text), this.GetGuid(this.txtB_Guid_RectVeget_guid_Defaut.Text));
+				AGN_zenreza_Tool.AGN_objet objet_masque = new AGN_zenreza_Tool.AGN_objet(poly_en_cours.Location + "an.txt", repertoire_source_masque, "Masque", this.GetGuid(this.txtB_Guid_GenericBuilding_guid_Defaut.Text), this.GetGuid(this.txtB_Guid_RectVeget_guid_Defaut.Text));
 				Bitmap bitmap = this.AGN2bitmap(objet_masque, int.Parse(this.frm_pref.txtB_resolution.Text));
 				poly_en_cours.Triage_Superpositions_masque(bitmap);
 				this.frm_status.textBox_status.Text += " - Filtre: Application du Masque effectué\r\n";
@@ -436,7 +436,7 @@ namespace IxvaRex
 			}
 		}
 
-		private void CreateAGNTxtfromAGN_par_dossier(AGN_vogel_Tool.AGN_par_dossier Agn_par_dossier_en_cours)
+		private void CreateAGNTxtfromAGN_par_dossier(AGN_zenreza_Tool.AGN_par_dossier Agn_par_dossier_en_cours)
 		{
 			for (int i = 0; i < Agn_par_dossier_en_cours.List_Dossiers.Count; i++)
 			{
@@ -453,13 +453,13 @@ namespace IxvaRex
 
 		private void MixageAGNChecked_and_write2AGN()
 		{
-			List<AGN_vogel_Tool.AGN_par_dossier> aGNChecked = this.GetAGNChecked();
+			List<AGN_zenreza_Tool.AGN_par_dossier> aGNChecked = this.GetAGNChecked();
 			this.toolStripProgressBar1.Maximum = aGNChecked.Count;
 			this.toolStripProgressBar1.Value = 0;
 			int nb_FS9 = 0;
 			int nb_FSX = 0;
 			int nb_erreurs = 0;
-			foreach (AGN_vogel_Tool.AGN_par_dossier dossier_en_cours in aGNChecked)
+			foreach (AGN_zenreza_Tool.AGN_par_dossier dossier_en_cours in aGNChecked)
 			{
 				System.Windows.Forms.Application.DoEvents();
 				if (this._annuller)
@@ -469,15 +469,15 @@ namespace IxvaRex
 				this.toolStripProgressBar1.Maximum = aGNChecked.Count;
 				this.toolStripProgressBar1.Value++;
 				this.Refresh();
-				AGN_vogel_Tool.AGN_objet objet_vide = new AGN_vogel_Tool.AGN_objet();
-				this.AGN_Poly_en_cours1 = (AGN_vogel_Tool.AGN_objet)objet_vide.Clone();
-				this.AGN_Poly_intermed1 = (AGN_vogel_Tool.AGN_objet)objet_vide.Clone();
-				this.AGN_Poly_en_cours1 = (AGN_vogel_Tool.AGN_objet)objet_vide.Clone();
+				AGN_zenreza_Tool.AGN_objet objet_vide = new AGN_zenreza_Tool.AGN_objet();
+				this.AGN_Poly_en_cours1 = (AGN_zenreza_Tool.AGN_objet)objet_vide.Clone();
+				this.AGN_Poly_intermed1 = (AGN_zenreza_Tool.AGN_objet)objet_vide.Clone();
+				this.AGN_Poly_en_cours1 = (AGN_zenreza_Tool.AGN_objet)objet_vide.Clone();
 				this.CreateAGNTxtfromAGN_par_dossier(dossier_en_cours);
-				this.AGNobj01 = (AGN_vogel_Tool.AGN_objet)objet_vide.Clone();
-				this.AGNobj02 = (AGN_vogel_Tool.AGN_objet)objet_vide.Clone();
-				this.AGNobj03 = (AGN_vogel_Tool.AGN_objet)objet_vide.Clone();
-				this.AGNobj04 = (AGN_vogel_Tool.AGN_objet)objet_vide.Clone();
+				this.AGNobj01 = (AGN_zenreza_Tool.AGN_objet)objet_vide.Clone();
+				this.AGNobj02 = (AGN_zenreza_Tool.AGN_objet)objet_vide.Clone();
+				this.AGNobj03 = (AGN_zenreza_Tool.AGN_objet)objet_vide.Clone();
+				this.AGNobj04 = (AGN_zenreza_Tool.AGN_objet)objet_vide.Clone();
 				if (dossier_en_cours.List_Dossiers.Count > 0)
 				{
 					this.AGNobj01 = this.Get_AGNobj_fromAGN_par_dossier(dossier_en_cours, 0);
@@ -494,7 +494,7 @@ namespace IxvaRex
 				{
 					this.AGNobj04 = this.Get_AGNobj_fromAGN_par_dossier(dossier_en_cours, 3);
 				}
-				AGN_vogel_Tool.AGN_objet objet_mixe = this.Mixage_AGN_par_couches(dossier_en_cours);
+				AGN_zenreza_Tool.AGN_objet objet_mixe = this.Mixage_AGN_par_couches(dossier_en_cours);
 				objet_mixe = this.RUNConversion_2AGNobj_avec_filtre_complet(objet_mixe);
 				string rep_txt = this.appPath + "\\work\\" + this.rep_merge + "\\txt";
 				string rep_sortie = this.appPath + "\\" + this.rep_merge;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using ELVIRIA_vogel_Tool;
+using AGN_zenreza_Tool;
 
 #endregion
 
@@ -20,29 +20,29 @@ namespace IxvaRex
         {
             #region Constructeurs
 
-            public GUID_color(string Stg_ELVIRIAGenericBuilding, string stg_ELVIRIARectangularVegetation, string stg_ELVIRIAPolyVegetation,
-                            string stg_ELVIRIAPolyBuilding, string stg_ELVIRIALibraryObject)
+            public GUID_color(string Stg_AGNGenericBuilding, string stg_AGNRectangularVegetation, string stg_AGNPolyVegetation,
+                            string stg_AGNPolyBuilding, string stg_AGNLibraryObject)
             {
-                list_GUID_ELVIRIAGenericBuilding = new List<Ligne_GUID_color>();
-                list_GUID_ELVIRIARectangularVegetation = new List<Ligne_GUID_color>();
-                list_GUID_ELVIRIAPolyVegetation = new List<Ligne_GUID_color>();
-                list_GUID_ELVIRIALibraryObject = new List<Ligne_GUID_color>();
-                list_GUID_ELVIRIAPolyBuilding = new List<Ligne_GUID_color>();
+                list_GUID_AGNGenericBuilding = new List<Ligne_GUID_color>();
+                list_GUID_AGNRectangularVegetation = new List<Ligne_GUID_color>();
+                list_GUID_AGNPolyVegetation = new List<Ligne_GUID_color>();
+                list_GUID_AGNLibraryObject = new List<Ligne_GUID_color>();
+                list_GUID_AGNPolyBuilding = new List<Ligne_GUID_color>();
 
-                list_GUID_ELVIRIAGenericBuilding = GetListGuidfromString(Stg_ELVIRIAGenericBuilding);
-                list_GUID_ELVIRIARectangularVegetation = GetListGuidfromString(stg_ELVIRIARectangularVegetation);
-                list_GUID_ELVIRIAPolyVegetation = GetListGuidfromString(stg_ELVIRIAPolyVegetation);
-                list_GUID_ELVIRIALibraryObject = GetListGuidfromString(stg_ELVIRIALibraryObject);
-                list_GUID_ELVIRIAPolyBuilding = GetListGuidfromString(stg_ELVIRIAPolyBuilding);
+                list_GUID_AGNGenericBuilding = GetListGuidfromString(Stg_AGNGenericBuilding);
+                list_GUID_AGNRectangularVegetation = GetListGuidfromString(stg_AGNRectangularVegetation);
+                list_GUID_AGNPolyVegetation = GetListGuidfromString(stg_AGNPolyVegetation);
+                list_GUID_AGNLibraryObject = GetListGuidfromString(stg_AGNLibraryObject);
+                list_GUID_AGNPolyBuilding = GetListGuidfromString(stg_AGNPolyBuilding);
             }
 
             public GUID_color()
             {
-                list_GUID_ELVIRIAGenericBuilding = new List<Ligne_GUID_color>();
-                list_GUID_ELVIRIARectangularVegetation = new List<Ligne_GUID_color>();
-                list_GUID_ELVIRIAPolyVegetation = new List<Ligne_GUID_color>();
-                list_GUID_ELVIRIALibraryObject = new List<Ligne_GUID_color>();
-                list_GUID_ELVIRIAPolyBuilding = new List<Ligne_GUID_color>();
+                list_GUID_AGNGenericBuilding = new List<Ligne_GUID_color>();
+                list_GUID_AGNRectangularVegetation = new List<Ligne_GUID_color>();
+                list_GUID_AGNPolyVegetation = new List<Ligne_GUID_color>();
+                list_GUID_AGNLibraryObject = new List<Ligne_GUID_color>();
+                list_GUID_AGNPolyBuilding = new List<Ligne_GUID_color>();
             }
             #endregion
 
@@ -57,8 +57,8 @@ namespace IxvaRex
 
                 if (stg_Total.Length < 20)
                     return Liste_Resultat;
-                List<ELVIRIA_vogel_Tool.index_balise> balises_Col_Grps = list_balises(stg_Total, "Color Group");
-                foreach (ELVIRIA_vogel_Tool.index_balise ind_col_grp in balises_Col_Grps)
+                List<AGN_zenreza_Tool.index_balise> balises_Col_Grps = list_balises(stg_Total, "Color Group");
+                foreach (AGN_zenreza_Tool.index_balise ind_col_grp in balises_Col_Grps)
                 {
                     List<string> list_Guid = new List<string>();
                     string stg_Col_grp = index2string(stg_Total, ind_col_grp.index_debut, ind_col_grp.index_fin);
@@ -96,52 +96,52 @@ namespace IxvaRex
             /// <param name="chem_fichier">Chemin du fichier</param>
             public void FromFile(string chem_fichier)
             {
-                list_GUID_ELVIRIAGenericBuilding = new List<Ligne_GUID_color>();
-                list_GUID_ELVIRIARectangularVegetation = new List<Ligne_GUID_color>();
-                list_GUID_ELVIRIAPolyVegetation = new List<Ligne_GUID_color>();
-                list_GUID_ELVIRIALibraryObject = new List<Ligne_GUID_color>();
-                list_GUID_ELVIRIAPolyBuilding = new List<Ligne_GUID_color>();
+                list_GUID_AGNGenericBuilding = new List<Ligne_GUID_color>();
+                list_GUID_AGNRectangularVegetation = new List<Ligne_GUID_color>();
+                list_GUID_AGNPolyVegetation = new List<Ligne_GUID_color>();
+                list_GUID_AGNLibraryObject = new List<Ligne_GUID_color>();
+                list_GUID_AGNPolyBuilding = new List<Ligne_GUID_color>();
                 StreamReader lecteur = new StreamReader(chem_fichier, System.Text.Encoding.Default);
                 string lecture = lecteur.ReadToEnd();
-                string GUIDs_ELVIRIAGenericBuilding = balise2string(lecture, "ELVIRIAGenericBuilding");
-                string GUIDs_ELVIRIARectangularVegetation = balise2string(lecture, "ELVIRIARectangularVegetation");
-                string GUIDs_ELVIRIAPolyVegetation = balise2string(lecture, "ELVIRIAPolyVegetation");
-                string GUIDs_ELVIRIAPolyBuilding = balise2string(lecture, "ELVIRIAPolyBuilding");
-                string GUIDs_ELVIRIALibraryObject = balise2string(lecture, "ELVIRIALibraryObject");
-                list_GUID_ELVIRIAGenericBuilding = GetListGuidfromString(GUIDs_ELVIRIAGenericBuilding);
-                list_GUID_ELVIRIARectangularVegetation = GetListGuidfromString(GUIDs_ELVIRIARectangularVegetation);
-                list_GUID_ELVIRIAPolyVegetation = GetListGuidfromString(GUIDs_ELVIRIAPolyVegetation);
-                list_GUID_ELVIRIALibraryObject = GetListGuidfromString(GUIDs_ELVIRIALibraryObject);
-                list_GUID_ELVIRIAPolyBuilding = GetListGuidfromString(GUIDs_ELVIRIAPolyBuilding);		
+                string GUIDs_AGNGenericBuilding = balise2string(lecture, "AGNGenericBuilding");
+                string GUIDs_AGNRectangularVegetation = balise2string(lecture, "AGNRectangularVegetation");
+                string GUIDs_AGNPolyVegetation = balise2string(lecture, "AGNPolyVegetation");
+                string GUIDs_AGNPolyBuilding = balise2string(lecture, "AGNPolyBuilding");
+                string GUIDs_AGNLibraryObject = balise2string(lecture, "AGNLibraryObject");
+                list_GUID_AGNGenericBuilding = GetListGuidfromString(GUIDs_AGNGenericBuilding);
+                list_GUID_AGNRectangularVegetation = GetListGuidfromString(GUIDs_AGNRectangularVegetation);
+                list_GUID_AGNPolyVegetation = GetListGuidfromString(GUIDs_AGNPolyVegetation);
+                list_GUID_AGNLibraryObject = GetListGuidfromString(GUIDs_AGNLibraryObject);
+                list_GUID_AGNPolyBuilding = GetListGuidfromString(GUIDs_AGNPolyBuilding);		
                 
             }
 
             #region Proprietes
-            public List<Ligne_GUID_color> list_GUID_ELVIRIAGenericBuilding
+            public List<Ligne_GUID_color> list_GUID_AGNGenericBuilding
             {
                 get;
                 set;
             }
 
-            public List<Ligne_GUID_color> list_GUID_ELVIRIARectangularVegetation
+            public List<Ligne_GUID_color> list_GUID_AGNRectangularVegetation
             {
                 get;
                 set;
             }
 
-            public List<Ligne_GUID_color> list_GUID_ELVIRIAPolyVegetation
+            public List<Ligne_GUID_color> list_GUID_AGNPolyVegetation
             {
                 get;
                 set;
             }
 
-            public List<Ligne_GUID_color> list_GUID_ELVIRIAPolyBuilding
+            public List<Ligne_GUID_color> list_GUID_AGNPolyBuilding
             {
                 get;
                 set;
             }
 
-            public List<Ligne_GUID_color> list_GUID_ELVIRIALibraryObject
+            public List<Ligne_GUID_color> list_GUID_AGNLibraryObject
             {
                 get;
                 set;

@@ -12,14 +12,14 @@ namespace IxvaRex
     public partial class Form_principale : System.Windows.Forms.Form
     {
         #region Fonction de partie AFFICHAGE
-        private void Dessine2graph_Poly_veget(AGN_vogel_Tool.AGN_objet AGN_en_cours, Graphics obj_graph, int picb_resolution)
+        private void Dessine2graph_Poly_veget(AGN_zenreza_Tool.AGN_objet AGN_en_cours, Graphics obj_graph, int picb_resolution)
         {
             int resol = picb_resolution;
             //variables détails poly
             Color Poly_color;
             Pen poly_pen;
 
-            foreach (AGN_vogel_Tool.ligne_AGNPolyVegetation poly_en_cours in AGN_en_cours.list_PolyVegetation)
+            foreach (AGN_zenreza_Tool.ligne_AGNPolyVegetation poly_en_cours in AGN_en_cours.list_PolyVegetation)
             {
                 // Each polygon starts from the default colour. Every matching group line
                 // overwrites it, so a GUID listed in several groups takes the colour of the last
@@ -48,7 +48,7 @@ namespace IxvaRex
                 PointF[] list_pts_poly = new PointF[poly_en_cours.List_Coord.Count];
 
                 int i = 0;
-                foreach (AGN_vogel_Tool.point_coord pt_coord_en_cours in poly_en_cours.List_Coord)
+                foreach (AGN_zenreza_Tool.point_coord pt_coord_en_cours in poly_en_cours.List_Coord)
                 {
                     //récupération des points au format float
                     float x = (float.Parse(pt_coord_en_cours.X)) * resol;
@@ -66,13 +66,13 @@ namespace IxvaRex
             }
         }
 
-        private void Dessine2graph_building(AGN_vogel_Tool.AGN_objet AGN_en_cours, Graphics obj_graph, int picb_resolution)
+        private void Dessine2graph_building(AGN_zenreza_Tool.AGN_objet AGN_en_cours, Graphics obj_graph, int picb_resolution)
         {
             //variables détails poly
             Color Build_color;
             Pen Build_pen;
 
-            foreach (AGN_vogel_Tool.ligne_AGNGenericBuilding building_en_cours in AGN_en_cours.list_GenericBuilding)
+            foreach (AGN_zenreza_Tool.ligne_AGNGenericBuilding building_en_cours in AGN_en_cours.list_GenericBuilding)
             {
                 // Same lookup rule as poly vegetation: the default is Red and the last matching
                 // group wins.
@@ -107,14 +107,14 @@ namespace IxvaRex
             }
         }
 
-        private void Dessine2graph_RowHouse(AGN_vogel_Tool.AGN_objet AGN_en_cours, Graphics obj_graph, int picb_resolution)
+        private void Dessine2graph_RowHouse(AGN_zenreza_Tool.AGN_objet AGN_en_cours, Graphics obj_graph, int picb_resolution)
         {
             //variables détails rect
             Pen poly_pen = new Pen(Color.Black, 1);
             Color couleur_fond = Color.FromArgb(90, Color.Blue);
             SolidBrush poly_brush = new SolidBrush(couleur_fond);
 
-            foreach (AGN_vogel_Tool.ligne_AGNRowHouse house_en_cours in AGN_en_cours.list_RowHouse)
+            foreach (AGN_zenreza_Tool.ligne_AGNRowHouse house_en_cours in AGN_en_cours.list_RowHouse)
             {
                 PointF[] list_pts_poly = new PointF[4];
                 list_pts_poly = RowHouse2Poly(house_en_cours, picb_resolution);
@@ -124,13 +124,13 @@ namespace IxvaRex
             }
         }
 
-        private void Dessine2graph_LibraryObject(AGN_vogel_Tool.AGN_objet AGN_en_cours, Graphics obj_graph, int picb_resolution)
+        private void Dessine2graph_LibraryObject(AGN_zenreza_Tool.AGN_objet AGN_en_cours, Graphics obj_graph, int picb_resolution)
         {
             //variables détails poly
             Color Build_color;
             Pen Build_pen;
 
-            foreach (AGN_vogel_Tool.ligne_AGNLibraryObject object_en_cours in AGN_en_cours.list_LibraryObject)
+            foreach (AGN_zenreza_Tool.ligne_AGNLibraryObject object_en_cours in AGN_en_cours.list_LibraryObject)
             {
                 // Same lookup rule, with DarkOrange as the default.
                 Build_color = Color.DarkOrange;
@@ -175,7 +175,7 @@ namespace IxvaRex
         /// Same corner construction as Dessine2graph_building_masque, drawn as a translucent red
         /// fill with a black outline.
         /// </summary>
-        private void Dessine2graph_building_old(AGN_vogel_Tool.AGN_objet AGN_en_cours, Graphics obj_graph, int picb_resolution)
+        private void Dessine2graph_building_old(AGN_zenreza_Tool.AGN_objet AGN_en_cours, Graphics obj_graph, int picb_resolution)
         {
             int resol = picb_resolution;
             int decalage_center = picb_resolution / 2;
@@ -199,7 +199,7 @@ namespace IxvaRex
             float pt4_x;
             float pt4_y;
 
-            foreach (AGN_vogel_Tool.ligne_AGNGenericBuilding building_en_cours in AGN_en_cours.list_GenericBuilding)
+            foreach (AGN_zenreza_Tool.ligne_AGNGenericBuilding building_en_cours in AGN_en_cours.list_GenericBuilding)
             {
                 x = float.Parse(building_en_cours.Coord.X);
                 y = float.Parse(building_en_cours.Coord.Y);
@@ -297,7 +297,7 @@ namespace IxvaRex
         /// <summary>
         /// Dessin en noir des buildings pour le masque
         /// </summary>
-        private void Dessine2graph_building_masque(AGN_vogel_Tool.AGN_objet AGN_en_cours, Graphics obj_graph, int picb_resolution)
+        private void Dessine2graph_building_masque(AGN_zenreza_Tool.AGN_objet AGN_en_cours, Graphics obj_graph, int picb_resolution)
         {
             int resol = picb_resolution;
             int decalage_center = picb_resolution / 2;
@@ -306,7 +306,7 @@ namespace IxvaRex
             Color couleur_masque = Color.FromArgb(0, 0, 0);
             SolidBrush brush_masque = new SolidBrush(couleur_masque);
 
-            foreach (AGN_vogel_Tool.ligne_AGNGenericBuilding building_en_cours in AGN_en_cours.list_GenericBuilding)
+            foreach (AGN_zenreza_Tool.ligne_AGNGenericBuilding building_en_cours in AGN_en_cours.list_GenericBuilding)
             {
                 float orig_x = float.Parse(building_en_cours.Coord.X);
                 float orig_y = float.Parse(building_en_cours.Coord.Y);
@@ -390,13 +390,13 @@ namespace IxvaRex
         /// <summary>
         /// Dessin en noir des végétations rectangulaires pour le masque
         /// </summary>
-        private void Dessine2graph_Rect_veget_masque(AGN_vogel_Tool.AGN_objet AGN_en_cours, Graphics obj_graph, int pictb_resolution)
+        private void Dessine2graph_Rect_veget_masque(AGN_zenreza_Tool.AGN_objet AGN_en_cours, Graphics obj_graph, int pictb_resolution)
         {
             int resol = pictb_resolution;
             Color couleur_masque = Color.FromArgb(0, 0, 0);
             SolidBrush brush_masque = new SolidBrush(couleur_masque);
 
-            foreach (AGN_vogel_Tool.ligne_AGNRectangularVegetation vegetation_en_cours in AGN_en_cours.list_RectangularVegetation)
+            foreach (AGN_zenreza_Tool.ligne_AGNRectangularVegetation vegetation_en_cours in AGN_en_cours.list_RectangularVegetation)
             {
                 float pos_x = float.Parse(vegetation_en_cours.Coord.X) * resol;
                 float pos_y = float.Parse(vegetation_en_cours.Coord.Y) * resol;
@@ -412,7 +412,7 @@ namespace IxvaRex
         /// <summary>
         /// Dessin d'un rectangle de building avec une couleur donnée
         /// </summary>
-        private void Dessine2graph_rect_building(AGN_vogel_Tool.Rectangle_building rect_en_cours, Graphics obj_graph, Color color_perso, int picb_resolution)
+        private void Dessine2graph_rect_building(AGN_zenreza_Tool.Rectangle_building rect_en_cours, Graphics obj_graph, Color color_perso, int picb_resolution)
         {
             int resol = picb_resolution;
             int decalage_center = picb_resolution / 2;
@@ -445,7 +445,7 @@ namespace IxvaRex
         /// <param name="PolyVegetation"></param>
         /// <param name="RectVegetation"></param>
         /// <returns></returns>
-        private Bitmap AddAGNLigne2bitmap(AGN_vogel_Tool.AGN_objet Agn_en_cours, Bitmap bmp_en_cours, bool Genbuilding, bool PolyBuilding, bool LibrayObject, bool RowHouse, bool PolyVegetation, bool RectVegetation)
+        private Bitmap AddAGNLigne2bitmap(AGN_zenreza_Tool.AGN_objet Agn_en_cours, Bitmap bmp_en_cours, bool Genbuilding, bool PolyBuilding, bool LibrayObject, bool RowHouse, bool PolyVegetation, bool RectVegetation)
         {
 
             Color couleur_fond = Color.FromArgb(255, 255, 255);
@@ -469,7 +469,7 @@ namespace IxvaRex
             //dessin des gene build
             if (Genbuilding)
             {
-                foreach (AGN_vogel_Tool.ligne_AGNGenericBuilding builtin_en_cours in Agn_en_cours.list_GenericBuilding)
+                foreach (AGN_zenreza_Tool.ligne_AGNGenericBuilding builtin_en_cours in Agn_en_cours.list_GenericBuilding)
                 {
                     PointF[] list_pts_poly = new PointF[4];
                     list_pts_poly = Building2Poly(builtin_en_cours, resol);
@@ -480,12 +480,12 @@ namespace IxvaRex
             //debut des poly build
             if (PolyBuilding)
             {
-                foreach (AGN_vogel_Tool.ligne_AGNPolyBuilding poly_en_cours in Agn_en_cours.list_PolyBuilding)
+                foreach (AGN_zenreza_Tool.ligne_AGNPolyBuilding poly_en_cours in Agn_en_cours.list_PolyBuilding)
                 {
                     PointF[] list_pts_poly = new PointF[poly_en_cours.List_Coord.Count];
 
                     int i = 0;
-                    foreach (AGN_vogel_Tool.point_coord pt_coord_en_cours in poly_en_cours.List_Coord)
+                    foreach (AGN_zenreza_Tool.point_coord pt_coord_en_cours in poly_en_cours.List_Coord)
                     {
                         //récupération des points au format float
                         float x = (float.Parse(pt_coord_en_cours.X)) * resol;
@@ -504,7 +504,7 @@ namespace IxvaRex
             //dessin des rowhouse
             if (RowHouse)
             {
-                foreach (AGN_vogel_Tool.ligne_AGNRowHouse house_en_cours in Agn_en_cours.list_RowHouse)
+                foreach (AGN_zenreza_Tool.ligne_AGNRowHouse house_en_cours in Agn_en_cours.list_RowHouse)
                 {
                     PointF[] list_pts_poly = new PointF[4];
                     list_pts_poly = RowHouse2Poly(house_en_cours, resol);
@@ -514,7 +514,7 @@ namespace IxvaRex
             //dessin des LibraryObject
             if (LibrayObject)
             {
-                foreach (AGN_vogel_Tool.ligne_AGNLibraryObject library_en_cours in Agn_en_cours.list_LibraryObject)
+                foreach (AGN_zenreza_Tool.ligne_AGNLibraryObject library_en_cours in Agn_en_cours.list_LibraryObject)
                 {
                     PointF[] list_pts_poly = new PointF[4];
                     list_pts_poly = LibraryObject2Poly(library_en_cours, resol);
@@ -524,7 +524,7 @@ namespace IxvaRex
             //dessin des Rectvegetation
             if (RectVegetation)
             {
-                foreach (AGN_vogel_Tool.ligne_AGNRectangularVegetation vegetation_en_cours in Agn_en_cours.list_RectangularVegetation)
+                foreach (AGN_zenreza_Tool.ligne_AGNRectangularVegetation vegetation_en_cours in Agn_en_cours.list_RectangularVegetation)
                 {
                     float x = float.Parse(vegetation_en_cours.Coord.X) * resol;
                     float y = float.Parse(vegetation_en_cours.Coord.Y) * resol;
@@ -539,14 +539,14 @@ namespace IxvaRex
             //dessin des Polygone_vegetation
             if (PolyVegetation)
             {
-                foreach (AGN_vogel_Tool.ligne_AGNPolyVegetation poly_en_cours in Agn_en_cours.list_PolyVegetation)
+                foreach (AGN_zenreza_Tool.ligne_AGNPolyVegetation poly_en_cours in Agn_en_cours.list_PolyVegetation)
                 {
                     float x;
                     float y;
                     PointF[] list_pts_poly = new PointF[poly_en_cours.List_Coord.Count];
 
                     int i = 0;
-                    foreach (AGN_vogel_Tool.point_coord pt_coord_en_cours in poly_en_cours.List_Coord)
+                    foreach (AGN_zenreza_Tool.point_coord pt_coord_en_cours in poly_en_cours.List_Coord)
                     {
                         //récupération des points au format float
                         x = (float.Parse(pt_coord_en_cours.X)) * resol;
@@ -571,7 +571,7 @@ namespace IxvaRex
         /// </summary>
         /// <param name="Agn_en_cours"></param>
         /// <returns></returns>
-        private Bitmap AGN2bitmap(AGN_vogel_Tool.AGN_objet Agn_en_cours, int resolution)
+        private Bitmap AGN2bitmap(AGN_zenreza_Tool.AGN_objet Agn_en_cours, int resolution)
         {
             Color couleur_fond = Color.FromArgb(255, 255, 255);
             Color couleur_object = Color.FromArgb(5, 5, 5);
@@ -583,14 +583,14 @@ namespace IxvaRex
             grp.Clear(couleur_fond);
 
             //on met des trucs dans bitmap
-            foreach (AGN_vogel_Tool.ligne_AGNPolyVegetation poly_en_cours in Agn_en_cours.list_PolyVegetation)
+            foreach (AGN_zenreza_Tool.ligne_AGNPolyVegetation poly_en_cours in Agn_en_cours.list_PolyVegetation)
             {
                 float x;
                 float y;
                 PointF[] list_pts_poly = new PointF[poly_en_cours.List_Coord.Count];
 
                 int i = 0;
-                foreach (AGN_vogel_Tool.point_coord pt_coord_en_cours in poly_en_cours.List_Coord)
+                foreach (AGN_zenreza_Tool.point_coord pt_coord_en_cours in poly_en_cours.List_Coord)
                 {
                     //récupération des points au format float
                     x = (float.Parse(pt_coord_en_cours.X)) * resolution;
@@ -623,7 +623,7 @@ namespace IxvaRex
         /// </summary>
         /// <param name="pictb"></param>
         /// <param name="AGN_fichier"></param>
-        private void Affichage_mini_picture(PictureBox pictb, AGN_vogel_Tool.AGN_par_dossier AGN_fichier, bool build, bool veget)
+        private void Affichage_mini_picture(PictureBox pictb, AGN_zenreza_Tool.AGN_par_dossier AGN_fichier, bool build, bool veget)
         {
 
             if (AGN_fichier != null)
@@ -648,8 +648,8 @@ namespace IxvaRex
                     Agn2txt_mono(agn_file_name_temp + @"an.agn", agn_dest_path);
                 }
 
-                AGN_vogel_Tool.AGN_objet AGN_en_cours;
-                AGN_en_cours = new AGN_vogel_Tool.AGN_objet(agn_file_name_temp + "an.txt", temp_work_extract_folder2, AGN_fichier.List_Dossiers[0], GetGuid(txtB_Guid_GenericBuilding_guid_Defaut.Text), GetGuid(txtB_Guid_RectVeget_guid_Defaut.Text));
+                AGN_zenreza_Tool.AGN_objet AGN_en_cours;
+                AGN_en_cours = new AGN_zenreza_Tool.AGN_objet(agn_file_name_temp + "an.txt", temp_work_extract_folder2, AGN_fichier.List_Dossiers[0], GetGuid(txtB_Guid_GenericBuilding_guid_Defaut.Text), GetGuid(txtB_Guid_RectVeget_guid_Defaut.Text));
                 //on lance la fonction
                 Bitmap bmp_pictb_en_cours = new Bitmap(resolution, resolution, PixelFormat.Format24bppRgb);
                 Graphics graph_pictb_en_cours = Graphics.FromImage(bmp_pictb_en_cours);
@@ -691,7 +691,7 @@ namespace IxvaRex
         /// </summary>
         /// <param name="pictb"></param>
         /// <param name="_AGN_objet"></param>
-        private void Affichage_mini_picture_AGN(PictureBox pictb, AGN_vogel_Tool.AGN_objet _AGN_objet, bool Genericbuild, bool Rectveget, bool PolyVeget, bool PolyBuild, bool RowHouse, bool Libraryobject)
+        private void Affichage_mini_picture_AGN(PictureBox pictb, AGN_zenreza_Tool.AGN_objet _AGN_objet, bool Genericbuild, bool Rectveget, bool PolyVeget, bool PolyBuild, bool RowHouse, bool Libraryobject)
         {
 
             if (_AGN_objet.Location != null)
@@ -798,7 +798,7 @@ namespace IxvaRex
         /// </summary>
         /// <param name="pictb"></param>
         /// <param name="_AGN_objet"></param>
-        private void Affichage_mini_picture_AGN_frm(PictureBox pictb, AGN_vogel_Tool.AGN_objet _AGN_objet, Form_Groupe_Pref frm_group)
+        private void Affichage_mini_picture_AGN_frm(PictureBox pictb, AGN_zenreza_Tool.AGN_objet _AGN_objet, Form_Groupe_Pref frm_group)
         {
 
             if (_AGN_objet.Location != null)
@@ -903,7 +903,7 @@ namespace IxvaRex
         /// </summary>
         /// <param name="poly_en_cours"></param>
         /// <param name="frm_Groupe"></param>
-        private void MAJ_aff_preview_finale(AGN_vogel_Tool.AGN_objet poly_en_cours, Form_Groupe_Pref frm_Groupe)
+        private void MAJ_aff_preview_finale(AGN_zenreza_Tool.AGN_objet poly_en_cours, Form_Groupe_Pref frm_Groupe)
         {
 
             // The guard reads AGN_Poly_en_cours1, not the argument. The argument's own Location is
@@ -960,7 +960,7 @@ namespace IxvaRex
         /// </summary>
         /// <param name="poly_en_cours"></param>
         /// <param name="PictB"></param>
-        private void MAJ_aff_preview_mixage(AGN_vogel_Tool.AGN_objet poly_en_cours, PictureBox PictB)
+        private void MAJ_aff_preview_mixage(AGN_zenreza_Tool.AGN_objet poly_en_cours, PictureBox PictB)
         {
             // Runs only once AGN_Poly_en_cours1 has a Folder. It then clears the progress bar and
             // status text.

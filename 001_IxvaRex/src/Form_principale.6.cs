@@ -538,7 +538,7 @@ namespace IxvaRex
             string fichier_entree = appPath + "\\" + AGN_sel.Dossier_pal + "\\" + AGN_sel.List_Dossiers[0]+"\\"+AGN_sel.Nom_Long;
             // A null Location means the direct read produced nothing. The older conversion path is
             // then tried.
-            AGN_Poly_initial1 = AGNFile2AGNobj_by_evmetor(fichier_entree);
+            AGN_Poly_initial1 = AGNFile2AGNobj_by_arno(fichier_entree);
             if (AGN_Poly_initial1.Location == null){
                 AGN_Poly_initial1 = AGN2AGNObject2TXT_Fs9_mono(AGN_sel);
             }

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
-using Autogen;
-using TargaImage;
 
 namespace IxvaRex
 {
@@ -31,55 +29,55 @@ namespace IxvaRex
             {
                 // All four lists start empty, never null, so callers can enumerate them before any
                 // load.
-                list_Ligne_ELVIRIAGenericBuilding = new List<Ligne_GUID_rempl>();
-                list_Ligne_ELVIRIARectangularVegetation = new List<Ligne_GUID_rempl>();
-                list_Ligne_ELVIRIAPolyVegetation = new List<Ligne_GUID_rempl>();
-                list_Ligne_ELVIRIAPolyBuilding = new List<Ligne_GUID_rempl>();
+                list_Ligne_AGNGenericBuilding = new List<Ligne_GUID_rempl>();
+                list_Ligne_AGNRectangularVegetation = new List<Ligne_GUID_rempl>();
+                list_Ligne_AGNPolyVegetation = new List<Ligne_GUID_rempl>();
+                list_Ligne_AGNPolyBuilding = new List<Ligne_GUID_rempl>();
             }
 
             //constructeur à partir des tags AGNxxxxxBuilding et AGNxxxxVegetation
-            public GUID_rempl(string Stg_ELVIRIAGenericBuilding, string stg_ELVIRIARectangularVegetation,
-                                string stg_ELVIRIAPolyVegetation, string stg_ELVIRIAPolyBuilding)
+            public GUID_rempl(string Stg_AGNGenericBuilding, string stg_AGNRectangularVegetation,
+                                string stg_AGNPolyVegetation, string stg_AGNPolyBuilding)
             {
                 //initialisation des list<>
-                list_Ligne_ELVIRIAGenericBuilding = new List<Ligne_GUID_rempl>();
+                list_Ligne_AGNGenericBuilding = new List<Ligne_GUID_rempl>();
                 // These empty lists are replaced just below by the parsed results.
-                list_Ligne_ELVIRIARectangularVegetation = new List<Ligne_GUID_rempl>();
-                list_Ligne_ELVIRIAPolyVegetation = new List<Ligne_GUID_rempl>();
-                list_Ligne_ELVIRIAPolyBuilding = new List<Ligne_GUID_rempl>();
+                list_Ligne_AGNRectangularVegetation = new List<Ligne_GUID_rempl>();
+                list_Ligne_AGNPolyVegetation = new List<Ligne_GUID_rempl>();
+                list_Ligne_AGNPolyBuilding = new List<Ligne_GUID_rempl>();
                 //remplissage des list<>
-                list_Ligne_ELVIRIAGenericBuilding = GetListGuidfromString(Stg_ELVIRIAGenericBuilding);
-                list_Ligne_ELVIRIARectangularVegetation = GetListGuidfromString(stg_ELVIRIARectangularVegetation);
-                list_Ligne_ELVIRIAPolyVegetation = GetListGuidfromString(stg_ELVIRIAPolyVegetation);
-                list_Ligne_ELVIRIAPolyBuilding = GetListGuidfromString(stg_ELVIRIAPolyBuilding);
+                list_Ligne_AGNGenericBuilding = GetListGuidfromString(Stg_AGNGenericBuilding);
+                list_Ligne_AGNRectangularVegetation = GetListGuidfromString(stg_AGNRectangularVegetation);
+                list_Ligne_AGNPolyVegetation = GetListGuidfromString(stg_AGNPolyVegetation);
+                list_Ligne_AGNPolyBuilding = GetListGuidfromString(stg_AGNPolyBuilding);
             }
             //constructeur à partir des lists de Ligne GUID
 
-            public GUID_rempl(List<Ligne_GUID_rempl> list_Ligne_ELVIRIAGenericBuilding,
-                    List<Ligne_GUID_rempl> list_Ligne_ELVIRIARectangularVegetation,
-                    List<Ligne_GUID_rempl> list_Ligne_ELVIRIAPolyVegetation,
-                    List<Ligne_GUID_rempl> list_Ligne_ELVIRIAPolyBuilding)
+            public GUID_rempl(List<Ligne_GUID_rempl> list_Ligne_AGNGenericBuilding,
+                    List<Ligne_GUID_rempl> list_Ligne_AGNRectangularVegetation,
+                    List<Ligne_GUID_rempl> list_Ligne_AGNPolyVegetation,
+                    List<Ligne_GUID_rempl> list_Ligne_AGNPolyBuilding)
             {
                 //initialisation des list<>
-                this.list_Ligne_ELVIRIAGenericBuilding = new List<Ligne_GUID_rempl>();
+                this.list_Ligne_AGNGenericBuilding = new List<Ligne_GUID_rempl>();
                 // These fresh lists are replaced right away. After this constructor, the
                 // properties refer to the caller's own List instances, so changes made through
                 // either side are seen by both.
-                this.list_Ligne_ELVIRIARectangularVegetation = new List<Ligne_GUID_rempl>();
-                this.list_Ligne_ELVIRIAPolyVegetation = new List<Ligne_GUID_rempl>();
-                this.list_Ligne_ELVIRIAPolyBuilding = new List<Ligne_GUID_rempl>();
+                this.list_Ligne_AGNRectangularVegetation = new List<Ligne_GUID_rempl>();
+                this.list_Ligne_AGNPolyVegetation = new List<Ligne_GUID_rempl>();
+                this.list_Ligne_AGNPolyBuilding = new List<Ligne_GUID_rempl>();
                 //remplissage des list<>
-                this.list_Ligne_ELVIRIAGenericBuilding = list_Ligne_ELVIRIAGenericBuilding;
+                this.list_Ligne_AGNGenericBuilding = list_Ligne_AGNGenericBuilding;
                 // The lists are shared by reference, not copied.
-                this.list_Ligne_ELVIRIARectangularVegetation = list_Ligne_ELVIRIARectangularVegetation;
-                this.list_Ligne_ELVIRIAPolyVegetation = list_Ligne_ELVIRIAPolyVegetation;
-                this.list_Ligne_ELVIRIAPolyBuilding = list_Ligne_ELVIRIAPolyBuilding;
+                this.list_Ligne_AGNRectangularVegetation = list_Ligne_AGNRectangularVegetation;
+                this.list_Ligne_AGNPolyVegetation = list_Ligne_AGNPolyVegetation;
+                this.list_Ligne_AGNPolyBuilding = list_Ligne_AGNPolyBuilding;
 
             }
-            public List<Ligne_GUID_rempl> list_Ligne_ELVIRIAGenericBuilding { get; set; }
-            public List<Ligne_GUID_rempl> list_Ligne_ELVIRIARectangularVegetation { get; set; }
-            public List<Ligne_GUID_rempl> list_Ligne_ELVIRIAPolyVegetation { get; set; }
-            public List<Ligne_GUID_rempl> list_Ligne_ELVIRIAPolyBuilding { get; set; }
+            public List<Ligne_GUID_rempl> list_Ligne_AGNGenericBuilding { get; set; }
+            public List<Ligne_GUID_rempl> list_Ligne_AGNRectangularVegetation { get; set; }
+            public List<Ligne_GUID_rempl> list_Ligne_AGNPolyVegetation { get; set; }
+            public List<Ligne_GUID_rempl> list_Ligne_AGNPolyBuilding { get; set; }
 
             //methode prvée pour récupérer les objets GUID_rempl à partir d'un string
             private List<Ligne_GUID_rempl> GetListGuidfromString(string stg_Total)
@@ -172,41 +170,41 @@ namespace IxvaRex
             public void FromFile(string chem_fichier)
             {
                 //initialisation des list<>
-                list_Ligne_ELVIRIAGenericBuilding = new List<Ligne_GUID_rempl>();
+                list_Ligne_AGNGenericBuilding = new List<Ligne_GUID_rempl>();
                 // All four lists are reset first, so a tag missing from the file leaves its list
                 // empty rather than keeping earlier entries. The file is read in the system ANSI
                 // code page (Encoding.Default), not UTF-8.
-                list_Ligne_ELVIRIARectangularVegetation = new List<Ligne_GUID_rempl>();
-                list_Ligne_ELVIRIAPolyVegetation = new List<Ligne_GUID_rempl>();
-                list_Ligne_ELVIRIAPolyBuilding = new List<Ligne_GUID_rempl>();
+                list_Ligne_AGNRectangularVegetation = new List<Ligne_GUID_rempl>();
+                list_Ligne_AGNPolyVegetation = new List<Ligne_GUID_rempl>();
+                list_Ligne_AGNPolyBuilding = new List<Ligne_GUID_rempl>();
                 //création d'un streamreader pour ouvrir le fichier à exporter
                 System.IO.StreamReader srLigneFicfrom = new System.IO.StreamReader(chem_fichier, Encoding.Default);
                 //lecture du fichier
                 string stg_fichier = srLigneFicfrom.ReadToEnd();
                 //fermeture du fichier
                 srLigneFicfrom.Close();
-                //récupération de la balise ELVIRIAGenericVegetation
-                string stg_ELVIRIAGenericBuilding = xml_balise2string(stg_fichier, "ELVIRIAGenericBuilding");
-                //récupération de la balise ELVIRIARectangularVegetation
-                string stg_ELVIRIARectangularVegetation = xml_balise2string(stg_fichier, "ELVIRIARectangularVegetation");
-                //récupération de la balise ELVIRIAPolyVegetation
-                string stg_ELVIRIAPolyVegetation = xml_balise2string(stg_fichier, "ELVIRIAPolyVegetation");
-                //récupération de la balise ELVIRIAPolyBuilding
-                string stg_ELVIRIAPolyBuilding = xml_balise2string(stg_fichier, "ELVIRIAPolyBuilding");
+                //récupération de la balise AGNGenericVegetation
+                string stg_AGNGenericBuilding = xml_balise2string(stg_fichier, "AGNGenericBuilding");
+                //récupération de la balise AGNRectangularVegetation
+                string stg_AGNRectangularVegetation = xml_balise2string(stg_fichier, "AGNRectangularVegetation");
+                //récupération de la balise AGNPolyVegetation
+                string stg_AGNPolyVegetation = xml_balise2string(stg_fichier, "AGNPolyVegetation");
+                //récupération de la balise AGNPolyBuilding
+                string stg_AGNPolyBuilding = xml_balise2string(stg_fichier, "AGNPolyBuilding");
                 //remplissage des list<>
-                list_Ligne_ELVIRIAGenericBuilding = GetListGuidfromString(stg_ELVIRIAGenericBuilding);
+                list_Ligne_AGNGenericBuilding = GetListGuidfromString(stg_AGNGenericBuilding);
                 // Each list is filled independently, so the order of these four calls does not
                 // matter.
-                list_Ligne_ELVIRIAPolyBuilding = GetListGuidfromString(stg_ELVIRIAPolyBuilding);
-                list_Ligne_ELVIRIARectangularVegetation = GetListGuidfromString(stg_ELVIRIARectangularVegetation);
-                list_Ligne_ELVIRIAPolyVegetation = GetListGuidfromString(stg_ELVIRIAPolyVegetation);
+                list_Ligne_AGNPolyBuilding = GetListGuidfromString(stg_AGNPolyBuilding);
+                list_Ligne_AGNRectangularVegetation = GetListGuidfromString(stg_AGNRectangularVegetation);
+                list_Ligne_AGNPolyVegetation = GetListGuidfromString(stg_AGNPolyVegetation);
             }
             //methode privée pour récupérer une string entre balise (premier niveau de récurison inferieur à 2 caractères
             private string xml_balise2string(string stgAtrier, string balise)
             {
                 // Only the first "<balise>" ... "</balise>" pair is read, and the tag must be
                 // written exactly, with no attributes. The +2 skips "<" and ">". For
-                // "ELVIRIAPolyBuilding" (19 characters), the content starts 21 characters after
+                // "AGNPolyBuilding" (19 characters), the content starts 21 characters after
                 // the opening "<". If either tag is absent, the result is an empty string, and
                 // GetListGuidfromString then returns an empty list.
                 int index_debut = 0;
@@ -281,14 +279,14 @@ namespace IxvaRex
         public partial class GUID_color
         {
             //methode privée pour récupérer les index de LSystemBlock (2ème niveau de récurison)
-            private List<ELVIRIA_zenreza_Tool.index_balise> list_balises(string stg_inter_balise, string balise)
+            private List<AGN_zenreza_Tool.index_balise> list_balises(string stg_inter_balise, string balise)
             {
                 //index de recherche
                 int index_recherche = 0;
                 //index de sauvegarde
-                List<ELVIRIA_zenreza_Tool.index_balise> list_iblise = new List<ELVIRIA_zenreza_Tool.index_balise>();
+                List<AGN_zenreza_Tool.index_balise> list_iblise = new List<AGN_zenreza_Tool.index_balise>();
                 //création d'un objet index_appbalise
-                ELVIRIA_zenreza_Tool.index_balise iblise = new ELVIRIA_zenreza_Tool.index_balise();
+                AGN_zenreza_Tool.index_balise iblise = new AGN_zenreza_Tool.index_balise();
                 //boucle tant qu'il existe des index
                 while (iblise.index_next != -1)
                 {
@@ -338,14 +336,14 @@ namespace IxvaRex
                 return stg_Resultat;
             }
             //methode privée pour récupérer un index de balise
-            private ELVIRIA_zenreza_Tool.index_balise balise2index(string stgAtrier, string balise, int index_recherche)
+            private AGN_zenreza_Tool.index_balise balise2index(string stgAtrier, string balise, int index_recherche)
             {
                 // The search for the closing tag starts at the opening tag, and the search for the
                 // next opening tag starts at the closing tag. This way, a nested tag of the same
                 // name inside the current block is never taken as the next one. The "<" + balise
                 // search also matches tags that have attributes, or a longer name with the same
                 // prefix.
-                ELVIRIA_zenreza_Tool.index_balise index = new ELVIRIA_zenreza_Tool.index_balise();
+                AGN_zenreza_Tool.index_balise index = new AGN_zenreza_Tool.index_balise();
                 index.nom = balise;
                 //premier index de la balise de début
                 index.index_debut = stgAtrier.IndexOf("<" + balise, index_recherche);
@@ -877,19 +875,19 @@ namespace IxvaRex
             if (tabCtrl_principale.SelectedIndex == 0 && chkListB_Fichiers_Conv.SelectedItem != null)
             {
                 string dallesource = chkListB_Fichiers_Conv.SelectedItem.ToString();
-                GalsaLin.ELVIRIA_location dd_source = new GalsaLin.ELVIRIA_location(dallesource);
-                GalsaLin.ELVIRIA_location dd_new = new GalsaLin.ELVIRIA_location(dallesource);
+                GalsaLin.AGN_location dd_source = new GalsaLin.AGN_location(dallesource);
+                GalsaLin.AGN_location dd_new = new GalsaLin.AGN_location(dallesource);
                 if (e.KeyCode == Keys.NumPad8)
-                    dd_new = new GalsaLin.ELVIRIA_location(dd_source.GetCentre_latitude().Decimal + cote_Lat, dd_source.GetCentre_longitude().Decimal);
+                    dd_new = new GalsaLin.AGN_location(dd_source.GetCentre_latitude().Decimal + cote_Lat, dd_source.GetCentre_longitude().Decimal);
 
                 if (e.KeyCode == Keys.NumPad2)
-                    dd_new = new GalsaLin.ELVIRIA_location(dd_source.GetCentre_latitude().Decimal - cote_Lat, dd_source.GetCentre_longitude().Decimal);
+                    dd_new = new GalsaLin.AGN_location(dd_source.GetCentre_latitude().Decimal - cote_Lat, dd_source.GetCentre_longitude().Decimal);
 
                 if (e.KeyCode == Keys.NumPad4)
-                    dd_new = new GalsaLin.ELVIRIA_location(dd_source.GetCentre_latitude().Decimal, dd_source.GetCentre_longitude().Decimal - cote_Long);
+                    dd_new = new GalsaLin.AGN_location(dd_source.GetCentre_latitude().Decimal, dd_source.GetCentre_longitude().Decimal - cote_Long);
 
                 if (e.KeyCode == Keys.NumPad6)
-                    dd_new = new GalsaLin.ELVIRIA_location(dd_source.GetCentre_latitude().Decimal, dd_source.GetCentre_longitude().Decimal + cote_Long);
+                    dd_new = new GalsaLin.AGN_location(dd_source.GetCentre_latitude().Decimal, dd_source.GetCentre_longitude().Decimal + cote_Long);
 
                 // Selects the item whose text contains the new tile number. If several match, the
                 // last one wins. If none matches, such as at the edge of the loaded set, the
@@ -904,19 +902,19 @@ namespace IxvaRex
             if (tabCtrl_principale.SelectedIndex == 1 && chkListB_Fichiers_Mixage.SelectedItem != null)
             {
                 string dallesource = chkListB_Fichiers_Mixage.SelectedItem.ToString();
-                GalsaLin.ELVIRIA_location dd_source = new GalsaLin.ELVIRIA_location(dallesource);
-                GalsaLin.ELVIRIA_location dd_new = new GalsaLin.ELVIRIA_location(dallesource);
+                GalsaLin.AGN_location dd_source = new GalsaLin.AGN_location(dallesource);
+                GalsaLin.AGN_location dd_new = new GalsaLin.AGN_location(dallesource);
                 if (e.KeyCode == Keys.NumPad8)
-                    dd_new = new GalsaLin.ELVIRIA_location(dd_source.GetCentre_latitude().Decimal + cote_Lat, dd_source.GetCentre_longitude().Decimal);
+                    dd_new = new GalsaLin.AGN_location(dd_source.GetCentre_latitude().Decimal + cote_Lat, dd_source.GetCentre_longitude().Decimal);
 
                 if (e.KeyCode == Keys.NumPad2)
-                    dd_new = new GalsaLin.ELVIRIA_location(dd_source.GetCentre_latitude().Decimal - cote_Lat, dd_source.GetCentre_longitude().Decimal);
+                    dd_new = new GalsaLin.AGN_location(dd_source.GetCentre_latitude().Decimal - cote_Lat, dd_source.GetCentre_longitude().Decimal);
 
                 if (e.KeyCode == Keys.NumPad4)
-                    dd_new = new GalsaLin.ELVIRIA_location(dd_source.GetCentre_latitude().Decimal, dd_source.GetCentre_longitude().Decimal - cote_Long);
+                    dd_new = new GalsaLin.AGN_location(dd_source.GetCentre_latitude().Decimal, dd_source.GetCentre_longitude().Decimal - cote_Long);
 
                 if (e.KeyCode == Keys.NumPad6)
-                    dd_new = new GalsaLin.ELVIRIA_location(dd_source.GetCentre_latitude().Decimal, dd_source.GetCentre_longitude().Decimal + cote_Long);
+                    dd_new = new GalsaLin.AGN_location(dd_source.GetCentre_latitude().Decimal, dd_source.GetCentre_longitude().Decimal + cote_Long);
 
                 for (int i = 0; i < chkListB_Fichiers_Mixage.Items.Count; i++)
                 {

@@ -1,4 +1,3 @@
-using Autogen;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -8,6 +7,24 @@ namespace IxvaRex
 {
     public partial class Form_principale
     {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         #region Windows Form Designer generated code
 
         /// <summary>
@@ -3034,5 +3051,246 @@ namespace IxvaRex
         }
 
         #endregion
+
+        private System.Windows.Forms.TabControl tabCtrl_principale;
+        private System.Windows.Forms.TabPage tabPage_Conversion;
+        private System.Windows.Forms.Button button2;
+        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.CheckedListBox chkListB_Dossier_Conv;
+        private System.Windows.Forms.TabControl tabControl_Dossier;
+        private System.Windows.Forms.TabPage tabPage_principal;
+        private System.Windows.Forms.TabPage tabPage_convert;
+        private System.Windows.Forms.TabPage tabPage_mix;
+        private System.Windows.Forms.Button btn_Guid_List;
+        private System.Windows.Forms.Button btn_export_kml_map;
+        private System.Windows.Forms.Label lbl_coord_dalle_conv;
+        private System.Windows.Forms.Button bnt_Groupe_pref;
+        private System.Windows.Forms.Label lbl_poly_global;
+        private System.Windows.Forms.Label lbl_poly_rowhouse;
+        private System.Windows.Forms.Label lbl_poly_libObject;
+        private System.Windows.Forms.Label lbl_poly_polyBuild;
+        private System.Windows.Forms.Label lbl_poly_genBuild;
+        private System.Windows.Forms.Label lbl_poly_rectveget;
+        private System.Windows.Forms.Label lbl_poly_polyveget;
+        private System.Windows.Forms.Label label28;
+        private System.Windows.Forms.Label label27;
+        private System.Windows.Forms.Label lbl_nb_fichiers;
+        private System.Windows.Forms.Label label26;
+        private System.Windows.Forms.Label label25;
+        private System.Windows.Forms.Label label24;
+        private System.Windows.Forms.Label label23;
+        private System.Windows.Forms.Button btn_dossier_checkAll;
+        private System.Windows.Forms.Button btn_fichier_checkAll;
+        private System.Windows.Forms.Button btn_dossier_checkNone;
+        private System.Windows.Forms.Button btn_fichier_checkNone;
+        private System.Windows.Forms.Button btn_Convert_auto;
+        private System.Windows.Forms.Panel panel2;
+        private System.Windows.Forms.PictureBox pictB_preview_finale;
+        private System.Windows.Forms.CheckBox ckkB_active_fond;
+        private System.Windows.Forms.Panel panel1;
+        private System.Windows.Forms.PictureBox pictB_preview_avant;
+        private System.Windows.Forms.Label lbl_masque;
+        private System.Windows.Forms.Label lbl_brut;
+        private System.Windows.Forms.Label lbl_preview_finale;
+        private System.Windows.Forms.Label lbl_fichiers_conv;
+        private System.Windows.Forms.Label lbl_dossiers_conv;
+        private System.Windows.Forms.PictureBox pictB_Masque;
+        private System.Windows.Forms.CheckedListBox chkListB_Fichiers_Conv;
+        private System.Windows.Forms.TabPage tabPage_mixage;
+        private System.Windows.Forms.Label lbl_nb_fichiers_mix;
+        private System.Windows.Forms.RadioButton rdB_jointure;
+        private System.Windows.Forms.RadioButton rdB_rassembler;
+        private System.Windows.Forms.Panel panel6;
+        private System.Windows.Forms.PictureBox pictB_previewmixage;
+        private System.Windows.Forms.Panel panel7;
+        private System.Windows.Forms.PictureBox pictB_preview_mix04;
+        private System.Windows.Forms.Panel panel5;
+        private System.Windows.Forms.PictureBox pictB_preview_mix03;
+        private System.Windows.Forms.Panel panel4;
+        private System.Windows.Forms.PictureBox pictB_preview_mix02;
+        private System.Windows.Forms.Panel panel3;
+        private System.Windows.Forms.PictureBox pictB_preview_mix01;
+        private System.Windows.Forms.Label label32;
+        private System.Windows.Forms.Button btn_mixage;
+        private System.Windows.Forms.Button btn_check_all_mix;
+        private System.Windows.Forms.Button btn_check_none_mix;
+        private System.Windows.Forms.Label label31;
+        private System.Windows.Forms.CheckedListBox chkListB_Fichiers_Mixage;
+        private System.Windows.Forms.Label label30;
+        private System.Windows.Forms.Label label29;
+        private System.Windows.Forms.Button btn_mix_dossier_checkall_02;
+        private System.Windows.Forms.Button btn_mix_dossier_checkall_01;
+        private System.Windows.Forms.Button btn_mix_dossier_checkNone_02;
+        private System.Windows.Forms.Button btn_mix_dossier_checkNone_01;
+        private System.Windows.Forms.Button bnt_mixage_2to1;
+        private System.Windows.Forms.Button bnt_mixage_1to2;
+        private System.Windows.Forms.Button btn_mix_dossier_param_02;
+        private System.Windows.Forms.Button btn_mix_dossier_param_01;
+        private System.Windows.Forms.CheckedListBox chkListB_Dossier_Mixage02;
+        private System.Windows.Forms.CheckedListBox chkListB_Dossier_Mixage01;
+        private System.Windows.Forms.TabPage tabPage_Guid;
+        private System.Windows.Forms.TabControl tabCtrl_GUID;
+        private System.Windows.Forms.TabPage tabPage1;
+        private System.Windows.Forms.Button btn_Guid_GenericBuilding_dest_03;
+        private System.Windows.Forms.Button btn_Guid_GenericBuilding_source_03;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Guid_dest_03;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Guid_source_03;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Nom_dest_03;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Nom_source_03;
+        private System.Windows.Forms.Button btn_Guid_GenericBuilding_dest_04;
+        private System.Windows.Forms.Button btn_Guid_GenericBuilding_source_04;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Guid_dest_04;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Guid_source_04;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Nom_dest_04;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Nom_source_04;
+        private System.Windows.Forms.Button btn_Guid_GenericBuilding_dest_02;
+        private System.Windows.Forms.Button btn_Guid_GenericBuilding_source_02;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Guid_dest_02;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Guid_source_02;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Nom_dest_02;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Nom_source_02;
+        private System.Windows.Forms.Button btn_Guid_GenericBuilding_dest_01;
+        private System.Windows.Forms.Button btn_Guid_GenericBuilding_source_01;
+        private System.Windows.Forms.Button btn_Guid_GenericBuilding_Defaut;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Guid_dest_01;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Guid_source_01;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_guid_Defaut;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Nom_dest_01;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Nom_source_01;
+        private System.Windows.Forms.TextBox txtB_Guid_GenericBuilding_Nom_Defaut;
+        private System.Windows.Forms.Label label4;
+        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.Label lbl_building_defaut;
+        private System.Windows.Forms.CheckBox chkB_building_rempl_01;
+        private System.Windows.Forms.CheckBox chkB_building_rempl_Defaut;
+        private System.Windows.Forms.CheckBox chkB_building_rempl_02;
+        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.CheckBox chkB_building_rempl_03;
+        private System.Windows.Forms.CheckBox chkB_building_rempl_04;
+        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.TabPage tabPage4;
+        private System.Windows.Forms.Button btn_Guid_PolyBuilding_dest_03;
+        private System.Windows.Forms.Button btn_Guid_PolyBuilding_source_03;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Guid_dest_03;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Guid_source_03;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Nom_dest_03;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Nom_source_03;
+        private System.Windows.Forms.Button btn_Guid_PolyBuilding_dest_04;
+        private System.Windows.Forms.Button btn_Guid_PolyBuilding_source_04;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Guid_dest_04;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Guid_source_04;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Nom_dest_04;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Nom_source_04;
+        private System.Windows.Forms.Button btn_Guid_PolyBuilding_dest_02;
+        private System.Windows.Forms.Button btn_Guid_PolyBuilding_source_02;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Guid_dest_02;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Guid_source_02;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Nom_dest_02;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Nom_source_02;
+        private System.Windows.Forms.Button btn_Guid_PolyBuilding_dest_01;
+        private System.Windows.Forms.Button btn_Guid_PolyBuilding_source_01;
+        private System.Windows.Forms.Button btn_Guid_PolyBuilding_Defaut;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Guid_dest_01;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Guid_source_01;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_guid_Defaut;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Nom_dest_01;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Nom_source_01;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyBuilding_Nom_Defaut;
+        private System.Windows.Forms.Label label5;
+        private System.Windows.Forms.Label label11;
+        private System.Windows.Forms.Label lbl_PolyBuilding_defaut;
+        private System.Windows.Forms.CheckBox chkB_PolyBuilding_rempl_01;
+        private System.Windows.Forms.CheckBox chkB_PolyBuilding_rempl_Defaut;
+        private System.Windows.Forms.CheckBox chkB_PolyBuilding_rempl_02;
+        private System.Windows.Forms.Label label17;
+        private System.Windows.Forms.CheckBox chkB_PolyBuilding_rempl_03;
+        private System.Windows.Forms.CheckBox chkB_PolyBuilding_rempl_04;
+        private System.Windows.Forms.Label label18;
+        private System.Windows.Forms.TabPage tabPage2;
+        private System.Windows.Forms.Button btn_Guid_PolyVeget_dest_03;
+        private System.Windows.Forms.Button btn_Guid_PolyVeget_source_03;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Guid_dest_03;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Guid_source_03;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Nom_dest_03;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Nom_source_03;
+        private System.Windows.Forms.Button btn_Guid_PolyVeget_dest_04;
+        private System.Windows.Forms.Button btn_Guid_PolyVeget_source_04;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Guid_dest_04;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Guid_source_04;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Nom_dest_04;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Nom_source_04;
+        private System.Windows.Forms.Button btn_Guid_PolyVeget_dest_02;
+        private System.Windows.Forms.Button btn_Guid_PolyVeget_source_02;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Guid_dest_02;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Guid_source_02;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Nom_dest_02;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Nom_source_02;
+        private System.Windows.Forms.Button btn_Guid_PolyVeget_dest_01;
+        private System.Windows.Forms.Button btn_Guid_PolyVeget_source_01;
+        private System.Windows.Forms.Button btn_Guid_PolyVeget_Defaut;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Guid_dest_01;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Guid_source_01;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_guid_Defaut;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Nom_dest_01;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Nom_source_01;
+        private System.Windows.Forms.TextBox txtB_Guid_PolyVeget_Nom_Defaut;
+        private System.Windows.Forms.Label label6;
+        private System.Windows.Forms.Label label7;
+        private System.Windows.Forms.Label lbl_PolyVeget_defaut;
+        private System.Windows.Forms.CheckBox chkB_PolyVeget_rempl_01;
+        private System.Windows.Forms.CheckBox chkB_PolyVeget_rempl_Defaut;
+        private System.Windows.Forms.CheckBox chkB_PolyVeget_rempl_02;
+        private System.Windows.Forms.Label label8;
+        private System.Windows.Forms.CheckBox chkB_PolyVeget_rempl_03;
+        private System.Windows.Forms.CheckBox chkB_PolyVeget_rempl_04;
+        private System.Windows.Forms.Label label9;
+        private System.Windows.Forms.TabPage tabPage3;
+        private System.Windows.Forms.Button btn_Guid_RectVeget_dest_03;
+        private System.Windows.Forms.Button btn_Guid_RectVeget_source_03;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Guid_dest_03;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Guid_source_03;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Nom_dest_03;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Nom_source_03;
+        private System.Windows.Forms.Button btn_Guid_RectVeget_dest_04;
+        private System.Windows.Forms.Button btn_Guid_RectVeget_source_04;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Guid_dest_04;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Guid_source_04;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Nom_dest_04;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Nom_source_04;
+        private System.Windows.Forms.Button btn_Guid_RectVeget_dest_02;
+        private System.Windows.Forms.Button btn_Guid_RectVeget_source_02;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Guid_dest_02;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Guid_source_02;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Nom_dest_02;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Nom_source_02;
+        private System.Windows.Forms.Button btn_Guid_RectVeget_dest_01;
+        private System.Windows.Forms.Button btn_Guid_RectVeget_source_01;
+        private System.Windows.Forms.Button btn_Guid_RectVeget_Defaut;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Guid_dest_01;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Guid_source_01;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_guid_Defaut;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Nom_dest_01;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Nom_source_01;
+        private System.Windows.Forms.TextBox txtB_Guid_RectVeget_Nom_Defaut;
+        private System.Windows.Forms.Label label10;
+        private System.Windows.Forms.Label label12;
+        private System.Windows.Forms.Label lbl_RectVeget_defaut;
+        private System.Windows.Forms.CheckBox chkB_RectVeget_rempl_01;
+        private System.Windows.Forms.CheckBox chkB_RectVeget_rempl_Defaut;
+        private System.Windows.Forms.CheckBox chkB_RectVeget_rempl_02;
+        private System.Windows.Forms.Label label13;
+        private System.Windows.Forms.CheckBox chkB_RectVeget_rempl_03;
+        private System.Windows.Forms.CheckBox chkB_RectVeget_rempl_04;
+        private System.Windows.Forms.Label label14;
+        private System.Windows.Forms.CheckBox chkB_Fichier_Rempl;
+        private System.Windows.Forms.StatusStrip statusStrip1;
+        private System.Windows.Forms.ToolStripProgressBar toolStripProgressBar1;
+        private System.Windows.Forms.ToolStripStatusLabel toolStripStatusLabel1;
+        private System.Windows.Forms.ToolTip toolTip1;
+        private System.Windows.Forms.Button btn_about;
+        private System.Windows.Forms.Button btn_parametres;
+        private System.Windows.Forms.NotifyIcon notifyIcon1;
+        private System.Windows.Forms.Button btn_parametres_FS9;
+        private System.Windows.Forms.SaveFileDialog saveFileDialog1;
     }
 }

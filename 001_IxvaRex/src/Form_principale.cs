@@ -117,6 +117,36 @@ namespace IxvaRex
         double cote_Long = 0.0146484375;
         double cote_Lat  = 0.0109863281;
 
+        // State of the tile in edit, of the filters already applied and of a running job.
+        bool AGN_valide = false;
+        bool _annuller = false;
+        bool _chkB_group_OK = false;
+        bool _filtre_building_OK = false;
+        bool _filtre_doublons_OK = false;
+        bool _filtre_veget_applique = false;
+        bool checked_file_all = false;
+        bool checked_file_all_mix01 = false;
+        bool checked_file_all_mix02 = false;
+        bool fichier_rempl_guid_checked = false;
+        bool frm_prefFS9_open = false;
+
+        // Pan, mouse-over and zoom state and image of the three preview boxes.
+        bool panning1, panning2, panning3;
+        bool pictB_preview_in1, pictB_preview_in2, pictB_preview_in3;
+        bool resize1, resize2, resize3;
+        Bitmap bmp_picb1, bmp_picb2, bmp_picb3;
+        int resolution;
+
+        // GUID names read from the Autogen description files; empty while those files are absent.
+        private List<Autogen_GUID> list_GenBuilding_Grouping = new List<Autogen_GUID>();
+        private List<Autogen_GUID> list_GenBuilding_Region = new List<Autogen_GUID>();
+        private List<Autogen_GUID> list_GenBuilding_Roof = new List<Autogen_GUID>();
+        private List<Autogen_GUID> list_PolyBuilding_Extrusion = new List<Autogen_GUID>();
+        private List<Autogen_GUID> list_PolyBuilding_Region = new List<Autogen_GUID>();
+        private List<Autogen_GUID> list_Vegetaux_Grouping = new List<Autogen_GUID>();
+        private List<Autogen_GUID> list_Vegetaux_Model = new List<Autogen_GUID>();
+        private List<Autogen_GUID> list_Vegetaux_Region = new List<Autogen_GUID>();
+
         #endregion
 
         #region Methodes

@@ -34,6 +34,21 @@ namespace EvviRex.Autogen
         }
 
         /// <summary>
+        /// The cell of a name (see Name).
+        /// </summary>
+        public static TerrainLOD GetFromName(string name)
+        {
+            int u = 0;
+            int v = 0;
+            foreach (char digit in name)
+            {
+                u = 2 * u + ((digit - '0') & 1);
+                v = 2 * v + ((digit - '0') >> 1);
+            }
+            return new TerrainLOD(u, v);
+        }
+
+        /// <summary>
         /// 15 digits, most significant bit first: digit i = 2 * bit i of v + bit i of u. The tile's
         /// file is named after it ("&lt;Name&gt;an.agn").
         /// </summary>
@@ -65,6 +80,15 @@ namespace EvviRex.Autogen
         public Vector3d ToLocalCoordinates(Vector3d lonLat)
         {
             return new Vector3d((lonLat.x + 180.0) / CellLongitude - u, (90.0 - lonLat.y) / CellLatitude - v, 0.0);
+        }
+
+        /// <summary>
+        /// The point (x = longitude, y = latitude, in degrees) of a place in cell units, as
+        /// ToLocalCoordinates gives them.
+        /// </summary>
+        public Vector3d ToWorldCoordinates(Vector3d local)
+        {
+            return new Vector3d((u + local.x) * CellLongitude - 180.0, 90.0 - (v + local.y) * CellLatitude, 0.0);
         }
 
         /// <summary>

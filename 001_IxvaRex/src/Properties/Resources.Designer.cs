@@ -1,0 +1,47 @@
+namespace IxvaRex.Properties {
+    
+    
+    /// <summary>
+    ///   A strongly-typed resource class, for looking up localized strings, etc.
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        internal Resources() {
+        }
+        
+        /// <summary>
+        ///   Returns the cached ResourceManager instance used by this class.
+        /// </summary>
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new global::System.Resources.ResourceManager("IxvaRex.Properties.Resources", typeof(Resources).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+        
+        internal static System.Drawing.Bitmap no_agn_big {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("no_agn_big")));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap no_agn_small {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("no_agn_small")));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap no_agn_small2 {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("no_agn_small2")));
+            }
+        }
+    }
+}
