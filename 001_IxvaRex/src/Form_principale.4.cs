@@ -425,7 +425,7 @@ namespace IxvaRex
 			}
 			try {
 				string chemin_agn_long = nom_repertoire + "\\" + nom_fichier;
-				FileInfo fi = new FileInfo(chemin_agn_long);
+				FileInfo fi = new FileInfo(chemin_agn_long.Replace('\\', Path.DirectorySeparatorChar));
 				string nom_agnlong = fi.Name;
 				string rep_agnlong = fi.DirectoryName;
 				// This drops the last four characters, an extension such as ".agn", to build the
