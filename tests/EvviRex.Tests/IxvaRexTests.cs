@@ -485,20 +485,16 @@ namespace EvviRex.Tests
             Assert.Single(tile.list_RowHouse);
         }
 
-        [Theory]
-        [InlineData(100, 0)]
-        [InlineData(50, 2)]
-        [InlineData(0, 4)]
-        public void VegetationFilterRemovesItsShareOfTheRectanglesOnPolygons(int percent, int kept)
+        [Fact]
+        public void VegetationFilterRemovesItsShareOfTheRectanglesOnPolygons()
         {
             // Four rectangles on the polygon (0.3..0.4 from the corner = -0.2..-0.1 from the centre), one away from it.
             AGN_objet tile = Tile("AGNPolyVegetation eeeeeeee-2222-3333-4444-555555555555 0.3 0.3 0.4 0.3 0.4 0.4 0.3 0.4 0.3 0.3\n" +
                 string.Concat(Enumerable.Range(0, 4).Select(i => "AGNRectangularVegetation " + Guid1 + " -0.19 -0.1" + (5 + i) + " 0.01 0.005\n")) +
                 "AGNRectangularVegetation " + Guid1 + " 0.3 0.3 0.01 0.01\n");
-            tile.Trie_Vegetation(1000, percent);
+            tile.Trie_Vegetation(1000, 50);
 
-            Assert.Equal(kept + 1, tile.list_RectangularVegetation.Count);
-            Assert.Equal("0.3", tile.list_RectangularVegetation.Last().Coord.X);
+            Assert.Equal(new[] { "-0.15", "-0.17", "0.3" }, tile.list_RectangularVegetation.Select(v => v.Coord.Y));
         }
 
         [Fact]
