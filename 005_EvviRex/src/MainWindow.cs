@@ -1561,12 +1561,14 @@ namespace EvviRex.ModelConverterX
         private void UpdateFormBeforeImport(String fileName, int batchCount)
         {
             ModelConverterXSetting conv = new ModelConverterXSetting();
-            ModelConverterXSettings settings = new ModelConverterXSettings();
 
             this.Text = "ModelConverterX - " + Path.GetFileName(fileName);
 
             conv.LastFile = fileName;
             conv.Save();
+            // Read after that save: a settings object saves every value it holds, so one read
+            // before it would write the old LastFile back.
+            ModelConverterXSettings settings = new ModelConverterXSettings();
 
             if (batchCount == 0)
             {
@@ -1623,10 +1625,17 @@ namespace EvviRex.ModelConverterX
         /// <summary>
         /// Runs on whichever thread the reader or writer reports from. ReportProgress hands the
         /// value to the UI thread through ProgressChanged. The percentage is a 0–1 fraction scaled
-        /// to 0–100, so 0.42 becomes 42. Progress while neither worker runs is not shown.
+        /// to 0–100, so 0.42 becomes 42. Progress while neither worker runs is not shown, nor what
+        /// the preview reports on the window's own thread: a worker that is done but has not yet
+        /// handed back its result would refuse it.
         /// </summary>
         public void OnProgressMessage(double progress, string action)
         {
+            if (!InvokeRequired)
+            {
+                return;
+            }
+
             if (bwImporter.IsBusy)
             {
                 bwImporter.ReportProgress((int)(progress * 100));

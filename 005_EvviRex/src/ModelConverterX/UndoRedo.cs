@@ -127,9 +127,9 @@ namespace EvviRex.ModelConverterX
             // the new current state
             currentState = undoStack[undoStack.Count - 1];
             undoStack.Remove(currentState);
-            // Revert tells listeners to take the stored model, and the message names the change
-            // being undone.
-            RaiseObjectChanged(ObjectChangeLevel.Revert, currentState.ObjectModel, "Undo " + CurrentUndoString);
+            // Revert tells listeners to take a copy of the stored model, which later changes leave
+            // as it is, and the message names the change being undone.
+            RaiseObjectChanged(ObjectChangeLevel.Revert, currentState.ObjectModel.Clone(), "Undo " + CurrentUndoString);
         }
         #endregion
 
@@ -155,7 +155,7 @@ namespace EvviRex.ModelConverterX
             // the new current state
             currentState = redoStack[redoStack.Count - 1];
             redoStack.Remove(currentState);
-            RaiseObjectChanged(ObjectChangeLevel.Revert, currentState.ObjectModel, "Redo " + currentState.Description);
+            RaiseObjectChanged(ObjectChangeLevel.Revert, currentState.ObjectModel.Clone(), "Redo " + currentState.Description);
         }
         #endregion
     }
