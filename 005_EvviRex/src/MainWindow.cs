@@ -1518,13 +1518,15 @@ namespace EvviRex.ModelConverterX
             {
                 mdlIndex = 0;
                 SetPreview(mdlIndex);
+                RaiseObjectChangedEvent();
             }
             else
             {
+                // The listeners were cleared when the import started. Clearing them again would
+                // take the reader's messages on why nothing was read out of the event log.
                 this.Text = "ModelConverterX";
             }
 
-            RaiseObjectChangedEvent();
             UpdateEnabled();
         }
 
