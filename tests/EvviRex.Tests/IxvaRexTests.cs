@@ -324,6 +324,7 @@ namespace EvviRex.Tests
             Start();
             CheckTiles("A");
             string kml = Path.Combine(dir, "tiles.kml");
+            ModelConverterMainTests.StartFileDialogsIn(dir);
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (sender, e) =>
             {
