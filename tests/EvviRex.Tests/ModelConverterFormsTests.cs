@@ -15,7 +15,7 @@ using Color = EvviRex.ObjectModel3D.Color;
 
 namespace EvviRex.Tests
 {
-    [Collection("Settings")]
+    [Collection("MainWindow")]
     public class ModelConverterFormsTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "evvirex-mcxforms-" + Guid.NewGuid().ToString("N"));
@@ -148,6 +148,20 @@ namespace EvviRex.Tests
             if (error != null)
             {
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+            }
+        }
+
+        /// <summary>
+        /// The forms and the main window read and write on background workers whose results come
+        /// back through the message loop.
+        /// </summary>
+        private static void WaitFor(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
             }
         }
 
@@ -555,9 +569,9 @@ namespace EvviRex.Tests
                 AnswerFile(input);
                 Click(form, "cmdInputBrowse_Click");
                 Assert.Equal(output, Get<TextBox>(form, "txtExport").Text);
-                ModelConverterMainTests.WaitFor(() => Get<ObjectModel>(form, "currentObject") != null);
+                WaitFor(() => Get<ObjectModel>(form, "currentObject") != null);
                 Click(form, "cmdExport_Click");
-                ModelConverterMainTests.WaitFor(() => File.Exists(output));
+                WaitFor(() => File.Exists(output));
             });
             Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(output), 0, 4));
             Assert.Contains("_MCX_temp_local_var label word", File.ReadAllText(Path.Combine(Path.GetTempPath(), "ModelConverterX", "anim_0.asm")));
@@ -573,7 +587,7 @@ namespace EvviRex.Tests
             {
                 AnswerFile(input);
                 Click(wizard, "cmdInputBrowse_Click");
-                ModelConverterMainTests.WaitFor(() => Get<TextBox>(wizard, "txtOutputName").Text == "shed");
+                WaitFor(() => Get<TextBox>(wizard, "txtOutputName").Text == "shed");
                 Get<NumericUpDown>(wizard, "txtLat").Value = 52;
                 Get<NumericUpDown>(wizard, "txtLon").Value = 4;
                 Click(wizard, "cmdShowMap_Click");
@@ -584,7 +598,7 @@ namespace EvviRex.Tests
                 map.Close();
                 Get<TextBox>(wizard, "txtOutputFolder").Text = dir;
                 Click(wizard, "cmdConvert_Click");
-                ModelConverterMainTests.WaitFor(() => File.Exists(Path.Combine(dir, "scenery", "shed.bgl")));
+                WaitFor(() => File.Exists(Path.Combine(dir, "scenery", "shed.bgl")));
             });
             Assert.True(File.Exists(Path.Combine(dir, "scenery", "shed.bgl")));
             Assert.Single(Directory.GetFiles(Path.Combine(dir, "texture"), "*.bmp"));
@@ -639,7 +653,7 @@ namespace EvviRex.Tests
             Run(() => new MainWindow(new string[0]), window =>
             {
                 window.OnImportObject(input);
-                ModelConverterMainTests.WaitFor(() => Get<List<ObjectModel>>(window, "mdls") != null);
+                WaitFor(() => Get<List<ObjectModel>>(window, "mdls") != null);
                 Click(window, "tlstiAttachedObjectEditor_Click");
                 AttachedObjectEditor editor = OpenForm<AttachedObjectEditor>();
                 Click(editor, "mnuiAddLight_Click");
@@ -673,7 +687,7 @@ namespace EvviRex.Tests
                 op.OutputPath = output;
                 op.TextureFormat = TextureFormatWrite.PNG;
                 Click(batch, "cmdProcess_Click");
-                ModelConverterMainTests.WaitFor(() => Get<ListBox>(batch, "lstFiles").Items.Count == 0);
+                WaitFor(() => Get<ListBox>(batch, "lstFiles").Items.Count == 0);
                 batch.Close();
             });
             Assert.Contains("wall.png", File.ReadAllText(Path.Combine(output, "crate.ac")));
