@@ -99,6 +99,8 @@ namespace EvviRex.Tests
             });
         }
 
+        private static readonly ModelConverterMainTests.PostedWork posted = new ModelConverterMainTests.PostedWork();
+
         private static System.Threading.Thread windowThread;
         private static readonly System.Collections.Concurrent.BlockingCollection<Action> windowJobs = StartWindowThread();
 
@@ -133,6 +135,10 @@ namespace EvviRex.Tests
             {
                 windowJobs.Add(() =>
                 {
+                    // The workers of the forms and the main window post their results to the
+                    // test's context, as in ModelConverterMainTests.
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
+                    System.Threading.SynchronizationContext.SetSynchronizationContext(posted);
                     try
                     {
                         job();
@@ -141,6 +147,7 @@ namespace EvviRex.Tests
                     {
                         error = e;
                     }
+                    WindowsFormsSynchronizationContext.AutoInstall = true;
                     done.Set();
                 });
                 done.WaitOne();
@@ -160,6 +167,7 @@ namespace EvviRex.Tests
             DateTime end = DateTime.Now.AddSeconds(30);
             while (!done() && DateTime.Now < end)
             {
+                posted.Run();
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
             }
@@ -182,7 +190,7 @@ namespace EvviRex.Tests
         /// </summary>
         private static void AnswerFile(string path)
         {
-            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue").Invoke(null, new object[] { "FileDialog", "LastFolder", Path.GetDirectoryName(path) });
+            ModelConverterMainTests.StartFileDialogsIn(Path.GetDirectoryName(path));
             Answer(open =>
             {
                 FileDialog dialog = Get<FileDialog>(open, "owner");
