@@ -684,6 +684,9 @@ namespace EvviRex.Tests
             {
                 Click(window, "tlstiBatchConvert_Click");
                 BatchConvertForm batch = OpenForm<BatchConvertForm>();
+                // An import while no run is active is the main window's alone.
+                batch.RaiseImportObject(input);
+                WaitFor(() => Get<List<ObjectModel>>(window, "mdls") != null);
                 AnswerFile(input);
                 Click(batch, "cmdAdd_Click");
                 Get<TextBox>(batch, "txtOutputFolder").Text = output;

@@ -18,7 +18,7 @@ namespace EvviRex.ModelConverterX {
 		List<BatchOperator> availableBatchOperators;
 		List<string> extensions;
 		string readerFilters;
-		int fileIndex;
+		int fileIndex = -1;
 		int objectIndex;
 		List<ObjectModel> currentObjects;
 		GroupBox grpInput;
