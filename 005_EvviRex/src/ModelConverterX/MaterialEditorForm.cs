@@ -115,14 +115,20 @@ namespace EvviRex.ModelConverterX {
 			}
 		}
 
+		/// <summary>
+		/// The user templates' folder, which the template editor writes.
+		/// </summary>
+		internal static string TemplateFolder {
+			get { return System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates"); }
+		}
+
 		private void CreateTemplates() {
 			templates = new List<MaterialTemplate>();
 			templates.Add(new MaterialTemplateNightTexture());
 			templates.Add(new MaterialTemplateTransparent());
 			// The two built-in templates come first, then every *.mcxmat file in the templates
 			// folder beside the executable.
-			string folder = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates");
-			foreach (string file in System.IO.Directory.GetFiles(folder, "*.mcxmat")) {
+			foreach (string file in System.IO.Directory.GetFiles(TemplateFolder, "*.mcxmat")) {
 				templates.Add(MaterialTemplateUser.Read(file));
 			}
 			tlstiTemplates.ComboBox.DataSource = templates;

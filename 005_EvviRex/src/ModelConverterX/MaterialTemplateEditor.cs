@@ -116,7 +116,7 @@ namespace EvviRex.ModelConverterX
         private void MaterialTemplateEditor_FormClosing(object sender, FormClosingEventArgs e)
         {
             StoreTemplate();
-            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates");
+            string folder = MaterialEditorForm.TemplateFolder;
             Directory.CreateDirectory(folder);
             foreach (string file in Directory.GetFiles(folder, "*.mcxmat"))
             {
