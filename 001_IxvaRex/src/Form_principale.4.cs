@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using GuidHelper;
 using AGN_zenreza_Tool;
 
 namespace IxvaRex
