@@ -61,7 +61,7 @@ namespace SdkTools
 			{
 				dump.Add(Polygon("AGNPolyVegetation", id++, obj));
 			}
-			string xml = args[0].Substring(0, args[0].Length - 3) + "xml";
+			string xml = Path.ChangeExtension(args[0], ".xml");
 			dump.Save(xml);
 			Console.WriteLine("AgnDump: wrote {0} from {1}", xml, args[0]);
 			return 0;
