@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -98,13 +97,17 @@ namespace EvviRex.Tests
         {
             string txt = Path.Combine(dir, "tile.txt");
             File.WriteAllText(txt, text);
-            ProcessStartInfo start = new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\" \"{2}\"",
-                Path.Combine(dir, text.StartsWith("Version 0") ? "txt2agn9.exe" : "txt2agnx.exe"), txt, Path.Combine(dir, "Groupes_Dalles", folder)));
-            start.UseShellExecute = false;
-            using (Process process = Process.Start(start))
-            {
-                Assert.True(process.WaitForExit(60000));
-            }
+            AutogenTests.Run(text.StartsWith("Version 0") ? "txt2agn9" : "txt2agnx", txt, Path.Combine(dir, "Groupes_Dalles", folder));
+        }
+
+        /// <summary>
+        /// An Autogen description file naming one roof grouping, Guid1.
+        /// </summary>
+        private void WriteRoofDescriptions()
+        {
+            Directory.CreateDirectory(Path.Combine(dir, "Autogenxml"));
+            File.WriteAllText(Path.Combine(dir, "Autogenxml", "RoofDescriptions.xml"),
+                "<Groups><Grouping id=\"{" + Guid1 + "}\"><FriendlyName>Toits test</FriendlyName></Grouping></Groups>");
         }
 
         /// <summary>
@@ -119,7 +122,7 @@ namespace EvviRex.Tests
 
         private T Get<T>(string name)
         {
-            return (T)typeof(Form_principale).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
+            return RendererTests.Field<T>(form, name);
         }
 
         private object Call(string name, params object[] args)
@@ -264,9 +267,7 @@ namespace EvviRex.Tests
         [Fact]
         public void GuidPickerFillsTheReplacementAndConversionAppliesIt()
         {
-            Directory.CreateDirectory(Path.Combine(dir, "Autogenxml"));
-            File.WriteAllText(Path.Combine(dir, "Autogenxml", "RoofDescriptions.xml"),
-                "<Groups><Grouping id=\"{" + Guid1 + "}\"><FriendlyName>Toits test</FriendlyName></Grouping></Groups>");
+            WriteRoofDescriptions();
             MakeTile("A", FsxTile);
             Start();
             Form_GUID_list picker = Get<Form_GUID_list>("frm_guid_lst");
@@ -296,9 +297,7 @@ namespace EvviRex.Tests
         [Fact]
         public void GuidListNamesTheGuidsOfTheCheckedTiles()
         {
-            Directory.CreateDirectory(Path.Combine(dir, "Autogenxml"));
-            File.WriteAllText(Path.Combine(dir, "Autogenxml", "RoofDescriptions.xml"),
-                "<Groups><Grouping id=\"{" + Guid1 + "}\"><FriendlyName>Toits test</FriendlyName></Grouping></Groups>");
+            WriteRoofDescriptions();
             MakeTile("A", FsxTile);
             MakeTile("B", Fs9Tile);
             Start();
@@ -324,20 +323,7 @@ namespace EvviRex.Tests
             Start();
             CheckTiles("A");
             string kml = Path.Combine(dir, "tiles.kml");
-            ModelConverterMainTests.StartFileDialogsIn(dir);
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += (sender, e) =>
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                if (dialog != null)
-                {
-                    timer.Stop();
-                    List<Control> controls = Controls(dialog).ToList();
-                    controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList).Text = kml;
-                    controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
-                }
-            };
-            timer.Start();
+            ModelConverterMainTests.AnswerFile(kml);
 
             Call("Create_KML_map");
 
@@ -347,18 +333,6 @@ namespace EvviRex.Tests
             Assert.Contains("<name>" + Cell + "</name>", text);
             Assert.Contains(string.Format(CultureInfo.InvariantCulture, "<coordinates>{0},{1},0 ", tile.GetCoinSupGauche_longitude().Decimal, tile.GetCoinSupGauche_latitude().Decimal), text);
             Assert.Contains("Export du fichier Kml terminé", Status());
-        }
-
-        private static IEnumerable<Control> Controls(Control parent)
-        {
-            foreach (Control control in parent.Controls)
-            {
-                yield return control;
-                foreach (Control child in Controls(control))
-                {
-                    yield return child;
-                }
-            }
         }
 
         /// <summary>
