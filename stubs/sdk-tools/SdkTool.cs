@@ -1,4 +1,4 @@
-// Shared part of the stand-ins for the flight-simulator SDK's Windows tools (xtomdl, makemdl, bglcomp, BGLC_9, scasm, imagetool): argument checks and the small output files they write.
+// Shared part of the stand-ins for the flight-simulator SDK's Windows tools (xtomdl, makemdl, bglcomp, BGLC_9, scasm, imagetool, and the AgnDump stand-in): argument checks and the small output files they write.
 using System;
 using System.Collections.Generic;
 using System.IO;
