@@ -36,12 +36,7 @@ namespace EvviRex.Tests
 
         private static T Get<T>(object form, string field)
         {
-            Type type = form.GetType();
-            while (type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance) == null)
-            {
-                type = type.BaseType;
-            }
-            return (T)type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            return RendererTests.Field<T>(form, field);
         }
 
         /// <summary>

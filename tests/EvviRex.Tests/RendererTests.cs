@@ -87,9 +87,17 @@ namespace EvviRex.Tests
             Directory.Delete(dir, true);
         }
 
+        /// <summary>
+        /// A private field of the object, declared by its class or by a base class.
+        /// </summary>
         internal static T Field<T>(object obj, string name)
         {
-            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+            Type type = obj.GetType();
+            while (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance) == null)
+            {
+                type = type.BaseType;
+            }
+            return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
         }
 
         private T Item<T>(string name)
