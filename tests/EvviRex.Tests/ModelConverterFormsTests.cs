@@ -153,21 +153,6 @@ namespace EvviRex.Tests
             }
         }
 
-        /// <summary>
-        /// The forms and the main window read and write on background workers whose results come
-        /// back through the message loop.
-        /// </summary>
-        private static void WaitFor(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!done() && DateTime.Now < end)
-            {
-                posted.Run();
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-        }
-
         private static void Press(Form dialog, string button)
         {
             foreach (Control c in dialog.Controls)
@@ -572,9 +557,9 @@ namespace EvviRex.Tests
                 AnswerFile(input);
                 Click(form, "cmdInputBrowse_Click");
                 Assert.Equal(output, Get<TextBox>(form, "txtExport").Text);
-                WaitFor(() => Get<ObjectModel>(form, "currentObject") != null);
+                posted.WaitFor(() => Get<ObjectModel>(form, "currentObject") != null);
                 Click(form, "cmdExport_Click");
-                WaitFor(() => File.Exists(output));
+                posted.WaitFor(() => File.Exists(output));
             });
             Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(output), 0, 4));
             Assert.Contains("_MCX_temp_local_var label word", File.ReadAllText(Path.Combine(Path.GetTempPath(), "ModelConverterX", "anim_0.asm")));
@@ -590,7 +575,7 @@ namespace EvviRex.Tests
             {
                 AnswerFile(input);
                 Click(wizard, "cmdInputBrowse_Click");
-                WaitFor(() => Get<TextBox>(wizard, "txtOutputName").Text == "shed");
+                posted.WaitFor(() => Get<TextBox>(wizard, "txtOutputName").Text == "shed");
                 Get<NumericUpDown>(wizard, "txtLat").Value = 52;
                 Get<NumericUpDown>(wizard, "txtLon").Value = 4;
                 Click(wizard, "cmdShowMap_Click");
@@ -601,7 +586,7 @@ namespace EvviRex.Tests
                 map.Close();
                 Get<TextBox>(wizard, "txtOutputFolder").Text = dir;
                 Click(wizard, "cmdConvert_Click");
-                WaitFor(() => File.Exists(Path.Combine(dir, "scenery", "shed.bgl")));
+                posted.WaitFor(() => File.Exists(Path.Combine(dir, "scenery", "shed.bgl")));
             });
             Assert.True(File.Exists(Path.Combine(dir, "scenery", "shed.bgl")));
             Assert.Single(Directory.GetFiles(Path.Combine(dir, "texture"), "*.bmp"));
@@ -656,7 +641,7 @@ namespace EvviRex.Tests
             Run(() => new MainWindow(new string[0]), window =>
             {
                 window.OnImportObject(input);
-                WaitFor(() => Get<List<ObjectModel>>(window, "mdls") != null);
+                posted.WaitFor(() => Get<List<ObjectModel>>(window, "mdls") != null);
                 Click(window, "tlstiAttachedObjectEditor_Click");
                 AttachedObjectEditor editor = OpenForm<AttachedObjectEditor>();
                 Click(editor, "mnuiAddLight_Click");
@@ -681,7 +666,7 @@ namespace EvviRex.Tests
                 BatchConvertForm batch = OpenForm<BatchConvertForm>();
                 // An import while no run is active is the main window's alone.
                 batch.RaiseImportObject(input);
-                WaitFor(() => Get<List<ObjectModel>>(window, "mdls") != null);
+                posted.WaitFor(() => Get<List<ObjectModel>>(window, "mdls") != null);
                 AnswerFile(input);
                 Click(batch, "cmdAdd_Click");
                 Get<TextBox>(batch, "txtOutputFolder").Text = output;
@@ -693,7 +678,7 @@ namespace EvviRex.Tests
                 op.OutputPath = output;
                 op.TextureFormat = TextureFormatWrite.PNG;
                 Click(batch, "cmdProcess_Click");
-                WaitFor(() => Get<ListBox>(batch, "lstFiles").Items.Count == 0);
+                posted.WaitFor(() => Get<ListBox>(batch, "lstFiles").Items.Count == 0);
                 batch.Close();
             });
             Assert.Contains("wall.png", File.ReadAllText(Path.Combine(output, "crate.ac")));
