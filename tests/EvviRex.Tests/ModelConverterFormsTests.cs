@@ -255,14 +255,7 @@ namespace EvviRex.Tests
 
         private static T OpenForm<T>() where T : Form
         {
-            foreach (Form form in Application.OpenForms)
-            {
-                if (form is T)
-                {
-                    return (T)form;
-                }
-            }
-            return null;
+            return Application.OpenForms.OfType<T>().FirstOrDefault();
         }
 
         [Fact]
@@ -670,7 +663,7 @@ namespace EvviRex.Tests
                 AnswerFile(input);
                 Click(batch, "cmdAdd_Click");
                 Get<TextBox>(batch, "txtOutputFolder").Text = output;
-                Get<ComboBox>(batch, "cmbExporter").SelectedIndex = new AllObjectWriter().GetIndexOf(new AC3DWriter().GetDescription()[0]) - 1;
+                Get<ComboBox>(batch, "cmbExporter").SelectedIndex = ModelConverterMainTests.AC3DIndex() - 1;
                 // The operators found in the library, offered on the add button's menu.
                 MenuItem convert = new List<MenuItem>(Get<Button>(batch, "cmdAddOperator").ContextMenu.MenuItems.Cast<MenuItem>()).Find(m => m.Text == "Convert textures");
                 Click(batch, "OnContextMenuClick", EventArgs.Empty, convert);
