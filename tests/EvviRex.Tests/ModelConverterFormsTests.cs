@@ -36,12 +36,7 @@ namespace EvviRex.Tests
 
         private static T Get<T>(object form, string field)
         {
-            Type type = form.GetType();
-            while (type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance) == null)
-            {
-                type = type.BaseType;
-            }
-            return (T)type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            return RendererTests.Field<T>(form, field);
         }
 
         /// <summary>
@@ -158,21 +153,6 @@ namespace EvviRex.Tests
             }
         }
 
-        /// <summary>
-        /// The forms and the main window read and write on background workers whose results come
-        /// back through the message loop.
-        /// </summary>
-        private static void WaitFor(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!done() && DateTime.Now < end)
-            {
-                posted.Run();
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-        }
-
         private static void Press(Form dialog, string button)
         {
             foreach (Control c in dialog.Controls)
@@ -275,14 +255,7 @@ namespace EvviRex.Tests
 
         private static T OpenForm<T>() where T : Form
         {
-            foreach (Form form in Application.OpenForms)
-            {
-                if (form is T)
-                {
-                    return (T)form;
-                }
-            }
-            return null;
+            return Application.OpenForms.OfType<T>().FirstOrDefault();
         }
 
         [Fact]
@@ -577,9 +550,9 @@ namespace EvviRex.Tests
                 AnswerFile(input);
                 Click(form, "cmdInputBrowse_Click");
                 Assert.Equal(output, Get<TextBox>(form, "txtExport").Text);
-                WaitFor(() => Get<ObjectModel>(form, "currentObject") != null);
+                posted.WaitFor(() => Get<ObjectModel>(form, "currentObject") != null);
                 Click(form, "cmdExport_Click");
-                WaitFor(() => File.Exists(output));
+                posted.WaitFor(() => File.Exists(output));
             });
             Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(output), 0, 4));
             Assert.Contains("_MCX_temp_local_var label word", File.ReadAllText(Path.Combine(Path.GetTempPath(), "ModelConverterX", "anim_0.asm")));
@@ -595,7 +568,7 @@ namespace EvviRex.Tests
             {
                 AnswerFile(input);
                 Click(wizard, "cmdInputBrowse_Click");
-                WaitFor(() => Get<TextBox>(wizard, "txtOutputName").Text == "shed");
+                posted.WaitFor(() => Get<TextBox>(wizard, "txtOutputName").Text == "shed");
                 Get<NumericUpDown>(wizard, "txtLat").Value = 52;
                 Get<NumericUpDown>(wizard, "txtLon").Value = 4;
                 Click(wizard, "cmdShowMap_Click");
@@ -606,7 +579,7 @@ namespace EvviRex.Tests
                 map.Close();
                 Get<TextBox>(wizard, "txtOutputFolder").Text = dir;
                 Click(wizard, "cmdConvert_Click");
-                WaitFor(() => File.Exists(Path.Combine(dir, "scenery", "shed.bgl")));
+                posted.WaitFor(() => File.Exists(Path.Combine(dir, "scenery", "shed.bgl")));
             });
             Assert.True(File.Exists(Path.Combine(dir, "scenery", "shed.bgl")));
             Assert.Single(Directory.GetFiles(Path.Combine(dir, "texture"), "*.bmp"));
@@ -661,7 +634,7 @@ namespace EvviRex.Tests
             Run(() => new MainWindow(new string[0]), window =>
             {
                 window.OnImportObject(input);
-                WaitFor(() => Get<List<ObjectModel>>(window, "mdls") != null);
+                posted.WaitFor(() => Get<List<ObjectModel>>(window, "mdls") != null);
                 Click(window, "tlstiAttachedObjectEditor_Click");
                 AttachedObjectEditor editor = OpenForm<AttachedObjectEditor>();
                 Click(editor, "mnuiAddLight_Click");
@@ -686,11 +659,11 @@ namespace EvviRex.Tests
                 BatchConvertForm batch = OpenForm<BatchConvertForm>();
                 // An import while no run is active is the main window's alone.
                 batch.RaiseImportObject(input);
-                WaitFor(() => Get<List<ObjectModel>>(window, "mdls") != null);
+                posted.WaitFor(() => Get<List<ObjectModel>>(window, "mdls") != null);
                 AnswerFile(input);
                 Click(batch, "cmdAdd_Click");
                 Get<TextBox>(batch, "txtOutputFolder").Text = output;
-                Get<ComboBox>(batch, "cmbExporter").SelectedIndex = new AllObjectWriter().GetIndexOf(new AC3DWriter().GetDescription()[0]) - 1;
+                Get<ComboBox>(batch, "cmbExporter").SelectedIndex = ModelConverterMainTests.AC3DIndex() - 1;
                 // The operators found in the library, offered on the add button's menu.
                 MenuItem convert = new List<MenuItem>(Get<Button>(batch, "cmdAddOperator").ContextMenu.MenuItems.Cast<MenuItem>()).Find(m => m.Text == "Convert textures");
                 Click(batch, "OnContextMenuClick", EventArgs.Empty, convert);
@@ -698,7 +671,7 @@ namespace EvviRex.Tests
                 op.OutputPath = output;
                 op.TextureFormat = TextureFormatWrite.PNG;
                 Click(batch, "cmdProcess_Click");
-                WaitFor(() => Get<ListBox>(batch, "lstFiles").Items.Count == 0);
+                posted.WaitFor(() => Get<ListBox>(batch, "lstFiles").Items.Count == 0);
                 batch.Close();
             });
             Assert.Contains("wall.png", File.ReadAllText(Path.Combine(output, "crate.ac")));
