@@ -542,6 +542,10 @@ namespace EvviRex.Tests
         public void AnimationTweakerExportsThroughTheMainWindowAndCompilesTheTweakedSource()
         {
             UseToolStandIns();
+            // MakeMDL as the README sets it up: the stand-in's own build folder, where BGLC_9 is looked for.
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            new ObjectWriterSettings().MakeMDLPath = Path.GetFullPath(Path.Combine(bin, "../../../../../stubs/sdk-tools/makemdl/bin",
+                Path.GetFileName(Path.GetDirectoryName(bin.TrimEnd('/'))), "net48", "makemdl.exe"));
             new ObjectWriterSettings().KeepASMFile = false;
             string input = Obj("plane");
             string output = Path.Combine(dir, "plane_tweaked.mdl");
