@@ -351,11 +351,14 @@ namespace EvviRex.Tests
         [Fact]
         public void MassTextureEditorRenamesResizesAndConvertsTextures()
         {
-            Bitmap("wall.bmp", 100, 60, System.Drawing.Color.Blue);
-            ObjectModel obj = Model(Textured("wall.bmp"));
-            Run(() => new MassTextureEditorForm(obj), form =>
+            string input = Obj("hall");
+            ObjectModel obj = null;
+            Run(() => new MainWindow(new string[0]), window =>
             {
-                Get<TextBox>(form, "txtTextureFolder").Text = dir;
+                window.OnImportObject(input);
+                posted.WaitFor(() => (obj = Get<List<ObjectModel>>(window, "mdls")?[0]) != null);
+                Click(window, "tlstiMassTextureEditor_Click");
+                MassTextureEditorForm form = OpenForm<MassTextureEditorForm>();
                 Answer(rename =>
                 {
                     Get<TextBox>(rename, "txtFind").Text = "wall";
@@ -365,7 +368,14 @@ namespace EvviRex.Tests
                 Click(form, "cmdRename_Click");
                 Assert.Equal("brick.bmp", Get<List<TextBox>>(form, "txtName")[0].Text);
                 Get<List<ComboBox>>(form, "cmbConvert")[0].SelectedItem = TextureFormatWrite.PNG;
+                // What the window would show as an error: the preview drawing the rebuilt parts.
+                Exception shown = null;
+                System.Threading.ThreadExceptionEventHandler show = (s, e) => shown = e.Exception;
+                Application.ThreadException += show;
                 Click(form, "cmdUpdate_Click");
+                Application.ThreadException -= show;
+                Assert.Null(shown);
+                form.Close();
             });
             Assert.Equal(new List<string> { "brick.png" }, obj.TextureList);
             Assert.True(obj.GetTextureImage("brick.png").Size.IsSizePowerOfTwo());

@@ -376,7 +376,7 @@ namespace EvviRex.ModelConverterX
                     // the change.
                     mObj.OptimizeSceneGraph(true, true, true, true, true);
                     pgbConvert.Visible = false;
-                    RaiseObjectChanged(ObjectChangeLevel.TextureChanged, mObj, "Mass texture edit");
+                    RaiseObjectChanged(ObjectChangeLevel.Geometry, mObj, "Mass texture edit");
                 } 
             }
         }
