@@ -1059,7 +1059,7 @@ namespace EvviRex.ModelConverterX
                 // The import is not started here. tmStartupLoad fires after its 1000 ms interval,
                 // once the window and the OpenGL control are up, and then loads startupObject.
                 this.tmStartupLoad.Enabled = true;
-                this.startupObject = args[0];  
+                this.startupObject = Path.GetFullPath(args[0]);
             }
         }
 
