@@ -54,10 +54,11 @@ namespace EvviRex.scenProc
         {
             //just return a small box around the point
             BoundingBox box = new BoundingBox();
-            // A degenerate box with min and max at the point itself, cloned so that later changes
-            // to the box leave the point alone.
-            box.min = point.Clone();
-            box.max = point.Clone();
+            // A millionth of a degree (about 0.1 m) to each side, as a box with min equal to max
+            // counts as empty when boxes are summed; the corners are new vectors, not the point.
+            Vector3d half = new Vector3d(0.000001, 0.000001, 0.0);
+            box.min = point - half;
+            box.max = point + half;
 
             return box;
         }

@@ -311,6 +311,17 @@ namespace EvviRex.Tests
         }
 
         [Fact]
+        public void SplitGridPlacesAPointOutsideTheOtherFeatures()
+        {
+            // A tree one AGN cell north of the building.
+            File.WriteAllText(Path.Combine(dir, "area.osm"), Osm.Replace("</osm>", "<node id=\"12\" lat=\"52.012\" lon=\"5.016\"><tag k=\"natural\" v=\"tree\"/></node>\n</osm>"));
+
+            Run("IMPORTOSM|area.osm|*|building;natural", "SPLITGRID|AGN", "CREATEAGNRECTVEG|*|" + Guid1, "WRITEAGNFILES|FSX|out");
+
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(dir, "out"), "*.agn").Length);
+        }
+
+        [Fact]
         public void CreateLocalProjectionGivesMetresAroundTheCentre()
         {
             Run("IMPORTOSM|area.osm|*|landuse", "CREATELOCALPROJECTION", "EXPORTSHP|*|x");
