@@ -194,9 +194,10 @@ namespace EvviRex.scenProc
                         if (firstPipe != -1)
                         {
                             // Example: "ADDATTRIBUTE|filter|category" becomes
-                            // "ADDATTRIBUTE||filter|category", so each argument has a pipe before
-                            // and after it. A sample with no pipe, such as "ASSIGNUUID", stays as
-                            // it is.
+                            // "ADDATTRIBUTE||filter|category"; the editor takes the first pipe as
+                            // the caret mark and drops it, so the sample line is inserted with the
+                            // caret after the step name. A sample with no pipe, such as
+                            // "ASSIGNUUID", stays as it is.
                             sample = sample.Insert(firstPipe, "|");
                         }
 

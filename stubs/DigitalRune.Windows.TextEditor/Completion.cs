@@ -86,7 +86,7 @@ namespace DigitalRune.Windows.TextEditor.Completion
 	}
 
 	/// <summary>
-	/// Shows the snippet's name and inserts its text.
+	/// Shows the snippet's name and inserts its text, less the first '|', which marks the caret.
 	/// </summary>
 	public class SnippetCompletionData : ICompletionData
 	{

@@ -170,7 +170,8 @@ namespace DigitalRune.Windows.TextEditor
 		}
 
 		/// <summary>
-		/// Replaces the word typed so far with the chosen entry's text.
+		/// Replaces the word typed so far with the chosen entry's text. The first '|' of a
+		/// snippet marks the caret: it is dropped and the caret is put where it was.
 		/// </summary>
 		private void InsertCompletion()
 		{
@@ -178,7 +179,13 @@ namespace DigitalRune.Windows.TextEditor
 			CloseCompletion();
 			if (data != null && textBox.SelectionStart >= completionStart)
 			{
-				document.Replace(completionStart, textBox.SelectionStart - completionStart, data.InsertText);
+				string text = data.InsertText;
+				int caret = data is SnippetCompletionData ? text.IndexOf('|') : -1;
+				document.Replace(completionStart, textBox.SelectionStart - completionStart, caret == -1 ? text : text.Remove(caret, 1));
+				if (caret != -1)
+				{
+					textBox.Select(completionStart + caret, 0);
+				}
 			}
 		}
 

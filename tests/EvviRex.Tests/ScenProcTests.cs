@@ -3,8 +3,12 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using Catfood.Shapefile;
+using DigitalRune.Windows.TextEditor;
+using DigitalRune.Windows.TextEditor.Markers;
 using EvviRex.Autogen;
 using EvviRex.Interfaces;
 using EvviRex.scenProc;
@@ -111,6 +115,30 @@ namespace EvviRex.Tests
         {
             return shape is ShapePoint ? new[] { ((ShapePoint)shape).Point }
                 : (shape is ShapePolygon ? ((ShapePolygon)shape).Parts : ((ShapePolyLine)shape).Parts).SelectMany(p => p);
+        }
+
+        /// <summary>
+        /// Runs the action with the SDK and FSX paths set to the folders given, then puts the old
+        /// paths back.
+        /// </summary>
+        private static void WithPaths(string sdk, string fsx, Action action)
+        {
+            ApplicationSettingsBase settings = (ApplicationSettingsBase)Activator.CreateInstance(typeof(SceneryProcessor).Assembly.GetType("EvviRex.scenProc.scenProcSettings"), true);
+            object oldSdk = settings["SDKPath"];
+            object oldFsx = settings["FSXPath"];
+            settings["SDKPath"] = sdk;
+            settings["FSXPath"] = fsx;
+            settings.Save();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                settings["SDKPath"] = oldSdk;
+                settings["FSXPath"] = oldFsx;
+                settings.Save();
+            }
         }
 
         private AGNTile Decode(string folder)
@@ -361,19 +389,7 @@ namespace EvviRex.Tests
             Directory.CreateDirectory(Path.Combine(sdk, "environment kit", "modeling sdk", "bin"));
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "xtomdl.exe"), Path.Combine(plugins, "xtomdl.exe"));
             File.WriteAllText(Path.Combine(sdk, "environment kit", "modeling sdk", "bin", "modeldef.xml"), "<ModelInfo/>");
-            ApplicationSettingsBase settings = (ApplicationSettingsBase)Activator.CreateInstance(typeof(SceneryProcessor).Assembly.GetType("EvviRex.scenProc.scenProcSettings"), true);
-            object oldPath = settings["SDKPath"];
-            settings["SDKPath"] = sdk;
-            settings.Save();
-            try
-            {
-                Run("IMPORTOSM|area.osm|*|building", "CREATE3DBUILDING|building=yes|10|house|" + Path.Combine(dir, "out"));
-            }
-            finally
-            {
-                settings["SDKPath"] = oldPath;
-                settings.Save();
-            }
+            WithPaths(sdk, dir, () => Run("IMPORTOSM|area.osm|*|building", "CREATE3DBUILDING|building=yes|10|house|" + Path.Combine(dir, "out")));
 
             Assert.True(new FileInfo(Path.Combine(dir, "out", "house_building_00.mdl")).Length > 0);
             Assert.Contains("house_building_00", File.ReadAllText(Path.Combine(dir, "out", "house_0.xml")));
@@ -497,6 +513,40 @@ namespace EvviRex.Tests
             SceneryProcessor.SetWorkingFolder(Path.Combine(dir, "area.osm"));
 
             Assert.Equal(valid, new SceneryProcessor().ValidateLine(line));
+        }
+
+        [Fact]
+        public void CompletionInsertsTheStepsSampleLine()
+        {
+            // The row house sample holds nothing the checker rejects, so its line stays unmarked.
+            File.WriteAllText(Path.Combine(dir, "test.spc"), "CREATEAGNRO");
+            WithPaths(dir, dir, delegate
+            {
+                MainWindow window = new MainWindow(new[] { Path.Combine(dir, "test.spc") });
+                window.Show();
+                try
+                {
+                    TextEditorControl editor = RendererTests.Field<TextEditorControl>(window, "txtConfiguration");
+                    RichTextBox box = editor.Controls.OfType<RichTextBox>().Single();
+                    box.Select(box.TextLength, 0);
+                    // Ctrl+Space lists the steps for the word at the caret, Enter inserts the chosen one.
+                    foreach (Keys key in new[] { Keys.Control | Keys.Space, Keys.Enter })
+                    {
+                        typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(key) });
+                    }
+
+                    Assert.Equal("CREATEAGNROWHOUSE|filter", editor.Text);
+                    Assert.Equal(17, editor.ActiveTextAreaControl.Caret.Column);
+                    System.Windows.Forms.Timer validate = RendererTests.Field<System.Windows.Forms.Timer>(window, "validateTimer");
+                    new ModelConverterMainTests.PostedWork().WaitFor(() => !validate.Enabled);
+                    Assert.False(validate.Enabled);
+                    Assert.Empty(RendererTests.Field<List<Marker>>(editor.Document.MarkerStrategy, "markers"));
+                }
+                finally
+                {
+                    window.Close();
+                }
+            });
         }
 
         [Fact]
