@@ -17,7 +17,7 @@ namespace IxvaRex
 
         private void InitializeComponent()
         {
-            this.textBox_status = new System.Windows.Forms.TextBox();
+            this.textBox_status = new IxvaRex.StatusTextBox();
             this.SuspendLayout();
             // 
             // textBox_status

@@ -21,4 +21,23 @@ namespace IxvaRex
             }
         }
     }
+
+    /// <summary>
+    /// The status box. The jobs focus it, which selects all its text, and scroll it to its caret;
+    /// under Mono, replacing the text of a focused box scrolled down with several lines selected
+    /// fails inside TextBox (the shrinking scroll bar reads the old selection), so the box lets
+    /// its selection go first.
+    /// </summary>
+    public class StatusTextBox : TextBox
+    {
+        public override string Text
+        {
+            get { return base.Text; }
+            set
+            {
+                SelectionLength = 0;
+                base.Text = value;
+            }
+        }
+    }
 }

@@ -294,6 +294,26 @@ namespace EvviRex.Tests
             Assert.All(buildings, b => Assert.Equal(new Guid("aaaaaaaa-0000-0000-0000-000000000001"), ((AGNGenericBuilding)b).GUID));
         }
 
+        /// <summary>
+        /// The GUID list leaves the status box focused and scrolled to its end; a conversion after
+        /// it still runs, reports in the status box and leaves the button ready for the next one.
+        /// </summary>
+        [Fact]
+        public void ConversionRunsAgainAfterTheGuidList()
+        {
+            MakeTile("A", FsxTile);
+            MakeTile("B", Fs9Tile);
+            Start();
+            CheckTiles("A", "B");
+            Click("Convert_auto_Click");
+            Click("button3_Click");
+
+            Click("Convert_auto_Click");
+
+            Assert.Equal(2, Status().Split(new[] { "Conversion des fichiers AGN terminé" }, StringSplitOptions.None).Length - 1);
+            Assert.Equal("Conversion", Get<Button>("btn_Convert_auto").Text);
+        }
+
         [Fact]
         public void GuidListNamesTheGuidsOfTheCheckedTiles()
         {
