@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -164,6 +165,26 @@ namespace EvviRex.Tests
         private string Status()
         {
             return Get<Form_txtStatus>("frm_status").textBox_status.Text;
+        }
+
+        /// <summary>
+        /// The colour the screen shows at a point of a control, once the window has drawn it
+        /// (white if it never does within two seconds).
+        /// </summary>
+        private static Color OnScreen(Control control, int x, int y)
+        {
+            using (Bitmap shot = new Bitmap(1, 1))
+            using (Graphics graphics = Graphics.FromImage(shot))
+            {
+                Stopwatch watch = Stopwatch.StartNew();
+                do
+                {
+                    Application.DoEvents();
+                    graphics.CopyFromScreen(control.PointToScreen(new Point(x, y)), Point.Empty, shot.Size);
+                }
+                while (shot.GetPixel(0, 0).ToArgb() == Color.White.ToArgb() && watch.ElapsedMilliseconds < 2000);
+                return shot.GetPixel(0, 0);
+            }
         }
 
         private AGNTile Decode(params string[] path)
@@ -356,8 +377,8 @@ namespace EvviRex.Tests
         }
 
         /// <summary>
-        /// Selecting a tile draws it; the wheel zooms the final preview, a drag pans it and a click
-        /// goes back to the whole tile.
+        /// Selecting a tile shows it on screen in both previews; the wheel zooms the final preview,
+        /// a drag pans it and a click goes back to the whole tile.
         /// </summary>
         [Fact]
         public void SelectedTileIsPreviewedZoomedAndPanned()
@@ -368,9 +389,10 @@ namespace EvviRex.Tests
 
             Get<CheckedListBox>("chkListB_Fichiers_Conv").SelectedIndex = 0;
 
-            Bitmap preview = Get<Bitmap>("bmp_picb2");
-            Assert.Equal(606, preview.Width);
-            Assert.NotEqual(Color.White.ToArgb(), preview.GetPixel((int)(-0.24 * 606 + 303), (int)(0.135 * 606 + 303)).ToArgb());
+            // The first building, on screen in the raw and the final preview.
+            Assert.NotEqual(Color.White.ToArgb(), OnScreen(Get<PictureBox>("pictB_preview_avant"), (int)(-0.24 * 185 + 92), (int)(0.135 * 185 + 92)).ToArgb());
+            Assert.NotEqual(Color.White.ToArgb(), OnScreen(Get<PictureBox>("pictB_preview_finale"), (int)(-0.24 * 606 + 303), (int)(0.135 * 606 + 303)).ToArgb());
+            Assert.Equal(606, Get<Bitmap>("bmp_picb2").Width);
             Assert.StartsWith("Coordonnées du centre de la dalle", Get<Label>("lbl_coord_dalle_conv").Text);
             Assert.Equal("0.5", Get<Form_preferences>("frm_pref").txtB_buildH_1.Text);
             Call("pictB_preview_finale_MouseEnter", null, EventArgs.Empty);
