@@ -404,6 +404,7 @@ namespace IxvaRex
         {
             if (this.chkListB_Fichiers_Conv.SelectedItem == null)
             {
+                AGN_valide = false;
                 this.pictB_preview_finale.CreateGraphics().Clear(Color.White);
                 this.pictB_preview_avant.Image = Properties.Resources.no_agn_small;
                 this.pictB_Masque.Image = Properties.Resources.no_agn_small;

@@ -168,10 +168,10 @@ namespace EvviRex.Tests
         }
 
         /// <summary>
-        /// The colour the screen shows at a point of a control, once the window has drawn it
-        /// (white if it never does within two seconds).
+        /// The colour the screen shows at a point of a control once the window has drawn over the
+        /// colour it showed before (that colour if nothing else comes within two seconds).
         /// </summary>
-        private static Color OnScreen(Control control, int x, int y)
+        private static Color OnScreen(Control control, int x, int y, Color before)
         {
             using (Bitmap shot = new Bitmap(1, 1))
             using (Graphics graphics = Graphics.FromImage(shot))
@@ -182,7 +182,7 @@ namespace EvviRex.Tests
                     Application.DoEvents();
                     graphics.CopyFromScreen(control.PointToScreen(new Point(x, y)), Point.Empty, shot.Size);
                 }
-                while (shot.GetPixel(0, 0).ToArgb() == Color.White.ToArgb() && watch.ElapsedMilliseconds < 2000);
+                while (shot.GetPixel(0, 0).ToArgb() == before.ToArgb() && watch.ElapsedMilliseconds < 2000);
                 return shot.GetPixel(0, 0);
             }
         }
@@ -378,7 +378,8 @@ namespace EvviRex.Tests
 
         /// <summary>
         /// Selecting a tile shows it on screen in both previews; the wheel zooms the final preview,
-        /// a drag pans it and a click goes back to the whole tile.
+        /// a drag pans it and a click goes back to the whole tile; with no tile selected the blank
+        /// placeholder shows.
         /// </summary>
         [Fact]
         public void SelectedTileIsPreviewedZoomedAndPanned()
@@ -390,8 +391,11 @@ namespace EvviRex.Tests
             Get<CheckedListBox>("chkListB_Fichiers_Conv").SelectedIndex = 0;
 
             // The first building, on screen in the raw and the final preview.
-            Assert.NotEqual(Color.White.ToArgb(), OnScreen(Get<PictureBox>("pictB_preview_avant"), (int)(-0.24 * 185 + 92), (int)(0.135 * 185 + 92)).ToArgb());
-            Assert.NotEqual(Color.White.ToArgb(), OnScreen(Get<PictureBox>("pictB_preview_finale"), (int)(-0.24 * 606 + 303), (int)(0.135 * 606 + 303)).ToArgb());
+            PictureBox raw = Get<PictureBox>("pictB_preview_avant");
+            Point building = new Point((int)(-0.24 * 185 + 92), (int)(0.135 * 185 + 92));
+            Color drawn = OnScreen(raw, building.X, building.Y, Color.White);
+            Assert.NotEqual(Color.White.ToArgb(), drawn.ToArgb());
+            Assert.NotEqual(Color.White.ToArgb(), OnScreen(Get<PictureBox>("pictB_preview_finale"), (int)(-0.24 * 606 + 303), (int)(0.135 * 606 + 303), Color.White).ToArgb());
             Assert.Equal(606, Get<Bitmap>("bmp_picb2").Width);
             Assert.StartsWith("Coordonnées du centre de la dalle", Get<Label>("lbl_coord_dalle_conv").Text);
             Assert.Equal("0.5", Get<Form_preferences>("frm_pref").txtB_buildH_1.Text);
@@ -403,6 +407,12 @@ namespace EvviRex.Tests
             Assert.Equal(new Point(-50, -60), Get<Point>("movingPoint2"));
             Click("pictB_preview_finale_Click");
             Assert.False(Get<bool>("resize2"));
+
+            // Without its folder no tile is selected, and the blank placeholder shows again.
+            CheckedListBox folders = Get<CheckedListBox>("chkListB_Dossier_Conv");
+            folders.SetItemChecked(0, false);
+            folders.SelectedIndex = 0;
+            Assert.Equal(Color.White.ToArgb(), OnScreen(raw, building.X, building.Y, drawn).ToArgb());
         }
 
         [Fact]
