@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -166,6 +167,26 @@ namespace EvviRex.Tests
             return Get<Form_txtStatus>("frm_status").textBox_status.Text;
         }
 
+        /// <summary>
+        /// The colour the screen shows at a point of a control once the window has drawn over the
+        /// colour it showed before (that colour if nothing else comes within two seconds).
+        /// </summary>
+        private static Color OnScreen(Control control, int x, int y, Color before)
+        {
+            using (Bitmap shot = new Bitmap(1, 1))
+            using (Graphics graphics = Graphics.FromImage(shot))
+            {
+                Stopwatch watch = Stopwatch.StartNew();
+                do
+                {
+                    Application.DoEvents();
+                    graphics.CopyFromScreen(control.PointToScreen(new Point(x, y)), Point.Empty, shot.Size);
+                }
+                while (shot.GetPixel(0, 0).ToArgb() == before.ToArgb() && watch.ElapsedMilliseconds < 2000);
+                return shot.GetPixel(0, 0);
+            }
+        }
+
         private AGNTile Decode(params string[] path)
         {
             return new AGNDecoder().Decode(Path.Combine(dir, Path.Combine(path)));
@@ -294,6 +315,26 @@ namespace EvviRex.Tests
             Assert.All(buildings, b => Assert.Equal(new Guid("aaaaaaaa-0000-0000-0000-000000000001"), ((AGNGenericBuilding)b).GUID));
         }
 
+        /// <summary>
+        /// The GUID list leaves the status box focused and scrolled to its end; a conversion after
+        /// it still runs, reports in the status box and leaves the button ready for the next one.
+        /// </summary>
+        [Fact]
+        public void ConversionRunsAgainAfterTheGuidList()
+        {
+            MakeTile("A", FsxTile);
+            MakeTile("B", Fs9Tile);
+            Start();
+            CheckTiles("A", "B");
+            Click("Convert_auto_Click");
+            Click("button3_Click");
+
+            Click("Convert_auto_Click");
+
+            Assert.Equal(2, Status().Split(new[] { "Conversion des fichiers AGN terminé" }, StringSplitOptions.None).Length - 1);
+            Assert.Equal("Conversion", Get<Button>("btn_Convert_auto").Text);
+        }
+
         [Fact]
         public void GuidListNamesTheGuidsOfTheCheckedTiles()
         {
@@ -336,8 +377,9 @@ namespace EvviRex.Tests
         }
 
         /// <summary>
-        /// Selecting a tile draws it; the wheel zooms the final preview, a drag pans it and a click
-        /// goes back to the whole tile.
+        /// Selecting a tile shows it on screen in both previews; the wheel zooms the final preview,
+        /// a drag pans it and a click goes back to the whole tile; with no tile selected the blank
+        /// placeholder shows.
         /// </summary>
         [Fact]
         public void SelectedTileIsPreviewedZoomedAndPanned()
@@ -348,9 +390,13 @@ namespace EvviRex.Tests
 
             Get<CheckedListBox>("chkListB_Fichiers_Conv").SelectedIndex = 0;
 
-            Bitmap preview = Get<Bitmap>("bmp_picb2");
-            Assert.Equal(606, preview.Width);
-            Assert.NotEqual(Color.White.ToArgb(), preview.GetPixel((int)(-0.24 * 606 + 303), (int)(0.135 * 606 + 303)).ToArgb());
+            // The first building, on screen in the raw and the final preview.
+            PictureBox raw = Get<PictureBox>("pictB_preview_avant");
+            Point building = new Point((int)(-0.24 * 185 + 92), (int)(0.135 * 185 + 92));
+            Color drawn = OnScreen(raw, building.X, building.Y, Color.White);
+            Assert.NotEqual(Color.White.ToArgb(), drawn.ToArgb());
+            Assert.NotEqual(Color.White.ToArgb(), OnScreen(Get<PictureBox>("pictB_preview_finale"), (int)(-0.24 * 606 + 303), (int)(0.135 * 606 + 303), Color.White).ToArgb());
+            Assert.Equal(606, Get<Bitmap>("bmp_picb2").Width);
             Assert.StartsWith("Coordonnées du centre de la dalle", Get<Label>("lbl_coord_dalle_conv").Text);
             Assert.Equal("0.5", Get<Form_preferences>("frm_pref").txtB_buildH_1.Text);
             Call("pictB_preview_finale_MouseEnter", null, EventArgs.Empty);
@@ -361,6 +407,12 @@ namespace EvviRex.Tests
             Assert.Equal(new Point(-50, -60), Get<Point>("movingPoint2"));
             Click("pictB_preview_finale_Click");
             Assert.False(Get<bool>("resize2"));
+
+            // Without its folder no tile is selected, and the blank placeholder shows again.
+            CheckedListBox folders = Get<CheckedListBox>("chkListB_Dossier_Conv");
+            folders.SetItemChecked(0, false);
+            folders.SelectedIndex = 0;
+            Assert.Equal(Color.White.ToArgb(), OnScreen(raw, building.X, building.Y, drawn).ToArgb());
         }
 
         [Fact]
