@@ -154,7 +154,7 @@ namespace IxvaRex
 				StreamReader sr1 = new StreamReader(chem_fichier_txt, System.Text.Encoding.Default);
 				ligne = sr1.ReadLine();
 				// IndexOf is ordinal here, so the message must match in case.
-				index = ligne.IndexOf("is not a supported AGN file", 0);
+				index = (ligne ?? "").IndexOf("is not a supported AGN file", 0);
 				sr1.Close();
 				sr1.Dispose();
 				if (index == -1)
@@ -391,8 +391,8 @@ namespace IxvaRex
 		private void file_Agn2xml(string chem_fichier, string nom_fichier) // int
 		{
 			// The dump utility is expected to write name.xml beside name.agn. The path swaps the
-			// last three characters, so "C:\d\x.agn" is checked as "C:\d\x.xml". The utility is
-			// rerun on each pass until that file exists.
+			// last three characters, so "C:\d\x.agn" is checked as "C:\d\x.xml". The loop ends
+			// once that file exists, or after a run that did not produce it.
 			while (!(File.Exists(chem_fichier.Substring(0, chem_fichier.Length - 3) + "xml")))
 
 			{
@@ -419,11 +419,13 @@ namespace IxvaRex
 					process.Dispose();
 					toolStripStatusLabel1.Text = String.Format("conversion fichier {0}", nom_fichier2);
 					this.Refresh();
+					if (!File.Exists(chem_fichier.Substring(0, chem_fichier.Length - 3) + "xml")) { break; }
 				}
 				catch (Exception ex)
 				{
-					// Any failure to start the utility is shown in a box and the loop tries again.
+					// Any failure to start the utility is shown in a box and the loop ends.
 					MessageBox.Show(ex.ToString());
+					break;
 				}
 			}
 		}

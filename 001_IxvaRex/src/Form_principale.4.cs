@@ -525,7 +525,7 @@ namespace IxvaRex
 					string txtLigne = lecteur.ReadLine();
 					// The converter prints this message for tiles it cannot read; such tiles are
 					// treated as FS9 and go through the XML route.
-					int cherche = txtLigne.IndexOf("is not a supported AGN file", 0);
+					int cherche = (txtLigne ?? "").IndexOf("is not a supported AGN file", 0);
 					
 					// The reader is closed before the conversion so the .txt can be overwritten
 					// below.
@@ -621,7 +621,7 @@ namespace IxvaRex
 				height[3] = frm_pref.txtB_buildH_4.Text; 			// 8 = x 254 -> [3]
 				
 				string txtLigne = lecteur.ReadLine();
-				int cherche = txtLigne.IndexOf("is not a supported AGN file", 0);
+				int cherche = (txtLigne ?? "").IndexOf("is not a supported AGN file", 0);
 				
 				lecteur.Close();				// fermeture du .txt des objets
 				lecteur.Dispose();
