@@ -850,10 +850,12 @@ namespace IxvaRex
 
 			// A fresh preferences form is the default when a folder belongs to neither group.
 			Form_Groupe_Pref frm_Groupe = new Form_Groupe_Pref();
+			Form_Groupe_Pref frm_Groupe_defaut = frm_Groupe;
 
 			// si le dossier se trouve dans le groupe, on le converti avec le filtre du Groupe (méthode surchargée)
 			for (int i = 0; i < AGN_par_dossier_en_cours.List_Dossiers.Count; i++)
 			{
+				frm_Groupe = frm_Groupe_defaut;
 				// Items are compared with == on object, which is a reference comparison, not a
 				// string comparison.
 				for (int j = 0; j < chkListB_Dossier_Mixage01.Items.Count; j++)
@@ -868,8 +870,8 @@ namespace IxvaRex
 					if (chkListB_Dossier_Mixage02.Items[k] == (object)AGN_par_dossier_en_cours.List_Dossiers[i])
 					{
 						// Group 02 is tested after group 01, so it wins for a folder listed in
-						// both. frm_Groupe is not reset between folders, so a folder in no group
-						// keeps the previous folder's group.
+						// both. frm_Groupe is reset for each folder, so a folder in no group
+						// uses the default form.
 						frm_Groupe = frm_Groupe02;
 					}
 				}

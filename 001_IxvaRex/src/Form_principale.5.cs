@@ -19,11 +19,13 @@ namespace IxvaRex
             // before it.
             List<AGN_objet> list = new List<AGN_objet>();
             Form_Groupe_Pref frm_Groupe = new Form_Groupe_Pref();
+            Form_Groupe_Pref frm_Groupe_defaut = frm_Groupe;
             // Each folder takes the preference group whose checked list holds it. If it is in both
-            // lists, group 02 wins because it is tested last. If it is in neither, the group from
-            // the previous folder carries over, because frm_Groupe is declared outside the loop.
+            // lists, group 02 wins because it is tested last. If it is in neither, it takes the
+            // default form, as frm_Groupe is reset for each folder.
             for (int t1 = 0; t1 < AGN_par_dossier_en_cours.List_Dossiers.Count; t1++)
             {
+                frm_Groupe = frm_Groupe_defaut;
                 for (int gr1 = 0; gr1 < chkListB_Dossier_Mixage01.Items.Count; gr1++)
                 {
                     if (chkListB_Dossier_Mixage01.Items[gr1] == AGN_par_dossier_en_cours.List_Dossiers[t1])
