@@ -856,18 +856,17 @@ namespace IxvaRex
 			for (int i = 0; i < AGN_par_dossier_en_cours.List_Dossiers.Count; i++)
 			{
 				frm_Groupe = frm_Groupe_defaut;
-				// Items are compared with == on object, which is a reference comparison, not a
-				// string comparison.
+				// Items are compared by value with the folder names.
 				for (int j = 0; j < chkListB_Dossier_Mixage01.Items.Count; j++)
 				{
-					if (chkListB_Dossier_Mixage01.Items[j] == (object)AGN_par_dossier_en_cours.List_Dossiers[i])
+					if (object.Equals(chkListB_Dossier_Mixage01.Items[j], AGN_par_dossier_en_cours.List_Dossiers[i]))
 					{
 						frm_Groupe = frm_Groupe01;
 					}
 				}
 				for (int k = 0; k < chkListB_Dossier_Mixage02.Items.Count; k++)
 				{
-					if (chkListB_Dossier_Mixage02.Items[k] == (object)AGN_par_dossier_en_cours.List_Dossiers[i])
+					if (object.Equals(chkListB_Dossier_Mixage02.Items[k], AGN_par_dossier_en_cours.List_Dossiers[i]))
 					{
 						// Group 02 is tested after group 01, so it wins for a folder listed in
 						// both. frm_Groupe is reset for each folder, so a folder in no group

@@ -28,7 +28,7 @@ namespace IxvaRex
                 frm_Groupe = frm_Groupe_defaut;
                 for (int gr1 = 0; gr1 < chkListB_Dossier_Mixage01.Items.Count; gr1++)
                 {
-                    if (chkListB_Dossier_Mixage01.Items[gr1] == AGN_par_dossier_en_cours.List_Dossiers[t1])
+                    if (object.Equals(chkListB_Dossier_Mixage01.Items[gr1], AGN_par_dossier_en_cours.List_Dossiers[t1]))
                     {
                         frm_Groupe = frm_Groupe01;
                     }
@@ -36,7 +36,7 @@ namespace IxvaRex
 
                 for (int gr2 = 0; gr2 < chkListB_Dossier_Mixage02.Items.Count; gr2++)
                 {
-                    if (chkListB_Dossier_Mixage02.Items[gr2] == AGN_par_dossier_en_cours.List_Dossiers[t1])
+                    if (object.Equals(chkListB_Dossier_Mixage02.Items[gr2], AGN_par_dossier_en_cours.List_Dossiers[t1]))
                     {
                         frm_Groupe = frm_Groupe02;
                     }
