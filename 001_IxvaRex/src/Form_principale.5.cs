@@ -163,6 +163,7 @@ namespace IxvaRex
                     Filtrage_Doublons(AGN_Poly_initial1);
                     AGN_Poly_en_cours1 = (AGN_objet)AGN_Poly_initial1.Clone();
                     _filtre_doublons_OK = true;
+                    _filtre_building_OK = false;
                 }
 
                 // The building filter reruns when the slider has moved. It always starts again

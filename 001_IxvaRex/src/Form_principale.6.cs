@@ -28,6 +28,7 @@ namespace IxvaRex
                     Filtrage_Doublons(AGN_Poly_initial1);
                     AGN_Poly_en_cours1 = (AGN_objet)AGN_Poly_initial1.Clone();
                     _filtre_doublons_OK = true;
+                    _filtre_building_OK = false;
                 }
 
                 // A changed building slider forces a rerun even when the flag is set. The last
@@ -64,6 +65,7 @@ namespace IxvaRex
                     Filtrage_Doublons(AGN_Poly_initial1);
                     AGN_Poly_en_cours1 = (AGN_objet)AGN_Poly_initial1.Clone();
                     _filtre_doublons_OK = true;
+                    _filtre_building_OK = false;
                 }
 
                 if (!_filtre_building_OK || slide_build_value != frm_pref.trkB_Building.Value)
