@@ -31,9 +31,8 @@ namespace IxvaRex
             AGN_objet res = new AGN_objet();
 
  
-            // Decode is retried until it returns without an InvalidCastException, so the loop ends
-            // only on a successful decode. Any other exception leaves this method to the caller,
-            // and a file that always throws that cast exception keeps the loop running.
+            // Decode is tried once; an InvalidCastException, like any other exception, leaves this
+            // method to the caller.
             while (!a_decoder)
             {
                 try
@@ -45,6 +44,7 @@ namespace IxvaRex
                 }
                 catch (System.InvalidCastException)
                 {
+                    throw;
                 }
             }
 
@@ -477,9 +477,10 @@ namespace IxvaRex
 		
 		void lstV_Guid_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			// FocusedItem can be set before the new selection lands. The name comes from column 0,
+			// The first selected row is read. The name comes from column 0,
 			// and the identifier from column 1 with braces added.
-			int a = frm_guid_lst.lstV_Guid.FocusedItem.Index;
+			if (frm_guid_lst.lstV_Guid.SelectedIndices.Count == 0) return;
+			int a = frm_guid_lst.lstV_Guid.SelectedIndices[0];
 			txtB_Guid_Nom_en_cours.Text = frm_guid_lst.lstV_Guid.Items[a].Text;
 			txtB_Guid_Guid_en_cours.Text =  "{" + frm_guid_lst.lstV_Guid.Items[a].SubItems[1].Text + "}";
 		}
