@@ -79,6 +79,7 @@ namespace IxvaRex
                             ind_Ret = stg_Col_grp.IndexOf("\n", ind_deb);
                             string stg = stg_Col_grp.Substring(ind_deb + 1, ind_fin - ind_deb - 1);
                             list_Guid.Add(stg);
+                            if (ind_Ret == -1) break;
                         }
                     }
                     Color col = Color.FromArgb(int.Parse(R), int.Parse(G), int.Parse(B));

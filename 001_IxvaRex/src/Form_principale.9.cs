@@ -119,6 +119,8 @@ namespace IxvaRex
                     //détermination des variables
                     //index1 : index de la première accolade
                     index_acroche1 = stg_Total.IndexOf("{", index_debut);
+                    if (index_acroche1 == -1)
+                        break;
                     //index2 : index de la seconde accolade
                     index_acroche2 = stg_Total.IndexOf("}", index_acroche1);
                     //index_sep : index de la première /
@@ -161,6 +163,8 @@ namespace IxvaRex
                     //ajout de ligne dans la list<>
                     list_GUID.Add(ligne_guid);
                     //passage à la ligne suivante
+                    if (index_fin == -1)
+                        break;
                     index_debut = index_fin;
                 }
                 // Entries are kept in file order, and duplicates are added as they appear.
@@ -213,7 +217,8 @@ namespace IxvaRex
                 //premier index de la balise de début
                 index_debut = stgAtrier.IndexOf("<" + balise + ">", index_debut);
                 //premier index de la balise de fin
-                index_fin = stgAtrier.IndexOf("</" + balise + ">", index_debut);
+                if (index_debut != -1)
+                    index_fin = stgAtrier.IndexOf("</" + balise + ">", index_debut);
                 //si les deux index ont des valeurs
                 if (index_debut != -1 && index_fin != -1)
                 {

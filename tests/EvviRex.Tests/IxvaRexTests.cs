@@ -610,6 +610,13 @@ namespace EvviRex.Tests
             Assert.All(tile.list_GenericBuilding, b => Assert.Equal("aaaaaaaa-0000-0000-0000-000000000001", b.GUID));
             Assert.Equal("eeeeeeee-2222-3333-4444-555555555555", tile.list_PolyVegetation[0].GUID);
             Assert.False(Get<CheckBox>("chkB_building_rempl_01").Enabled);
+
+            // Indented lines, and no tags for the other kinds.
+            File.WriteAllText(Path.Combine(dir, "work", "Guid_rempl.cfg"),
+                "<AGNGenericBuilding>\n  Toits {" + Guid1 + "} / Autres {aaaaaaaa-0000-0000-0000-000000000002}\n  </AGNGenericBuilding>\n");
+            tile = Tile(FsxTile);
+            Call("ReplaceGUID", tile);
+            Assert.All(tile.list_GenericBuilding, b => Assert.Equal("aaaaaaaa-0000-0000-0000-000000000002", b.GUID));
         }
         #endregion
     }
