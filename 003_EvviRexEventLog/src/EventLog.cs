@@ -91,7 +91,10 @@ namespace EvviRex.EventLog
             if (level == ObjectChangeLevel.AllObjects)
             {
                 eventLogList.Clear();
-                newEventQueue.Clear();
+                lock (newEventQueue)
+                {
+                    newEventQueue.Clear();
+                }
                 InitEventLog();
             }
         }
