@@ -126,9 +126,9 @@ namespace EvviRex
                 {
                     image.Insert(tex, new System.Drawing.Point(0, 0), false);
                 }
-                // The bitmap is written from tex, not from image, so the copy built above never
-                // reaches the tool; the tool reads its input from this temporary file.
-                writer.Write(tex, tempFileName, TextureImage.TextureFormat.BMP);
+                // The bitmap is written from the copy built above; the tool reads its input from
+                // this temporary file.
+                writer.Write(image, tempFileName, TextureImage.TextureFormat.BMP);
                 System.Diagnostics.Process process = new System.Diagnostics.Process();
                 process.StartInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(tempFileName);
                 process.StartInfo.UseShellExecute = false;
