@@ -172,8 +172,9 @@ namespace EvviRex
                 process.WaitForExit();
                 // For ZIPPED_TXVDXT the tool leaves its result beside filename with a ".mip"
                 // extension, so that file is moved onto filename, replacing any file already
-                // there. File.Move throws if the ".mip" file was not made.
-                if (format == TextureImage.TextureFormat.ZIPPED_TXVDXT)
+                // there. File.Move throws if the ".mip" file was not made. A filename that already
+                // ends in ".mip" is the tool's output itself and is left as it is.
+                if (format == TextureImage.TextureFormat.ZIPPED_TXVDXT && !string.Equals(System.IO.Path.ChangeExtension(filename, ".mip"), filename, System.StringComparison.OrdinalIgnoreCase))
                 {
                     string path = System.IO.Path.ChangeExtension(filename, ".mip");
                     if (System.IO.File.Exists(filename))

@@ -247,6 +247,15 @@ namespace EvviRex.Tests
             AssertPixel(read, 0, 0, 0, 0, 248, 255);
         }
 
+        [Fact]
+        public void DxtBmpSavedUnderTheMipNameIsKept()
+        {
+            new TextureSettings().ImageToolPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "imagetool.exe");
+            string file = Path.Combine(dir, "wall.mip");
+            new AllTextureWriter().Write(new TextureImage(4, 4, Color.Red), file, TextureFormatWrite.DXTBMP);
+            Assert.Equal(TextureFormatRead.DXTBMP, new AllTextureLoader().Read(file).SourceFormat);
+        }
+
         private static byte[] Psd(short compression, byte[] data)
         {
             MemoryStream ms = new MemoryStream();

@@ -82,9 +82,10 @@ namespace EvviRex.TextureWriter
             if (format == TextureFormatWrite.DXTBMP)
             {
                 string newname = System.IO.Path.ChangeExtension(filename, ".mip");
-                if (System.IO.File.Exists(filename))
+                bool samePath = string.Equals(newname, filename, System.StringComparison.OrdinalIgnoreCase);
+                if (System.IO.File.Exists(filename) && !samePath)
                     System.IO.File.Delete(filename);
-                if (System.IO.File.Exists(newname))
+                if (System.IO.File.Exists(newname) && !samePath)
                 {
                     System.IO.File.Move(newname, filename);
                 }
