@@ -166,10 +166,12 @@ namespace EvviRex
             if (n.Children.Count > 0) DrawLineBottom(g, target);
 
             Int32 lastx = x;
+            Int32 childx = x;
             y = y + 1;
 
             foreach (SceneGraphNode node in n.Children)
             {
+                childx = x;
                 DrawNodeBox(g, node, s, f, ref x, y);
             }
 
@@ -177,7 +179,7 @@ namespace EvviRex
                 x = x + 1;
 
             if (n.Children.Count > 1)
-                DrawLineHor(g, s, lastx, x - 1, y);
+                DrawLineHor(g, s, lastx, childx, y);
         }
 
         /// <summary>
@@ -198,6 +200,8 @@ namespace EvviRex
 
                 DrawNodeBox(g, mObj.RootNode, boxSize, f, ref x, 0);
             }
+
+            g.Dispose();
         }
 
         private void pictureBox1_Resize(object sender, EventArgs e)
