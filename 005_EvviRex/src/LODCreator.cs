@@ -548,10 +548,10 @@ namespace EvviRex
             int fromLOD = Convert.ToInt32(cmbFromLOD.SelectedItem.ToString());
 
             // set suggested to target lod
-            txtToLOD.Value = (int)(0.4 * fromLOD);
+            txtToLOD.Value = Math.Max(1, (int)(0.4 * fromLOD));
 
             // set suggested target polygon count
-            txtTarget.Value = (int)(0.4d * (double)mStats.GetLOD(fromLOD).Triangles);
+            txtTarget.Value = Math.Max(1, (int)(0.4d * (double)mStats.GetLOD(fromLOD).Triangles));
         }
         private void lstStats_AfterLabelEdit(object sender, LabelEditEventArgs e)
         {
@@ -561,14 +561,19 @@ namespace EvviRex
             // The item text is the level number, and the edited label is the new number it moves
             // to.
             int currentLod = Convert.ToInt32(lstStats.SelectedItems[0].Text);
-            int newLod = Convert.ToInt32(e.Label);
+            int newLod;
+            if (bwLOD.IsBusy || !int.TryParse(e.Label, out newLod))
+            {
+                e.CancelEdit = true;
+                return;
+            }
             mObj.MoveLOD(currentLod, newLod);
             UpdateForm();
         }
         private void lstStats_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Character 8 is Backspace. It removes the selected level after the user confirms.
-            if (e.KeyChar == 8 && (lstStats.SelectedIndices.Count > 0))
+            if (e.KeyChar == 8 && (lstStats.SelectedIndices.Count > 0) && !bwLOD.IsBusy)
             {
                 int lod = Convert.ToInt32(lstStats.Items[lstStats.SelectedIndices[0]].Text);
                 if (MessageBox.Show("Are you sure you want to remove LOD " + lod.ToString() +
@@ -633,6 +638,8 @@ namespace EvviRex
         /// </summary>
         private void cmdEmptyLOD_Click(object sender, EventArgs e)
         {
+            if (bwLOD.IsBusy)
+                return;
             ModelPart part = new ModelPart();
             part.LOD = (int)txtEmptyLOD.Value;
             part.EmptyLOD = true;
@@ -720,7 +727,7 @@ namespace EvviRex
             int toLOD = (int)txtToLOD.Value;
             // Items hold boxed ints, so Contains matches by value and the new level is listed
             // once.
-            if (!cmbFromLOD.Items.Contains(toLOD))
+            if (e.Error == null && !cmbFromLOD.Items.Contains(toLOD))
                 cmbFromLOD.Items.Add(toLOD);
 
             // update form
@@ -728,6 +735,11 @@ namespace EvviRex
             pgbLOD.Visible = false;
             cmdCalculate.Enabled = true;
             RaiseRequestPreviewRedrawEvent();
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Level of Detail Creator");
+                return;
+            }
             RaiseSelectedLODChangedEvent((int)txtToLOD.Value);
         }
 
