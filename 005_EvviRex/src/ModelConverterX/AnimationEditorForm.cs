@@ -85,7 +85,7 @@ namespace EvviRex.ModelConverterX
             }
 
             animationRunning = running;
-            txtAnimFrame.Value = Convert.ToDecimal(time);
+            txtAnimFrame.Value = Math.Min(Convert.ToDecimal(time), txtAnimFrame.Maximum);
             // Convert.ToInt32 rounds half to even: 2.5 gives 2 and 3.5 gives 4, so the slider can
             // sit one frame off the spin box.
             sldAnimFrame.Value = Convert.ToInt32(time);
