@@ -674,6 +674,8 @@ namespace EvviRex.Tests
                 // An import while no run is active is the main window's alone.
                 batch.RaiseImportObject(input);
                 posted.WaitFor(() => Get<List<ObjectModel>>(window, "mdls") != null);
+                // So is an export that finishes then.
+                batch.OnExportFinished();
                 AnswerFile(input);
                 Click(batch, "cmdAdd_Click");
                 Get<TextBox>(batch, "txtOutputFolder").Text = output;

@@ -95,6 +95,8 @@ namespace EvviRex.ModelConverterX {
 		public void OnExportFinished() {
 			// An empty list also arrives here: objectIndex becomes 1, which is not below 0, so the
 			// next file is imported.
+			if (fileIndex < 0)
+				return;
 			objectIndex++;
 			if (objectIndex < currentObjects.Count) {
 				ExportObjectModel();
