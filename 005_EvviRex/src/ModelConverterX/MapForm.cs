@@ -307,7 +307,9 @@ namespace EvviRex.ModelConverterX
 				// Timeout is in milliseconds: 15 * 1000 = 15 seconds.
 				request.Timeout = 15 * 1000;
 
-				using (StreamReader responseReader = new StreamReader(request.GetResponse().GetResponseStream())) {
+				WebResponse response;
+				try { response = request.GetResponse(); } catch (WebException) { return; }
+				using (StreamReader responseReader = new StreamReader(response.GetResponseStream())) {
 					try {
 						XmlDocument doc = new XmlDocument();
 						// With no resolver the document fetches no external DTDs or entities.
