@@ -365,7 +365,7 @@ namespace EvviRex.ModelConverterX
                     {
                         pgbConvert.Value = i;
                         // convert texture, if the user wants to, else skip it
-                        if (mTextureList[i] != txtName[i].Text || chkResize[i].Checked || chkConvert[i].Checked) 
+                        if (mImageList[i] != null && (mTextureList[i] != txtName[i].Text || chkResize[i].Checked || chkConvert[i].Checked)) 
                         {
                             TextureSize s = mImageList[i].Size;
                             if (chkResize[i].Checked) s = (TextureSize)cmbResize[i].SelectedItem;
