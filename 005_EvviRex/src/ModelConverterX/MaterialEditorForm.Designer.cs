@@ -311,7 +311,6 @@ namespace EvviRex.ModelConverterX {
 			this.tlstTextures2.Size = new System.Drawing.Size(628, 25);
 			this.tlstTextures2.TabIndex = 2;
 			this.tlstTextures2.Text = "toolStrip1";
-			this.tlstTextures2.Click += new System.EventHandler(this.tlstiFormatTextures_Click);
 			// 
 			// toolStripLabel2
 			// 
