@@ -197,6 +197,10 @@ namespace EvviRex.ModelConverterX
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
+			if(disposing)
+			{
+				EventDistributor.Instance.UnRegisterComponent(this);
+			}
 			if(disposing && components != null)
 			{
 				components.Dispose();
