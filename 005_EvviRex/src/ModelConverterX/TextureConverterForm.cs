@@ -211,7 +211,12 @@ namespace EvviRex.ModelConverterX
 		{
 			// The resized texture replaces tex, so SetTexture rebuilds the size list around the
 			// new size.
-			tex = tex.Resize(Convert.ToInt32(txtWidth.Text), Convert.ToInt32(txtHeight.Text));
+			int width, height;
+			if (!int.TryParse(txtWidth.Text, out width) || !int.TryParse(txtHeight.Text, out height))
+			{
+				return;
+			}
+			tex = tex.Resize(width, height);
 			SetTexture();
 		}
 		
