@@ -35,7 +35,7 @@ namespace EvviRex
             {
                 cmbFormats.Items.Add(type);
             }
-            cmbFormats.SelectedItem = settings.DefaultType.ToString();
+            cmbFormats.SelectedIndex = cmbFormats.FindStringExact(settings.DefaultType.ToString());
 
             // No texture is loaded yet, so this disables the buttons.
             SetTexture();
