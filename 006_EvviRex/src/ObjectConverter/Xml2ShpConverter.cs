@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using System.IO;
 using EvviRex.ObjectReader;
@@ -83,8 +84,8 @@ namespace EvviRex.ObjectConverter
                 double[] y = new double[1];
                 double[] z = new double[1];
 
-                x[0] = Convert.ToDouble(objectNode.Attributes.GetNamedItem("lon").Value);
-                y[0] = Convert.ToDouble(objectNode.Attributes.GetNamedItem("lat").Value);         
+                x[0] = Convert.ToDouble(objectNode.Attributes.GetNamedItem("lon").Value, CultureInfo.InvariantCulture);
+                y[0] = Convert.ToDouble(objectNode.Attributes.GetNamedItem("lat").Value, CultureInfo.InvariantCulture);         
   
                 // Altitude may end in "m" (meters) or "f" (feet). Feet are converted to meters, so
                 // "100f" becomes 30.48. With no suffix, meters are assumed.
@@ -94,22 +95,22 @@ namespace EvviRex.ObjectConverter
                 if (alt.Contains("m"))
                 {
                     alt = alt.Trim("m".ToCharArray());
-                    z[0] = Convert.ToDouble(alt);
+                    z[0] = Convert.ToDouble(alt, CultureInfo.InvariantCulture);
                 }
                 else if (alt.Contains("f"))
                 {
                     alt = alt.Trim("f".ToCharArray());
-                    z[0] = Convert.ToDouble(alt) * 0.3048;
+                    z[0] = Convert.ToDouble(alt, CultureInfo.InvariantCulture) * 0.3048;
                 }
                 else
                 {
-                    z[0] = Convert.ToDouble(alt);
+                    z[0] = Convert.ToDouble(alt, CultureInfo.InvariantCulture);
                 }
 
                 // The heading is stored under the field name "aoo".
-                double aoo = Convert.ToDouble(objectNode.Attributes.GetNamedItem("heading").Value);
-                double pitch = Convert.ToDouble(objectNode.Attributes.GetNamedItem("pitch").Value);
-                double bank = Convert.ToDouble(objectNode.Attributes.GetNamedItem("bank").Value);
+                double aoo = Convert.ToDouble(objectNode.Attributes.GetNamedItem("heading").Value, CultureInfo.InvariantCulture);
+                double pitch = Convert.ToDouble(objectNode.Attributes.GetNamedItem("pitch").Value, CultureInfo.InvariantCulture);
+                double bank = Convert.ToDouble(objectNode.Attributes.GetNamedItem("bank").Value, CultureInfo.InvariantCulture);
                 string imgComplx = objectNode.Attributes.GetNamedItem("imageComplexity").Value;
 
                 foreach (XmlNode childNode in objectNode.ChildNodes)
@@ -130,7 +131,7 @@ namespace EvviRex.ObjectConverter
                             objName = objNameGUID;
                         }
                         
-                        double scale = Convert.ToDouble(childNode.Attributes.GetNamedItem("scale").Value);                        
+                        double scale = Convert.ToDouble(childNode.Attributes.GetNamedItem("scale").Value, CultureInfo.InvariantCulture);                        
                         
                         IntPtr psCShape = ShapeLib.SHPCreateSimpleObject(ShapeLib.ShapeType.POINT, 1, x, y, z);
 
@@ -153,19 +154,19 @@ namespace EvviRex.ObjectConverter
                     else if (childNode.Name == "GenericBuilding")
                     {
 
-                        double scale = Convert.ToDouble(childNode.Attributes.GetNamedItem("scale").Value);
+                        double scale = Convert.ToDouble(childNode.Attributes.GetNamedItem("scale").Value, CultureInfo.InvariantCulture);
 
                         // Sizes are read from the building's first child only. Whitespace or
                         // comment nodes placed before it would break the attribute reads.
                         XmlNode childchildNode = childNode.ChildNodes[0];
 
 
-                        double len = Convert.ToDouble(childchildNode.Attributes.GetNamedItem("sizeX").Value);
-                        double wid = Convert.ToDouble(childchildNode.Attributes.GetNamedItem("sizeZ").Value);
+                        double len = Convert.ToDouble(childchildNode.Attributes.GetNamedItem("sizeX").Value, CultureInfo.InvariantCulture);
+                        double wid = Convert.ToDouble(childchildNode.Attributes.GetNamedItem("sizeZ").Value, CultureInfo.InvariantCulture);
                         // Total height is bottom plus window plus top, before scaling.
-                        double hgt = Convert.ToDouble(childchildNode.Attributes.GetNamedItem("sizeBottomY").Value) +
-                                     Convert.ToDouble(childchildNode.Attributes.GetNamedItem("sizeWindowY").Value) +
-                                     Convert.ToDouble(childchildNode.Attributes.GetNamedItem("sizeTopY").Value);
+                        double hgt = Convert.ToDouble(childchildNode.Attributes.GetNamedItem("sizeBottomY").Value, CultureInfo.InvariantCulture) +
+                                     Convert.ToDouble(childchildNode.Attributes.GetNamedItem("sizeWindowY").Value, CultureInfo.InvariantCulture) +
+                                     Convert.ToDouble(childchildNode.Attributes.GetNamedItem("sizeTopY").Value, CultureInfo.InvariantCulture);
 
                         // Dimensions are pre-scaled, so the Scale field is written as 1 to avoid
                         // scaling twice.
