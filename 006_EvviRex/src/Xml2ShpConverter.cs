@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using MapTools;
 
 namespace EvviRex
@@ -83,8 +84,8 @@ namespace EvviRex
                 double[] alt = new double[1];
                 // Single-element arrays are used because SHPCreateSimpleObject takes coordinate
                 // arrays; here each shape is one point.
-                lon[0] = Convert.ToDouble(node.Attributes.GetNamedItem("lon").Value);
-                lat[0] = Convert.ToDouble(node.Attributes.GetNamedItem("lat").Value);
+                lon[0] = Convert.ToDouble(node.Attributes.GetNamedItem("lon").Value, CultureInfo.InvariantCulture);
+                lat[0] = Convert.ToDouble(node.Attributes.GetNamedItem("lat").Value, CultureInfo.InvariantCulture);
                 string alts = node.Attributes.GetNamedItem("alt").Value.ToLower();
                 // The alt value becomes metres. "12.5M" gives 12.5; "100F" gives 100·0.3048 =
                 // 30.48; with no unit the number is taken as metres. Trim only strips the unit at
@@ -92,23 +93,23 @@ namespace EvviRex
                 if (alts.Contains("m"))
                 {
                     alts = alts.Trim("m".ToCharArray());
-                    alt[0] = Convert.ToDouble(alts);
+                    alt[0] = Convert.ToDouble(alts, CultureInfo.InvariantCulture);
                 }
                 else if (alts.Contains("f"))
                 {
                     alts = alts.Trim("f".ToCharArray());
 
-                    alt[0] = Convert.ToDouble(alts) * 0.3048;
+                    alt[0] = Convert.ToDouble(alts, CultureInfo.InvariantCulture) * 0.3048;
                 }
                 else
-                    alt[0] = Convert.ToDouble(alts);
+                    alt[0] = Convert.ToDouble(alts, CultureInfo.InvariantCulture);
 
                 // aoo stores the altitudeIsAgl text, while the column named aoo below receives the
                 // heading instead.
                 string aoo = node.Attributes.GetNamedItem("altitudeIsAgl").Value;
-                double heading = Convert.ToDouble(node.Attributes.GetNamedItem("heading").Value);
-                double pitch = Convert.ToDouble(node.Attributes.GetNamedItem("pitch").Value);
-                double bank = Convert.ToDouble(node.Attributes.GetNamedItem("bank").Value);
+                double heading = Convert.ToDouble(node.Attributes.GetNamedItem("heading").Value, CultureInfo.InvariantCulture);
+                double pitch = Convert.ToDouble(node.Attributes.GetNamedItem("pitch").Value, CultureInfo.InvariantCulture);
+                double bank = Convert.ToDouble(node.Attributes.GetNamedItem("bank").Value, CultureInfo.InvariantCulture);
                 string ic = node.Attributes.GetNamedItem("imageComplexity").Value;
                 // A SceneryObject with several LibraryObject or GenericBuilding children produces
                 // one point per child, all at the same position.
@@ -127,7 +128,7 @@ namespace EvviRex
                         else
                             cod = name;
 
-                        double scel = Convert.ToDouble(nn.Attributes.GetNamedItem("scale").Value);
+                        double scel = Convert.ToDouble(nn.Attributes.GetNamedItem("scale").Value, CultureInfo.InvariantCulture);
 
                         // shp objekt erzeugen
                         IntPtr SHPObjectHandle = ShapeLib.SHPCreateSimpleObject(ShapeLib.ShapeType.Point, 1, lon, lat, alt);
@@ -151,19 +152,19 @@ namespace EvviRex
                     {
                         // ok, also generic building node
                         // laden
-                        double scel = Convert.ToDouble(nn.Attributes.GetNamedItem("scale").Value);
+                        double scel = Convert.ToDouble(nn.Attributes.GetNamedItem("scale").Value, CultureInfo.InvariantCulture);
                         // erstes childelemnt in einer generic building node ist
                         // immer ein building element
                         XmlNode child = nn.ChildNodes[0];
                         // Building sizes are read from the first child of the GenericBuilding,
                         // which must carry these size attributes.
-                        double wx = Convert.ToDouble(child.Attributes.GetNamedItem("sizeX").Value);
-                        double wz = Convert.ToDouble(child.Attributes.GetNamedItem("sizeZ").Value);
+                        double wx = Convert.ToDouble(child.Attributes.GetNamedItem("sizeX").Value, CultureInfo.InvariantCulture);
+                        double wz = Convert.ToDouble(child.Attributes.GetNamedItem("sizeZ").Value, CultureInfo.InvariantCulture);
                         // Height is the sum of the bottom, window and top sections; with 3, 10 and
                         // 2 it is 15 before scaling.
-                        double wy = Convert.ToDouble(child.Attributes.GetNamedItem("sizeBottomY").Value) +
-                            Convert.ToDouble(child.Attributes.GetNamedItem("sizeWindowY").Value) +
-                            Convert.ToDouble(child.Attributes.GetNamedItem("sizeTopY").Value);
+                        double wy = Convert.ToDouble(child.Attributes.GetNamedItem("sizeBottomY").Value, CultureInfo.InvariantCulture) +
+                            Convert.ToDouble(child.Attributes.GetNamedItem("sizeWindowY").Value, CultureInfo.InvariantCulture) +
+                            Convert.ToDouble(child.Attributes.GetNamedItem("sizeTopY").Value, CultureInfo.InvariantCulture);
 
                         // probleme mit der skalierung.. FS9 Modell ist absolute groesse,
                         // MS Modell nur auf 1m forgeskaliert.. daher kleiner weil es damit
