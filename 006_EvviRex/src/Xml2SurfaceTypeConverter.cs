@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 namespace EvviRex
 {
@@ -48,14 +49,14 @@ namespace EvviRex
                 // durchlaufe alle ecken
                 foreach (XmlNode n in pp.ChildNodes)
                 {
-                    Vector3d v = new Vector3d(Convert.ToDouble(n.Attributes.GetNamedItem("lon").Value),
-                        Convert.ToDouble(n.Attributes.GetNamedItem("lat").Value), 0);
+                    Vector3d v = new Vector3d(Convert.ToDouble(n.Attributes.GetNamedItem("lon").Value, CultureInfo.InvariantCulture),
+                        Convert.ToDouble(n.Attributes.GetNamedItem("lat").Value, CultureInfo.InvariantCulture), 0);
                     // An Apron with no children leaves totalpoints at 0, and the division below
                     // then yields NaN coordinates for its centre.
                     mp += v; totalpoints++;
 
-                    p.AddVertex(new Vertex(Convert.ToDouble(n.Attributes.GetNamedItem("lon").Value),
-                        Convert.ToDouble(n.Attributes.GetNamedItem("lat").Value), 0));
+                    p.AddVertex(new Vertex(Convert.ToDouble(n.Attributes.GetNamedItem("lon").Value, CultureInfo.InvariantCulture),
+                        Convert.ToDouble(n.Attributes.GetNamedItem("lat").Value, CultureInfo.InvariantCulture), 0));
                 }
 
                 // berechne mittelpunkt
@@ -85,7 +86,7 @@ namespace EvviRex
             }
 
             // schreibe header
-            sw.WriteLine("Header( 1 {0} {1} {2} {3} )",bb.max.y,bb.min.y,bb.min.x,bb.min.y);
+            sw.WriteLine("Header( 1 {0} {1} {2} {3} )",bb.max.y,bb.min.y,bb.max.x,bb.min.x);
             // The latitude range is min.y to max.y, since y holds latitude throughout this method.
             sw.WriteLine("LatRange( {0} {1} )", bb.min.y, bb.max.y);
 

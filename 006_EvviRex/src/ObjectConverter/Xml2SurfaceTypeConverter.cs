@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using EvviRex.ObjectModel3D;
@@ -52,14 +53,14 @@ namespace EvviRex.ObjectConverter
                 // zero at the centroid step, giving NaN.
                 foreach (XmlNode vertexNode in apronNode.ChildNodes)
                 {
-                    Vector3d actualVertex = new Vector3d(Convert.ToDouble(vertexNode.Attributes.GetNamedItem("lon").Value),
-                                                             Convert.ToDouble(vertexNode.Attributes.GetNamedItem("lat").Value),
+                    Vector3d actualVertex = new Vector3d(Convert.ToDouble(vertexNode.Attributes.GetNamedItem("lon").Value, CultureInfo.InvariantCulture),
+                                                             Convert.ToDouble(vertexNode.Attributes.GetNamedItem("lat").Value, CultureInfo.InvariantCulture),
                                                              0);
                     reference += actualVertex;
                     actualCount++;
                     
-                    paintPolygon.AddVertex(new Vertex(Convert.ToDouble(vertexNode.Attributes.GetNamedItem("lon").Value),
-                                                      Convert.ToDouble(vertexNode.Attributes.GetNamedItem("lat").Value),
+                    paintPolygon.AddVertex(new Vertex(Convert.ToDouble(vertexNode.Attributes.GetNamedItem("lon").Value, CultureInfo.InvariantCulture),
+                                                      Convert.ToDouble(vertexNode.Attributes.GetNamedItem("lat").Value, CultureInfo.InvariantCulture),
                                                       0));
                 }
                 // The reference point is the plain average of the vertices, for example (0,0),
