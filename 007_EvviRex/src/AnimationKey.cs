@@ -160,14 +160,18 @@ namespace EvviRex.ObjectModel3D
                 for (int i = 0; i < 4; i++)
                     dot += (a[i]) * (b[i]);
 
+                // q and -q give the same rotation; flip the second key so the slerp takes the
+                // shorter arc.
+                if (dot < 0)
+                {
+                    b = new double[] { -b[0], -b[1], -b[2], -b[3] };
+                    dot = -dot;
+                }
+
                 // Clamping keeps Acos in its domain when rounding pushes |dot| past 1.
                 dot = Math.Max(-1.0, Math.Min(dot, 1.0));                
 
                 double theta = Math.Acos(dot);
-                // Angles above 90 degrees are reduced by 90 degrees and not flipped to the shorter
-                // arc. The quarter-turn keys set by SetAnimationAroundAxes stay below that limit.
-                if (theta > (Math.PI / 2))
-                    theta -= (Math.PI / 2);
 
                 // Near-identical rotations would divide by a near-zero sine, so the first key is
                 // returned instead.
