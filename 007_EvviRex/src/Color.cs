@@ -120,8 +120,10 @@ namespace EvviRex.ObjectModel3D
 
 		public static bool operator == (Color lhs, Color rhs)
 		{
+			if ((object)lhs == null)
+				return ((object)rhs == null);
 			if ((object)rhs == null)
-				return ((object)lhs == null);
+				return false;
 			// The colour type is not compared, so two colours differing only in type are equal.
 			if (lhs.r == rhs.r && lhs.g == rhs.g && lhs.b == rhs.b
 				&& lhs.a == rhs.a)
@@ -145,7 +147,15 @@ namespace EvviRex.ObjectModel3D
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			unchecked
+			{
+				int h = 17;
+				h = h * 31 + (m_r + 0.0).GetHashCode();
+				h = h * 31 + (m_g + 0.0).GetHashCode();
+				h = h * 31 + (m_b + 0.0).GetHashCode();
+				h = h * 31 + (m_a + 0.0).GetHashCode();
+				return h;
+			}
 		}
 	}
 }
