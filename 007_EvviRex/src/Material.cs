@@ -823,15 +823,15 @@ namespace EvviRex.ObjectModel3D
 		}
 
 		/// <summary>
-		/// Blend factors are the reverse of SetDefaultTransparent, so the alpha is applied
-		/// inverted. Alpha is stored as given, with no range check.
+		/// Blend factors match SetDefaultTransparent, so a low alpha is mostly see-through.
+		/// Alpha is stored as given, with no range check.
 		/// </summary>
 		public void SetColourTransparent(double alpha)
 		{
 			// Goes through the properties, while the default setters write fields directly; both
 			// reach the same fields.
-			SourceBlend = Material.EBlend.InvSrcAlpha;
-			DestinationBlend = Material.EBlend.SrcAlpha;
+			SourceBlend = Material.EBlend.SrcAlpha;
+			DestinationBlend = Material.EBlend.InvSrcAlpha;
 			SetFinalAlphaRender = true;
 			AlphaFinalMultiply = alpha;
 		}
