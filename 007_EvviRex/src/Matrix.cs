@@ -104,8 +104,7 @@ namespace EvviRex.ObjectModel3D
 		public Matrix Multiply(Matrix matIn)
 		{
 			// Dimension checking
-			if (matIn.Data.GetLength(0) == m_data.GetLength(1) && 
-			    matIn.Data.GetLength(1) == m_data.GetLength(0))
+			if (matIn.Data.GetLength(0) == m_data.GetLength(1))
 			{
 				Matrix matOut = new Matrix(m_data.GetLength(0), matIn.Data.GetLength(1));
 				for (int i = 0; i < m_data.GetLength(0); i++)
