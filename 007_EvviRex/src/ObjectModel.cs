@@ -228,6 +228,7 @@ namespace EvviRex.ObjectModel3D
 
             /** Fiename linking */
             Dictionary<string, string> fnm = new Dictionary<string, string>();
+            Dictionary<string, Dictionary<string, string>> mapLinks = new Dictionary<string, Dictionary<string, string>>();
 
             /** Flip */
             Dictionary<string, bool> flip = new Dictionary<string, bool>();
@@ -307,6 +308,7 @@ namespace EvviRex.ObjectModel3D
                         {
                             /** Add filename link */
                             fnm.Add(fn, f_nm + "_" + mc + "." + ext);
+                            mapLinks.Add(fn, new Dictionary<string, string>());
 
                             /** Set start and end texture coordinates */
                             start.Add(fn, new Vector3d((double)startposition.X, (double)startposition.Y, 0));
@@ -330,12 +332,12 @@ namespace EvviRex.ObjectModel3D
                                 if (i_img != null)
                                 {
                                     /** Add filename link */
-                                    if (!fnm.ContainsKey(i_nm))
+                                    if (!mapLinks[fn].ContainsKey(i_nm))
                                     {
-                                        // One map file can be shared by several textures. Only its
-                                        // first link is kept, which points to the atlas of the
-                                        // first diffuse image it was placed with.
-                                        fnm.Add(i_nm, f_nm + "_" + mc + "_" + tCode[type] + "." + ext);
+                                        // One map file can be shared by several textures. Its
+                                        // links are kept per diffuse file, so each points to the
+                                        // atlas of the diffuse image it was placed with.
+                                        mapLinks[fn].Add(i_nm, f_nm + "_" + mc + "_" + tCode[type] + "." + ext);
                                     }
 
                                     /** Add image to the row (resize if necessary) */
@@ -399,6 +401,8 @@ namespace EvviRex.ObjectModel3D
             }
 
             /** Relink all textures */
+            // Keyed by reference: parts share one Material object, while distinct materials may be equal.
+            ConditionalWeakTable<Material, string> relinked = new ConditionalWeakTable<Material, string>();
             foreach (ModelPart part in ModelPartList)
             {
                 // Only parts whose diffuse file was placed in an atlas are relinked. All others
@@ -406,17 +410,20 @@ namespace EvviRex.ObjectModel3D
                 if (part.Material.HasTextures())
                 {
                     string name = part.Material.Texture.FileName;
+                    string relinkedName;
+                    bool done = relinked.TryGetValue(part.Material, out relinkedName);
+                    if (done) name = relinkedName;
                     if (name != null)
                     {
 
                         if (fnm.ContainsKey(name))
                         {
                             /** Remove old texture */
-                            mTextureDict.RemoveTexture(part.Material.Texture.FileName);
+                            if (!done) mTextureDict.RemoveTexture(part.Material.Texture.FileName);
 
                             foreach (Texture.TextureType type in t)
                             {
-                                if (part.Material.Texture.HasSubTexture(type))
+                                if (!done && part.Material.Texture.HasSubTexture(type))
                                 {
                                     // The old map images are dropped from the dictionary together
                                     // with the diffuse image they were packed with.
@@ -428,12 +435,16 @@ namespace EvviRex.ObjectModel3D
                             part.UpdateTextureMapping(start[name], end[name], flip[name]);
 
                             /** Replace and relink texture names */
-                            foreach (KeyValuePair<string, string> kp in fnm)
+                            if (!done)
                             {
-                                // Every link is tried on the part's texture. Only names the
-                                // texture actually holds are changed, so this covers the diffuse
-                                // file and its maps in one pass.
-                                part.Material.Texture.ReplaceTexture(kp.Key, kp.Value);
+                                part.Material.Texture.ReplaceTexture(name, fnm[name]);
+                                foreach (KeyValuePair<string, string> kp in mapLinks[name])
+                                {
+                                    // Every map link of this diffuse file is tried on the part's
+                                    // texture. Only names the texture actually holds are changed.
+                                    part.Material.Texture.ReplaceTexture(kp.Key, kp.Value);
+                                }
+                                relinked.Add(part.Material, name);
                             }
                         }
 
