@@ -14,11 +14,11 @@ namespace EvviRex.ObjectModel3D {
         }
 
         public List<Vertex> InterpolateCurve(int segments) {
-            double delta = 1.0 / Convert.ToDouble(segments);
             List<Vertex> result = new List<Vertex>();
 
             if (vertexList.Count > 1) {
-                for (double t = 0.0; t <= 1.0; t += delta) {
+                for (int s = 0; s <= segments; s++) {
+                    double t = s == 0 ? 0.0 : Convert.ToDouble(s) / Convert.ToDouble(segments);
                     Vertex v = new Vertex();
 
                     for (int i = 0; i < vertexList.Count; i++) {
