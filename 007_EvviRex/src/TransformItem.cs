@@ -26,12 +26,11 @@ namespace EvviRex
         }
 
         /// <summary>
-        /// Remove deletes the first equal item, which is not necessarily the last one when items
-        /// compare equal.
+        /// Removes the last item by index, so earlier items that compare equal are left in place.
         /// </summary>
         public void Pop()
         {
-            transformStack.Remove(transformStack[transformStack.Count - 1]);
+            transformStack.RemoveAt(transformStack.Count - 1);
         }
 
         /// <summary>
