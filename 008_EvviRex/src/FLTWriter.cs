@@ -191,7 +191,7 @@ namespace EvviRex
 			// Determine texture
 			//
 			int texture = -1;
-			if (part.Material.HasTextures())
+			if (part.Material != null && part.Material.HasTextures())
 			{
 				texture = textureList.IndexOf(part.Material.Texture.FileName);
 			}
@@ -508,7 +508,7 @@ namespace EvviRex
 			fltFile.Write((int)0);								// IR Color code
 			fltFile.Write((short)0);							// Relative priority
 
-			if (mat.DoubleSided)
+			if (mat != null && mat.DoubleSided)
 			{
 				fltFile.Write((byte)1);
 			}
@@ -521,7 +521,7 @@ namespace EvviRex
 			fltFile.Write((ushort)0);							// Reserved
 
 			fltFile.Write((byte)0);								// Template billboard
-			if (mat.HasTransparency())
+			if (mat != null && mat.HasTransparency())
 			{
 				fltFile.Write((byte)1);							// Detail texture billboard / Semitransparent
 			}

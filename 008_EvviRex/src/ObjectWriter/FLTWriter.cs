@@ -267,9 +267,7 @@ namespace EvviRex.ObjectWriter
                 // that -1 is then written as the face's material and colour index.
                 material = materialList.IndexOf(part.Material);
             }
-            // This dereferences Material without the null check used just above, so a part without
-            // a material throws here.
-            if (part.Material.HasTextures())
+            if (part.Material != null && part.Material.HasTextures())
             {
                 // The index matches the texture palette only because GenerateTextureList and
                 // WriteTexturePalette keep the same order, with duplicates removed by file name.
@@ -673,7 +671,7 @@ namespace EvviRex.ObjectWriter
             fltFile.Write((short)0);
 
             //draw type: 0=solid backface, 1=solid no backface, 2=wire closed, 3=wire, etc
-            if (mat.DoubleSided)
+            if (mat != null && mat.DoubleSided)
                 fltFile.Write((byte)1);
             else
                 fltFile.Write((byte)0);
@@ -691,7 +689,7 @@ namespace EvviRex.ObjectWriter
             fltFile.Write((byte)0);
 
             //enable texture white
-            if (mat.HasTransparency())
+            if (mat != null && mat.HasTransparency())
                 fltFile.Write((byte)1);
             else
                 fltFile.Write((byte)0);
