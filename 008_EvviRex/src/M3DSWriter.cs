@@ -75,8 +75,8 @@ namespace EvviRex
 
             foreach (ModelPart p in obj.ModelPartList)
             {
-                // Parts flagged EmptyLOD are skipped here, but getEditLength still counts them, so
-                // edit length and file content only agree when no part is empty.
+                // Parts flagged EmptyLOD are skipped here and in getEditLength, so edit length and
+                // file content agree.
                 if (! p.EmptyLOD)
                 {
                     Transformation t = obj.RootNode.GetTotalTransformation(p);
@@ -452,7 +452,7 @@ namespace EvviRex
 			l += 10; // master scale
             foreach (ModelPart p in obj.ModelPartList)
 			{
-				l += getObjectLength(p);
+				if (! p.EmptyLOD) l += getObjectLength(p);
 			}
 			foreach (Material m in obj.MaterialList)
 			{
