@@ -148,9 +148,9 @@ namespace EvviRex.ObjectWriter
 
 				// Materials are named "mat0", "mat1" and so on in list order, and the transparency
 				// is 1 minus the diffuse alpha, e.g. alpha 0.8 gives trans 0.2.
-				outFile.WriteLine(@"MATERIAL ""mat{0}"" rgb {1} {2} {3} amb {4} {5} {6} emis {7} {8} {9} spec {10} {11} {12} shi {13} trans {14}", materialList.IndexOf(material),
+				outFile.WriteLine(string.Format(CultureInfo.InvariantCulture, @"MATERIAL ""mat{0}"" rgb {1} {2} {3} amb {4} {5} {6} emis {7} {8} {9} spec {10} {11} {12} shi {13} trans {14}", materialList.IndexOf(material),
 													diffuse.r, diffuse.g, diffuse.b, ambient.r, ambient.g, ambient.b, emissive.r, emissive.g, emissive.b,
-													specular.r, specular.g, specular.b, 0, 1 - diffuse.a);
+													specular.r, specular.g, specular.b, 0, 1 - diffuse.a));
 			}
 		}
 
