@@ -255,6 +255,10 @@ namespace EvviRex.ObjectWriter
                 {
                     // The move must come before ChangeASMInclude, which edits the file at its new
                     // name. Example: tower.mdl gives tower.asm, which then includes tower_0.asm.
+                    if (File.Exists(asmFile))
+                    {
+                        File.Delete(asmFile);
+                    }
                     File.Move(asmTempFile, asmFile);
                     ChangeASMInclude(asmFile, tempXMLfile);
                 }
