@@ -1127,14 +1127,14 @@ namespace EvviRex.ObjectWriter
             // The X Material power is always written as 0. The specular power that is used is the
             // one inside FS10Material.
             xFile.WriteLine("  0.000000;");
-            // The emissive color goes into the slot the Material template declares as
-            // specularColor, and the specular color goes into its emissiveColor slot.
-            xFile.WriteLine("  {0}; {1}; {2};;", emi.r.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo), emi.g.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo), emi.b.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo));
-
+            // The specular color goes into the slot the Material template declares as
+            // specularColor, and the emissive color goes into its emissiveColor slot.
             if (spe != null)
                 xFile.WriteLine("  {0}; {1}; {2};;", spe.r.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo), spe.g.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo), spe.b.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo));
             else
                 xFile.WriteLine("  0.000; 0.000; 0.000;;");
+
+            xFile.WriteLine("  {0}; {1}; {2};;", emi.r.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo), emi.g.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo), emi.b.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo));
 
             if (tex != null)
             {
@@ -1166,9 +1166,12 @@ namespace EvviRex.ObjectWriter
             xFile.WriteLine("  FS10Material {");   //the reason i implemented flightsim materials was to represent zbias and double sidedness
                                                    //to ensure compatibility with msfs
             xFile.WriteLine("    {0}; {1}; {2}; {3};;", col.r.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo), col.g.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo), col.b.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo), col.a.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo));
-            // The emissive color fills the template's Specular field, which mirrors the Material
+            // The specular color fills the template's Specular field, which mirrors the Material
             // block above.
-            xFile.WriteLine("    {0}; {1}; {2};;", emi.r.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo), emi.g.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo), emi.b.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo));
+            if (spe != null)
+                xFile.WriteLine("    {0}; {1}; {2};;", spe.r.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo), spe.g.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo), spe.b.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo));
+            else
+                xFile.WriteLine("    0.000; 0.000; 0.000;;");
             xFile.WriteLine("    {0};", mat.SpecularPower.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo));     //specular highlight intensity, must be non-zero 
             xFile.WriteLine("    {0}; {1};", mat.DetailMapScale.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo), mat.BumpMapScale.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo));
             xFile.WriteLine("    {0};", mat.ReflectionScale.ToString("0.000000", System.Globalization.NumberFormatInfo.InvariantInfo));   //sensitivity to environment exposure
