@@ -608,7 +608,7 @@ namespace EvviRex
                 mat.Data[1, 2].ToString("0.000", NumberFormatInfo.InvariantInfo),
                 mat.Data[2, 2].ToString("0.000", NumberFormatInfo.InvariantInfo),
                 mat.Data[3, 2].ToString("0.000", NumberFormatInfo.InvariantInfo));
-            xFile.WriteLine("   {0}, {1}, {2}, {3},",
+            xFile.WriteLine("   {0}, {1}, {2}, {3};;",
                 mat.Data[0, 3].ToString("0.000", NumberFormatInfo.InvariantInfo),
                 mat.Data[1, 3].ToString("0.000", NumberFormatInfo.InvariantInfo),
                 mat.Data[2, 3].ToString("0.000", NumberFormatInfo.InvariantInfo),
