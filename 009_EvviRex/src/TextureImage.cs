@@ -16,7 +16,7 @@ namespace EvviRex
 		private int mWidth;
 		private int mHeight;
 		
-		private enum TextureChannel { R = 0, G = 1, B = 2, A = 3 };
+		private enum TextureChannel { B = 0, G = 1, R = 2, A = 3 };
 		/// <summary>
 		/// Sorts largest first: by the longer side, then the shorter side; 0 means equal sizes,
 		/// whatever the orientation.
@@ -305,7 +305,7 @@ namespace EvviRex
 					tex.GetPixel(i, j, out r, out g, out b, out a);
 					//also alpha + vertical flip support
 					if (vflip) {
-						SetPixel(tex.Height - (offset.Y + i) , offset.X + j, r, g, b, a);
+						SetPixel(offset.Y + (tex.Height - 1 - i), offset.X + j, r, g, b, a);
 					} else {
 						SetPixel(offset.Y + i, offset.X + j, r, g, b, a);
 					}

@@ -481,8 +481,9 @@ namespace EvviRex.TextureObject
                     if (vflip)
                     {
                         // The mirror uses the inserted texture's height. E.g. height 4 at offset 0
-                        // sends row 0 to row 3, which is what VerticalFlip relies on.
-                        SetPixel(tex.Size.Height - 1 - (offset.Y + row), offset.X + col, red, green, blue, alpha);
+                        // sends row 0 to row 3, which is what VerticalFlip relies on; at offset 2
+                        // it goes to row 5.
+                        SetPixel(offset.Y + (tex.Size.Height - 1 - row), offset.X + col, red, green, blue, alpha);
                     }
                     else
                     {
