@@ -160,12 +160,12 @@ namespace EvviRex.ParticleEffects {
 			}
 		}
 		private int GetCurrentFrame() {
-			// Seconds is only the 0–59 seconds part of the span, so the frame index restarts each
-			// minute. With fps 30, one frame lasts 2 s.
-			var timeNow = (DateTime.Now - creationTime).Seconds;
-			double realFps = 60/fps;
+			// TotalSeconds covers the whole span. With fps 30, one frame lasts 1/30 s, and the
+			// frame index cycles through the cells from cellStart to cellEnd.
+			var timeNow = (DateTime.Now - creationTime).TotalSeconds;
+			double realFps = 1/fps;
 			var relativeTime = (int)Math.Floor(timeNow/realFps);
-			return relativeTime;
+			return cellStart + relativeTime % Math.Max(1, cellEnd - cellStart + 1);
 		}
 
 		public void Update() {
