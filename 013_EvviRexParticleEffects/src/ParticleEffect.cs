@@ -11,6 +11,7 @@ namespace EvviRex.ParticleEffects {
         List<ParticleEmitter> emitters;
         DateTime timeCreation;
         bool active;
+        bool stopped;
         double currentDelay;
 
         public ParticleEffect() {
@@ -27,10 +28,13 @@ namespace EvviRex.ParticleEffects {
 
         public override void Activate() {
             active = true;
+            stopped = false;
             Restart();
         }
 
         public void Deactivate() {
+            active = false;
+            stopped = true;
             foreach (ParticleEmitter emitter in emitters) {
                 emitter.Deactivate();
             }
@@ -47,7 +51,7 @@ namespace EvviRex.ParticleEffects {
         public override void Update() {
             // Emitters are switched on only after the delay; each activation restarts that
             // emitter, so the check for inactive emitters keeps them from being reset every frame.
-            if ((DateTime.Now - timeCreation).TotalSeconds > currentDelay) {
+            if (!stopped && (DateTime.Now - timeCreation).TotalSeconds > currentDelay) {
                 foreach (ParticleEmitter emitter in emitters) {
                     if (emitter.IsActive() == false) {
                         emitter.Activate();

@@ -43,6 +43,11 @@ namespace EvviRex.Tests
             Assert.Equal(127 / 255.0, c.g, 6);
             Assert.Equal(0.0, c.b, 6);
             Assert.Equal(180 / 255.0, c.a, 6);
+
+            // A deactivated effect stays off on later frames.
+            effect.Deactivate();
+            effect.Update();
+            Assert.False(emitter.IsActive());
         }
 
         [Fact]
