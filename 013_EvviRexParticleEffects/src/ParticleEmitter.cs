@@ -123,10 +123,10 @@ namespace EvviRex.ParticleEffects {
 
         public double Rate {
             set {
-                // A rate of zero is ignored and the previous step is kept. The step is 1000 / rate
-                // milliseconds, so a rate of 50 gives 20 ms.
-                if (value != 0)
-                    emissionStep = new TimeSpan(0, 0, 0, 0, Convert.ToInt32(1000 / value));
+                // A rate of zero or below is ignored and the previous step is kept. The step is
+                // 1000 / rate milliseconds, at least 1 ms, so a rate of 50 gives 20 ms.
+                if (value > 0)
+                    emissionStep = new TimeSpan(0, 0, 0, 0, Math.Max(1, Convert.ToInt32(1000 / value)));
             }
         }
 

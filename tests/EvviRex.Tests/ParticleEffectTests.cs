@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
 using EvviRex.ObjectModel3D;
 using EvviRex.ParticleEffects;
 using Xunit;
@@ -48,6 +49,20 @@ namespace EvviRex.Tests
             effect.Deactivate();
             effect.Update();
             Assert.False(emitter.IsActive());
+        }
+
+        [Fact]
+        public void EmitterAtAHighRateCatchesUpWithoutHanging()
+        {
+            FXWriter.writeLightFX(Path.Combine(dir, "light.fx"), new Color(1, 1, 1, Color.colorType.Diffuse));
+            ParticleEffect effect = (ParticleEffect)new FXReader().Read(Path.Combine(dir, "light"));
+            ParticleEmitter emitter = effect.GetEmitters()[0];
+            emitter.Rate = 5000;
+
+            effect.Update();
+            Thread.Sleep(30);
+            Assert.True(Task.Run(() => effect.Update()).Wait(10000));
+            Assert.NotEmpty(emitter.Particles);
         }
 
         [Fact]
