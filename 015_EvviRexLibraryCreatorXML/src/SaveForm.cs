@@ -91,6 +91,9 @@ namespace EvviRex.LibraryCreatorXML
 
 		private void AddExport(string xmlFile, string bglFile)
 		{
+			// Paths holding a separator cannot be stored in this format, so they are not recorded.
+			char[] separators = new char[] {';', '|'};
+			if (xmlFile.IndexOfAny(separators) >= 0 || bglFile.IndexOfAny(separators) >= 0) { return; }
 			Dictionary<string, string> previousExports = ParsePreviousExports();
 			// An existing entry is overwritten, so the most recent export for an XML wins.
 			if (previousExports.ContainsKey(xmlFile)) {	previousExports[xmlFile] = bglFile; }
@@ -121,9 +124,9 @@ namespace EvviRex.LibraryCreatorXML
 			// "a.xml|a.bgl;b.xml|b.bgl;" becomes four entries, and the trailing empty entry is
 			// dropped. An empty setting yields an empty dictionary.
 			string[] values = settings.PreviousExport.Split(separators, StringSplitOptions.RemoveEmptyEntries);
-			for (int i = 0; i < values.Length; i += 2)
+			for (int i = 0; i + 1 < values.Length; i += 2)
 			{
-				previousExports.Add(values[i], values[i + 1]);
+				previousExports[values[i]] = values[i + 1];
 			}
 			return previousExports;
 		}
