@@ -40,6 +40,7 @@ namespace EvviRex.LibraryCreatorXML
 			{
 				foreach (ObjectReference objectRef in this.activeScenery.ObjectReferenceList)
 				{
+					if (objectRef.Statistics == null) { continue; }
 					if (this.activeScenery.Version == FSVersion.FS2004)
 						txtFile.WriteLine("{0} {1}", GUIDConverter.FSXtoFS2004(objectRef.GUID), objectRef.Statistics.Name);
 					else

@@ -52,6 +52,7 @@ namespace EvviRex.LibraryCreatorXML
 
 		private void WriteTXTLine(ObjectReference objectRef, FSVersion version)
 		{
+			if (objectRef.Statistics == null) { return; }
 			double maxX = Math.Max(Math.Abs(objectRef.Statistics.BoundingBox.min.x), Math.Abs(objectRef.Statistics.BoundingBox.max.x));
 			double maxZ = Math.Max(Math.Abs(objectRef.Statistics.BoundingBox.min.y), Math.Abs(objectRef.Statistics.BoundingBox.max.y));
 			// Width and depth are twice the largest absolute extent, so the footprint is centred

@@ -58,6 +58,7 @@ namespace EvviRex.LibraryCreatorXML
 
 		private void AddUsedTextures(ObjectReference objectRef)
 		{
+			if (objectRef.Statistics == null) { return; }
 			foreach (string texturePath in objectRef.Statistics.TextureList)
 			{
 				// Duplicates are detected by exact string comparison, so paths that differ only in

@@ -180,5 +180,18 @@ namespace EvviRex.Tests
             new TextureListing(scenery).Create(file);
             Assert.Equal(new[] { "roof.dds", "wall.dds" }, File.ReadAllLines(file));
         }
+
+        [Fact]
+        public void ListsLeaveOutAModelWhoseFileIsMissing()
+        {
+            File.Delete(Path.Combine(dir, "mast.mdl"));
+            Scenery scenery = new XMLReader().Read(WriteLibrary(false));
+            string file = Path.Combine(dir, "list.txt");
+
+            new SBuilderListing(scenery).Create(file, FSVersion.FlightSimulatorX);
+            Assert.Equal(new[] { "[library]", "{" + HutGuid + "} 2 10 6 1 Hut" }, File.ReadAllLines(file));
+            new TextureListing(scenery).Create(file);
+            Assert.Equal(new[] { "roof.dds", "wall.dds" }, File.ReadAllLines(file));
+        }
     }
 }
