@@ -210,8 +210,8 @@ namespace EvviRex.ObjectEditor
 		private void CreateInterpolationTable(int index, int animIndex, int factor, int startValue, int maxValue, int maxEntries)
 		{
 			// Row count is the number of length+1 slices that fit into 65536. For a 2047-frame
-			// animation and factor 4, ceil(65536/2047/4) = 9 rows.
-			int entries = Convert.ToInt32(Math.Min(maxEntries, Math.Ceiling(65536 / animLen[animIndex] / factor)));
+			// animation and factor 4, ceil(65536/2048/4) = 8 rows.
+			int entries = Convert.ToInt32(Math.Min(maxEntries, Math.Ceiling(65536 / (animLen[animIndex] + 1) / factor)));
 
 			// The header stores the row count doubled, which matches the divisor of 2 used when
 			// the table is read back.

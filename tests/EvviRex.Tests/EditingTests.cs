@@ -569,13 +569,13 @@ namespace EvviRex.Tests
             Assert.Contains("LOCAL_BASE_32 _MCX_temp_local_var", lines);
             Assert.Contains("IFIN1 next, 0h, 0, 2047", lines);
             Assert.Contains("SETWRD (offset anim_0_trans -  offset _MCX_temp_local_var ), 0", lines);
-            // 2047 frames: 9 rows of 2048 * 4 over the signed range, the last one cut at 32767.
+            // 2047 frames: 8 rows of 2048 * 4 fill the signed range exactly.
             int mod1 = lines.IndexOf("tick18_mod_1 label word");
-            Assert.Equal("dw 18", lines[mod1 + 1]);
+            Assert.Equal("dw 16", lines[mod1 + 1]);
             Assert.Equal("dw -32768,0,-24577,8191", lines[mod1 + 2]);
-            Assert.Equal("dw 32768,0,32767,-1", lines[mod1 + 10]);
-            Assert.Equal("tick18_mod_2 label word", lines[mod1 + 11]);
-            Assert.Equal("dw 8", lines[mod1 + 12]);
+            Assert.Equal("dw 24576,0,32767,8191", lines[mod1 + 9]);
+            Assert.Equal("tick18_mod_2 label word", lines[mod1 + 10]);
+            Assert.Equal("dw 8", lines[mod1 + 11]);
             Assert.Equal("dw 17", lines[lines.IndexOf("float_convert_hi  label word") + 1]);
             int fc = lines.IndexOf("_fc_1024 label word");
             Assert.Equal("IFIN1 _MCX_temp_0_fc_2048, 0h,1025,2048", lines[fc + 1]);
