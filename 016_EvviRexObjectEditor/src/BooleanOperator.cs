@@ -195,9 +195,9 @@ namespace EvviRex.ObjectEditor
 				{
 					// split edge behind
 					Vertex v = inPoly.GetVertex(i).Copy();
-					// The new vertex is placed 10% beyond the outer polygon's top, which forces
-					// crossings with it.
-					v.Coor.y = outPoly.GetBoundingBox().max.y * 1.1;
+					// The new vertex is placed beyond the outer polygon's top by 10% of its height,
+					// which forces crossings with it.
+					v.Coor.y = outPoly.GetBoundingBox().max.y + 0.1 * (outPoly.GetBoundingBox().max.y - outPoly.GetBoundingBox().min.y);
 					inPoly.SplitEdge(inPoly.Edges[i], v);
 
 					// split edge in front to show the split
