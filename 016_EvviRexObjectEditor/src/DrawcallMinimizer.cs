@@ -123,9 +123,12 @@ namespace EvviRex.ObjectEditor
                         if (d.ContainsKey(tex))                 //Note: no duplicate removal for lightmaps
                             {
                             part.Material.Texture.ReplaceTexture(tex, d[tex]);
-                            // The duplicate's image is dropped from the texture dictionary after
-                            // the part now points at the kept copy.
-                            mObj.RemoveTextureDict(tex);
+                            // The duplicate's image is dropped from the texture dictionary once
+                            // no part refers to it any more.
+                            if (!mObj.ModelPartList.OfType<ModelPart>().Any(p => p.Material.Texture != null && p.Material.GetTextures().Contains(tex)))
+                                {
+                                mObj.RemoveTextureDict(tex);
+                                }
                             }
                         }
                     }
