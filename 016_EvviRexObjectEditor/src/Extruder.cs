@@ -49,13 +49,14 @@ namespace EvviRex.ObjectEditor
 				//Do some sanity checks...
 				if (Math.Abs(direction.Dot(localUp)) > 1.0 - eps)		//Parallel vectors are not allowed
 					{
-					localUp = new Vector3d(1.0, 0.0, 0.0);
+					localUp = Math.Abs(direction.x) < 0.9 ? new Vector3d(1.0, 0.0, 0.0) : new Vector3d(0.0, 1.0, 0.0);
 					}
 
 
 				// vx and vy make a frame at right angles to the line; the circle is placed in this
 				// plane.
 				Vector3d vx = localUp.Cross(direction);
+				vx.Normalize();
 				Vector3d vy = direction.Cross(vx);
 
 				List<Vector3d> endPoints = new List<Vector3d>();

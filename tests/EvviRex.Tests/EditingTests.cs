@@ -326,6 +326,11 @@ namespace EvviRex.Tests
             List<Triangle> up = Extruder.extrudeAlongLine(new List<Line>() { new Line(new Vector3d(0, 0, 0), new Vector3d(0, 0, 5)) }, 2, 4, new Vector3d(0, 0, 1));
             Assert.Equal(8, up.Count);
             Assert.All(up.SelectMany(t => t.Vertices), v => Assert.Equal(2, Math.Sqrt(v.Coor.x * v.Coor.x + v.Coor.y * v.Coor.y), 9));
+            // So does a line along x after it; a sloped line keeps the full radius.
+            up = Extruder.extrudeAlongLine(new List<Line>() { new Line(new Vector3d(0, 0, 0), new Vector3d(0, 0, 5)), new Line(new Vector3d(0, 0, 5), new Vector3d(5, 0, 5)) }, 2, 4, new Vector3d(0, 0, 1));
+            Assert.All(up.SelectMany(t => t.Vertices), v => Assert.Equal(1, v.Normal.Length(), 9));
+            List<Triangle> sloped = Extruder.extrudeAlongLine(new List<Line>() { new Line(new Vector3d(0, 0, 0), new Vector3d(5, 0, 5)) }, 1, 4, new Vector3d(0, 0, 1));
+            Assert.All(sloped.SelectMany(t => t.Vertices), v => Assert.Equal(1, Math.Sqrt(v.Coor.y * v.Coor.y + (v.Coor.x - v.Coor.z) * (v.Coor.x - v.Coor.z) / 2), 9));
         }
 
         [Fact]
