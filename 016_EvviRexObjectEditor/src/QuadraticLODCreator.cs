@@ -190,6 +190,8 @@ namespace EvviRex.ObjectEditor
                         // Only edges touching the collapsed pair are recomputed. The list is then
                         // re-sorted so index 0 again holds the cheapest edge.
                         edge.Vertices[0] = newV.Clone();
+                        if (edge.Vertices[1] == oldV1 || edge.Vertices[1] == oldV2)
+                            edge.Vertices[1] = newV.Clone();
                         edge.Q = mQuadricList[edge.Vertices[0]] + mQuadricList[edge.Vertices[1]];
                         edge.Q += edge.Q_mat;
                         edge.CalculateError();
