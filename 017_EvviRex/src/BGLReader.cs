@@ -413,7 +413,7 @@ namespace EvviRex
                         string effectName = new string(binReader.ReadChars(80)).Trim('\0');
                         // The parameter length is the record size minus the fixed fields before
                         // it.
-                        string parameter = new string(binReader.ReadChars(endOfGObjRecord - 86)).Trim('\0');
+                        string parameter = new string(binReader.ReadChars(endOfGObjRecord - 90)).Trim('\0');
                         return new SCASMCommand("GObj( EFFECT \"" + effectName + "\" \"" + parameter + "\" )");
                     }
                     else
@@ -562,9 +562,9 @@ namespace EvviRex
 
                 case BGLOpcode.SPRITE_VICALL:
                     StringWriter sRot2Aircraft = new StringWriter();
-                    // Position is taken before the 16-bit offset is read, and 6 is subtracted from
-                    // the offset field's position.
-                    UInt32 jAcft = (UInt32)binReader.BaseStream.Position + (UInt16)binReader.ReadUInt16() - 6;
+                    // Position is taken before the 16-bit offset is read, so subtracting 2 makes
+                    // the target relative to the opcode start.
+                    UInt32 jAcft = (UInt32)binReader.BaseStream.Position + (UInt16)binReader.ReadUInt16() - 2;
                     labelList.Add(jAcft);
                     sRot2Aircraft.Write("RotateToAircraft( :L{0} {1} {2} {3} {4} {5} {6} {7} {8} {9} )",
                     jAcft.ToString("X"),
