@@ -182,9 +182,9 @@ namespace EvviRex
 			// nameDict keeps whatever an earlier Read on this instance left in it.
 			ReadNameDict(filename);
 
-            // The file is opened with no share flags. If anything below throws, the reader is
+            // The file is opened read-only, sharing read and write with other programs. If anything below throws, the reader is
             // never closed.
-            binReader = new BinaryReader(File.Open(filename, FileMode.Open), Encoding.ASCII);
+            binReader = new BinaryReader(File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite), Encoding.ASCII);
 
 			// The header is recognised only when the first two 16-bit words are 0x0201 and 0x1992.
 			// These reads are little-endian.
