@@ -201,10 +201,11 @@ namespace EvviRex
                             {
                                 // add specular texture
                                 COLLADA.Document.Texture text = shader.specular as COLLADA.Document.Texture;
-                                // AddSubTexture assumes a diffuse texture was set earlier. A
-                                // specular or emission texture on a material whose diffuse is a
-                                // plain colour reaches a Texture that was never created.
-                                mat.Texture.AddSubTexture(GetTexture(text.texture, prof), Texture.TextureType.SPECULAR);
+                                // AddSubTexture needs a diffuse texture set earlier. A specular
+                                // or emission texture on a material whose diffuse is a plain
+                                // colour has no Texture to attach to and is skipped.
+                                if (mat.Texture != null)
+                                    mat.Texture.AddSubTexture(GetTexture(text.texture, prof), Texture.TextureType.SPECULAR);
                             }
 
 							// Emission components
@@ -217,7 +218,8 @@ namespace EvviRex
                             {
                                 // add emission texture
                                 COLLADA.Document.Texture text = shader.emission as COLLADA.Document.Texture;
-                                mat.Texture.AddSubTexture(GetTexture(text.texture, prof), Texture.TextureType.SELFILLUMINATION);
+                                if (mat.Texture != null)
+                                    mat.Texture.AddSubTexture(GetTexture(text.texture, prof), Texture.TextureType.SELFILLUMINATION);
                             }
                         }
                     }
@@ -295,7 +297,11 @@ namespace EvviRex
                 }
 				
                 // build triangles
-                int attrCount = prim.Inputs.Count;
+                int attrCount = 0;
+                foreach (COLLADA.Document.Input inp3 in prim.Inputs)
+                {
+                    attrCount = Math.Max(attrCount, inp3.offset + 1);
+                }
                 int i = 0;
                 int j2 = 0;
                 int n = 0;
@@ -418,6 +424,9 @@ namespace EvviRex
 					{
 						return cnode;
 					}
+					COLLADA.Document.Node found = FindNode(cnode, url);
+					if (found != null)
+						return found;
 				}
 			}
 			return null;

@@ -187,7 +187,7 @@ namespace EvviRex.ObjectReader {
 									Color.colorType.Specular));
 							} else if (shader.specular is COLLADA.Document.Texture) {
 								COLLADA.Document.Texture specular = shader.specular as COLLADA.Document.Texture;
-								mat.Texture.AddSubTexture(GetTexture(specular.texture, profile), Texture.TextureType.Specular);
+								if (mat.Texture != null) mat.Texture.AddSubTexture(GetTexture(specular.texture, profile), Texture.TextureType.Specular);
 							}
 
 							if (shader.emission is COLLADA.Document.Color) {
@@ -195,7 +195,7 @@ namespace EvviRex.ObjectReader {
 								mat.SetColor(new Color(emission.floats[0], emission.floats[1], emission.floats[2], emission.floats[3], Color.colorType.Emissive));
 							} else if (shader.emission is COLLADA.Document.Texture) {
 								COLLADA.Document.Texture emission = shader.emission as COLLADA.Document.Texture;
-								mat.Texture.AddSubTexture(GetTexture(emission.texture, profile), Texture.TextureType.Emissive);
+								if (mat.Texture != null) mat.Texture.AddSubTexture(GetTexture(emission.texture, profile), Texture.TextureType.Emissive);
 							}
 
 							if (shader.transparent is COLLADA.Document.Color && shader.transparency is COLLADA.Document.Float) {
@@ -379,7 +379,7 @@ namespace EvviRex.ObjectReader {
 		}
 
 		/// <summary>
-		/// The URL is unescaped before matching. Only top-level nodes and their direct children are
+		/// The URL is unescaped before matching. Top-level nodes and all nodes below them are
 		/// searched. A miss is logged and yields null, which ProcessNode ignores.
 		/// </summary>
 		COLLADA.Document.Node FindNode(string url) {
@@ -404,6 +404,8 @@ namespace EvviRex.ObjectReader {
 					if (n.id == url) {
 						return n;
 					}
+					COLLADA.Document.Node found = FindNode(n, url);
+					if (found != null) return found;
 				}
 			}
 
