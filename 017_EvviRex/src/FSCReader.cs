@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using System.Xml;
+using System.Globalization;
 
 namespace EvviRex
 {
@@ -445,12 +446,12 @@ namespace EvviRex
             {
                 // The frame must come before Coord or Rot in the fragment; an element read before
                 // any AnimKey gets frame 0.
-                if (reader.Name == "AnimKey") frame = Convert.ToDouble(reader.GetAttribute("Frame"));
+                if (reader.Name == "AnimKey") frame = Convert.ToDouble(reader.GetAttribute("Frame"), CultureInfo.InvariantCulture);
                 else if (reader.Name == "Coord")
                 {
-                    double x = Convert.ToDouble(reader.GetAttribute("X"));
-                    double y = Convert.ToDouble(reader.GetAttribute("Y"));
-                    double z = Convert.ToDouble(reader.GetAttribute("Z"));
+                    double x = Convert.ToDouble(reader.GetAttribute("X"), CultureInfo.InvariantCulture);
+                    double y = Convert.ToDouble(reader.GetAttribute("Y"), CultureInfo.InvariantCulture);
+                    double z = Convert.ToDouble(reader.GetAttribute("Z"), CultureInfo.InvariantCulture);
 
                     // Keyed positions are stored relative to the part's axis location, because
                     // that location is already applied as the node's base translation.
@@ -459,9 +460,9 @@ namespace EvviRex
                 }
                 else if (reader.Name == "Rot")
                 {
-                    double x = Convert.ToDouble(reader.GetAttribute("X"));
-                    double y = Convert.ToDouble(reader.GetAttribute("Y"));
-                    double z = Convert.ToDouble(reader.GetAttribute("Z"));
+                    double x = Convert.ToDouble(reader.GetAttribute("X"), CultureInfo.InvariantCulture);
+                    double y = Convert.ToDouble(reader.GetAttribute("Y"), CultureInfo.InvariantCulture);
+                    double z = Convert.ToDouble(reader.GetAttribute("Z"), CultureInfo.InvariantCulture);
 
                     // Keyed rotations have the axis rotation added, since the static rotation is
                     // skipped whenever any rotation key exists.
