@@ -579,18 +579,18 @@ namespace EvviRex
 				{
 					if (parent == child)
 					{
-						parentList.Add(parent, -1);
-					}
-					else if (!parentList.ContainsKey(child))
-					{
-						parentList.Add(parent, -1);
+						parentList[child] = -1;
 					}
 					else
 					{
-						parentList.Add(parent, parentList[child]);
+						if (!parentList.ContainsKey(parent))
+						{
+							parentList.Add(parent, -1);
+						}
+						parentList[child] = parent;
 					}
 				}
-				if (sibling != -1)
+				if (sibling != -1 && !parentList.ContainsKey(sibling))
 				{
 					parentList.Add(sibling, child);
 				}
