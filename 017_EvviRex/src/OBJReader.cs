@@ -348,8 +348,16 @@ namespace EvviRex
 						}
 						// A bump map needs an earlier map_Kd in the same material, since it is
 						// attached to that material's texture.
-						mat.Texture.AddSubTexture(Path.GetFileName(filepath.Trim()),
-						                         Texture.TextureType.bump);
+						if(mat.Texture != null)
+						{
+							mat.Texture.AddSubTexture(Path.GetFileName(filepath.Trim()),
+							                         Texture.TextureType.bump);
+						}
+						else
+						{
+							RaiseLogEvent("Bump map without diffuse texture ignored: " + filepath.Trim(),
+							              EventLogArgs.EventLogLevel.warning);
+						}
 					}
 					else
 					{
