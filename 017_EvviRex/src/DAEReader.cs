@@ -245,7 +245,7 @@ namespace EvviRex
             foreach (COLLADA.Document.Primitive prim in geo.mesh.primitives)
             {
                 // get matching model part
-                ModelPart part = obj.GetPart(root, matDict[prim.material]);
+                ModelPart part = obj.GetPart(root, matDict != null ? matDict[prim.material] : new Material());
                 
                 int vInd = -1;
                 int nInd = -1;
@@ -487,7 +487,7 @@ namespace EvviRex
                             COLLADA.Document.InstanceGeometry i = inst as COLLADA.Document.InstanceGeometry;
                             // matDict is replaced for each geometry instance, and ReadGeometry
                             // uses it straight away, so the two calls must stay in this order.
-                            matDict = BuildMaterialList(i.bindMaterial);
+                            matDict = i.bindMaterial != null ? BuildMaterialList(i.bindMaterial) : null;
                             foreach (COLLADA.Document.Geometry geo in dae.geometries)
                             {
                                 if (geo.id == inst.url.Fragment)

@@ -271,9 +271,9 @@ namespace EvviRex.ObjectReader {
 					ModelPart part;
 					if (prim.material.Length > 0) {
 						// prim.material is a bind_material symbol, resolved through the dictionary
-						// built for the current geometry instance. An empty symbol gets a new
-						// default material.
-						part = obj.GetPart(root, matDict[prim.material]);
+						// built for the current geometry instance. An empty symbol, or an instance
+						// without bind_material, gets a new default material.
+						part = obj.GetPart(root, matDict != null ? matDict[prim.material] : new Material());
 					} else {
 						part = obj.GetPart(root, new Material());
 					}
@@ -469,6 +469,8 @@ namespace EvviRex.ObjectReader {
 								// The material dictionary is kept in the field so ReadGeometry can
 								// resolve symbols.
 								matDict = BuildMaterialList(instGeo.bindMaterial);
+							} else {
+								matDict = null;
 							}
 
 							foreach (COLLADA.Document.Geometry geo in dae.geometries) {
