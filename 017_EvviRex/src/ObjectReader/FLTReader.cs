@@ -417,7 +417,8 @@ namespace EvviRex.ObjectReader
             fltReader.ReadBytes(length - 204);
             //Add a scenegraph node for the external reference
             AddNewNode();
-            //Read external
+            //Read external, relative paths are taken from the referencing file's folder
+            s = Path.Combine(Path.GetDirectoryName(((FileStream)fltReader.BaseStream).Name), s);
             if (File.Exists(s))
             {
                 //Start reading
@@ -477,7 +478,7 @@ namespace EvviRex.ObjectReader
             currentNode.Transform.Add(dofRotation);
 
             Transformation dofScale = new Transformation();
-            dofRotation.SetScale(sz, sy, sx);
+            dofScale.SetScale(sz, sy, sx);
             currentNode.Transform.Add(dofScale);
         }
 
