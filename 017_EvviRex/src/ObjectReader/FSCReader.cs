@@ -439,21 +439,21 @@ namespace EvviRex.ObjectReader
                   {
                         if (xReader.Name == "AnimKey")
                         {
-                              frame = Convert.ToDouble(xReader.GetAttribute("Frame"));
+                              frame = Convert.ToDouble(xReader.GetAttribute("Frame"), System.Globalization.CultureInfo.InvariantCulture);
                         }
                         else if (xReader.Name == "Coord")
                         {
-                              double x = Convert.ToDouble(xReader.GetAttribute("X"));
-                              double y = Convert.ToDouble(xReader.GetAttribute("Y"));
-                              double z = Convert.ToDouble(xReader.GetAttribute("Z"));
+                              double x = Convert.ToDouble(xReader.GetAttribute("X"), System.Globalization.CultureInfo.InvariantCulture);
+                              double y = Convert.ToDouble(xReader.GetAttribute("Y"), System.Globalization.CultureInfo.InvariantCulture);
+                              double z = Convert.ToDouble(xReader.GetAttribute("Z"), System.Globalization.CultureInfo.InvariantCulture);
                               Vector3d pos = new Vector3d(x, y, z) - axisLocation;
                               kt = new AnimationKey(frame, pos.x, pos.y, pos.z);
                         }
                         else if (xReader.Name == "Rot")
                         {
-                              double x = Convert.ToDouble(xReader.GetAttribute("X"));
-                              double y = Convert.ToDouble(xReader.GetAttribute("Y"));
-                              double z = Convert.ToDouble(xReader.GetAttribute("Z"));
+                              double x = Convert.ToDouble(xReader.GetAttribute("X"), System.Globalization.CultureInfo.InvariantCulture);
+                              double y = Convert.ToDouble(xReader.GetAttribute("Y"), System.Globalization.CultureInfo.InvariantCulture);
+                              double z = Convert.ToDouble(xReader.GetAttribute("Z"), System.Globalization.CultureInfo.InvariantCulture);
                               Vector3d rot = new Vector3d(x, y, z) + axisRotation;
                               rot.x = -rot.x;
                               kr = new AnimationKey(frame, rot);
