@@ -5,6 +5,7 @@ using EvviRex.Interfaces;
 using EvviRex.ObjectModel3D;
 using Ionic.Zip;
 using System.Xml;
+using System.Globalization;
 
 namespace EvviRex.ObjectReader
 {
@@ -179,16 +180,22 @@ namespace EvviRex.ObjectReader
                               foreach (XmlNode model in models)
                               {
                                     XmlNode location = model.SelectSingleNode("ns:Location", mm);
-                                    double lat = Convert.ToDouble(location.SelectSingleNode("ns:latitude", mm).InnerText);
-                                    double lon = Convert.ToDouble(location.SelectSingleNode("ns:longitude", mm).InnerText);
+                                    double lat = Convert.ToDouble(location.SelectSingleNode("ns:latitude", mm).InnerText, CultureInfo.InvariantCulture);
+                                    double lon = Convert.ToDouble(location.SelectSingleNode("ns:longitude", mm).InnerText, CultureInfo.InvariantCulture);
                                     ObjectPlacement pos = new ObjectPlacement(lat, lon);
-                                    pos.Altitude = Convert.ToDouble(location.SelectSingleNode("ns:altitude", mm).InnerText);
+                                    pos.Altitude = Convert.ToDouble(location.SelectSingleNode("ns:altitude", mm).InnerText, CultureInfo.InvariantCulture);
                                     XmlNode rot = model.SelectSingleNode("ns:Orientation", mm);
-                                    pos.Heading = Convert.ToDouble(rot.SelectSingleNode("ns:heading", mm).InnerText);
-                                    pos.Pitch = Convert.ToDouble(rot.SelectSingleNode("ns:tilt", mm).InnerText);
-                                    pos.Roll = Convert.ToDouble(rot.SelectSingleNode("ns:roll", mm).InnerText);
+                                    if (rot != null)
+                                    {
+                                          pos.Heading = Convert.ToDouble(rot.SelectSingleNode("ns:heading", mm).InnerText, CultureInfo.InvariantCulture);
+                                          pos.Pitch = Convert.ToDouble(rot.SelectSingleNode("ns:tilt", mm).InnerText, CultureInfo.InvariantCulture);
+                                          pos.Roll = Convert.ToDouble(rot.SelectSingleNode("ns:roll", mm).InnerText, CultureInfo.InvariantCulture);
+                                    }
                                     XmlNode scale = model.SelectSingleNode("ns:Scale", mm);
-                                    pos.Scale = Convert.ToDouble(scale.SelectSingleNode("ns:x", mm).InnerText);
+                                    if (scale != null)
+                                    {
+                                          pos.Scale = Convert.ToDouble(scale.SelectSingleNode("ns:x", mm).InnerText, CultureInfo.InvariantCulture);
+                                    }
                                     places.Add(pos);
                                     XmlNode link = model.SelectSingleNode("ns:Link", mm);
                                     String path = link.SelectSingleNode("ns:href", mm).InnerText;
