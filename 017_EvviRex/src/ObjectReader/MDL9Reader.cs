@@ -423,13 +423,16 @@ namespace EvviRex.ObjectReader {
 					int currentIndex = Convert.ToInt32(sca.Arguments[0]);
 					if (currentIndex >= 0) {
 						hierarchyIndex.Add(currentIndex);
-						while (parentList[currentIndex] != -1 && parentList[currentIndex] != currentIndex) {
+						while (parentList != null && parentList.ContainsKey(currentIndex) && parentList[currentIndex] != -1 && parentList[currentIndex] != currentIndex) {
 							currentIndex = parentList[currentIndex];
 							hierarchyIndex.Add(currentIndex);
 						}
 						hierarchyIndex.Reverse();
 					}
 					foreach (int animationIndex in hierarchyIndex) {
+						if (translationDict == null || animationDict == null) {
+							break;
+						}
 						if (translationDict.ContainsKey(animationIndex) && !animationDict.ContainsKey(animationIndex)) {
 							TransformItem ti = translationDict[animationIndex];
 							Matrix m = ti.GetTransformation().Matrix;
@@ -602,7 +605,7 @@ namespace EvviRex.ObjectReader {
 				int parentNode = binReader.ReadInt16();
 				binReader.BaseStream.Position += 6; // 0:ALL 6:FULL12 3:AXIS9
 				int currentSection = i;
-				if (parentNode != -1) {
+				if (parentNode != -1 && !parentList.ContainsKey(parentNode)) {
 					// Handle sections on same hierarchy level and root hierarchy sections
 					if (parentNode == currentSection) {
 						parentList.Add(parentNode, -1);
@@ -610,7 +613,7 @@ namespace EvviRex.ObjectReader {
 					if (!parentList.ContainsKey(currentSection)) {
 						parentList.Add(parentNode, -1);
 					} else {
-						parentList.Add(parentNode, parentList[currentSection]);
+						parentList[parentNode] = parentList[currentSection];
 					}
 				}
 				if (siblingNode != -1) {
