@@ -152,15 +152,15 @@ namespace EvviRex
             {
                 // a comment is only found if the ';' is in front of an eventual '"' otherwise the ; is somewhere inside a string argument
                 int semicolonPosition = s.IndexOf(";");
-                int quotePosition = s.IndexOf("\"");
-                // Only the first ';' and the first '"' are compared. If there is no quote, the
-                // first two values are -1 and this test is false, so the ';' is treated as a
+                int quotesBefore = s.Substring(0, semicolonPosition).Split('"').Length - 1;
+                // The first ';' is inside a string when an odd number of quotes comes before it
+                // and a quote follows it. With no quote before it the ';' is treated as a
                 // comment.
                 int secondQuotePosition = s.IndexOf("\"", semicolonPosition + 1);
 
                 // When the first ';' lies inside a quoted string, the line is returned unchanged,
                 // including any real comment that comes later.
-                if (semicolonPosition > quotePosition && semicolonPosition < secondQuotePosition)
+                if (quotesBefore % 2 == 1 && secondQuotePosition > semicolonPosition)
                 {
                     // ; is found inside "...;...", no comment here
                     return s;
