@@ -228,8 +228,8 @@ namespace EvviRex.ObjectReader
 
             double[] dist = new double[2];
 
-            dist[0] = Convert.ToDouble(s[1]);
-            dist[1] = Convert.ToDouble(s[2]);
+            dist[0] = ToDouble(s[1]);
+            dist[1] = ToDouble(s[2]);
 
             lodDict.Add(currentLOD, dist);
 
@@ -472,12 +472,12 @@ namespace EvviRex.ObjectReader
         {
             Animation animation = new Animation();
             
-            AnimationKey key0 = new AnimationKey(0, Convert.ToDouble(s[1]), Convert.ToDouble(s[2]), Convert.ToDouble(s[3]));
+            AnimationKey key0 = new AnimationKey(0, ToDouble(s[1]), ToDouble(s[2]), ToDouble(s[3]));
             animation.AddKey(key0);
 
             // Two keys at times 0 and 100 come from the two x y z triplets. Tokens after the sixth
             // number are not read.
-            AnimationKey key1 = new AnimationKey(100, Convert.ToDouble(s[4]), Convert.ToDouble(s[5]), Convert.ToDouble(s[6]));
+            AnimationKey key1 = new AnimationKey(100, ToDouble(s[4]), ToDouble(s[5]), ToDouble(s[6]));
             animation.AddKey(key1);
 
             attachNodeStack.Peek().Transform.Add(animation);
@@ -487,14 +487,14 @@ namespace EvviRex.ObjectReader
         {
             Animation animation = new Animation();
 
-            Vector3d axis = new Vector3d(Convert.ToDouble(s[1]), Convert.ToDouble(s[2]), Convert.ToDouble(s[3]));
+            Vector3d axis = new Vector3d(ToDouble(s[1]), ToDouble(s[2]), ToDouble(s[3]));
 
             // Both keys share the axis. s[4] is the angle at time 0 and s[5] the angle at time
             // 100.
-            AnimationKey key0 = new AnimationKey(0, axis, Convert.ToDouble(s[4]));
+            AnimationKey key0 = new AnimationKey(0, axis, ToDouble(s[4]));
             animation.AddKey(key0);
 
-            AnimationKey key1 = new AnimationKey(100, axis, Convert.ToDouble(s[5]));
+            AnimationKey key1 = new AnimationKey(100, axis, ToDouble(s[5]));
             animation.AddKey(key1);
 
             attachNodeStack.Peek().Transform.Add(animation);
