@@ -118,7 +118,12 @@ class XParser
 
                     if (bracketPosition + 1 < line.Length)
                     {
-                        AddArguments(currentCommand, line.Substring(bracketPosition + 1));
+                        String rest = line.Substring(bracketPosition + 1);
+                        if (line.EndsWith("}"))
+                        {
+                            rest = rest.Substring(0, rest.Length - 1);
+                        }
+                        AddArguments(currentCommand, rest);
                     }
 
                     if (line.EndsWith("}"))
