@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using EvviRex.ObjectModel3D;
 
 namespace EvviRex.ObjectReader
@@ -52,7 +53,7 @@ namespace EvviRex.ObjectReader
                     foreach (XmlNode keyframeNode in animStreamNode.SelectNodes("Keyframe"))
                     {
 
-                        double time = Convert.ToDouble(keyframeNode.Attributes.GetNamedItem("time").Value);
+                        double time = Convert.ToDouble(keyframeNode.Attributes.GetNamedItem("time").Value, CultureInfo.InvariantCulture);
                         string type = keyframeNode.Attributes.GetNamedItem("type").Value;
                         string strData = keyframeNode.Attributes.GetNamedItem("data").Value;
                         string[] data = strData.Split(';');
@@ -63,9 +64,9 @@ namespace EvviRex.ObjectReader
                         {
                             AnimationKey animKey = new AnimationKey(
                                 time,
-                                Convert.ToDouble(data[0]),
-                                Convert.ToDouble(data[1]),
-                                Convert.ToDouble(data[2])
+                                Convert.ToDouble(data[0], CultureInfo.InvariantCulture),
+                                Convert.ToDouble(data[1], CultureInfo.InvariantCulture),
+                                Convert.ToDouble(data[2], CultureInfo.InvariantCulture)
                                 );
 
                             animation.Keys.Add(animKey);
@@ -74,10 +75,10 @@ namespace EvviRex.ObjectReader
                         {
                             AnimationKey animKey = new AnimationKey(
                                 time,
-                                Convert.ToDouble(data[0]),
-                                Convert.ToDouble(data[1]),
-                                Convert.ToDouble(data[2]),
-                                Convert.ToDouble(data[3])
+                                Convert.ToDouble(data[0], CultureInfo.InvariantCulture),
+                                Convert.ToDouble(data[1], CultureInfo.InvariantCulture),
+                                Convert.ToDouble(data[2], CultureInfo.InvariantCulture),
+                                Convert.ToDouble(data[3], CultureInfo.InvariantCulture)
                                 );
 
                             animation.Keys.Add(animKey);

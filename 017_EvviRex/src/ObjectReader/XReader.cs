@@ -654,6 +654,7 @@ namespace EvviRex.ObjectReader
             {
                 //We are done useing the data. Prepare the model-data.
                 if (!this.frameHasPartData || this.isAttachedPlatform) BuildPart();
+                materialList = null;
             }
         }
 
@@ -697,7 +698,7 @@ namespace EvviRex.ObjectReader
                         attachedObject.AddTransformToFSAxes();
                         attachedObject.AttachPointName = apName;
                         attachedObject.GUID = new Guid(nodeLibrary.Attributes.GetNamedItem("name").Value);
-                        attachedObject.Scale = Convert.ToDouble(nodeLibrary.Attributes.GetNamedItem("scale").Value);
+                        attachedObject.Scale = Convert.ToDouble(nodeLibrary.Attributes.GetNamedItem("scale").Value, NumberFormatInfo.InvariantInfo);
                         return attachedObject;
                     }                    
                 }
