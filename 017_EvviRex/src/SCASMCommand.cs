@@ -68,7 +68,11 @@ namespace EvviRex
                             if (split[i].Trim(new char[] { '\0', ' ' }).Length > 0)
                             {
                                 // check if we are in a bracket expression. the string starting with [ and ending with ]is to be treated as one argument
-                                if (split[i].StartsWith("["))
+                                if (split[i].StartsWith("[") && split[i].EndsWith("]"))
+                                {
+                                    mArguments.Add(split[i].Trim());
+                                }
+                                else if (split[i].StartsWith("["))
                                 {
                                     inBracket = true;
                                     bracketString = split[i];
