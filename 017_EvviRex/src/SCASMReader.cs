@@ -364,7 +364,7 @@ namespace EvviRex
             byte[] s = new byte[sca.Arguments.Count * 4];
             for (int i = 0; i < sca.Arguments.Count; i++)
             {
-                byte[] t = BitConverter.GetBytes(Convert.ToSingle(sca.Arguments[i]));
+                byte[] t = BitConverter.GetBytes(Convert.ToSingle(sca.Arguments[i], NumberFormatInfo.InvariantInfo));
                 for (int j = 0; j < 4; j++)
                 {
                     s[(i * 4) + j] = t[j];
@@ -461,7 +461,7 @@ namespace EvviRex
                         line += rawLine + " ";
                     }
                 }
-                while (!SCASMCommand.validCommand(line));
+                while (!SCASMCommand.validCommand(line) && !reader.EndOfStream);
 
                 if (line.Trim().Length > 0)
                 {
@@ -629,7 +629,7 @@ namespace EvviRex
                 //if hold is active, skip the command
                 if (hold)
                 {
-                    if (cmd.Command == "mifend" || cmd.Command == "melse")//end hold condition
+                    if (cmd.Command.ToLower() == "mifend" || cmd.Command.ToLower() == "melse")//end hold condition
                     {
                         hold = false;
                     }
@@ -837,7 +837,7 @@ namespace EvviRex
                     else if (cmd.Command.ToLower() == "setscalex")
                     {
                         //scale is power of two with exponent in hex
-                        scale = scale * Math.Pow(2, Argument2Double(cmd.Arguments[3], 16)) / 65536;
+                        scale = scale * Math.Pow(2, Convert.ToInt32(cmd.Arguments[3], 16)) / 65536;
                         i++;
                     }
 
@@ -1604,7 +1604,7 @@ namespace EvviRex
         private double Argument2Double(string arg, double defval)
         {
             double temp;
-           if (double.TryParse(arg, out temp))
+           if (double.TryParse(arg, NumberStyles.Float | NumberStyles.AllowThousands, NumberFormatInfo.InvariantInfo, out temp))
            {
                return temp;
            }

@@ -303,6 +303,16 @@ namespace EvviRex.Tests
         }
 
         [Fact]
+        public void ScasmCommandLeftOpenAtTheEndOfTheFileIsDropped()
+        {
+            string file = Write("open.sca",
+                "Points( 0  0 0 0  10 0 0  10 0 10  0 0 10 )\nSurfaceColor( 5 F0 )\nPoly( a 0 1 2 3 )\nReturn\nPoly( a 0 1 2\n");
+            List<ObjectModel> objs = null;
+            Assert.True(System.Threading.Tasks.Task.Run(() => objs = new AllObjectReader().Read(file)).Wait(30000));
+            Assert.Equal(2, objs.Sum(Triangles));
+        }
+
+        [Fact]
         public void ScasmTransformCallTurnsAndAnimatesThePart()
         {
             // Pitched 90 degrees the flat square stands up; variable 30A animates it.

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Text;
+using System.Globalization;
 using EvviRex.ObjectModel3D;
 using EvviRex.Interfaces;
 using EvviRex.Utils;
@@ -659,7 +660,7 @@ namespace EvviRex.ObjectReader {
 						animationDict.Add(offset, a);
 					}
 					// Check to see if there is any translation
-					t.SetTranslation(Convert.ToDouble(sca.Arguments[4]), Convert.ToDouble(sca.Arguments[5]), Convert.ToDouble(sca.Arguments[6]));
+					t.SetTranslation(Convert.ToDouble(sca.Arguments[4], CultureInfo.InvariantCulture), Convert.ToDouble(sca.Arguments[5], CultureInfo.InvariantCulture), Convert.ToDouble(sca.Arguments[6], CultureInfo.InvariantCulture));
 					if (!translationDict.ContainsKey(offset)) {
 						translationDict.Add(offset, t);
 					}

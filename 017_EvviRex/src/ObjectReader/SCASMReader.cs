@@ -490,7 +490,7 @@ namespace EvviRex.ObjectReader
             for (int i = 0; i < sca.Arguments.Count; i++)
             {
                 // Each argument is written as a 4-byte single-precision float.
-                byte[] tempBytes = BitConverter.GetBytes(Convert.ToSingle(sca.Arguments[i]));
+                byte[] tempBytes = BitConverter.GetBytes(Convert.ToSingle(sca.Arguments[i], NumberFormatInfo.InvariantInfo));
                 for (int j = 0; j < 4; j++)
                 {
                     retByte[4 * i + j] = tempBytes[j];
@@ -604,7 +604,7 @@ namespace EvviRex.ObjectReader
             {
                 string line = string.Empty;
                 // A command may span several lines. Lines are joined with spaces until
-                // SCASMCommand.validCommand accepts the result.
+                // SCASMCommand.validCommand accepts the result or the file ends.
                 do
                 {
                     string tempLine = reader.ReadLine();
@@ -619,7 +619,7 @@ namespace EvviRex.ObjectReader
                         line += tempLine + " ";
                     }
                 }
-                while (!SCASMCommand.validCommand(line));
+                while (!SCASMCommand.validCommand(line) && !reader.EndOfStream);
 
                 if (line.Trim().Length > 0)
                 {
@@ -788,11 +788,11 @@ namespace EvviRex.ObjectReader
 
                 if (ignoredMIFBlock)
                 {
-                    if (cmdTemp.Command == "mifend")
+                    if (cmdTemp.Command.ToLower() == "mifend")
                     {
                         ignoredMIFBlock = false;
                     }
-                    else if (cmdTemp.Command == "melse")
+                    else if (cmdTemp.Command.ToLower() == "melse")
                     {
                         ignoredMIFBlock = false;
                     }
@@ -1974,7 +1974,7 @@ namespace EvviRex.ObjectReader
         private double Argument2Double(string arg, double defval)
         {
             double val;
-            if (double.TryParse(arg, out val))
+            if (double.TryParse(arg, NumberStyles.Float | NumberStyles.AllowThousands, NumberFormatInfo.InvariantInfo, out val))
             {
                 return val;
             }
