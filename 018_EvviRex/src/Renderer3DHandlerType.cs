@@ -972,14 +972,14 @@ namespace EvviRex
 				Material mMaterial = p.Material;
 				// Only render the parts where transparency is wanted (the rest
 				// will already have been rendered).
-				if (mMaterial.HasTransparency() != skipTransparentPart)
+				if ((mMaterial != null && mMaterial.HasTransparency()) != skipTransparentPart)
 				{
-					if (mMaterial.HasTransparency())
+					if (mMaterial != null && mMaterial.HasTransparency())
 					{
 						gr.glEnable(GR.GL_BLEND);
 						gr.glBlendFunc(GR.GL_SRC_ALPHA, GR.GL_ONE_MINUS_SRC_ALPHA);
 					}
-					if (mMaterial.NoZWrite)
+					if (mMaterial != null && mMaterial.NoZWrite)
 						gr.glDepthMask((byte)GR.GL_FALSE);
 
 					// Use black lines for line drawing mode.
@@ -988,7 +988,7 @@ namespace EvviRex
 						gr.glPolygonMode(GR.GL_FRONT_AND_BACK, GR.GL_LINE);
 						gr.glDisable(GR.GL_CULL_FACE);
 					}
-					else if (mMaterial.DoubleSided)
+					else if (mMaterial != null && mMaterial.DoubleSided)
 					{
 						gr.glPolygonMode(GR.GL_FRONT_AND_BACK, GR.GL_FILL);
 						gr.glDisable(GR.GL_CULL_FACE);
@@ -1000,7 +1000,7 @@ namespace EvviRex
 					}
 					
 					// z-bias
-					if (mMaterial.ZBias > 0)
+					if (mMaterial != null && mMaterial.ZBias > 0)
 					{
 						float zBiasFloat = (float)mMaterial.ZBias;
 						gr.glEnable(GR.GL_POLYGON_OFFSET_FILL);
