@@ -96,7 +96,8 @@ namespace EvviRex.scenProc
                 List<BaseFeature> feats = cell.FilteredFeatures(filter);
                 foreach (BaseFeature feat in feats)
                 {
-                    // Features that are not polygons arrive here as null.
+                    // Features that are not polygons are skipped.
+                    if (!(feat is PolygonFeature)) continue;
                     ObjectModel3D.ObjectModel newObject = CreateBuilding(feat as PolygonFeature, height);
                     newObject.Name = String.Format("{0}_building_{1:00}", baseName, buildingNum);
                     newObject.FilePath = newObject.Name + ".mdl";
