@@ -95,6 +95,10 @@ namespace EvviRex.scenProc
                     foreach (BaseFeature fm in fms)
                     {
                         PolygonFeature poly = fm as PolygonFeature;
+                        if (poly == null)
+                        {
+                            continue;
+                        }
                         // p1 to p2 gives the building direction. The position of p3 relative to
                         // p1, expressed along that side and its perpendicular, gives the length
                         // (x) and width (y).
