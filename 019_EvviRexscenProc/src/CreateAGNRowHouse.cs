@@ -77,10 +77,13 @@ namespace EvviRex.scenProc
                     // now create rowhouses for each feature
                     foreach (BaseFeature feat in featList)
                     {
-                        // Features that are not PolygonFeature become null here, and the
-                        // GetMinimumAreaPolygon call below then throws. The filter should only
-                        // select polygons.
+                        // Features that are not PolygonFeature become null here and are
+                        // skipped. The filter should only select polygons.
                         PolygonFeature rect = feat as PolygonFeature;
+                        if (rect == null)
+                        {
+                            continue;
+                        }
 
                         // create basic AGN object
                         AGNRowHouse rh = new AGNRowHouse();
