@@ -51,16 +51,17 @@ namespace EvviRex.scenProc
 		public override void Process(List<GridCell> cells, string[] arguments) {
 			string matName = arguments[0];
 			string texName = arguments[1];
-			// Validation expects four numbers, and only the first two parts are read here.
+			// Validation expects four numbers. The texture repeats along the line, so only xmin and
+			// xmax are read here: they give the centre and width of the mapping across the line.
 			string[] mapping = arguments[2].Split(new char[]{';'});
 			
-			double Xmax = Converter.ToDouble(mapping[1]);
-			double Ymin = Converter.ToDouble(mapping[0]);
+			double Xmin = Converter.ToDouble(mapping[0]);
+			double Xmax = Converter.ToDouble(mapping[2]);
 						
 			// Only cells already in the list get the material, so cells added by later steps lack
 			// it.
 			foreach (GridCell cell in cells) {
-				cell.AddMaterialDef(matName, texName, Xmax, Ymin);
+				cell.AddMaterialDef(matName, texName, (Xmin + Xmax) / 2.0, Xmax - Xmin);
 			}
 		}
 		#endregion
