@@ -134,6 +134,7 @@ namespace EvviRex
                         IntPtr SHPObjectHandle = ShapeLib.SHPCreateSimpleObject(ShapeLib.ShapeType.Point, 1, lon, lat, alt);
                         // datensatz eintragen
                         int ni = ShapeLib.SHPWriteObject(SHPHandle, -1, SHPObjectHandle);
+                        ShapeLib.SHPDestroyObject(SHPObjectHandle);
 
                         // atttribute setzen
                         ShapeLib.DBFWriteDoubleAttribute(DBFHandle, ni, NUM_AOO, heading);
@@ -181,6 +182,7 @@ namespace EvviRex
                         IntPtr SHPObjectHandle = ShapeLib.SHPCreateSimpleObject(ShapeLib.ShapeType.Point, 1, lon, lat, alt);
                         // datensatz eintragen
                         int ni = ShapeLib.SHPWriteObject(SHPHandle, -1, SHPObjectHandle);
+                        ShapeLib.SHPDestroyObject(SHPObjectHandle);
 
                         ShapeLib.DBFWriteDoubleAttribute(DBFHandle, ni, NUM_AOO, heading);
                         ShapeLib.DBFWriteDoubleAttribute(DBFHandle, ni, NUM_PITCH, pitch);

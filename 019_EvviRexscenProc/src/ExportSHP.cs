@@ -175,6 +175,7 @@ namespace EvviRex.scenProc
 					// Passing -1 appends a new shape; the returned index is the record row its
 					// attribute values go into.
 					int shapeIndex = ShapeLib.SHPWriteObject(hShpA, -1, hShp);
+					ShapeLib.SHPDestroyObject(hShp);
 					foreach (string s in feat.GetAttributes())
 					{
 						// Every attribute name of the feature must be in attributeIndexDict, which
@@ -186,6 +187,7 @@ namespace EvviRex.scenProc
 				{
 					IntPtr hShp = ShapeLib.SHPCreateSimpleObject(ShapeLib.ShapeType.Arc, vertexCount, x, y, z);
 					int shapeIndex = ShapeLib.SHPWriteObject(hShpL, -1, hShp);
+					ShapeLib.SHPDestroyObject(hShp);
 					foreach (string s in feat.GetAttributes())
 					{
 						ShapeLib.DBFWriteStringAttribute(hDbfL, shapeIndex, attributeIndexDict[s], feat.GetAttribute(s));
@@ -195,6 +197,7 @@ namespace EvviRex.scenProc
 				{
 					IntPtr hShp = ShapeLib.SHPCreateSimpleObject(ShapeLib.ShapeType.Point, vertexCount, x, y, z);
 					int shapeIndex = ShapeLib.SHPWriteObject(hShpP, -1, hShp);
+					ShapeLib.SHPDestroyObject(hShp);
 					foreach (string s in feat.GetAttributes())
 					{
 						ShapeLib.DBFWriteStringAttribute(hDbfP, shapeIndex, attributeIndexDict[s], feat.GetAttribute(s));

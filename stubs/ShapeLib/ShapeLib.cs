@@ -141,12 +141,12 @@ namespace MapTools
 
 		/// <summary>
 		/// Writes the object as shape nShapeId, or appends it when nShapeId is -1, and returns its
-		/// index, which is also its row in the DBF. The object handle is used up.
+		/// index, which is also its row in the DBF. The object stays until SHPDestroyObject.
 		/// </summary>
 		public static int SHPWriteObject(IntPtr hSHP, int nShapeId, IntPtr psObject)
 		{
 			ShpSet set = GetHandle<ShpSet>(hSHP, false);
-			Geometry shape = GetHandle<Geometry>(psObject, true);
+			Geometry shape = GetHandle<Geometry>(psObject, false);
 			if (nShapeId < 0 || nShapeId >= set.Shapes.Count)
 			{
 				set.Shapes.Add(shape);
@@ -154,6 +154,11 @@ namespace MapTools
 			}
 			set.Shapes[nShapeId] = shape;
 			return nShapeId;
+		}
+
+		public static void SHPDestroyObject(IntPtr psObject)
+		{
+			GetHandle<Geometry>(psObject, true);
 		}
 
 		/// <summary>

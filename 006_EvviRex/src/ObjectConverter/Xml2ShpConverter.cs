@@ -136,6 +136,7 @@ namespace EvviRex.ObjectConverter
                         IntPtr psCShape = ShapeLib.SHPCreateSimpleObject(ShapeLib.ShapeType.POINT, 1, x, y, z);
 
                         int shapeID = ShapeLib.SHPWriteObject(shp, -1, psCShape);
+                        ShapeLib.SHPDestroyObject(psCShape);
 
                         ShapeLib.DBFWriteDoubleAttribute(dbf, shapeID, aooField, aoo);
                         ShapeLib.DBFWriteDoubleAttribute(dbf, shapeID, pitchField, pitch);
@@ -182,6 +183,7 @@ namespace EvviRex.ObjectConverter
                         IntPtr psCShape = ShapeLib.SHPCreateSimpleObject(ShapeLib.ShapeType.POINT, 1, x, y, z);
 
                         int shapeID = ShapeLib.SHPWriteObject(shp, -1, psCShape);
+                        ShapeLib.SHPDestroyObject(psCShape);
 
                         ShapeLib.DBFWriteDoubleAttribute(dbf, shapeID, aooField, aoo);
                         ShapeLib.DBFWriteDoubleAttribute(dbf, shapeID, pitchField, pitch);
