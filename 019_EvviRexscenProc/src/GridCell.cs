@@ -142,8 +142,8 @@ namespace EvviRex.scenProc
 		}
 
 		/// <summary>
-		/// Rules are separated by ';' and all must match. Only the first two parts around an
-		/// operator are used, so "A&lt;=5" ends up with an empty value. A rule without an operator
+		/// Rules are separated by ';' and all must match. With a two-character operator such as
+		/// "!=" or "&lt;=" the value is taken from the part after it. A rule without an operator
 		/// makes ruleParts[1] throw.
 		/// </summary>
 		private static List<FilterRule> ParseFilterRules(string filter)
@@ -159,7 +159,7 @@ namespace EvviRex.scenProc
 				// Get the attribute name and the value to check for
 				string[] ruleParts = rule.Split('>', '<', '!', '=');
 				newFilterRule.Attribute = ruleParts[0].Trim();
-				newFilterRule.Value     = ruleParts[1].Trim();
+				newFilterRule.Value     = ruleParts[ruleParts.Length > 2 ? 2 : 1].Trim();
 				if (rule.Contains("="))
 				{
 					newFilterRule.Operator = FilterOperator.Equal;

@@ -473,6 +473,7 @@ namespace EvviRex.Tests
         [InlineData("*", 6)]
         [InlineData("highway=residential", 1)]
         [InlineData("highway!residential", 2)]
+        [InlineData("highway!=residential", 2)]
         [InlineData("highway=tr*", 1)]
         [InlineData("highway!tr*", 2)]
         [InlineData("FTYPE=LINE;highway!track", 2)]
