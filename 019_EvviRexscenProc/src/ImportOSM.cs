@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 using EvviRex.ObjectModel3D;
@@ -121,8 +122,8 @@ namespace EvviRex.scenProc
                 applyBoundingBox = true;
                 boundingBox = new BoundingBox();
                 String[] split = bbox.Split(';');
-                boundingBox.min = new Vector3d(Convert.ToDouble(split[0]), Convert.ToDouble(split[2]), 0.0);
-                boundingBox.max = new Vector3d(Convert.ToDouble(split[1]), Convert.ToDouble(split[3]), 0.0);
+                boundingBox.min = new Vector3d(Convert.ToDouble(split[0], CultureInfo.InvariantCulture), Convert.ToDouble(split[2], CultureInfo.InvariantCulture), 0.0);
+                boundingBox.max = new Vector3d(Convert.ToDouble(split[1], CultureInfo.InvariantCulture), Convert.ToDouble(split[3], CultureInfo.InvariantCulture), 0.0);
             }
         }
 
@@ -206,8 +207,8 @@ namespace EvviRex.scenProc
 
                         String id = reader.GetAttribute("id");
                         currentFeature.Nodes.Add(id);
-                        Double lat = Convert.ToDouble(reader.GetAttribute("lat"));
-                        Double lon = Convert.ToDouble(reader.GetAttribute("lon"));
+                        Double lat = Convert.ToDouble(reader.GetAttribute("lat"), CultureInfo.InvariantCulture);
+                        Double lon = Convert.ToDouble(reader.GetAttribute("lon"), CultureInfo.InvariantCulture);
                         Vector3d nodeCoord = new Vector3d(lon, lat, 0.0);
 
                         // Nodes outside the box are not stored. Any way that references them then
