@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using EvviRex.ObjectModel3D;
 using EvviRex.Interfaces;
 
@@ -69,13 +70,18 @@ namespace EvviRex.scenProc
         public override void Process(List<GridCell> cells, string[] arguments)
         {           
             string filter            = arguments[0];
-            double size              = Convert.ToDouble(arguments[1]);
-            double overlap           = Convert.ToDouble(arguments[2]);
-            double random            = Convert.ToDouble(arguments[3]);
+            double size              = Convert.ToDouble(arguments[1], CultureInfo.InvariantCulture);
+            double overlap           = Convert.ToDouble(arguments[2], CultureInfo.InvariantCulture);
+            double random            = Convert.ToDouble(arguments[3], CultureInfo.InvariantCulture);
 
             // Example: size 0.001 with overlap 0.25 gives step 0.00075. An overlap of 1 or more
-            // gives a step of 0 or less, and the loops below never end.
+            // gives a step of 0 or less, so no rectangles can be placed and the step stops here.
             double step    = size * (1.0 - overlap);
+            if (step <= 0.0)
+            {
+                RaiseEventLogMessage(String.Format("Overlap {0} with size {1} gives no grid step, no rectangles created", overlap, size), EventLogLevel.Information);
+                return;
+            }
 
             Random rnd     = new Random();
 
@@ -95,9 +101,12 @@ namespace EvviRex.scenProc
                     // time in the number of features per cell.
                     RaiseProgressMessage((double)poly.IndexOf(baseFeature) / (double)poly.Count, "Creating rectangles");
 
-                    // A feature that is not a polygon gives null here, and the IsInside call below
-                    // then throws.
+                    // A feature that is not a polygon gives null here and is skipped.
                     PolygonFeature feature = baseFeature as PolygonFeature;
+                    if (feature == null)
+                    {
+                        continue;
+                    }
                     BoundingBox bb = baseFeature.GetBoundingBox();
 
 

@@ -328,6 +328,17 @@ namespace EvviRex.Tests
         }
 
         [Fact]
+        public void PolygonStepsPassOverLinesAndPoints()
+        {
+            // The filters match only the roads and the bench, which the steps leave as they are.
+            Run("IMPORTOSM|area.osm|*|*", "SPLITGRID|AGN", "CREATEAGNGENBUILD|highway=*|" + Guid1, "CREATEAGNROWHOUSE|amenity=bench",
+                "REPLACEPOLYGONSBYRECTANGLES|highway=*|0.0004|0|0", "EXPORTSHP|*|x");
+
+            Assert.Equal(3, ReadShp("x_0_l").Count);
+            Assert.Single(ReadShp("x_0_p"));
+        }
+
+        [Fact]
         public void SplitGridClipsFeaturesIntoAgnCells()
         {
             Run("IMPORTOSM|area.osm|*|*", "SPLITGRID|AGN", "EXPORTSHP|*|x");
