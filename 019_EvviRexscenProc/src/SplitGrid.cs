@@ -230,7 +230,8 @@ namespace EvviRex.scenProc
 
         /// <summary>
         /// Splits a line into one piece per run of consecutive vertices inside the cell box, with
-        /// edges counting as inside. A piece starts at the point where the line enters and ends at
+        /// edges counting as inside, and one piece per segment that crosses the box with both ends
+        /// outside it. A piece starts at the point where the line enters and ends at
         /// the point where it leaves. Each piece copies the line's attributes.
         /// </summary>
         private List<LineFeature> IntersectWithPoly(LineFeature line, BoundingBox cellExtends)
@@ -257,8 +258,16 @@ namespace EvviRex.scenProc
                     inPart = true;
                 }
                 else {
+                    Vector3d entry, exit;
                     if (inPart) {
                         newFeat.AddVertex(IntersectionPoint(prevPos, pos, cellExtends));
+                    }
+                    else if (prevPos != null && ClipSegment(prevPos, pos, cellExtends, out entry, out exit)) {
+                        LineFeature piece = new LineFeature();
+                        line.CopyAttributesTo(piece);
+                        piece.AddVertex(entry);
+                        piece.AddVertex(exit);
+                        result.Add(piece);
                     }
                     inPart = false;
                 }
@@ -266,6 +275,38 @@ namespace EvviRex.scenProc
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// Gives the part of the segment from a to b that lies within the box, if it has length.
+        /// </summary>
+        private bool ClipSegment(Vector3d a, Vector3d b, BoundingBox box, out Vector3d entry, out Vector3d exit)
+        {
+            double t0 = 0, t1 = 1;
+            Vector3d d = b - a;
+            double[] p = { -d.x, d.x, -d.y, d.y };
+            double[] q = { a.x - box.min.x, box.max.x - a.x, a.y - box.min.y, box.max.y - a.y };
+            entry = null;
+            exit = null;
+            for (int k = 0; k < 4; k++) {
+                if (p[k] == 0) {
+                    if (q[k] < 0) {
+                        return false;
+                    }
+                }
+                else if (p[k] < 0) {
+                    t0 = Math.Max(t0, q[k] / p[k]);
+                }
+                else {
+                    t1 = Math.Min(t1, q[k] / p[k]);
+                }
+            }
+            if (t0 >= t1) {
+                return false;
+            }
+            entry = a + d * t0;
+            exit = a + d * t1;
+            return true;
         }
 
         /// <summary>
@@ -278,7 +319,8 @@ namespace EvviRex.scenProc
         /// <returns></returns>
         private Vector3d IntersectionPoint(Vector3d prevpos, Vector3d pos, BoundingBox cellExtends)
         {
-            // The edge used follows the order of the checks: max x, min x, max y, else min y.
+            // An x edge is used when pos lies within the y range or the point on it does; otherwise
+            // max y is used, else min y.
             // Example: inside (0.5, 0.5), outside (1.5, 0.5) and max.x = 1 give dist = (1 - 1.5) /
             // (0.5 - 1.5) = 0.5 and the point (1.0, 0.5). The denominator is never zero, because
             // the inside point lies on the other side of that edge.
@@ -286,13 +328,17 @@ namespace EvviRex.scenProc
                 Vector3d direction = prevpos - pos;
                 double dist = (cellExtends.max.x - pos.x) / (prevpos.x - pos.x);
                 Vector3d intersectPos = pos + direction * dist;
-                return intersectPos;
+                if ((pos.y >= cellExtends.min.y && pos.y <= cellExtends.max.y) || (intersectPos.y >= cellExtends.min.y && intersectPos.y <= cellExtends.max.y)) {
+                    return intersectPos;
+                }
             }
             if (pos.x < cellExtends.min.x) {
                 Vector3d direction = prevpos - pos;
                 double dist = (cellExtends.min.x - pos.x) / (prevpos.x - pos.x);
                 Vector3d intersectPos = pos + direction * dist;
-                return intersectPos;
+                if ((pos.y >= cellExtends.min.y && pos.y <= cellExtends.max.y) || (intersectPos.y >= cellExtends.min.y && intersectPos.y <= cellExtends.max.y)) {
+                    return intersectPos;
+                }
             }
             if (pos.y > cellExtends.max.y) {
                 Vector3d direction = prevpos - pos;

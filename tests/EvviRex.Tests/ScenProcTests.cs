@@ -350,6 +350,16 @@ namespace EvviRex.Tests
         }
 
         [Fact]
+        public void SplitGridKeepsLinePiecesInCellsWithoutAVertex()
+        {
+            // Cells 0.004 degrees wide: the two long roads cross the middle two cells without a vertex there.
+            Run("IMPORTOSM|area.osm|*|highway", "SPLITGRID|0.004;1", "EXPORTSHP|*|x");
+
+            Assert.Equal(new[] { 3, 2, 2, 2 }, Enumerable.Range(0, 4).Select(i => ReadShp("x_" + i + "_l").Count));
+            Assert.All(ReadShp("x_1_l"), s => Assert.Equal(0.004, Points(s).Max(p => p.X) - Points(s).Min(p => p.X), 9));
+        }
+
+        [Fact]
         public void SplitGridPlacesAPointOutsideTheOtherFeatures()
         {
             // A tree one AGN cell north of the building.
