@@ -155,6 +155,9 @@ namespace EvviRex.TextureLoader {
 			mColors = new byte[n_colors, 4];
 			byte[] color = new byte[4];
 
+			mBMPReader.BaseStream.Position = 14;
+			mBMPReader.BaseStream.Position = 14 + mBMPReader.ReadUInt32( );
+
 			for ( int i = 0; i < n_colors; ++i ) {
 				color = mBMPReader.ReadBytes( 4 );
 
@@ -166,11 +169,15 @@ namespace EvviRex.TextureLoader {
 
 		private bool ReadBMPData( ) {
 			if ( mBMPHeader.n_bits_pixel == 8 ) {
+				int row_padding = ( 4 - mBMPHeader.width % 4 ) % 4;
+
 				for ( int i = 0; i < mBMPHeader.height; ++i ) {
 					for ( int j = 0; j < mBMPHeader.width; ++j ) {
 						int pixelColor = mBMPReader.ReadByte( );
 						mTex.SetPixel( i, j, mColors[pixelColor, 2], mColors[pixelColor, 1], mColors[pixelColor, 0], mColors[pixelColor, 3] );
 					}
+
+					mBMPReader.ReadBytes( row_padding );
 				}
 
 				if ( !mTex.HasAlphaChannel( ) ) {
@@ -198,6 +205,7 @@ namespace EvviRex.TextureLoader {
 
 				int pixel_alpha;
 				int alpha_sum = 0;
+				int row_padding = ( mBMPHeader.width * 2 ) % 4;
 
 				for ( int i = 0; i < mBMPHeader.height; ++i ) {
 					for ( int j = 0; j < mBMPHeader.width; ++j ) {
@@ -215,6 +223,8 @@ namespace EvviRex.TextureLoader {
 
 						mTex.SetPixel( i, j, r, g, b, a );
 					}
+
+					mBMPReader.ReadBytes( row_padding );
 				}
 
 				if ( alpha_sum == 0 ) {
@@ -224,7 +234,7 @@ namespace EvviRex.TextureLoader {
 				return true;
 			}
 			else if ( mBMPHeader.n_bits_pixel == 24 ) {
-				long row_padding = ( mBMPReader.BaseStream.Length - mBMPHeader.width * mBMPHeader.height * 3 - 54 ) / ( mBMPHeader.height );
+				long row_padding = ( 4 - ( mBMPHeader.width * 3L ) % 4 ) % 4;
 				byte[] pixelColor = new byte[3];
 
 				for ( int i = 0; i < mBMPHeader.height; ++i ) {

@@ -86,6 +86,25 @@ namespace EvviRex.Tests
         }
 
         [Fact]
+        public void Bmp8WithVersion4HeaderAndPaddedRowsIsRead()
+        {
+            // 3 x 2, a 108-byte info header, palette entry i = (B, G, R) (i, 2i, 3i), rows padded to 4 bytes.
+            MemoryStream ms = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(ms);
+            w.Write((ushort)0x4D42); w.Write(14 + 108 + 1024 + 8); w.Write(0); w.Write(14 + 108 + 1024);
+            w.Write(108); w.Write(3); w.Write(2); w.Write((ushort)1); w.Write((ushort)8);
+            w.Write(new byte[108 - 16]);
+            for (int i = 0; i < 256; i++)
+            {
+                w.Write(new byte[] { (byte)i, (byte)(2 * i), (byte)(3 * i), 0 });
+            }
+            w.Write(new byte[] { 1, 2, 3, 0, 4, 5, 6, 0 });
+            TextureImage read = new AllTextureLoader().Read(Save("p8.bmp", ms.ToArray()));
+            AssertPixel(read, 0, 2, 9, 6, 3, 255);
+            AssertPixel(read, 1, 0, 12, 8, 4, 255);
+        }
+
+        [Fact]
         public void PngWrittenReadsBack()
         {
             TextureImage tex = Sample(true);
