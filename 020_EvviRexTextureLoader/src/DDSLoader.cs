@@ -104,6 +104,9 @@ namespace EvviRex.TextureLoader {
 					else {
 						ReadUncompressedPixelData( mDDSHeader.width, mDDSHeader.height );
 					}
+					if ( i < numImage - 1 ) {
+						SkipMipLevels( );
+					}
 				}
 
 				mDDSReader.Close( );
@@ -140,6 +143,21 @@ namespace EvviRex.TextureLoader {
 			}
 
 			return required <= mDDSReader.BaseStream.Length - mDDSReader.BaseStream.Position;
+		}
+
+		private void SkipMipLevels( ) {
+			long skip = 0;
+			for ( int level = 1; level < mDDSHeader.mipmap_count; ++level ) {
+				long w = System.Math.Max( 1, mDDSHeader.width >> level );
+				long h = System.Math.Max( 1, mDDSHeader.height >> level );
+				if ( mDDSHeader.pixel_format.four_cc > 0 ) {
+					skip += ( ( w + 3 ) / 4 ) * ( ( h + 3 ) / 4 ) * ( mDDSHeader.pixel_format.four_cc > BMPLoader.BMPCompression.DXT1 ? 16 : 8 );
+				}
+				else {
+					skip += w * h * ( mDDSHeader.pixel_format.rgb_bit_count == 24 ? 3 : 4 );
+				}
+			}
+			mDDSReader.BaseStream.Seek( skip, SeekOrigin.Current );
 		}
 
 		private void ReadUncompressedPixelData( int width, int height ) {
