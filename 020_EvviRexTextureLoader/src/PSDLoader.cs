@@ -125,7 +125,11 @@ namespace EvviRex.TextureLoader {
 
 				for ( int j = 0; j < height; ++j ) {
 					for ( int k = 0; k < width; ++k ) {
-						mTex.SetPixelComponent( j, k, psdRead.ReadByte( ), currentChannel );
+						byte value = psdRead.ReadByte( );
+						if ( colorDepth == 16 ) {
+							psdRead.ReadByte( );
+						}
+						mTex.SetPixelComponent( j, k, value, currentChannel );
 					}
 				}
 			}
@@ -143,6 +147,8 @@ namespace EvviRex.TextureLoader {
 				}
 			}
 
+			// A 16-bit sample unpacks to two bytes, high byte first; only that byte is kept.
+			int sampleBytes = colorDepth == 16 ? 2 : 1;
 			int s = 0;
 			for ( int i = 0; i < System.Math.Min( numberOfChannels, 4 ); ++i ) {
 				TextureChannel currentChannel = TextureChannel.Alpha;
@@ -170,7 +176,9 @@ namespace EvviRex.TextureLoader {
 						else if ( n < 128 ) {
 							int len = 1 + n;
 							for ( int k = 0; k < len; ++k ) {
-								mTex.SetPixelComponent( j, g, unit[p], currentChannel );
+								if ( g % sampleBytes == 0 ) {
+									mTex.SetPixelComponent( j, g / sampleBytes, unit[p], currentChannel );
+								}
 								p++;
 								g++;
 							}
@@ -179,7 +187,9 @@ namespace EvviRex.TextureLoader {
 							int len = 257 - n;
 							byte b = unit[p++];
 							for ( int k = 0; k < len; ++k ) {
-								mTex.SetPixelComponent( j, g, b, currentChannel );
+								if ( g % sampleBytes == 0 ) {
+									mTex.SetPixelComponent( j, g / sampleBytes, b, currentChannel );
+								}
 								g++;
 							}
 						}
