@@ -77,13 +77,16 @@ namespace EvviRex.TextureLoader
                 // BinaryReader is little-endian, which matches the byte order of the TGA header
                 // fields.
                 mTGAReader = new BinaryReader(File.Open(filename, FileMode.Open, FileAccess.Read), Encoding.ASCII);
-                // The image ID and colour map bytes after the header are not skipped, so pixel
-                // reading begins right after the 18-byte header.
+                // The image ID and colour map bytes after the header are skipped, so pixel
+                // reading begins at the pixel data.
                 mTGAHeader = ReadHeader();
+                mTGAReader.BaseStream.Seek(mTGAHeader.identsize, SeekOrigin.Current);
+                if (mTGAHeader.colourmaptype != 0)
+                    mTGAReader.BaseStream.Seek(mTGAHeader.colourmaplength * ((mTGAHeader.colourmapbits + 7) / 8), SeekOrigin.Current);
                 mTex = new TextureImage(mTGAHeader.width, mTGAHeader.height);
-                // Only 24- and 32-bit pixel data is read. Any other depth closes the file and
-                // returns null.
-                if (!ReadTGAData(mTGAHeader.bits))
+                // Only uncompressed true-colour 24- and 32-bit pixel data is read. Any other
+                // type or depth closes the file and returns null.
+                if (mTGAHeader.imagetype != 2 || !ReadTGAData(mTGAHeader.bits))
                 {
                     mTex = null;
                 }

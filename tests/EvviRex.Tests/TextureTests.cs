@@ -177,6 +177,12 @@ namespace EvviRex.Tests
             TextureImage read = new AllTextureLoader().Read(Save("a.tga", tga));
             Assert.Equal(TextureFormatRead.TGA, read.SourceFormat);
             AssertPixel(read, 0, 1, 7, 6, 5, 8);
+            // A two-byte image ID lies between the header and the pixels.
+            header[0] = 2;
+            byte[] withId = new byte[tga.Length + 2];
+            header.CopyTo(withId, 0);
+            pixels.CopyTo(withId, header.Length + 2);
+            AssertPixel(new AllTextureLoader().Read(Save("b.tga", withId)), 0, 1, 7, 6, 5, 8);
         }
 
         /// <summary>
