@@ -525,7 +525,7 @@ namespace IxvaRex
 					string txtLigne = lecteur.ReadLine();
 					// The converter prints this message for tiles it cannot read; such tiles are
 					// treated as FS9 and go through the XML route.
-					int cherche = txtLigne.IndexOf("is not a supported AGN file", 0);
+					int cherche = (txtLigne ?? "").IndexOf("is not a supported AGN file", 0);
 					
 					// The reader is closed before the conversion so the .txt can be overwritten
 					// below.
@@ -621,7 +621,7 @@ namespace IxvaRex
 				height[3] = frm_pref.txtB_buildH_4.Text; 			// 8 = x 254 -> [3]
 				
 				string txtLigne = lecteur.ReadLine();
-				int cherche = txtLigne.IndexOf("is not a supported AGN file", 0);
+				int cherche = (txtLigne ?? "").IndexOf("is not a supported AGN file", 0);
 				
 				lecteur.Close();				// fermeture du .txt des objets
 				lecteur.Dispose();
@@ -850,26 +850,27 @@ namespace IxvaRex
 
 			// A fresh preferences form is the default when a folder belongs to neither group.
 			Form_Groupe_Pref frm_Groupe = new Form_Groupe_Pref();
+			Form_Groupe_Pref frm_Groupe_defaut = frm_Groupe;
 
 			// si le dossier se trouve dans le groupe, on le converti avec le filtre du Groupe (méthode surchargée)
 			for (int i = 0; i < AGN_par_dossier_en_cours.List_Dossiers.Count; i++)
 			{
-				// Items are compared with == on object, which is a reference comparison, not a
-				// string comparison.
+				frm_Groupe = frm_Groupe_defaut;
+				// Items are compared by value with the folder names.
 				for (int j = 0; j < chkListB_Dossier_Mixage01.Items.Count; j++)
 				{
-					if (chkListB_Dossier_Mixage01.Items[j] == (object)AGN_par_dossier_en_cours.List_Dossiers[i])
+					if (object.Equals(chkListB_Dossier_Mixage01.Items[j], AGN_par_dossier_en_cours.List_Dossiers[i]))
 					{
 						frm_Groupe = frm_Groupe01;
 					}
 				}
 				for (int k = 0; k < chkListB_Dossier_Mixage02.Items.Count; k++)
 				{
-					if (chkListB_Dossier_Mixage02.Items[k] == (object)AGN_par_dossier_en_cours.List_Dossiers[i])
+					if (object.Equals(chkListB_Dossier_Mixage02.Items[k], AGN_par_dossier_en_cours.List_Dossiers[i]))
 					{
 						// Group 02 is tested after group 01, so it wins for a folder listed in
-						// both. frm_Groupe is not reset between folders, so a folder in no group
-						// keeps the previous folder's group.
+						// both. frm_Groupe is reset for each folder, so a folder in no group
+						// uses the default form.
 						frm_Groupe = frm_Groupe02;
 					}
 				}

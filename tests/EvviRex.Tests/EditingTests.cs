@@ -326,6 +326,11 @@ namespace EvviRex.Tests
             List<Triangle> up = Extruder.extrudeAlongLine(new List<Line>() { new Line(new Vector3d(0, 0, 0), new Vector3d(0, 0, 5)) }, 2, 4, new Vector3d(0, 0, 1));
             Assert.Equal(8, up.Count);
             Assert.All(up.SelectMany(t => t.Vertices), v => Assert.Equal(2, Math.Sqrt(v.Coor.x * v.Coor.x + v.Coor.y * v.Coor.y), 9));
+            // So does a line along x after it; a sloped line keeps the full radius.
+            up = Extruder.extrudeAlongLine(new List<Line>() { new Line(new Vector3d(0, 0, 0), new Vector3d(0, 0, 5)), new Line(new Vector3d(0, 0, 5), new Vector3d(5, 0, 5)) }, 2, 4, new Vector3d(0, 0, 1));
+            Assert.All(up.SelectMany(t => t.Vertices), v => Assert.Equal(1, v.Normal.Length(), 9));
+            List<Triangle> sloped = Extruder.extrudeAlongLine(new List<Line>() { new Line(new Vector3d(0, 0, 0), new Vector3d(5, 0, 5)) }, 1, 4, new Vector3d(0, 0, 1));
+            Assert.All(sloped.SelectMany(t => t.Vertices), v => Assert.Equal(1, Math.Sqrt(v.Coor.y * v.Coor.y + (v.Coor.x - v.Coor.z) * (v.Coor.x - v.Coor.z) / 2), 9));
         }
 
         [Fact]
@@ -569,13 +574,13 @@ namespace EvviRex.Tests
             Assert.Contains("LOCAL_BASE_32 _MCX_temp_local_var", lines);
             Assert.Contains("IFIN1 next, 0h, 0, 2047", lines);
             Assert.Contains("SETWRD (offset anim_0_trans -  offset _MCX_temp_local_var ), 0", lines);
-            // 2047 frames: 9 rows of 2048 * 4 over the signed range, the last one cut at 32767.
+            // 2047 frames: 8 rows of 2048 * 4 fill the signed range exactly.
             int mod1 = lines.IndexOf("tick18_mod_1 label word");
-            Assert.Equal("dw 18", lines[mod1 + 1]);
+            Assert.Equal("dw 16", lines[mod1 + 1]);
             Assert.Equal("dw -32768,0,-24577,8191", lines[mod1 + 2]);
-            Assert.Equal("dw 32768,0,32767,-1", lines[mod1 + 10]);
-            Assert.Equal("tick18_mod_2 label word", lines[mod1 + 11]);
-            Assert.Equal("dw 8", lines[mod1 + 12]);
+            Assert.Equal("dw 24576,0,32767,8191", lines[mod1 + 9]);
+            Assert.Equal("tick18_mod_2 label word", lines[mod1 + 10]);
+            Assert.Equal("dw 8", lines[mod1 + 11]);
             Assert.Equal("dw 17", lines[lines.IndexOf("float_convert_hi  label word") + 1]);
             int fc = lines.IndexOf("_fc_1024 label word");
             Assert.Equal("IFIN1 _MCX_temp_0_fc_2048, 0h,1025,2048", lines[fc + 1]);

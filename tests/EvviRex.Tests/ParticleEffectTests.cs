@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
 using EvviRex.ObjectModel3D;
 using EvviRex.ParticleEffects;
 using Xunit;
@@ -43,6 +44,25 @@ namespace EvviRex.Tests
             Assert.Equal(127 / 255.0, c.g, 6);
             Assert.Equal(0.0, c.b, 6);
             Assert.Equal(180 / 255.0, c.a, 6);
+
+            // A deactivated effect stays off on later frames.
+            effect.Deactivate();
+            effect.Update();
+            Assert.False(emitter.IsActive());
+        }
+
+        [Fact]
+        public void EmitterAtAHighRateCatchesUpWithoutHanging()
+        {
+            FXWriter.writeLightFX(Path.Combine(dir, "light.fx"), new Color(1, 1, 1, Color.colorType.Diffuse));
+            ParticleEffect effect = (ParticleEffect)new FXReader().Read(Path.Combine(dir, "light"));
+            ParticleEmitter emitter = effect.GetEmitters()[0];
+            emitter.Rate = 5000;
+
+            effect.Update();
+            Thread.Sleep(30);
+            Assert.True(Task.Run(() => effect.Update()).Wait(10000));
+            Assert.NotEmpty(emitter.Particles);
         }
 
         [Fact]

@@ -328,6 +328,17 @@ namespace EvviRex.Tests
         }
 
         [Fact]
+        public void PolygonStepsPassOverLinesAndPoints()
+        {
+            // The filters match only the roads and the bench, which the steps leave as they are.
+            Run("IMPORTOSM|area.osm|*|*", "SPLITGRID|AGN", "CREATEAGNGENBUILD|highway=*|" + Guid1, "CREATEAGNROWHOUSE|amenity=bench",
+                "REPLACEPOLYGONSBYRECTANGLES|highway=*|0.0004|0|0", "EXPORTSHP|*|x");
+
+            Assert.Equal(3, ReadShp("x_0_l").Count);
+            Assert.Single(ReadShp("x_0_p"));
+        }
+
+        [Fact]
         public void SplitGridClipsFeaturesIntoAgnCells()
         {
             Run("IMPORTOSM|area.osm|*|*", "SPLITGRID|AGN", "EXPORTSHP|*|x");
@@ -336,6 +347,16 @@ namespace EvviRex.Tests
             Assert.Equal(2, ReadShp("x_1_l").Count);
             Assert.Equal("yes", Field(Assert.Single(ReadShp("x_1_a")), "building"));
             Assert.Equal(5.009765625, ReadShp("x_0_l").SelectMany(Points).Max(p => p.X), 9);
+        }
+
+        [Fact]
+        public void SplitGridKeepsLinePiecesInCellsWithoutAVertex()
+        {
+            // Cells 0.004 degrees wide: the two long roads cross the middle two cells without a vertex there.
+            Run("IMPORTOSM|area.osm|*|highway", "SPLITGRID|0.004;1", "EXPORTSHP|*|x");
+
+            Assert.Equal(new[] { 3, 2, 2, 2 }, Enumerable.Range(0, 4).Select(i => ReadShp("x_" + i + "_l").Count));
+            Assert.All(ReadShp("x_1_l"), s => Assert.Equal(0.004, Points(s).Max(p => p.X) - Points(s).Min(p => p.X), 9));
         }
 
         [Fact]
@@ -473,6 +494,7 @@ namespace EvviRex.Tests
         [InlineData("*", 6)]
         [InlineData("highway=residential", 1)]
         [InlineData("highway!residential", 2)]
+        [InlineData("highway!=residential", 2)]
         [InlineData("highway=tr*", 1)]
         [InlineData("highway!tr*", 2)]
         [InlineData("FTYPE=LINE;highway!track", 2)]

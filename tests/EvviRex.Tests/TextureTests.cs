@@ -86,6 +86,25 @@ namespace EvviRex.Tests
         }
 
         [Fact]
+        public void Bmp8WithVersion4HeaderAndPaddedRowsIsRead()
+        {
+            // 3 x 2, a 108-byte info header, palette entry i = (B, G, R) (i, 2i, 3i), rows padded to 4 bytes.
+            MemoryStream ms = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(ms);
+            w.Write((ushort)0x4D42); w.Write(14 + 108 + 1024 + 8); w.Write(0); w.Write(14 + 108 + 1024);
+            w.Write(108); w.Write(3); w.Write(2); w.Write((ushort)1); w.Write((ushort)8);
+            w.Write(new byte[108 - 16]);
+            for (int i = 0; i < 256; i++)
+            {
+                w.Write(new byte[] { (byte)i, (byte)(2 * i), (byte)(3 * i), 0 });
+            }
+            w.Write(new byte[] { 1, 2, 3, 0, 4, 5, 6, 0 });
+            TextureImage read = new AllTextureLoader().Read(Save("p8.bmp", ms.ToArray()));
+            AssertPixel(read, 0, 2, 9, 6, 3, 255);
+            AssertPixel(read, 1, 0, 12, 8, 4, 255);
+        }
+
+        [Fact]
         public void PngWrittenReadsBack()
         {
             TextureImage tex = Sample(true);
@@ -158,6 +177,12 @@ namespace EvviRex.Tests
             TextureImage read = new AllTextureLoader().Read(Save("a.tga", tga));
             Assert.Equal(TextureFormatRead.TGA, read.SourceFormat);
             AssertPixel(read, 0, 1, 7, 6, 5, 8);
+            // A two-byte image ID lies between the header and the pixels.
+            header[0] = 2;
+            byte[] withId = new byte[tga.Length + 2];
+            header.CopyTo(withId, 0);
+            pixels.CopyTo(withId, header.Length + 2);
+            AssertPixel(new AllTextureLoader().Read(Save("b.tga", withId)), 0, 1, 7, 6, 5, 8);
         }
 
         /// <summary>
@@ -245,6 +270,15 @@ namespace EvviRex.Tests
             TextureImage read = new AllTextureLoader().Read(Save("dxt.bmp", ms.ToArray()));
             Assert.Equal(TextureFormatRead.DXTBMP, read.SourceFormat);
             AssertPixel(read, 0, 0, 0, 0, 248, 255);
+        }
+
+        [Fact]
+        public void DxtBmpSavedUnderTheMipNameIsKept()
+        {
+            new TextureSettings().ImageToolPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "imagetool.exe");
+            string file = Path.Combine(dir, "wall.mip");
+            new AllTextureWriter().Write(new TextureImage(4, 4, Color.Red), file, TextureFormatWrite.DXTBMP);
+            Assert.Equal(TextureFormatRead.DXTBMP, new AllTextureLoader().Read(file).SourceFormat);
         }
 
         private static byte[] Psd(short compression, byte[] data)

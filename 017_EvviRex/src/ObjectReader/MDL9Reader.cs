@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Text;
+using System.Globalization;
 using EvviRex.ObjectModel3D;
 using EvviRex.Interfaces;
 using EvviRex.Utils;
@@ -423,13 +424,16 @@ namespace EvviRex.ObjectReader {
 					int currentIndex = Convert.ToInt32(sca.Arguments[0]);
 					if (currentIndex >= 0) {
 						hierarchyIndex.Add(currentIndex);
-						while (parentList[currentIndex] != -1 && parentList[currentIndex] != currentIndex) {
+						while (parentList != null && parentList.ContainsKey(currentIndex) && parentList[currentIndex] != -1 && parentList[currentIndex] != currentIndex) {
 							currentIndex = parentList[currentIndex];
 							hierarchyIndex.Add(currentIndex);
 						}
 						hierarchyIndex.Reverse();
 					}
 					foreach (int animationIndex in hierarchyIndex) {
+						if (translationDict == null || animationDict == null) {
+							break;
+						}
 						if (translationDict.ContainsKey(animationIndex) && !animationDict.ContainsKey(animationIndex)) {
 							TransformItem ti = translationDict[animationIndex];
 							Matrix m = ti.GetTransformation().Matrix;
@@ -602,7 +606,7 @@ namespace EvviRex.ObjectReader {
 				int parentNode = binReader.ReadInt16();
 				binReader.BaseStream.Position += 6; // 0:ALL 6:FULL12 3:AXIS9
 				int currentSection = i;
-				if (parentNode != -1) {
+				if (parentNode != -1 && !parentList.ContainsKey(parentNode)) {
 					// Handle sections on same hierarchy level and root hierarchy sections
 					if (parentNode == currentSection) {
 						parentList.Add(parentNode, -1);
@@ -610,7 +614,7 @@ namespace EvviRex.ObjectReader {
 					if (!parentList.ContainsKey(currentSection)) {
 						parentList.Add(parentNode, -1);
 					} else {
-						parentList.Add(parentNode, parentList[currentSection]);
+						parentList[parentNode] = parentList[currentSection];
 					}
 				}
 				if (siblingNode != -1) {
@@ -656,7 +660,7 @@ namespace EvviRex.ObjectReader {
 						animationDict.Add(offset, a);
 					}
 					// Check to see if there is any translation
-					t.SetTranslation(Convert.ToDouble(sca.Arguments[4]), Convert.ToDouble(sca.Arguments[5]), Convert.ToDouble(sca.Arguments[6]));
+					t.SetTranslation(Convert.ToDouble(sca.Arguments[4], CultureInfo.InvariantCulture), Convert.ToDouble(sca.Arguments[5], CultureInfo.InvariantCulture), Convert.ToDouble(sca.Arguments[6], CultureInfo.InvariantCulture));
 					if (!translationDict.ContainsKey(offset)) {
 						translationDict.Add(offset, t);
 					}
