@@ -448,7 +448,7 @@ namespace IxvaRex
 		private PointF[] Building2Poly(AGN_zenreza_Tool.ligne_AGNGenericBuilding rect_en_cours, int echelle)
 		{
 			int intensite_flux = echelle; //facteur de grandissement avant antialiasing.
-			int diff_ofset = (int)intensite_flux / 2;
+			int diff_ofset = intensite_flux / 2;
 
 			float coord_x = float.Parse(rect_en_cours.Coord.X);
 			float coord_y = float.Parse(rect_en_cours.Coord.Y);
@@ -520,8 +520,8 @@ namespace IxvaRex
 			{
 				if (points[i].X < 0) { points[i].X = 0; }
 				if (points[i].Y < 0) { points[i].Y = 0; }
-				if (points[i].X >= intensite_flux) { points[i].X = (float)intensite_flux - 1f; }
-				if (points[i].Y >= intensite_flux) { points[i].Y = (float)intensite_flux - 1f; }
+				if (points[i].X >= intensite_flux) { points[i].X = intensite_flux - 1f; }
+				if (points[i].Y >= intensite_flux) { points[i].Y = intensite_flux - 1f; }
 			}
 
 			return points;
@@ -532,7 +532,7 @@ namespace IxvaRex
 			// Same corner calculation as Building2Poly, applied to a row house. A change to one
 			// should be mirrored in the other two.
 			int intensite_flux = echelle; //facteur de grandissement avant antialiasing.
-			int diff_ofset = (int)intensite_flux / 2;
+			int diff_ofset = intensite_flux / 2;
 
 			float coord_x = float.Parse(rect_en_cours.Coord.X);
 			float coord_y = float.Parse(rect_en_cours.Coord.Y);
@@ -595,8 +595,8 @@ namespace IxvaRex
 			{
 				if (points[i].X < 0) { points[i].X = 0; }
 				if (points[i].Y < 0) { points[i].Y = 0; }
-				if (points[i].X >= intensite_flux) { points[i].X = (float)intensite_flux - 1f; }
-				if (points[i].Y >= intensite_flux) { points[i].Y = (float)intensite_flux - 1f; }
+				if (points[i].X >= intensite_flux) { points[i].X = intensite_flux - 1f; }
+				if (points[i].Y >= intensite_flux) { points[i].Y = intensite_flux - 1f; }
 			}
 
 			return points;
@@ -606,7 +606,7 @@ namespace IxvaRex
 		{
 			// Same corner calculation as Building2Poly, applied to a library object.
 			int intensite_flux = echelle; //facteur de grandissement avant antialiasing.
-			int diff_ofset = (int)intensite_flux / 2;
+			int diff_ofset = intensite_flux / 2;
 
 			float coord_x = float.Parse(rect_en_cours.Coord.X);
 			float coord_y = float.Parse(rect_en_cours.Coord.Y);
@@ -669,8 +669,8 @@ namespace IxvaRex
 			{
 				if (points[i].X < 0) { points[i].X = 0; }
 				if (points[i].Y < 0) { points[i].Y = 0; }
-				if (points[i].X >= intensite_flux) { points[i].X = (float)intensite_flux - 1f; }
-				if (points[i].Y >= intensite_flux) { points[i].Y = (float)intensite_flux - 1f; }
+				if (points[i].X >= intensite_flux) { points[i].X = intensite_flux - 1f; }
+				if (points[i].Y >= intensite_flux) { points[i].Y = intensite_flux - 1f; }
 			}
 
 			return points;
