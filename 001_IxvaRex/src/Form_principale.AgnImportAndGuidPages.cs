@@ -83,7 +83,7 @@ namespace IxvaRex
             res.Location = _agn_file.LOD;
             // The version is a fixed value, not one read from the decoded file, so every object
             // built here has the same version string.
-            res.Version = "1091777331";
+            res.Version = AGNTile.VersionFSX.ToString();
             res.BuildingHeight = new BuildingHeight();
             // The four floor-percentage bands map in order to A (1–2 floors), B (3–5), C (6–8) and
             // D (9–12), each stored as text.
