@@ -87,7 +87,7 @@ namespace EvviRex.EventLog
 
         public void OnObjectChanged(ObjectChangeLevel level, ObjectModel obj, object sender, String description)
         {
-            // On Reset, both stored and pending entries are discarded.
+            // When all objects change, both stored and pending entries are discarded.
             if (level == ObjectChangeLevel.AllObjects)
             {
                 eventLogList.Clear();
