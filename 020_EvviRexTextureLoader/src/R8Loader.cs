@@ -71,7 +71,7 @@ namespace EvviRex.TextureLoader {
 		private void ReadR8Data( ) {
 			for ( int i = 0; i < mHeight; ++i ) {
 				for ( int j = 0; j < mWidth; ++j ) {
-					int pixelColor = (int)mR8Reader.ReadByte( );
+					int pixelColor = mR8Reader.ReadByte( );
 
 					mTex.SetPixel( i, j, UtilsResource.fs5[3 * pixelColor], UtilsResource.fs5[3 * pixelColor + 1], UtilsResource.fs5[3 * pixelColor + 2], 255 );
 				}

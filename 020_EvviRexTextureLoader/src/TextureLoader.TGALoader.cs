@@ -115,7 +115,7 @@ namespace EvviRex.TextureLoader
                         // ReadBytes can return a shorter array at end of file, and indexing it
                         // would then throw.
                         bgr = mTGAReader.ReadBytes(3);
-                        mTex.SetPixel(i, j, bgr[2], bgr[1], bgr[0], (byte)255);
+                        mTex.SetPixel(i, j, bgr[2], bgr[1], bgr[0], 255);
                     }
                 }
                 return true;

@@ -53,7 +53,7 @@ namespace EvviRex.TextureWriter
                     {
                         // Rows go top to bottom as stored, one full plane per channel: a 2x2 RGB
                         // image writes 4 red, 4 green, then 4 blue bytes.
-                        rgbWriter.Write((byte)tex.Data[y * tex.Size.Width * 4 + x * 4 + fieldsswap[channel]]);
+                        rgbWriter.Write(tex.Data[y * tex.Size.Width * 4 + x * 4 + fieldsswap[channel]]);
                     }
                 }
             }

@@ -106,7 +106,7 @@ namespace EvviRex.TextureObject
                 return;	// Invalid column
             }
 
-            int p = (int)(row * mSize.Width * 4 + col * 4);	// Get pixel from texture
+            int p = row * mSize.Width * 4 + col * 4;	// Get pixel from texture
 
             mData[p] = blue;
             mData[p + 1] = green;
