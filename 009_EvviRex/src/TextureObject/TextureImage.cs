@@ -448,9 +448,7 @@ namespace EvviRex.TextureObject
 			}
 
 			int total = Size.Width * Size.Height;
-			double tempResult = (double)matches / (double)total;
-
-            return tempResult;
+			return (double)matches / (double)total;
         }
 
         /// <summary>

@@ -122,8 +122,7 @@ namespace EvviRex.TextureObject
 
         public override int GetHashCode()
         {
-            int hash = Width;
-            return hash.GetHashCode() + Height.GetHashCode();
+            return Width.GetHashCode() + Height.GetHashCode();
         }
 
         public static bool operator ==(TextureSize lhs, TextureSize rhs)
