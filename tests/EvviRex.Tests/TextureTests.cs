@@ -207,7 +207,7 @@ namespace EvviRex.Tests
         [Fact]
         public void DdsDxt1IsDecoded()
         {
-            TextureImage read = new AllTextureLoader().Read(Save("a.dds", Dds(0x31545844, Dxt1Block)));
+            TextureImage read = new AllTextureLoader().Read(Save("a.dds", Dds((int)BMPLoader.BMPCompression.DXT1, Dxt1Block)));
             Assert.Equal(TextureFormatRead.DDS, read.SourceFormat);
             AssertPixel(read, 0, 0, 0, 0, 248, 255);
             AssertPixel(read, 3, 3, 248, 0, 0, 255);
@@ -230,7 +230,7 @@ namespace EvviRex.Tests
             settings.FlipDDS = true;
             try
             {
-                TextureImage read = new AllTextureLoader().Read(Save("c.dds", Dds(0x31545844, Dxt1Block)));
+                TextureImage read = new AllTextureLoader().Read(Save("c.dds", Dds((int)BMPLoader.BMPCompression.DXT1, Dxt1Block)));
                 AssertPixel(read, 3, 0, 0, 0, 248, 255);
             }
             finally
@@ -246,14 +246,14 @@ namespace EvviRex.Tests
             byte[] dxt3 = new byte[16];
             dxt3[0] = 0x1F;
             Array.Copy(Dxt1Block, 0, dxt3, 8, 8);
-            TextureImage t3 = new AllTextureLoader().Read(Save("d3.dds", Dds(0x33545844, dxt3)));
+            TextureImage t3 = new AllTextureLoader().Read(Save("d3.dds", Dds((int)BMPLoader.BMPCompression.DXT3, dxt3)));
             AssertPixel(t3, 0, 0, 0, 0, 248, 255);
             AssertPixel(t3, 0, 1, 248, 0, 0, 17);
             // DXT5: alpha 0 = 200, alpha 1 = 100, pixel 0 index 1, others index 0.
             byte[] dxt5 = new byte[16];
             dxt5[0] = 200; dxt5[1] = 100; dxt5[2] = 1;
             Array.Copy(Dxt1Block, 0, dxt5, 8, 8);
-            TextureImage t5 = new AllTextureLoader().Read(Save("d5.dds", Dds(0x35545844, dxt5)));
+            TextureImage t5 = new AllTextureLoader().Read(Save("d5.dds", Dds((int)BMPLoader.BMPCompression.DXT5, dxt5)));
             AssertPixel(t5, 0, 0, 0, 0, 248, 100);
             AssertPixel(t5, 2, 2, 248, 0, 0, 200);
         }
@@ -265,7 +265,7 @@ namespace EvviRex.Tests
             BinaryWriter w = new BinaryWriter(ms);
             w.Write((ushort)0x4D42); w.Write(54 + 8); w.Write(0); w.Write(54);
             w.Write(40); w.Write(4); w.Write(4); w.Write((ushort)1); w.Write((ushort)16);
-            w.Write(0x31545844); w.Write(8); w.Write(new byte[16]);
+            w.Write((int)BMPLoader.BMPCompression.DXT1); w.Write(8); w.Write(new byte[16]);
             w.Write(Dxt1Block);
             TextureImage read = new AllTextureLoader().Read(Save("dxt.bmp", ms.ToArray()));
             Assert.Equal(TextureFormatRead.DXTBMP, read.SourceFormat);
