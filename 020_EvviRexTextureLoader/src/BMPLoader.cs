@@ -203,20 +203,20 @@ namespace EvviRex.TextureLoader {
 					bit_offset_a = (int)Math.Floor( Math.Log( mask_a ) / Math.Log( 2 ) ) - 7;
 				}
 
-				int pixel_alpha;
+				int pixel_value;
 				int alpha_sum = 0;
 				int row_padding = ( mBMPHeader.width * 2 ) % 4;
 
 				for ( int i = 0; i < mBMPHeader.height; ++i ) {
 					for ( int j = 0; j < mBMPHeader.width; ++j ) {
-						pixel_alpha = mBMPReader.ReadUInt16( );
-						byte b = (byte)( ( pixel_alpha & mBMPHeader.mask_b ) << Math.Abs( bit_offset_b ) );
-						byte g = (byte)( ( pixel_alpha & mBMPHeader.mask_g ) >> bit_offset_g );
-						byte r = (byte)( ( pixel_alpha & mBMPHeader.mask_r ) >> bit_offset_r );
+						pixel_value = mBMPReader.ReadUInt16( );
+						byte b = (byte)( ( pixel_value & mBMPHeader.mask_b ) << Math.Abs( bit_offset_b ) );
+						byte g = (byte)( ( pixel_value & mBMPHeader.mask_g ) >> bit_offset_g );
+						byte r = (byte)( ( pixel_value & mBMPHeader.mask_r ) >> bit_offset_r );
 						byte a = 255;
 
 						if ( mask_a > 0 ) {
-							a = (byte)( ( pixel_alpha & mask_a ) >> bit_offset_a );
+							a = (byte)( ( pixel_value & mask_a ) >> bit_offset_a );
 							a += (byte)((ushort)((ushort)~mask_a >> bit_offset_a) * a / (ushort)(mask_a >> bit_offset_a));
 							alpha_sum += a;
 						}
