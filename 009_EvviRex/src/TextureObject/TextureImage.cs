@@ -106,7 +106,7 @@ namespace EvviRex.TextureObject
                 return;	// Invalid column
             }
 
-            int p = (int)(row * mSize.Width * 4 + col * 4);	// Get pixel from texture
+            int p = row * mSize.Width * 4 + col * 4;	// Get pixel from texture
 
             mData[p] = blue;
             mData[p + 1] = green;
@@ -448,9 +448,7 @@ namespace EvviRex.TextureObject
 			}
 
 			int total = Size.Width * Size.Height;
-			double tempResult = (double)matches / (double)total;
-
-            return tempResult;
+			return (double)matches / (double)total;
         }
 
         /// <summary>
