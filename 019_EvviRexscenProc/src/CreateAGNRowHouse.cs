@@ -109,21 +109,21 @@ namespace EvviRex.scenProc
                         Vector3d dir = loc11 - loc00;
                         dir.Normalize();
 
-                        Vector3d test0 = new Vector3d(0.0, 0.0, 1.0);
-                        // Z cross dir is the in-plane perpendicular to dir, so dir and test2 form
+                        Vector3d up = new Vector3d(0.0, 0.0, 1.0);
+                        // Z cross dir is the in-plane perpendicular to dir, so dir and side form
                         // a local 2D frame.
-                        Vector3d test2 = test0.Cross(dir);
+                        Vector3d side = up.Cross(dir);
                         // The diagonal projected onto that frame gives the rectangle's length (x)
                         // and width (y). For example, a 20 by 8 rectangle gives Offset (20, 8, 0)
                         // no matter how it is rotated.
-                        Vector3d offs = loc22 - loc00;
-                        Vector3d test3 = new Vector3d();
-                        test3.x = offs.Dot(dir);
-                        test3.y = offs.Dot(test2);
+                        Vector3d diagonal = loc22 - loc00;
+                        Vector3d offset = new Vector3d();
+                        offset.x = diagonal.Dot(dir);
+                        offset.y = diagonal.Dot(side);
 
                         rh.Position = loc00;
                         rh.Direction = dir;
-                        rh.Offset = test3;
+                        rh.Offset = offset;
                     }
                 }
             }
