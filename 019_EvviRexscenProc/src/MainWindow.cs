@@ -55,7 +55,7 @@ namespace EvviRex.scenProc
                 }
             }
             
-            SetEnabled(false);
+            SetRunning(false);
         }
 
         /// <summary>
@@ -364,7 +364,7 @@ namespace EvviRex.scenProc
             txtConfiguration.LoadFile(spcFilename);
             this.Text = "scenProc - " + spcFilename;
 
-            SetEnabled(false);
+            SetRunning(false);
         }
 
         private void SaveConfiguration()
@@ -393,7 +393,7 @@ namespace EvviRex.scenProc
             // Makes the editor read-only and disables the toolbar so neither the text nor
             // spcFilename can change during the run, and Run cannot be started again while the
             // worker is busy.
-            SetEnabled(true);
+            SetRunning(true);
             bwRun.RunWorkerAsync();
         }
 
@@ -425,7 +425,7 @@ namespace EvviRex.scenProc
         private void bwRun_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             statusStrip.Visible = false;
-            SetEnabled(false);
+            SetRunning(false);
             // Set only by the "/run" command-line argument.
             if (closeAfterFinish)
             {
@@ -780,9 +780,9 @@ namespace EvviRex.scenProc
         /// Save as and editing need a file name, so the editor stays read-only until a file is
         /// opened or created.
         /// </summary>
-        private void SetEnabled(bool compile)
+        private void SetRunning(bool running)
         {
-            if (compile)
+            if (running)
             {
                 cmdRun.Enabled = false;
                 cmdOpen.Enabled = false;
