@@ -99,7 +99,7 @@ namespace EvviRex.scenProc
                 {
                     // IndexOf searches the list each time, so this progress update takes quadratic
                     // time in the number of features per cell.
-                    RaiseProgressMessage((double)poly.IndexOf(baseFeature) / (double)poly.Count, "Creating rectangles");
+                    RaiseProgressMessage((double)poly.IndexOf(baseFeature) / poly.Count, "Creating rectangles");
 
                     // A feature that is not a polygon gives null here and is skipped.
                     PolygonFeature feature = baseFeature as PolygonFeature;

@@ -65,7 +65,7 @@ namespace EvviRex.ObjectConverter
                 }
                 // The reference point is the plain average of the vertices, for example (0,0),
                 // (2,0), (2,2), (0,2) averaging to (1,1).
-                reference /= (double)actualCount;
+                reference /= actualCount;
 
                 triangles.Add(Triangulator.TriangulatePolygon(paintPolygon));
                 aprons.Add(reference);
