@@ -243,7 +243,7 @@ namespace EvviRex.scenProc
             FillImageList();
             // Must run after FillImageList only for the icon; the list itself does not depend on
             // the order.
-            FillAGNTextureClasses(agnTerrainClasses);
+            FillAGNTerrainClasses(agnTerrainClasses);
         }
 
         public override ImageList ImageList
@@ -260,7 +260,7 @@ namespace EvviRex.scenProc
         }
 
 
-        private void FillAGNTextureClasses(Dictionary<string,string> terrainClasses)
+        private void FillAGNTerrainClasses(Dictionary<string,string> terrainClasses)
         {
             agnTerrainClasses = new List<Snippet>();
 
