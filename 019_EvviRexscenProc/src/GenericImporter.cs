@@ -11,7 +11,7 @@ namespace EvviRex.scenProc
         /// <summary>
         /// Native PROJ.4 handles. They are created by pj_init_plus and are not freed in this class.
         /// </summary>
-        IntPtr prjDXF;        // Proj4 Project structure for transformation
+        IntPtr prjSource;     // Proj4 Project structure for transformation
         IntPtr prjWGS;        // Proj4 Project structure for transformation
 
         bool doReproj;
@@ -34,7 +34,7 @@ namespace EvviRex.scenProc
             if (projString != "NOREPROJ")
             {
                 RaiseEventLogMessage(String.Format("Initializing input projection to {0}", projString), EventLogLevel.Information);
-                prjDXF = ProjApi.Proj.pj_init_plus(projString);
+                prjSource = ProjApi.Proj.pj_init_plus(projString);
                 // The target is geographic WGS84. pj_transform returns latlong in radians, which
                 // is why ReProjectVertex converts to degrees.
                 prjWGS = ProjApi.Proj.pj_init_plus("+proj=latlong +ellps=WGS84 +datum=WGS84 +no_defs");
@@ -68,7 +68,7 @@ namespace EvviRex.scenProc
             y[0] = posIn.y;
             // The call transforms one point (count 1, offset 1). The return code is not checked,
             // so a failed transform leaves whatever pj_transform wrote in the buffers.
-            ProjApi.Proj.pj_transform(prjDXF, prjWGS, 1, 1, x, y, null);
+            ProjApi.Proj.pj_transform(prjSource, prjWGS, 1, 1, x, y, null);
 
             return new Vector3d(Rad2Deg(x[0]), Rad2Deg(y[0]), 0.0);
         }
