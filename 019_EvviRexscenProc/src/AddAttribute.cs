@@ -79,10 +79,10 @@ namespace EvviRex.scenProc
                 // The filter is applied per cell, so a feature is only ever touched through the
                 // cell that holds it.
                 List<BaseFeature> features = cell.FilteredFeatures(filter);
-                foreach (BaseFeature poly in features)
+                foreach (BaseFeature feature in features)
                 {
                     // Add attribute
-                    poly.AddAttribute(category, value, unique);
+                    feature.AddAttribute(category, value, unique);
                 }
             }
         }

@@ -93,13 +93,13 @@ namespace EvviRex.scenProc
             foreach (GridCell cell in cells)
             {
                 // All the features we need to process
-                List<BaseFeature> poly = cell.FilteredFeatures(filter);
+                List<BaseFeature> features = cell.FilteredFeatures(filter);
 
-                foreach (BaseFeature baseFeature in poly)
+                foreach (BaseFeature baseFeature in features)
                 {
                     // IndexOf searches the list each time, so this progress update takes quadratic
                     // time in the number of features per cell.
-                    RaiseProgressMessage((double)poly.IndexOf(baseFeature) / poly.Count, "Creating rectangles");
+                    RaiseProgressMessage((double)features.IndexOf(baseFeature) / features.Count, "Creating rectangles");
 
                     // A feature that is not a polygon gives null here and is skipped.
                     PolygonFeature feature = baseFeature as PolygonFeature;
