@@ -50,7 +50,7 @@ namespace EvviRex.ObjectEditor
             // The collapse target is always the midpoint. The error is vᵀHv + 2A·v + Q33, which
             // equals the quadric's vᵀQv.
             Vopt = (mV[0] + mV[1]) / 2;
-            mError = ((Vector)Vopt).SubVector(3).Dot(H.Multiply(((Vector)Vopt).SubVector(3))) + 2 * A.Dot(((Vector)Vopt).SubVector(3)) + mQ.Data[3, 3];
+            mError = Vopt.SubVector(3).Dot(H.Multiply(Vopt.SubVector(3))) + 2 * A.Dot(Vopt.SubVector(3)) + mQ.Data[3, 3];
         }
 
         public double Error

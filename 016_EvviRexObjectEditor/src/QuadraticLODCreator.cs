@@ -129,7 +129,7 @@ namespace EvviRex.ObjectEditor
             {
                 // This is progress toward the target count. With 1000 triangles, target 50 and 800
                 // remaining, it is 200/500 = 0.4. A target of 100 makes the divisor zero.
-                double lodProgress = (double)(baseStartCount - nowStartCount) / (baseStartCount * (1.0d - (double)(mTriangleTarget / 100d)));
+                double lodProgress = (double)(baseStartCount - nowStartCount) / (baseStartCount * (1.0d - (mTriangleTarget / 100d)));
                 RaiseProgressEvent(lodProgress);
 
                 if (mEdgeList.Count == 0)

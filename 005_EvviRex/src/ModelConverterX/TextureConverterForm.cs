@@ -161,7 +161,7 @@ namespace EvviRex.ModelConverterX
 			pictureBox1.Hide();
 			
 			AllTextureLoader tl = new AllTextureLoader();
-			tex = (EvviRex.TextureObject.TextureImage)tl.Read(filename);
+			tex = tl.Read(filename);
 			
 			SetTexture();
 		}
