@@ -7,7 +7,7 @@ namespace CSGL12
 {
 	/// <summary>
 	/// OpenGL calls of the renderer. Textures, shaders and programs get fresh handles, shader and
-	/// program status queries report success, and binding a negative handle unbinds (0).
+	/// program status queries report success.
 	/// </summary>
 	public class GL
 	{
@@ -19,8 +19,6 @@ namespace CSGL12
 
 		private int lastHandle;
 		private readonly Dictionary<string, int> uniformLocations = new Dictionary<string, int>();
-		private int boundTexture;
-		private int currentProgram;
 
 		// Kept for CSGL12Support, which writes the viewport filled with the clear colour.
 		internal int ViewportWidth = 1;
@@ -60,12 +58,10 @@ namespace CSGL12
 
 		public void glBindTexture(int target, int texture)
 		{
-			boundTexture = texture < 0 ? 0 : texture;
 		}
 
 		public void glUseProgram(int program)
 		{
-			currentProgram = program < 0 ? 0 : program;
 		}
 
 		/// <summary>
