@@ -304,20 +304,20 @@ namespace EvviRex.ObjectReader
                     // offset field, two bytes past the opcode. Subtracting 2 makes the target
                     // relative to the opcode. For example, an opcode at 0x100 with offset 0x20
                     // gives 0x102 + 0x20 - 2 = 0x120.
-                    UInt32 jump = (UInt32)binReader.BaseStream.Position + (UInt16)binReader.ReadUInt16() - 2;
+                    UInt32 jump = (UInt32)binReader.BaseStream.Position + binReader.ReadUInt16() - 2;
                     labelList.Add(jump);
                     return new SCASMCommand("Jump( :L"+jump.ToString("X")+" )");
 
                 case BGLOpcode.IFMASK:
                     // Same opcode-relative target as JUMP. The two Int16 operands are read after
                     // the offset.
-                    UInt32 jREnd = (UInt32)binReader.BaseStream.Position + (UInt16)binReader.ReadUInt16() - 2;
+                    UInt32 jREnd = (UInt32)binReader.BaseStream.Position + binReader.ReadUInt16() - 2;
                     labelList.Add(jREnd);
                     return new SCASMCommand("IfVarAnd( :L"+jREnd.ToString("X")+" "+ binReader.ReadInt16() +" "+ binReader.ReadInt16()+" )");
 
                 case BGLOpcode.IFIN1:
                     // Same opcode-relative target as JUMP, followed by three Int16 operands.
-                    UInt32 jUEnd = (UInt32)binReader.BaseStream.Position + (UInt16)binReader.ReadUInt16() - 2;
+                    UInt32 jUEnd = (UInt32)binReader.BaseStream.Position + binReader.ReadUInt16() - 2;
                     labelList.Add(jUEnd);
                     return new SCASMCommand("IfVarRange( :L"+jUEnd.ToString("X")+" "+ binReader.ReadInt16()+" "+ binReader.ReadInt16()+" "+ binReader.ReadInt16()+ " )");
 
@@ -507,7 +507,7 @@ namespace EvviRex.ObjectReader
                     StringWriter sIFSIZEV = new StringWriter(CultureInfo.InvariantCulture);
                     // Same opcode-relative target as JUMP. The two size operands follow the
                     // offset.
-                    UInt32 jSIZEV = (UInt32)binReader.BaseStream.Position + (UInt16)binReader.ReadUInt16() -2;
+                    UInt32 jSIZEV = (UInt32)binReader.BaseStream.Position + binReader.ReadUInt16() -2;
                     labelList.Add(jSIZEV);
                     sIFSIZEV.Write("IfVSize( :L{0} {1} {2} )",jSIZEV.ToString("X"), binReader.ReadInt16(), binReader.ReadInt16());
                     return new SCASMCommand(sIFSIZEV.ToString());
@@ -516,7 +516,7 @@ namespace EvviRex.ObjectReader
                     StringWriter sJump32 = new StringWriter(CultureInfo.InvariantCulture);
                     // Position is taken before the 4-byte offset is read, so subtracting 2 makes
                     // the target relative to the opcode start.
-                    UInt32 jump32 = (UInt32)binReader.BaseStream.Position + (UInt32)binReader.ReadUInt32() - 2;
+                    UInt32 jump32 = (UInt32)binReader.BaseStream.Position + binReader.ReadUInt32() - 2;
                     labelList.Add(jump32);
                     sJump32.Write("Jump32( :L{0} )", jump32.ToString("X"));
                     return new SCASMCommand(sJump32.ToString());
@@ -530,7 +530,7 @@ namespace EvviRex.ObjectReader
                     StringWriter sRot2Aircraft = new StringWriter(CultureInfo.InvariantCulture);
                     // Position is taken before the 16-bit offset is read, so subtracting 2 makes
                     // the target relative to the opcode start.
-                    UInt32 jAcft = (UInt32)binReader.BaseStream.Position + (UInt16)binReader.ReadUInt16() - 2;
+                    UInt32 jAcft = (UInt32)binReader.BaseStream.Position + binReader.ReadUInt16() - 2;
                     labelList.Add(jAcft);
                     sRot2Aircraft.Write("RotateToAircraft( :L{0} {1} {2} {3} {4} {5} {6} {7} {8} {9} )",
                     jAcft.ToString("X"),

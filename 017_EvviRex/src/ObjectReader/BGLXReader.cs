@@ -229,7 +229,7 @@ namespace EvviRex.ObjectReader
 									// for some reason the last guid is encrypted compared to
 									// the guid in an external txt file
 									Guid g = new Guid(binReader.ReadBytes(16));
-									p.Scale = (double)(binReader.ReadSingle());
+									p.Scale = binReader.ReadSingle();
 									
 									// If a GUID appears twice, the first placement is kept.
 									if (!opDict.ContainsKey(g))

@@ -339,7 +339,7 @@ namespace EvviRex.ObjectReader {
 							float[] texData = COLLADA.Util.GetSourceElement(dae, Inputs[vertTex], texIndex);
 							// Texture coordinates are rounded to 8 decimals, and NaN components
 							// become 0.
-							v.TexCoor = new Vector3d(Math.Round((double)texData[0], 8), Math.Round((double)texData[1], 8), 0);
+							v.TexCoor = new Vector3d(Math.Round(texData[0], 8), Math.Round(texData[1], 8), 0);
 							if (double.IsNaN(v.TexCoor.x)) v.TexCoor.x = 0;
 							if (double.IsNaN(v.TexCoor.y)) v.TexCoor.y = 0;
 						}

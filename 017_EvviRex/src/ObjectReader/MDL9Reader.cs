@@ -148,7 +148,7 @@ namespace EvviRex.ObjectReader {
 
 		public ObjectModel ReadStream(BinaryReader read, uint len) {
 			binReader = read;
-			return ReadMDL((long)len);
+			return ReadMDL(len);
 		}
 
 		/// <summary>
@@ -647,10 +647,10 @@ namespace EvviRex.ObjectReader {
 					int keyCount = anipData2.ReadInt16();
 					for (int i2 = 0; i2 < keyCount; i2++) {
 						if (animationType == 1) {
-							AnimationKey key = new AnimationKey((double)anipData2.ReadSingle(), (double)anipData2.ReadSingle(), (double)anipData2.ReadSingle(), (double)anipData2.ReadSingle());
+							AnimationKey key = new AnimationKey(anipData2.ReadSingle(), anipData2.ReadSingle(), anipData2.ReadSingle(), anipData2.ReadSingle());
 							a.AddKey(key);
 						} else if (animationType == 3) {
-							AnimationKey key = new AnimationKey((double)anipData2.ReadSingle(), (double)anipData2.ReadSingle(), (double)anipData2.ReadSingle(), (double)anipData2.ReadSingle(), -(double)anipData2.ReadSingle());
+							AnimationKey key = new AnimationKey(anipData2.ReadSingle(), anipData2.ReadSingle(), anipData2.ReadSingle(), anipData2.ReadSingle(), -anipData2.ReadSingle());
 							a.AddKey(key);
 						}
 					}

@@ -1992,7 +1992,7 @@ namespace EvviRex.ObjectReader
             {
                 // Each ':' field is worth 1/60 of the previous one. Example: "N47:30:00" gives
                 // 47.5, and "S47:30" gives -47.5.
-                retval += ToDouble(coordval[i]) / Math.Pow(60, (double)i);
+                retval += ToDouble(coordval[i]) / Math.Pow(60, i);
             }
             return mult * retval;
         }
