@@ -22,28 +22,17 @@ namespace EvviRex.ObjectReader
         public AllObjectReader()
         {
             readerList = new List<IObjectReader>();
-            SCASMReader scasmReader = new SCASMReader();
-            readerList.Add(scasmReader);
-            MDLReader mdlreader = new MDLReader();
-            readerList.Add(mdlreader);
-            BGLReader bglReader = new BGLReader();
-            readerList.Add(bglReader);
-            XReader xReader = new XReader();
-            readerList.Add(xReader);
-            FSCReader fscReader = new FSCReader();
-            readerList.Add(fscReader);
-            AC3DReader ac3dreader = new AC3DReader();
-            readerList.Add(ac3dreader);
-            XOBJReader xobjreader = new XOBJReader();
-            readerList.Add(xobjreader);
-            OBJReader objreader = new OBJReader();
-            readerList.Add(objreader);
-            DAEReader daereader = new DAEReader();
-            readerList.Add(daereader);
-            KMZReader kmzreader = new KMZReader();
-            readerList.Add(kmzreader);
-            FLTReader fltreader = new FLTReader();
-            readerList.Add(fltreader);
+            readerList.Add(new SCASMReader());
+            readerList.Add(new MDLReader());
+            readerList.Add(new BGLReader());
+            readerList.Add(new XReader());
+            readerList.Add(new FSCReader());
+            readerList.Add(new AC3DReader());
+            readerList.Add(new XOBJReader());
+            readerList.Add(new OBJReader());
+            readerList.Add(new DAEReader());
+            readerList.Add(new KMZReader());
+            readerList.Add(new FLTReader());
 
             EventDistributor.Instance.RegisterComponent(this);
         }
