@@ -38,16 +38,16 @@ namespace EvviRex.ObjectWriter {
 		}
 
 		private void RaiseLogEvent(string message, EventLogLevel level) {
-			EventLogMessage eheck = EventLogMessage;
-			if (eheck != null) {
-				eheck(message, @"FSCWriter", DateTime.Now, level);
+			EventLogMessage handler = EventLogMessage;
+			if (handler != null) {
+				handler(message, @"FSCWriter", DateTime.Now, level);
 			}
 		}
 
 		private void RaiseProgressEvent(double progress) {
-			ProgressMessage pehck = ProgressMessage;
-			if (pehck != null) {
-				pehck(progress, @"Writing FSC");
+			ProgressMessage handler = ProgressMessage;
+			if (handler != null) {
+				handler(progress, @"Writing FSC");
 			}
 		}
 
@@ -212,9 +212,9 @@ namespace EvviRex.ObjectWriter {
 			List<int[]> iList = part.IndexList;
 			// TriangleList and IndexList are read in parallel, so IndexList must hold at least as
 			// many entries as there are triangles.
-			int tehck = tList.Count;
-			fscFile.Write(tehck);
-			for (int i = 0; i < tehck; i++) {
+			int triangleCount = tList.Count;
+			fscFile.Write(triangleCount);
+			for (int i = 0; i < triangleCount; i++) {
 				WritePolygon(tList[i], iList[i], part.Material);
 			}
 		}
