@@ -182,7 +182,7 @@ namespace EvviRex.ObjectModel3D
 
             // Parts with repeating texture mapping need the whole image to tile, and a tile inside
             // an atlas would show its neighbours, so these files are kept out of the atlas.
-            List<string> undutytxts = GetRepeatingTextures();
+            List<string> repeatingTextures = GetRepeatingTextures();
 
             // Gathers every sub-texture type used by any texture, so that one map atlas can be
             // made per type.
@@ -297,7 +297,7 @@ namespace EvviRex.ObjectModel3D
                     string fn = imgstxt[img].FileName;
 
                     /** Do not put repeated textures in the mix */
-                    if (!undutytxts.Contains(fn))
+                    if (!repeatingTextures.Contains(fn))
                     {
                         // Returns the index of the atlas that took the image, or -1 when the image
                         // fits nowhere. An image that doesn't fit keeps its old file and mapping.
