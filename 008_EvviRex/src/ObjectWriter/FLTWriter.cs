@@ -804,10 +804,10 @@ namespace EvviRex.ObjectWriter
             fltFile.Write((int)0);
 
             //Switch IN distance
-            fltFile.Write(Convert.ToDouble(lodCalc.GetSwitchInDistance(lod)) * setting.LODMultiplier);
+            fltFile.Write(lodCalc.GetSwitchInDistance(lod) * setting.LODMultiplier);
 
             //Switch OUT distance
-            fltFile.Write(Convert.ToDouble(lodCalc.GetSwitchOutDistance(lod)) * setting.LODMultiplier);
+            fltFile.Write(lodCalc.GetSwitchOutDistance(lod) * setting.LODMultiplier);
 
             //Special effect ID 1
             fltFile.Write((ushort)0);
@@ -820,16 +820,16 @@ namespace EvviRex.ObjectWriter
 
             //Center
             {
-                fltFile.Write((double)bbox.Center.x);
-                fltFile.Write((double)bbox.Center.y);
-                fltFile.Write((double)bbox.Center.z);
+                fltFile.Write(bbox.Center.x);
+                fltFile.Write(bbox.Center.y);
+                fltFile.Write(bbox.Center.z);
             }
 
             //Transition range
             fltFile.Write((double)0);
 
             //Switch out distance
-            fltFile.Write((double)switchOutDistance);
+            fltFile.Write(switchOutDistance);
         }
         
         /// <summary>

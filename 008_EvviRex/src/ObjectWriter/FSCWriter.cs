@@ -277,13 +277,13 @@ namespace EvviRex.ObjectWriter {
 		/// The length comes first, then three zero doubles, then the components.
 		/// </summary>
 		private void WriteVectorObject(Vector3d vec) {
-			fscFile.Write((double)vec.Length());
+			fscFile.Write(vec.Length());
 			fscFile.Write(0.0);
 			fscFile.Write(0.0);
 			fscFile.Write(0.0);
-			fscFile.Write((double)vec.x);
-			fscFile.Write((double)vec.y);
-			fscFile.Write((double)vec.z);
+			fscFile.Write(vec.x);
+			fscFile.Write(vec.y);
+			fscFile.Write(vec.z);
 		}
 
 		/// <summary>
@@ -305,9 +305,9 @@ namespace EvviRex.ObjectWriter {
 		}
 
 		private void WriteVector(Vector3d vertex) {
-			fscFile.Write((double)vertex.x);
-			fscFile.Write((double)vertex.y);
-			fscFile.Write((double)vertex.z);
+			fscFile.Write(vertex.x);
+			fscFile.Write(vertex.y);
+			fscFile.Write(vertex.z);
 		}
 
 		private int CountNumberOfParts(int lod) {

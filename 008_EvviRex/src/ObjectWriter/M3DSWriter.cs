@@ -128,7 +128,7 @@ namespace EvviRex.ObjectWriter
             //Marker for meters
             m3dsFile.Write((short)0x0100);
             m3dsFile.Write((uint)10);
-            m3dsFile.Write((float)(1 / 0.0254f));
+            m3dsFile.Write(1 / 0.0254f);
 
             foreach (ModelPart p in obj.ModelPartList)
             {
