@@ -169,9 +169,7 @@ namespace EvviRex.ParticleEffects {
 		}
 
 		public void Update() {
-			double deltaTime;
-			double deltaTimeNow = ((TimeSpan) (DateTime.Now - timeLastUpdate)).TotalSeconds;
-			deltaTime = deltaTimeNow;
+			double deltaTime = (DateTime.Now - timeLastUpdate).TotalSeconds;
 			if (lifetime > 0) {
 				// timeRatio is the elapsed fraction of the lifetime. A lifetime of zero or less
 				// keeps it at 0.
