@@ -134,7 +134,7 @@ namespace EvviRex.ParticleEffects {
 				// With a 256 texture and 64 cells there are 4 cells per row. Frame 6 gives x 2 and
 				// y 1, so UV1 is (0.5, 0.25) and UV2 is (0.75, 0.5).
 				var cellsOnATexture = (int) (textureSize / cellSize);
-				var y = (int)Math.Floor((decimal)(frame / cellsOnATexture));
+				var y = frame / cellsOnATexture;
 				var x = frame % cellsOnATexture;
 				var result = new Vector3d();
 				result.x = (x*cellSize) / textureSize;
@@ -151,7 +151,7 @@ namespace EvviRex.ParticleEffects {
 
 				var frame = GetCurrentFrame();
 				var cellsOnATexture = (int)(textureSize / cellSize);
-				var y = (int)Math.Floor((decimal)(frame / cellsOnATexture));
+				var y = frame / cellsOnATexture;
 				var x = frame % cellsOnATexture;
 				var result = new Vector3d();
 				result.x = ((x+1) * cellSize) / textureSize;
