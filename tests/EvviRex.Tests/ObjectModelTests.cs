@@ -373,7 +373,7 @@ namespace EvviRex.Tests
         }
 
         /// <summary>
-        /// The first-commit draw call steps of MinimizeDrawcallsForm, on the newer texture classes.
+        /// The draw call steps of MinimizeDrawcallsForm: remove duplicate textures, replace colours by textures, merge textures.
         /// </summary>
         [Fact]
         public void DuplicateAndColourTexturesAreMergedIntoOneSheet()
