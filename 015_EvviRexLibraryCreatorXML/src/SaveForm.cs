@@ -74,8 +74,8 @@ namespace EvviRex.LibraryCreatorXML
 		#region BGL to/from XML mapping
 
 		/// <summary>
-		/// In case who will save a scenery that has been loaded from an XML file, set the back enventualluy previous
-		/// BGL filename and use it as the default in this panel
+		/// When a scenery that has been loaded from an XML file is saved, finds the BGL filename that XML
+		/// was last exported to, to use as the default in this panel
 		/// </summary>
 		/// <param name="path">The XML path</param>
 		/// <returns>The previous BGL path for the XML, path if none found</returns>
