@@ -38,16 +38,16 @@ namespace EvviRex.ObjectWriter {
 		}
 
 		private void RaiseLogEvent(string message, EventLogLevel level) {
-			EventLogMessage eheck = EventLogMessage;
-			if (eheck != null) {
-				eheck(message, @"FSCWriter", DateTime.Now, level);
+			EventLogMessage handler = EventLogMessage;
+			if (handler != null) {
+				handler(message, @"FSCWriter", DateTime.Now, level);
 			}
 		}
 
 		private void RaiseProgressEvent(double progress) {
-			ProgressMessage pehck = ProgressMessage;
-			if (pehck != null) {
-				pehck(progress, @"Writing FSC");
+			ProgressMessage handler = ProgressMessage;
+			if (handler != null) {
+				handler(progress, @"Writing FSC");
 			}
 		}
 
@@ -212,9 +212,9 @@ namespace EvviRex.ObjectWriter {
 			List<int[]> iList = part.IndexList;
 			// TriangleList and IndexList are read in parallel, so IndexList must hold at least as
 			// many entries as there are triangles.
-			int tehck = tList.Count;
-			fscFile.Write(tehck);
-			for (int i = 0; i < tehck; i++) {
+			int triangleCount = tList.Count;
+			fscFile.Write(triangleCount);
+			for (int i = 0; i < triangleCount; i++) {
 				WritePolygon(tList[i], iList[i], part.Material);
 			}
 		}
@@ -277,13 +277,13 @@ namespace EvviRex.ObjectWriter {
 		/// The length comes first, then three zero doubles, then the components.
 		/// </summary>
 		private void WriteVectorObject(Vector3d vec) {
-			fscFile.Write((double)vec.Length());
+			fscFile.Write(vec.Length());
 			fscFile.Write(0.0);
 			fscFile.Write(0.0);
 			fscFile.Write(0.0);
-			fscFile.Write((double)vec.x);
-			fscFile.Write((double)vec.y);
-			fscFile.Write((double)vec.z);
+			fscFile.Write(vec.x);
+			fscFile.Write(vec.y);
+			fscFile.Write(vec.z);
 		}
 
 		/// <summary>
@@ -305,9 +305,9 @@ namespace EvviRex.ObjectWriter {
 		}
 
 		private void WriteVector(Vector3d vertex) {
-			fscFile.Write((double)vertex.x);
-			fscFile.Write((double)vertex.y);
-			fscFile.Write((double)vertex.z);
+			fscFile.Write(vertex.x);
+			fscFile.Write(vertex.y);
+			fscFile.Write(vertex.z);
 		}
 
 		private int CountNumberOfParts(int lod) {
