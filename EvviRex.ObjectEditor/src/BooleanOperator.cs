@@ -197,7 +197,8 @@ namespace EvviRex.ObjectEditor
 					Vertex v = inPoly.GetVertex(i).Copy();
 					// The new vertex is placed beyond the outer polygon's top by 10% of its height,
 					// which forces crossings with it.
-					v.Coor.y = outPoly.GetBoundingBox().max.y + 0.1 * (outPoly.GetBoundingBox().max.y - outPoly.GetBoundingBox().min.y);
+					BoundingBox outBox = outPoly.GetBoundingBox();
+					v.Coor.y = outBox.max.y + 0.1 * (outBox.max.y - outBox.min.y);
 					inPoly.SplitEdge(inPoly.Edges[i], v);
 
 					// split edge in front to show the split
