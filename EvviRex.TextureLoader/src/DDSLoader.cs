@@ -132,30 +132,25 @@ namespace EvviRex.TextureLoader {
 				return false;
 			}
 
-			long required;
+			return ImageDataSize( width, height ) <= mDDSReader.BaseStream.Length - mDDSReader.BaseStream.Position;
+		}
 
+		/// <summary>
+		/// The bytes of one image of the given size: 4x4 blocks of 8 (DXT1) or 16 bytes when
+		/// compressed, else 3 or 4 bytes a pixel.
+		/// </summary>
+		private long ImageDataSize( long width, long height ) {
 			if ( mDDSHeader.pixel_format.four_cc > 0 ) {
 				long blockSize = mDDSHeader.pixel_format.four_cc > BMPLoader.BMPCompression.DXT1 ? 16 : 8;
-				required = ( ( (long)width + 3 ) / 4 ) * ( ( (long)height + 3 ) / 4 ) * blockSize;
+				return ( ( width + 3 ) / 4 ) * ( ( height + 3 ) / 4 ) * blockSize;
 			}
-			else {
-				required = (long)width * height * ( mDDSHeader.pixel_format.rgb_bit_count == 24 ? 3 : 4 );
-			}
-
-			return required <= mDDSReader.BaseStream.Length - mDDSReader.BaseStream.Position;
+			return width * height * ( mDDSHeader.pixel_format.rgb_bit_count == 24 ? 3 : 4 );
 		}
 
 		private void SkipMipLevels( ) {
 			long skip = 0;
 			for ( int level = 1; level < mDDSHeader.mipmap_count; ++level ) {
-				long w = System.Math.Max( 1, mDDSHeader.width >> level );
-				long h = System.Math.Max( 1, mDDSHeader.height >> level );
-				if ( mDDSHeader.pixel_format.four_cc > 0 ) {
-					skip += ( ( w + 3 ) / 4 ) * ( ( h + 3 ) / 4 ) * ( mDDSHeader.pixel_format.four_cc > BMPLoader.BMPCompression.DXT1 ? 16 : 8 );
-				}
-				else {
-					skip += w * h * ( mDDSHeader.pixel_format.rgb_bit_count == 24 ? 3 : 4 );
-				}
+				skip += ImageDataSize( System.Math.Max( 1, mDDSHeader.width >> level ), System.Math.Max( 1, mDDSHeader.height >> level ) );
 			}
 			mDDSReader.BaseStream.Seek( skip, SeekOrigin.Current );
 		}
