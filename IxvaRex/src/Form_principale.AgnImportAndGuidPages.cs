@@ -24,29 +24,13 @@ namespace IxvaRex
         {
             AGNTile _agn_file = new AGNTile();
 
-            bool a_decoder = false;
-
             AGNDecoder decodeur = new AGNDecoder();
 
             AGN_objet res = new AGN_objet();
 
  
-            // Decode is tried once; an InvalidCastException, like any other exception, leaves this
-            // method to the caller.
-            while (!a_decoder)
-            {
-                try
-                {
-                    _agn_file = decodeur.Decode(chem_fichier);
-
-                    a_decoder = true;
-
-                }
-                catch (System.InvalidCastException)
-                {
-                    throw;
-                }
-            }
+            // Decode is tried once; an exception leaves this method to the caller.
+            _agn_file = decodeur.Decode(chem_fichier);
 
             //récup des PolyVegetation
             List<AGNObject> PolyVegetation_list = new List<AGNObject>();

@@ -391,9 +391,9 @@ namespace IxvaRex
 		private void file_Agn2xml(string chem_fichier, string nom_fichier) // int
 		{
 			// The dump utility is expected to write name.xml beside name.agn. The path swaps the
-			// last three characters, so "C:\d\x.agn" is checked as "C:\d\x.xml". The loop ends
-			// once that file exists, or after a run that did not produce it.
-			while (!(File.Exists(chem_fichier.Substring(0, chem_fichier.Length - 3) + "xml")))
+			// last three characters, so "C:\d\x.agn" is checked as "C:\d\x.xml". The utility runs
+			// once when that file does not exist yet.
+			if (!(File.Exists(chem_fichier.Substring(0, chem_fichier.Length - 3) + "xml")))
 
 			{
 				try
@@ -419,13 +419,11 @@ namespace IxvaRex
 					process.Dispose();
 					toolStripStatusLabel1.Text = String.Format("conversion fichier {0}", nom_fichier2);
 					this.Refresh();
-					if (!File.Exists(chem_fichier.Substring(0, chem_fichier.Length - 3) + "xml")) { break; }
 				}
 				catch (Exception ex)
 				{
-					// Any failure to start the utility is shown in a box and the loop ends.
+					// Any failure to start the utility is shown in a box.
 					MessageBox.Show(ex.ToString());
-					break;
 				}
 			}
 		}
