@@ -111,13 +111,12 @@ namespace EvviRex.ObjectReader
             if (s.Contains(";"))
             {
                 int semiPos = s.IndexOf(";");
-                int quotePos1 = s.IndexOf("\"");
                 int quotePos2 = s.IndexOf("\"", semiPos + 1);
                 int quotesBefore = s.Substring(0, semiPos).Count(c => c == '"');
                 // A semicolon after an odd number of quotes, with a quote after it, is text, so the
                 // line is kept whole. With no quotes before it the comment is
                 // stripped. Only the first semicolon is tested.
-                if (quotePos1 >= 0 && quotesBefore % 2 == 1 && quotePos2 >= 0) { return s; }
+                if (quotesBefore % 2 == 1 && quotePos2 >= 0) { return s; }
                 s = s.Remove(s.IndexOf(";")).Trim();
                 if (s.Length > 0) { return s; }
                 return String.Empty;
