@@ -283,8 +283,9 @@ namespace EvviRex.ObjectModel3D
 			// Cleaned polygon : 0--1--3--2--4--5--0
 			
 
+			// After a spike at the end of the list is removed, i + 1 lies past the end for one step.
 			for (int i = NumVertices - 2; i >= 0; i--)
-				if (edgeList[i].Vertices[0].Coor == edgeList[i + 1].Vertices[1].Coor)
+				if (i + 1 < NumVertices && edgeList[i].Vertices[0].Coor == edgeList[i + 1].Vertices[1].Coor)
 				{
 					edgeList.RemoveAt(i + 1);
 					edgeList.RemoveAt(i);
@@ -421,9 +422,9 @@ namespace EvviRex.ObjectModel3D
 			// Use winding number method (works for both convex & concave polygon)
 			double magnitude = Math.Max((max - min).Length(), 1.5);
 
-			// The ray starts past the first edge, scaled by at least 1.5 edge lengths, so it
-			// begins outside the polygon's extent.
-			Vector3d start = GetVertex(0).Coor + (GetVertex(1).Coor - GetVertex(0).Coor) * magnitude;
+			// The ray starts past the end of the first edge by the box diagonal (at least 1.5),
+			// whatever the edge's length, so it begins outside the polygon's extent.
+			Vector3d start = GetVertex(0).Coor + (GetVertex(1).Coor - GetVertex(0).Coor) * (1 + magnitude / (GetVertex(1).Coor - GetVertex(0).Coor).Length());
 
 			Line ray = new Line(start, pos);
 

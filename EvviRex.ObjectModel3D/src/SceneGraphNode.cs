@@ -64,8 +64,8 @@ namespace EvviRex.ObjectModel3D
         }
     	
 	    /// <summary>
-	    /// Child boxes are moved into this node's space by transforming only their min and max
-	    /// corners.
+	    /// Child boxes are moved into this node's space by transforming all eight corners, so a
+	    /// rotated or mirrored child is still covered.
 	    /// </summary>
 	    public virtual BoundingBox GetBoundingBox()
 	    {
@@ -73,9 +73,15 @@ namespace EvviRex.ObjectModel3D
             foreach (SceneGraphNode child in Children)
             {
                 BoundingBox cbb = child.GetBoundingBox();
-                cbb.min = child.GetTransformation().Apply(cbb.min);
-                cbb.max = child.GetTransformation().Apply(cbb.max);
-                bbox += cbb;
+                Transformation trans = child.GetTransformation();
+                BoundingBox moved = new BoundingBox() { min = trans.Apply(cbb.min), max = trans.Apply(cbb.min) };
+                for (int corner = 1; corner < 8; corner++)
+                {
+                    Vector3d c = trans.Apply(new Vector3d((corner & 1) == 0 ? cbb.min.x : cbb.max.x, (corner & 2) == 0 ? cbb.min.y : cbb.max.y, (corner & 4) == 0 ? cbb.min.z : cbb.max.z));
+                    moved.min = new Vector3d(Math.Min(moved.min.x, c.x), Math.Min(moved.min.y, c.y), Math.Min(moved.min.z, c.z));
+                    moved.max = new Vector3d(Math.Max(moved.max.x, c.x), Math.Max(moved.max.y, c.y), Math.Max(moved.max.z, c.z));
+                }
+                bbox += moved;
             }
             return bbox;
 	    }

@@ -71,6 +71,17 @@ namespace EvviRex.Tests
             AssertVector(-4, 0, 6, obj.GetBoundingBox().min);
             AssertVector(0, 2, 6, obj.GetBoundingBox().max);
             Assert.Equal(Math.Sqrt(5), obj.GetBoundingBox().Radius, 6);
+
+            // A child node turned a quarter round about z: its (0..1, 0..2) box lies at (-2..0, 0..1).
+            ObjectModel turned = new ObjectModel();
+            SceneGraphNode node = new SceneGraphNode();
+            Transformation quarter = new Transformation();
+            quarter.SetRotationByAxis(0, 0, 90);
+            node.Transform.Add(quarter);
+            turned.RootNode.Children.Add(node);
+            turned.GetPart(node, new Material(), 100).TriangleList.Add(Tri(0, 0, 1, 0, 0, 2, 0));
+            AssertVector(-2, 0, 0, turned.GetBoundingBox().min);
+            AssertVector(0, 1, 0, turned.GetBoundingBox().max);
         }
 
         [Fact]
@@ -152,6 +163,21 @@ namespace EvviRex.Tests
             Assert.Equal(InsidePolygon.Inside, square.IsInside(new Vector3d(1, 1.5, 0)));
             Assert.Equal(InsidePolygon.Outside, square.IsInside(new Vector3d(3, 1, 0)));
             Assert.Equal(InsidePolygon.Border, square.IsInside(new Vector3d(2, 1, 0)));
+
+            // The ray starts outside a polygon whose first edge is far shorter than the polygon.
+            Polygon notched = new Polygon();
+            foreach (double[] c in new[] { new double[] { 0, 0 }, new double[] { 0.1, 0.1 }, new double[] { 10, 0 }, new double[] { 10, 10 }, new double[] { 0, 10 } })
+            {
+                notched.AddVertex(new Vertex(c[0], c[1], 0));
+            }
+            Assert.Equal(InsidePolygon.Inside, notched.IsInside(new Vector3d(5, 4, 0)));
+
+            // A spike out to (-2,-2) and back as the last two edges is cleaned away.
+            Polygon spiked = square.Scale(2);
+            spiked.AddVertex(new Vertex(0, 0, 0));
+            spiked.AddVertex(new Vertex(-2, -2, 0));
+            spiked.CleanPolygon();
+            Assert.Equal(4, spiked.NumVertices);
 
             LineIntersection cross = new LineIntersection(new Line(new Vector3d(0, 0, 0), new Vector3d(2, 2, 0)), new Line(new Vector3d(0, 2, 0), new Vector3d(4, -2, 0)));
             Assert.True(cross.DoIntersect && cross.IntersectsOnA && cross.IntersectsOnB);
