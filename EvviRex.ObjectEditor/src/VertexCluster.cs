@@ -27,7 +27,8 @@ namespace EvviRex.ObjectEditor
 
         /// <summary>
         /// Grade-weighted average of the cluster's vertices; grades 1 and 3 at x = 0 and x = 4 give
-        /// x = 3. A cluster whose grades sum to zero divides by zero.
+        /// x = 3. When the grades sum to zero, as with both weights at zero, every vertex counts
+        /// the same.
         /// </summary>
         public Vector3d ClusteredVertex()
         {
@@ -37,6 +38,14 @@ namespace EvviRex.ObjectEditor
             {
                 v += vertex.Grade * vertex.Vertex;
                 divisor += vertex.Grade;
+            }
+            if (divisor == 0)
+            {
+                foreach (VertexGrade vertex in mVertices)
+                {
+                    v += vertex.Vertex;
+                }
+                divisor = mVertices.Count;
             }
             v = v / divisor;
             return v;

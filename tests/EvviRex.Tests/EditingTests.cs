@@ -637,6 +637,13 @@ namespace EvviRex.Tests
             new VertexClusterLODCreator() { GridSize = 2.5, FloatingCell = false }.GetLOD(fixedCells, 100, 50);
             List<Vector3d> kept = fixedCells.ModelPartList.Cast<ModelPart>().Where(p => p.LOD == 50).SelectMany(p => p.TriangleList).SelectMany(t => t.Vertices).Select(v => v.Coor).Distinct().ToList();
             Assert.InRange(kept.Count, 3, 4);
+
+            // With both weights at zero every grade is zero: the cells take the plain mean.
+            ObjectModel unweighted = Grid(4, 1, 1, null, 0.5);
+            new VertexClusterLODCreator() { GridSize = 2.5, AreaWeight = 0, AngleWeight = 0 }.GetLOD(unweighted, 100, 50);
+            List<Vertex> merged = unweighted.ModelPartList.Cast<ModelPart>().Where(p => p.LOD == 50).SelectMany(p => p.TriangleList).SelectMany(t => t.Vertices).ToList();
+            Assert.NotEmpty(merged);
+            Assert.All(merged, v => Assert.InRange(v.Coor.x, 0, 4));
         }
     }
 }
