@@ -157,13 +157,15 @@ namespace EvviRex.Tests
         public void XPlaneObj()
         {
             string file = Write("hangar.obj",
-                "A\n800\nOBJ\n\nTEXTURE hangar.png\nPOINT_COUNTS 4 0 0 6\n" +
+                "A\n800\nOBJ\n\nTEXTURE hangar.png\nTEXTURE_LIT hangar_lit.png\nPOINT_COUNTS 4 0 0 6\n" +
                 "VT 0 0 0  0 1 0  0 0\nVT 10 0 0  0 1 0  1 0\nVT 10 0 10  0 1 0  1 1\nVT 0 0 10  0 1 0  0 1\n" +
                 "IDX 0\nIDX 1\nIDX 2\nIDX 0\nIDX 2\nIDX 3\n" +
                 "ATTR_LOD 0 2000\nTRIS 0 6\n");
             ObjectModel obj = ReadOne(file);
             Assert.Equal(2, Triangles(obj));
             Assert.Contains("hangar.png", obj.TextureList);
+            // The lit texture is the night map.
+            Assert.Contains(obj.MaterialList, m => m.NightmapTexture == "hangar_lit.png");
             // The switch distance becomes an FS LOD value.
             Assert.Single(obj.GetLODs());
             Assert.True(obj.GetLODs()[0] > 0);

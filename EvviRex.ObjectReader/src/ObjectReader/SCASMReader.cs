@@ -2437,7 +2437,8 @@ namespace EvviRex.ObjectReader
         private void MaterialList2MaterialList(SCASMCommand sca)
         {
             int index = Convert.ToInt32(sca.Arguments[0]);
-            // Each material takes 16 values, four RGBA colours, at consecutive indices.
+            // Each material takes 17 values, four RGBA colours and the specular power, which is
+            // not read, at consecutive indices.
             for (int i = 0; i < sca.Arguments.Count - 1; i = i + 17)
             {
                 Color amb = new Color(
