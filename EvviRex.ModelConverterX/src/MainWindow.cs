@@ -1749,8 +1749,15 @@ namespace EvviRex.ModelConverterX
             ImportObject(filename, 0);
         }
 
+        /// <summary>
+        /// The worker reads one file at a time: a request while it is still busy is left out.
+        /// </summary>
         private void ImportObject(string filename, int batchCount)
         {
+            if (bwImporter.IsBusy)
+            {
+                return;
+            }
             UpdateFormBeforeImport(filename, batchCount);
             bwImporter.RunWorkerAsync(filename);
         }
@@ -1852,10 +1859,14 @@ namespace EvviRex.ModelConverterX
         /// KeyPreview is set, so the form sees keys before the focused control. Ctrl+letter arrives
         /// as a control character equal to the letter's alphabet position: Ctrl-A is 0x01 and
         /// Ctrl-Z is 0x1A. 0x08, 0x09, 0x0A and 0x0D are also what Backspace, Tab, Enter-linefeed
-        /// and Enter produce.
+        /// and Enter produce, so a control character counts only while Ctrl is held.
         /// </summary>
         private void MainWindow_KeyPress(object sender, KeyPressEventArgs e)
         {
+            if (e.KeyChar < 0x20 && (Control.ModifierKeys & Keys.Control) == 0)
+            {
+                return;
+            }
             if (e.KeyChar == 0x04 && tlstiMinimizeDrawcalls.Enabled)//Ctrl-D
             {
                 this.tlstiMinimizeDrawcalls_Click(sender, e);

@@ -327,6 +327,14 @@ namespace EvviRex.Tests
             });
             Assert.Equal(1, minimized.GetStatistics().GetLOD(100).DrawCalls);
             Assert.Equal(3, obj.MaterialList.Count);
+
+            // One texture that cannot be loaded: the chosen size is used.
+            Run(() => new MaterialEditorForm(Model(Textured("missing.bmp"))), form =>
+            {
+                Click(form, "cmdPredictDrawcalls_Click");
+                Assert.Equal(string.Format("Using texture size {0}x{1}", Get<ComboBox>(form, "cmbDCMWidth").Text, Get<ComboBox>(form, "cmbDCMHeight").Text),
+                    Get<Label>(form, "lblDCMTextureSizeUsed").Text);
+            });
         }
 
         [Fact]
@@ -394,11 +402,18 @@ namespace EvviRex.Tests
                 Assert.IsType<AttachedEffect>(Get<ListBox>(form, "lstObjects").SelectedItem);
                 Answer(dialog => Click(dialog, "cmdRun_Click"));
                 Click(form, "cmdAutoPlatform_Click");
+                // A duplicated platform keeps its surface and triangles.
+                int index = obj.AttachedObjectList.FindIndex(a => a is AttachedPlatform);
+                ((AttachedPlatform)obj.AttachedObjectList[index]).PlatformType = AttachedPlatform.EPlatformType.GRASS;
+                Get<ListBox>(form, "lstObjects").SelectedIndex = index;
+                Click(form, "cmdDuplicate_Click");
             });
             List<SceneGraphNode> attached = obj.AttachedObjectList;
-            Assert.Equal(2, attached.Count);
-            AttachedPlatform platform = Assert.IsType<AttachedPlatform>(attached.Find(a => a is AttachedPlatform));
-            Assert.Single(platform.TriangleList);
+            Assert.Equal(3, attached.Count);
+            List<AttachedPlatform> platforms = attached.OfType<AttachedPlatform>().ToList();
+            Assert.Equal(2, platforms.Count);
+            Assert.All(platforms, p => Assert.Single(p.TriangleList));
+            Assert.All(platforms, p => Assert.Equal(AttachedPlatform.EPlatformType.GRASS, p.PlatformType));
         }
 
         [Fact]

@@ -211,8 +211,7 @@ namespace EvviRex.ModelConverterX
       if (lstObjects.SelectedIndices.Count > 0)
       {
         SceneGraphNode node = mObj.AttachedObjectList[lstObjects.SelectedIndices[0]];
-        // Derived types are tested before AttachedObject, which would match them too. A platform
-        // has no branch of its own and is copied by the last one, with name and transform only.
+        // Derived types are tested before AttachedObject, which would match them too.
         if (node is AttachedEffect)
         {
           AttachedEffect effect = node as AttachedEffect;
@@ -260,6 +259,22 @@ namespace EvviRex.ModelConverterX
               AddAttachedObject(copy);
             }
             else
+              if (node is AttachedPlatform)
+              {
+                AttachedPlatform platform = node as AttachedPlatform;
+                AttachedPlatform copy = new AttachedPlatform();
+                copy.AttachPointName = platform.AttachPointName + "_dup";
+                copy.PlatformType = platform.PlatformType;
+                copy.TriangleList.AddRange(platform.TriangleList.ConvertAll(t => t.Clone()));
+
+                foreach (TransformItem ti in platform.Transform)
+                {
+                  copy.Transform.Add(ti);
+                }
+
+                AddAttachedObject(copy);
+              }
+              else
               if (node is AttachedObject)
               {
                 AttachedObject order = node as AttachedObject;

@@ -479,11 +479,12 @@ namespace EvviRex.ModelConverterX {
 				TextureSize startingSize = new TextureSize(Convert.ToInt32(cmbDCMWidth.Text), Convert.ToInt32(cmbDCMHeight.Text));
 
 				// One texture and no plain colors leaves nothing to combine, so that texture's own
-				// size is used and the loop is skipped.
+				// size is used, or the chosen size when it cannot be loaded, and the loop is skipped.
 				bool notfit = (beforeTextures == 1) && (beforeColors == 0);
 				bool first = true;
 				if (notfit) {
-					dcmOptimalSize = mObj.GetTextureImage(mObj.DiffuseTextureList[0]).Size;
+					TextureImage image = mObj.GetTextureImage(mObj.DiffuseTextureList[0]);
+					dcmOptimalSize = image != null ? image.Size : startingSize;
 				}
 				
 				int afterDrawcalls = beforeDrawcalls;
