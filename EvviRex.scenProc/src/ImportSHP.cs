@@ -7,8 +7,9 @@ using EvviRex.ObjectModel3D;
 namespace EvviRex.scenProc
 {
     /// <summary>
-    /// Processing step that reads a shapefile into cells[0]. Polygons and polylines are imported as
-    /// one feature each, and every other shape type is treated as a point.
+    /// Processing step that reads a shapefile into cells[0]. A polygon gives a feature per outline
+    /// with its holes cut out, a polyline a feature per part, and every other shape type is treated
+    /// as a point.
     /// </summary>
     public class ImportSHP : GenericImporter, TransmitProgressMessage, TransmitEventLogMessage
     {
@@ -99,31 +100,32 @@ namespace EvviRex.scenProc
                         lastMessageCount = msgCount;
                     }
 
-                    // create new feature
+                    // create new feature; the other parts of a polygon or polyline follow it
                     BaseFeature newFeat;
+                    List<BaseFeature> otherParts = new List<BaseFeature>();
                     if (shape.Type == Catfood.Shapefile.ShapeType.Polygon)
                     {
-                        newFeat = new PolygonFeature();
                         Catfood.Shapefile.ShapePolygon poly = shape as Catfood.Shapefile.ShapePolygon;
-                        // All parts are concatenated into one vertex list, so holes and multipart
-                        // rings become a single ring or line.
-                        foreach (Catfood.Shapefile.PointD[] ptdArr in poly.Parts)
-                        {
-                            foreach (Catfood.Shapefile.PointD ptd in ptdArr)
-                            {
-                                newFeat.AddVertex(new Vector3d(ptd.X, ptd.Y, 0.0));
-                            }
-                        }
+                        List<PolygonFeature> pieces = PolygonPieces(poly);
+                        newFeat = pieces.Count > 0 ? pieces[0] : new PolygonFeature();
+                        otherParts.AddRange(pieces);
+                        otherParts.Remove(newFeat);
                     }
                     else if (shape.Type == Catfood.Shapefile.ShapeType.PolyLine)
                     {
                         newFeat = new LineFeature();
+                        BaseFeature part = newFeat;
                         Catfood.Shapefile.ShapePolyLine line = shape as Catfood.Shapefile.ShapePolyLine;
                         foreach (Catfood.Shapefile.PointD[] ptdArr in line.Parts)
                         {
+                            if (part.NumberOfVertices() > 0)
+                            {
+                                part = new LineFeature();
+                                otherParts.Add(part);
+                            }
                             foreach (Catfood.Shapefile.PointD ptd in ptdArr)
                             {
-                                newFeat.AddVertex(new Vector3d(ptd.X, ptd.Y, 0.0));
+                                part.AddVertex(new Vector3d(ptd.X, ptd.Y, 0.0));
                             }
                         }
                     }
@@ -183,10 +185,58 @@ namespace EvviRex.scenProc
                     // source projection coordinates.
                     ReProjectFeature(newFeat);
                     AddFromFileAttribute(newFeat, filename);
+
+                    // The other parts take the same attributes, and the same checks as newFeat.
+                    foreach (BaseFeature part in otherParts)
+                    {
+                        part.Optimize();
+                        newFeat.CopyAttributesTo(part);
+                        ReProjectFeature(part);
+                        if (part.NumberOfVertices() > (part is PolygonFeature ? 2 : 1))
+                            cells[0].Features.Add(part);
+                    }
                 }
 
                 shp.Close();
             }
+        }
+
+        /// <summary>
+        /// The first ring is an outline. A later ring that turns the same way is another outline,
+        /// one that turns the other way a hole, cut out of every outline as the OSM importer does.
+        /// </summary>
+        private static List<PolygonFeature> PolygonPieces(Catfood.Shapefile.ShapePolygon poly)
+        {
+            List<PolygonFeature> outlines = new List<PolygonFeature>();
+            List<PolygonFeature> holes = new List<PolygonFeature>();
+            int outlineTurn = 0;
+            foreach (Catfood.Shapefile.PointD[] ptdArr in poly.Parts)
+            {
+                PolygonFeature ring = new PolygonFeature();
+                double turn = 0;
+                for (int i = 0; i < ptdArr.Length; i++)
+                {
+                    Catfood.Shapefile.PointD next = ptdArr[(i + 1) % ptdArr.Length];
+                    ring.AddVertex(new Vector3d(ptdArr[i].X, ptdArr[i].Y, 0.0));
+                    turn += ptdArr[i].X * next.Y - next.X * ptdArr[i].Y;
+                }
+                ring.Optimize();
+                if (outlines.Count == 0)
+                {
+                    outlineTurn = Math.Sign(turn);
+                }
+                (Math.Sign(turn) == outlineTurn ? outlines : holes).Add(ring);
+            }
+            foreach (PolygonFeature hole in holes)
+            {
+                List<PolygonFeature> pieces = new List<PolygonFeature>();
+                foreach (PolygonFeature outline in outlines)
+                {
+                    pieces.AddRange(outline.SubtractInnerPolygon(hole));
+                }
+                outlines = pieces;
+            }
+            return outlines;
         }
     }
 }

@@ -40,9 +40,11 @@ namespace EvviRex.scenProc
             PrepareCompletionData();
 
             EventDistributor.Instance.RegisterComponent(this);
+            SetRunning(false);
 
             // The first argument is a script file to open; "/run" must be the second argument,
-            // spelled exactly so, to run it at once and close the window when the run finishes.
+            // spelled exactly so, to run it at once and close the window when the run finishes
+            // without an exception.
             if (args.Length > 0)
             {
                 spcFilename = args[0];
@@ -54,8 +56,6 @@ namespace EvviRex.scenProc
                     RunConfiguration();
                 }
             }
-            
-            SetRunning(false);
         }
 
         /// <summary>
@@ -422,12 +422,19 @@ namespace EvviRex.scenProc
             scenProc.ProcessFile(spcFilename);
         }
 
+        /// <summary>
+        /// An exception that ended the run is logged, and the window then stays open to show it.
+        /// </summary>
         private void bwRun_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             statusStrip.Visible = false;
             SetRunning(false);
+            if (e.Error != null)
+            {
+                eventLog1.OnEventLogMessage(e.Error.Message, "SceneryProcessor", DateTime.Now, EventLogLevel.Error);
+            }
             // Set only by the "/run" command-line argument.
-            if (closeAfterFinish)
+            else if (closeAfterFinish)
             {
                 Close();
             }
@@ -741,7 +748,10 @@ namespace EvviRex.scenProc
                 if (ofd.ShowDialog() == DialogResult.OK)
                 {
                     string newValue = ofd.FileName;
-                    currentLine = currentLine.Replace(currentAttribute, newValue);
+                    // Only the attribute under the caret is replaced; it starts after the last '|'
+                    // before the caret.
+                    int start = currentLine.LastIndexOf('|', col - 1) + 1;
+                    currentLine = currentLine.Substring(0, start) + newValue + currentLine.Substring(start + currentAttribute.Length);
                     
                     txtConfiguration.Document.Replace(lineSeg.Offset, lineSeg.Length, currentLine);
                 }
@@ -768,7 +778,10 @@ namespace EvviRex.scenProc
                 if (fb.ShowDialog() == DialogResult.OK)
                 {
                     string newValue = fb.SelectedPath;
-                    currentLine = currentLine.Replace(currentAttribute, newValue);
+                    // Only the attribute under the caret is replaced; it starts after the last '|'
+                    // before the caret.
+                    int start = currentLine.LastIndexOf('|', col - 1) + 1;
+                    currentLine = currentLine.Substring(0, start) + newValue + currentLine.Substring(start + currentAttribute.Length);
 
                     txtConfiguration.Document.Replace(lineSeg.Offset, lineSeg.Length, currentLine);
                 }

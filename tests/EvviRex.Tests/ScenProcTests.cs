@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Configuration;
 using System.IO;
 using System.Linq;
@@ -169,6 +170,28 @@ namespace EvviRex.Tests
             Assert.Equal(12.5, double.Parse(Field(hall, "height"), System.Globalization.CultureInfo.InvariantCulture));
             Assert.Equal("utm.shp", Field(hall, "FROMFILE"));
             Assert.Contains(Points(hall), p => Math.Abs(p.X - 5.002) < 1e-6 && Math.Abs(p.Y - 52.002) < 1e-6);
+
+            // A yard of two squares, the first with two holes, and a road in two parts.
+            NetTopologySuite.Geometries.GeometryFactory factory = new NetTopologySuite.Geometries.GeometryFactory();
+            Func<double, double, double, NetTopologySuite.Geometries.LinearRing> square = (x, y, side) => factory.CreateLinearRing(new[] {
+                new NetTopologySuite.Geometries.Coordinate(x, y), new NetTopologySuite.Geometries.Coordinate(x, y + side), new NetTopologySuite.Geometries.Coordinate(x + side, y + side),
+                new NetTopologySuite.Geometries.Coordinate(x + side, y), new NetTopologySuite.Geometries.Coordinate(x, y) });
+            NetTopologySuite.IO.Esri.Shapefile.WriteAllFeatures(new[] { new NetTopologySuite.Features.Feature(factory.CreateMultiPolygon(new[] {
+                factory.CreatePolygon(square(0, 0, 10), new[] { (NetTopologySuite.Geometries.LinearRing)square(2, 2, 2).Reverse(), (NetTopologySuite.Geometries.LinearRing)square(6, 6, 2).Reverse() }),
+                factory.CreatePolygon(square(20, 0, 10)) }), new NetTopologySuite.Features.AttributesTable { { "name", "yard" } }) }, Path.Combine(dir, "yard.shp"));
+            NetTopologySuite.IO.Esri.Shapefile.WriteAllFeatures(new[] { new NetTopologySuite.Features.Feature(factory.CreateMultiLineString(new[] {
+                factory.CreateLineString(new[] { new NetTopologySuite.Geometries.Coordinate(0, 20), new NetTopologySuite.Geometries.Coordinate(10, 20) }),
+                factory.CreateLineString(new[] { new NetTopologySuite.Geometries.Coordinate(20, 20), new NetTopologySuite.Geometries.Coordinate(30, 20) }) }),
+                new NetTopologySuite.Features.AttributesTable { { "name", "road" } }) }, Path.Combine(dir, "road.shp"));
+
+            Run("IMPORTSHP|yard.shp|NOREPROJ", "IMPORTSHP|road.shp|NOREPROJ", "EXPORTSHP|*|y");
+
+            List<Shape> yard = ReadShp("y_0_a");
+            Assert.True(yard.Count >= 2);
+            Assert.All(yard, shape => Assert.Equal("yard", Field(shape, "name")));
+            Assert.Equal(192, yard.Cast<ShapePolygon>().SelectMany(shape => shape.Parts).Sum(ring =>
+                Math.Abs(Enumerable.Range(0, ring.Length).Sum(i => ring[i].X * ring[(i + 1) % ring.Length].Y - ring[(i + 1) % ring.Length].X * ring[i].Y)) / 2), 6);
+            Assert.Equal(new[] { 10.0, 10.0 }, ReadShp("y_0_l").Select(road => Points(road).Max(p => p.X) - Points(road).Min(p => p.X)));
         }
 
         [Fact]
@@ -563,6 +586,94 @@ namespace EvviRex.Tests
                     new ModelConverterMainTests.PostedWork().WaitFor(() => !validate.Enabled);
                     Assert.False(validate.Enabled);
                     Assert.Empty(RendererTests.Field<List<Marker>>(editor.Document.MarkerStrategy, "markers"));
+                }
+                finally
+                {
+                    window.Close();
+                }
+            });
+        }
+
+        [Fact]
+        public void RunArgumentLocksTheWindowAndKeepsItOpenWhenTheRunFails()
+        {
+            // The empty base name makes the check of the line throw on the worker.
+            File.WriteAllLines(Path.Combine(dir, "test.spc"), new[] { "EXPORTSHP|*|" });
+            ModelConverterMainTests.PostedWork posted = new ModelConverterMainTests.PostedWork();
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(posted);
+            try
+            {
+                WithPaths(dir, dir, delegate
+                {
+                    MainWindow window = new MainWindow(new[] { Path.Combine(dir, "test.spc"), "/run" });
+                    try
+                    {
+                        window.Show();
+                        TextEditorControl editor = RendererTests.Field<TextEditorControl>(window, "txtConfiguration");
+                        Assert.True(editor.Document.ReadOnly);
+                        Assert.False(RendererTests.Field<ToolStripButton>(window, "cmdRun").Enabled);
+
+                        // Only the worker's result is taken in, not the editor's check of the line.
+                        BackgroundWorker run = RendererTests.Field<BackgroundWorker>(window, "bwRun");
+                        for (DateTime end = DateTime.Now.AddSeconds(30); run.IsBusy && DateTime.Now < end; Thread.Sleep(10))
+                        {
+                            posted.Run();
+                        }
+                        Assert.False(window.IsDisposed);
+                        Assert.False(editor.Document.ReadOnly);
+                        EvviRex.EventLog.EventLog log = RendererTests.Field<EvviRex.EventLog.EventLog>(window, "eventLog1");
+                        Assert.Contains(RendererTests.Field<Queue<EvviRex.EventLog.EventLogArgs>>(log, "newEventQueue"), entry => entry.level == EventLogLevel.Error && entry.sender == "SceneryProcessor");
+                    }
+                    finally
+                    {
+                        window.Close();
+                    }
+                });
+            }
+            finally
+            {
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                SynchronizationContext.SetSynchronizationContext(null);
+            }
+        }
+
+        [Fact]
+        public void ChosenFileOrFolderReplacesOnlyTheAttributeAtTheCaret()
+        {
+            string other = Path.Combine(dir, "other.dxf");
+            File.WriteAllText(other, "");
+            File.WriteAllLines(Path.Combine(dir, "test.spc"), new[] { "IMPORTDXF|plan|NOREPROJ|plan", "WRITEAGNFILES|FSX|" });
+            WithPaths(dir, dir, delegate
+            {
+                MainWindow window = new MainWindow(new[] { Path.Combine(dir, "test.spc") });
+                window.Show();
+                try
+                {
+                    TextEditorControl editor = RendererTests.Field<TextEditorControl>(window, "txtConfiguration");
+                    RichTextBox box = editor.Controls.OfType<RichTextBox>().Single();
+                    // The file name is also the layer's name.
+                    box.Select(12, 0);
+                    ModelConverterMainTests.AnswerFile(other);
+                    typeof(MainWindow).GetMethod("selectFileToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { window, EventArgs.Empty });
+                    // The folder is still empty.
+                    box.Select(box.Text.IndexOf("FSX|") + 4, 0);
+                    System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer() { Interval = 10 };
+                    answer.Tick += delegate
+                    {
+                        Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.GetType().Name == "DialogForm");
+                        if (dialog != null)
+                        {
+                            answer.Dispose();
+                            FolderBrowserDialog folders = RendererTests.Field<FolderBrowserDialog>(dialog, "owner");
+                            folders.SelectedPath = Path.Combine(dir, "out");
+                            RendererTests.Field<Button>(folders, "okButton").PerformClick();
+                        }
+                    };
+                    answer.Start();
+                    typeof(MainWindow).GetMethod("selectFolderToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { window, EventArgs.Empty });
+
+                    Assert.Equal(new[] { "IMPORTDXF|" + other + "|NOREPROJ|plan", "WRITEAGNFILES|FSX|" + Path.Combine(dir, "out") }, editor.Text.Split('\n').Take(2));
                 }
                 finally
                 {
