@@ -424,7 +424,8 @@ namespace EvviRex.ObjectModel3D
 
 			// The ray starts past the end of the first edge by the box diagonal (at least 1.5),
 			// whatever the edge's length, so it begins outside the polygon's extent.
-			Vector3d start = GetVertex(0).Coor + (GetVertex(1).Coor - GetVertex(0).Coor) * (1 + magnitude / (GetVertex(1).Coor - GetVertex(0).Coor).Length());
+			Vector3d firstEdge = GetVertex(1).Coor - GetVertex(0).Coor;
+			Vector3d start = GetVertex(0).Coor + firstEdge * (1 + magnitude / firstEdge.Length());
 
 			Line ray = new Line(start, pos);
 

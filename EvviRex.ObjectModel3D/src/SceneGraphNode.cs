@@ -74,7 +74,8 @@ namespace EvviRex.ObjectModel3D
             {
                 BoundingBox cbb = child.GetBoundingBox();
                 Transformation trans = child.GetTransformation();
-                BoundingBox moved = new BoundingBox() { min = trans.Apply(cbb.min), max = trans.Apply(cbb.min) };
+                Vector3d first = trans.Apply(cbb.min);
+                BoundingBox moved = new BoundingBox() { min = first, max = first };
                 for (int corner = 1; corner < 8; corner++)
                 {
                     Vector3d c = trans.Apply(new Vector3d((corner & 1) == 0 ? cbb.min.x : cbb.max.x, (corner & 2) == 0 ? cbb.min.y : cbb.max.y, (corner & 4) == 0 ? cbb.min.z : cbb.max.z));
