@@ -142,6 +142,27 @@ namespace EvviRex.Tests
             }
         }
 
+        /// <summary>
+        /// Opens the main window with the arguments, as the program starts it, runs the job and
+        /// closes the window again, which takes it off the event distributor.
+        /// </summary>
+        private void InWindow(string[] args, Action<MainWindow, TextEditorControl> job)
+        {
+            WithPaths(dir, dir, delegate
+            {
+                MainWindow window = new MainWindow(args);
+                window.Show();
+                try
+                {
+                    job(window, RendererTests.Field<TextEditorControl>(window, "txtConfiguration"));
+                }
+                finally
+                {
+                    window.Close();
+                }
+            });
+        }
+
         private AGNTile Decode(string folder)
         {
             string[] files = Directory.GetFiles(Path.Combine(dir, folder), "*.agn");
@@ -565,32 +586,22 @@ namespace EvviRex.Tests
         {
             // The row house sample holds nothing the checker rejects, so its line stays unmarked.
             File.WriteAllText(Path.Combine(dir, "test.spc"), "CREATEAGNRO");
-            WithPaths(dir, dir, delegate
+            InWindow(new[] { Path.Combine(dir, "test.spc") }, (window, editor) =>
             {
-                MainWindow window = new MainWindow(new[] { Path.Combine(dir, "test.spc") });
-                window.Show();
-                try
+                RichTextBox box = editor.Controls.OfType<RichTextBox>().Single();
+                box.Select(box.TextLength, 0);
+                // Ctrl+Space lists the steps for the word at the caret, Enter inserts the chosen one.
+                foreach (Keys key in new[] { Keys.Control | Keys.Space, Keys.Enter })
                 {
-                    TextEditorControl editor = RendererTests.Field<TextEditorControl>(window, "txtConfiguration");
-                    RichTextBox box = editor.Controls.OfType<RichTextBox>().Single();
-                    box.Select(box.TextLength, 0);
-                    // Ctrl+Space lists the steps for the word at the caret, Enter inserts the chosen one.
-                    foreach (Keys key in new[] { Keys.Control | Keys.Space, Keys.Enter })
-                    {
-                        typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(key) });
-                    }
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(key) });
+                }
 
-                    Assert.Equal("CREATEAGNROWHOUSE|filter", editor.Text);
-                    Assert.Equal(17, editor.ActiveTextAreaControl.Caret.Column);
-                    System.Windows.Forms.Timer validate = RendererTests.Field<System.Windows.Forms.Timer>(window, "validateTimer");
-                    new ModelConverterMainTests.PostedWork().WaitFor(() => !validate.Enabled);
-                    Assert.False(validate.Enabled);
-                    Assert.Empty(RendererTests.Field<List<Marker>>(editor.Document.MarkerStrategy, "markers"));
-                }
-                finally
-                {
-                    window.Close();
-                }
+                Assert.Equal("CREATEAGNROWHOUSE|filter", editor.Text);
+                Assert.Equal(17, editor.ActiveTextAreaControl.Caret.Column);
+                System.Windows.Forms.Timer validate = RendererTests.Field<System.Windows.Forms.Timer>(window, "validateTimer");
+                new ModelConverterMainTests.PostedWork().WaitFor(() => !validate.Enabled);
+                Assert.False(validate.Enabled);
+                Assert.Empty(RendererTests.Field<List<Marker>>(editor.Document.MarkerStrategy, "markers"));
             });
         }
 
@@ -604,31 +615,21 @@ namespace EvviRex.Tests
             SynchronizationContext.SetSynchronizationContext(posted);
             try
             {
-                WithPaths(dir, dir, delegate
+                InWindow(new[] { Path.Combine(dir, "test.spc"), "/run" }, (window, editor) =>
                 {
-                    MainWindow window = new MainWindow(new[] { Path.Combine(dir, "test.spc"), "/run" });
-                    try
-                    {
-                        window.Show();
-                        TextEditorControl editor = RendererTests.Field<TextEditorControl>(window, "txtConfiguration");
-                        Assert.True(editor.Document.ReadOnly);
-                        Assert.False(RendererTests.Field<ToolStripButton>(window, "cmdRun").Enabled);
+                    Assert.True(editor.Document.ReadOnly);
+                    Assert.False(RendererTests.Field<ToolStripButton>(window, "cmdRun").Enabled);
 
-                        // Only the worker's result is taken in, not the editor's check of the line.
-                        BackgroundWorker run = RendererTests.Field<BackgroundWorker>(window, "bwRun");
-                        for (DateTime end = DateTime.Now.AddSeconds(30); run.IsBusy && DateTime.Now < end; Thread.Sleep(10))
-                        {
-                            posted.Run();
-                        }
-                        Assert.False(window.IsDisposed);
-                        Assert.False(editor.Document.ReadOnly);
-                        EvviRex.EventLog.EventLog log = RendererTests.Field<EvviRex.EventLog.EventLog>(window, "eventLog1");
-                        Assert.Contains(RendererTests.Field<Queue<EvviRex.EventLog.EventLogArgs>>(log, "newEventQueue"), entry => entry.level == EventLogLevel.Error && entry.sender == "SceneryProcessor");
-                    }
-                    finally
+                    // Only the worker's result is taken in, not the editor's check of the line.
+                    BackgroundWorker run = RendererTests.Field<BackgroundWorker>(window, "bwRun");
+                    for (DateTime end = DateTime.Now.AddSeconds(30); run.IsBusy && DateTime.Now < end; Thread.Sleep(10))
                     {
-                        window.Close();
+                        posted.Run();
                     }
+                    Assert.False(window.IsDisposed);
+                    Assert.False(editor.Document.ReadOnly);
+                    EvviRex.EventLog.EventLog log = RendererTests.Field<EvviRex.EventLog.EventLog>(window, "eventLog1");
+                    Assert.Contains(RendererTests.Field<Queue<EvviRex.EventLog.EventLogArgs>>(log, "newEventQueue"), entry => entry.level == EventLogLevel.Error && entry.sender == "SceneryProcessor");
                 });
             }
             finally
@@ -644,41 +645,31 @@ namespace EvviRex.Tests
             string other = Path.Combine(dir, "other.dxf");
             File.WriteAllText(other, "");
             File.WriteAllLines(Path.Combine(dir, "test.spc"), new[] { "IMPORTDXF|plan|NOREPROJ|plan", "WRITEAGNFILES|FSX|" });
-            WithPaths(dir, dir, delegate
+            InWindow(new[] { Path.Combine(dir, "test.spc") }, (window, editor) =>
             {
-                MainWindow window = new MainWindow(new[] { Path.Combine(dir, "test.spc") });
-                window.Show();
-                try
+                RichTextBox box = editor.Controls.OfType<RichTextBox>().Single();
+                // The file name is also the layer's name.
+                box.Select(12, 0);
+                ModelConverterMainTests.AnswerFile(other);
+                typeof(MainWindow).GetMethod("selectFileToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { window, EventArgs.Empty });
+                // The folder is still empty.
+                box.Select(box.Text.IndexOf("FSX|") + 4, 0);
+                System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer() { Interval = 10 };
+                answer.Tick += delegate
                 {
-                    TextEditorControl editor = RendererTests.Field<TextEditorControl>(window, "txtConfiguration");
-                    RichTextBox box = editor.Controls.OfType<RichTextBox>().Single();
-                    // The file name is also the layer's name.
-                    box.Select(12, 0);
-                    ModelConverterMainTests.AnswerFile(other);
-                    typeof(MainWindow).GetMethod("selectFileToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { window, EventArgs.Empty });
-                    // The folder is still empty.
-                    box.Select(box.Text.IndexOf("FSX|") + 4, 0);
-                    System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer() { Interval = 10 };
-                    answer.Tick += delegate
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.GetType().Name == "DialogForm");
+                    if (dialog != null)
                     {
-                        Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.GetType().Name == "DialogForm");
-                        if (dialog != null)
-                        {
-                            answer.Dispose();
-                            FolderBrowserDialog folders = RendererTests.Field<FolderBrowserDialog>(dialog, "owner");
-                            folders.SelectedPath = Path.Combine(dir, "out");
-                            RendererTests.Field<Button>(folders, "okButton").PerformClick();
-                        }
-                    };
-                    answer.Start();
-                    typeof(MainWindow).GetMethod("selectFolderToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { window, EventArgs.Empty });
+                        answer.Dispose();
+                        FolderBrowserDialog folders = RendererTests.Field<FolderBrowserDialog>(dialog, "owner");
+                        folders.SelectedPath = Path.Combine(dir, "out");
+                        RendererTests.Field<Button>(folders, "okButton").PerformClick();
+                    }
+                };
+                answer.Start();
+                typeof(MainWindow).GetMethod("selectFolderToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { window, EventArgs.Empty });
 
-                    Assert.Equal(new[] { "IMPORTDXF|" + other + "|NOREPROJ|plan", "WRITEAGNFILES|FSX|" + Path.Combine(dir, "out") }, editor.Text.Split('\n').Take(2));
-                }
-                finally
-                {
-                    window.Close();
-                }
+                Assert.Equal(new[] { "IMPORTDXF|" + other + "|NOREPROJ|plan", "WRITEAGNFILES|FSX|" + Path.Combine(dir, "out") }, editor.Text.Split('\n').Take(2));
             });
         }
 
